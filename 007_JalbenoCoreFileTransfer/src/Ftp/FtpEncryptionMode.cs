@@ -1,0 +1,10 @@
+namespace Jalbeno.Core.FileTransfer.Ftp
+{
+	public enum FtpEncryptionMode
+	{
+		None,
+		Implicit,
+		Explicit,
+		Auto
+	}
+}

@@ -1,0 +1,9 @@
+namespace Jalbeno.Core.FileTransfer.Ftp
+{
+	public enum FtpProxyType
+	{
+		None,
+		Http11,
+		UserAtHost
+	}
+}
