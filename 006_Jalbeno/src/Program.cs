@@ -818,9 +818,9 @@ namespace Jalbeno
                 }
             }
 
-            // Throws if userSettingsProfileName is null; a name containing "->" is a
-            // quick-connection name, which falls back to the first configured profile.
-            if (userSettingsProfileName.Contains("->"))
+            // A name containing "->" is a quick-connection name, which falls back to the first
+            // configured profile.
+            if (userSettingsProfileName != null && userSettingsProfileName.Contains("->"))
             {
                 return connectionProfiles.FirstOrDefault();
             }

@@ -8,6 +8,6 @@ namespace Jalbeno.Core.TaskScheduler
     /// </summary>
     internal class TaskExecutionContext : ITaskExecutionContext
     {
-        public IDictionary<String, Object> DataMap { get; }
+        public IDictionary<String, Object> DataMap { get; } = new Dictionary<String, Object>();
     }
 }

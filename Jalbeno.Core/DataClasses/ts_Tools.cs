@@ -1,0 +1,32 @@
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+
+namespace Jalbeno.DataClasses
+{
+    public static class ts_Tools
+    {
+        /// <summary>
+        /// The cultures the program ships: the neutral English it is written in and every culture with a
+        /// satellite-assembly folder beside the program.
+        /// </summary>
+        public static IEnumerable<CultureInfo> GetInstalledCultures(string path)
+        {
+            var result = new List<CultureInfo> { new CultureInfo("en") };
+            if (Directory.Exists(path))
+            {
+                foreach (var directory in Directory.GetDirectories(path))
+                {
+                    var name = Path.GetFileName(directory);
+                    var culture = CultureInfo.GetCultures(CultureTypes.AllCultures).FirstOrDefault(c => c.Name == name && name.Length > 0);
+                    if (culture != null && Directory.GetFiles(directory, "*.resources.dll").Length > 0)
+                    {
+                        result.Add(culture);
+                    }
+                }
+            }
+            return result.Distinct();
+        }
+    }
+}

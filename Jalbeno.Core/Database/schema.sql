@@ -1,0 +1,50 @@
+-- Jalbeno database, PostgreSQL: the tables the program reads and writes.
+
+DO $$
+BEGIN
+    IF NOT EXISTS (SELECT 1 FROM pg_roles WHERE rolname = 'SecurityAdmin') THEN
+        CREATE ROLE "SecurityAdmin" NOLOGIN;
+    END IF;
+END
+$$;
+
+CREATE TABLE ts_dataversion (
+    id serial PRIMARY KEY,
+    version integer NOT NULL
+);
+
+INSERT INTO ts_dataversion (version) VALUES (400);
+
+CREATE TABLE ts_user (
+    id serial PRIMARY KEY,
+    login text NOT NULL UNIQUE,
+    fullusername text,
+    active boolean NOT NULL DEFAULT true
+);
+
+CREATE TABLE ts_userlicense (
+    id serial PRIMARY KEY,
+    userid integer NOT NULL REFERENCES ts_user (id) ON DELETE CASCADE,
+    product integer NOT NULL,
+    licensetype integer NOT NULL
+);
+
+-- username '' holds the global settings
+CREATE TABLE ts_setting (
+    section text NOT NULL,
+    key text NOT NULL,
+    username text NOT NULL DEFAULT '',
+    value text,
+    PRIMARY KEY (section, key, username)
+);
+
+CREATE TABLE ts_lastlogin (
+    username text NOT NULL,
+    hostname text NOT NULL,
+    logintime timestamp NOT NULL,
+    autoupdate boolean NOT NULL DEFAULT false,
+    updateurl text,
+    PRIMARY KEY (username, hostname)
+);
+
+INSERT INTO ts_setting (section, key, value) VALUES ('DBSetting', 'MainTitel', NULL), ('DBSetting', 'MainBackColorARGB', '0');

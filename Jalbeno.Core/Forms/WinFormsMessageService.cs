@@ -1,0 +1,36 @@
+using System.Windows.Forms;
+
+namespace Jalbeno.Core.Forms
+{
+    public class WinFormsMessageService : IMessageService
+    {
+        private const string Caption = "Jalbeno";
+
+        public void ShowInformation(string message)
+        {
+            MessageBox.Show(message, Caption, MessageBoxButtons.OK, MessageBoxIcon.Information);
+        }
+
+        public void ShowWarning(string message)
+        {
+            MessageBox.Show(message, Caption, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+        }
+
+        public void ShowError(string message)
+        {
+            ShowError(message, Caption);
+        }
+
+        public void ShowError(string message, string caption)
+        {
+            MessageBox.Show(message, caption, MessageBoxButtons.OK, MessageBoxIcon.Error);
+        }
+
+        public MessageServiceResult AskYesNoQuestion(string question)
+        {
+            return MessageBox.Show(question, Caption, MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes
+                ? MessageServiceResult.Yes
+                : MessageServiceResult.No;
+        }
+    }
+}

@@ -1,0 +1,33 @@
+using Jalbeno.Framework.Composite.Regions;
+
+namespace Jalbeno.Core.Interfaces
+{
+    public interface IViewService
+    {
+        /// <summary>
+        /// Closes the view unless it refuses; force closes it without asking. Returns whether it closed.
+        /// </summary>
+        bool CloseView(IView view, bool force);
+    }
+
+    /// <summary>
+    /// Tax rates.
+    /// </summary>
+    public interface ITaxService
+    {
+    }
+
+    /// <summary>
+    /// Sends mails.
+    /// </summary>
+    public interface IMailerService
+    {
+    }
+
+    /// <summary>
+    /// Absences of persons.
+    /// </summary>
+    public interface IAbsenteeismService
+    {
+    }
+}

@@ -1,0 +1,32 @@
+#!/usr/bin/env bash
+# Installs what the build and the tests need, builds everything and runs all tests.
+# The last line is "N passed, N failed".
+set -uo pipefail
+here=$(cd "$(dirname "$0")/.." && pwd)
+cd "$here"
+need=()
+for p in mono-complete xvfb xauth postgresql; do
+    dpkg -s "$p" >/dev/null 2>&1 || need+=("$p")
+done
+if [ ${#need[@]} -gt 0 ]; then
+    apt-get update -qq >/dev/null && DEBIAN_FRONTEND=noninteractive apt-get install -y -qq "${need[@]}" >/dev/null || { echo "installing ${need[*]} failed"; echo "0 passed, 1 failed"; exit 1; }
+fi
+bash scripts/db.sh jalbeno_test >/dev/null || { echo "database setup failed"; echo "0 passed, 1 failed"; exit 1; }
+if ! dotnet build Jalbeno.sln -nologo -v q 2>&1 | tee /tmp/jalbeno-build.log | grep -E " error |Build succeeded" | sort -u; then :; fi
+grep -q "Build succeeded" /tmp/jalbeno-build.log || { echo "build failed"; echo "0 passed, 1 failed"; exit 1; }
+runner=$(ls ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe)
+export MONO_IOMAP=all
+cd bin
+xvfb-run -a mono "$runner" Jalbeno.Tests.dll -noshadow -parallel none -xml /tmp/jalbeno-tests.xml "$@" | tee /tmp/jalbeno-tests.log | grep -vE "^\s*$"
+python3 - <<'PY'
+import xml.etree.ElementTree as ET, sys
+try:
+    r = ET.parse('/tmp/jalbeno-tests.xml').getroot()
+    a = [x for x in r.iter('assembly')]
+    p = sum(int(x.get('passed', 0)) for x in a); f = sum(int(x.get('failed', 0)) + int(x.get('errors', 0) or 0) for x in a)
+    if p + f == 0: f = 1
+except Exception:
+    p, f = 0, 1
+print(f"{p} passed, {f} failed")
+sys.exit(1 if f else 0)
+PY
