@@ -14,10 +14,11 @@ fi
 bash scripts/db.sh jalbeno_test >/dev/null || { echo "database setup failed"; echo "0 passed, 1 failed"; exit 1; }
 if ! dotnet build Jalbeno.sln -nologo -v q 2>&1 | tee /tmp/jalbeno-build.log | grep -E " error |Build succeeded" | sort -u; then :; fi
 grep -q "Build succeeded" /tmp/jalbeno-build.log || { echo "build failed"; echo "0 passed, 1 failed"; exit 1; }
-runner=$(ls ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe)
+# The runner runs from bin/ in its own domain, so the program finds its module files beside the entry assembly.
+cp -n ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net48/* bin/
 export MONO_IOMAP=all
 cd bin
-xvfb-run -a mono "$runner" Jalbeno.Tests.dll -noshadow -parallel none -xml /tmp/jalbeno-tests.xml "$@" | tee /tmp/jalbeno-tests.log | grep -vE "^\s*$"
+xvfb-run -a mono xunit.console.exe Jalbeno.Tests.dll -noshadow -appdomains denied -parallel none -xml /tmp/jalbeno-tests.xml "$@" | tee /tmp/jalbeno-tests.log | grep -vE "^\s*$"
 python3 - <<'PY'
 import xml.etree.ElementTree as ET, sys
 try:

@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using Jalbeno.DataClasses;
 
 namespace Jalbeno.Core.Features
 {
@@ -32,12 +34,41 @@ namespace Jalbeno.Core.Features
         public string FeatureId { get; }
     }
 
+    /// <summary>
+    /// A part of the program that can be switched on and off.
+    /// </summary>
+    public interface IFeature
+    {
+        string Id { get; }
+        string Name { get; }
+        string Category { get; }
+        string Description { get; }
+        bool IsAvailableByDefault { get; }
+    }
+
+    /// <summary>
+    /// The features the modules registered.
+    /// </summary>
     public interface IFeatureService
     {
+        void Register(IFeature feature);
+
+        IFeature GetFeature(string featureId);
     }
 
     public class FeatureService : IFeatureService
     {
+        private readonly Dictionary<string, IFeature> m_features = new Dictionary<string, IFeature>(StringComparer.OrdinalIgnoreCase);
+
+        public void Register(IFeature feature)
+        {
+            m_features[feature.Id] = feature;
+        }
+
+        public IFeature GetFeature(string featureId)
+        {
+            return m_features.TryGetValue(featureId, out var feature) ? feature : null;
+        }
     }
 
     public interface IUserFeatureService
@@ -45,8 +76,23 @@ namespace Jalbeno.Core.Features
         bool IsAvailable(string featureId);
     }
 
+    /// <summary>
+    /// A feature is on as the global setting "Features/&lt;id&gt;" says, else as the feature says by default; a feature
+    /// that no module registered is off.
+    /// </summary>
     public class UserFeatureService : IUserFeatureService
     {
-        public bool IsAvailable(string featureId) => true;
+        private readonly IFeatureService m_featureService;
+
+        public UserFeatureService(IFeatureService featureService)
+        {
+            m_featureService = featureService;
+        }
+
+        public bool IsAvailable(string featureId)
+        {
+            var feature = m_featureService.GetFeature(featureId);
+            return feature != null && ts_DataSetting_C.GetGlobalSetting("Features", featureId, feature.IsAvailableByDefault);
+        }
     }
 }

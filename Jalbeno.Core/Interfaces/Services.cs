@@ -1,9 +1,18 @@
+using System.Collections.Generic;
+using Jalbeno.Core.Commands;
 using Jalbeno.Framework.Composite.Regions;
 
 namespace Jalbeno.Core.Interfaces
 {
     public interface IViewService
     {
+        void Register(ViewConfiguration viewConfiguration);
+
+        /// <summary>
+        /// Shows the registered view in the document region; a single-instance view that is open is activated.
+        /// </summary>
+        IView ShowView(string viewId, IDictionary<string, object> parameters = null);
+
         /// <summary>
         /// Closes the view unless it refuses; force closes it without asking. Returns whether it closed.
         /// </summary>

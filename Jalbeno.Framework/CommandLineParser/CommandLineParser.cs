@@ -60,7 +60,7 @@ namespace Jalbeno.Framework.CommandLineParser
                 }
 
                 var argument = Arguments.FirstOrDefault(a => isLong || name.Length > 1
-                    ? string.Equals(a.LongName, name, comparison)
+                    ? string.Equals(a.LongName, name, comparison) || a.Aliases.Any(alias => string.Equals(alias, name, comparison))
                     : a.ShortName != ' ' && string.Equals(a.ShortName.ToString(), name, comparison));
                 if (argument == null)
                 {

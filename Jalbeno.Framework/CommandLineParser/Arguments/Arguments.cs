@@ -1,26 +1,39 @@
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 
 namespace Jalbeno.Framework.CommandLineParser.Arguments
 {
     public abstract class Argument
     {
-        protected Argument(char shortName, string longName)
+        protected Argument(char shortName, string longName, string description = null)
         {
             ShortName = shortName;
             LongName = longName;
+            Description = description;
         }
 
         public char ShortName { get; }
         public string LongName { get; }
+        public string Description { get; }
+        public bool Optional { get; set; } = true;
+        public List<string> Aliases { get; } = new List<string>();
         public bool Parsed { get; protected set; }
+
+        /// <summary>
+        /// Another long name for the argument.
+        /// </summary>
+        public void AddAlias(string alias)
+        {
+            Aliases.Add(alias);
+        }
         internal abstract bool TakesValue { get; }
         internal abstract void Parse(string value);
     }
 
     public class ValueArgument<T> : Argument
     {
-        public ValueArgument(char shortName, string longName) : base(shortName, longName)
+        public ValueArgument(char shortName, string longName, string description = null) : base(shortName, longName, description)
         {
         }
 
@@ -37,7 +50,7 @@ namespace Jalbeno.Framework.CommandLineParser.Arguments
 
     public class SwitchArgument : Argument
     {
-        public SwitchArgument(char shortName, string longName, bool defaultValue) : base(shortName, longName)
+        public SwitchArgument(char shortName, string longName, bool defaultValue, string description = null) : base(shortName, longName, description)
         {
             Value = defaultValue;
         }

@@ -14,6 +14,8 @@ namespace Jalbeno.Framework.Composite.Events
     public abstract class EventBase
     {
         internal SynchronizationContext SynchronizationContext { get; set; }
+
+        internal int SynchronizationThreadId { get; set; }
     }
 
     /// <summary>
@@ -51,7 +53,7 @@ namespace Jalbeno.Framework.Composite.Events
                 var action = subscription.Item1;
                 switch (subscription.Item2)
                 {
-                    case ThreadOption.UIThread when SynchronizationContext != null && SynchronizationContext.Current != SynchronizationContext:
+                    case ThreadOption.UIThread when SynchronizationContext != null && Thread.CurrentThread.ManagedThreadId != SynchronizationThreadId:
                         SynchronizationContext.Post(state => action(payload), null);
                         break;
                     case ThreadOption.BackgroundThread:
@@ -74,6 +76,7 @@ namespace Jalbeno.Framework.Composite.Events
     {
         private readonly Dictionary<Type, EventBase> m_events = new Dictionary<Type, EventBase>();
         private readonly SynchronizationContext m_synchronizationContext = SynchronizationContext.Current;
+        private readonly int m_threadId = Thread.CurrentThread.ManagedThreadId;
 
         public TEventType GetEvent<TEventType>() where TEventType : EventBase, new()
         {
@@ -81,7 +84,11 @@ namespace Jalbeno.Framework.Composite.Events
             {
                 if (!m_events.TryGetValue(typeof(TEventType), out var existing))
                 {
-                    existing = new TEventType { SynchronizationContext = m_synchronizationContext ?? SynchronizationContext.Current };
+                    existing = new TEventType
+                    {
+                        SynchronizationContext = m_synchronizationContext ?? SynchronizationContext.Current,
+                        SynchronizationThreadId = m_synchronizationContext != null ? m_threadId : Thread.CurrentThread.ManagedThreadId
+                    };
                     m_events.Add(typeof(TEventType), existing);
                 }
                 return (TEventType)existing;
