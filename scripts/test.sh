@@ -11,7 +11,7 @@ done
 if [ ${#need[@]} -gt 0 ]; then
     apt-get update -qq >/dev/null && DEBIAN_FRONTEND=noninteractive apt-get install -y -qq "${need[@]}" >/dev/null || { echo "installing ${need[*]} failed"; echo "0 passed, 1 failed"; exit 1; }
 fi
-bash scripts/db.sh jalbeno_test >/dev/null || { echo "database setup failed"; echo "0 passed, 1 failed"; exit 1; }
+bash scripts/db.sh "${JALBENO_TEST_DATABASE:-jalbeno_test}" >/dev/null || { echo "database setup failed"; echo "0 passed, 1 failed"; exit 1; }
 if ! dotnet build Jalbeno.sln -nologo -v q 2>&1 | tee /tmp/jalbeno-build.log | grep -E " error |Build succeeded" | sort -u; then :; fi
 grep -q "Build succeeded" /tmp/jalbeno-build.log || { echo "build failed"; echo "0 passed, 1 failed"; exit 1; }
 # The runner runs from bin/ in its own domain, so the program finds its module files beside the entry assembly.
