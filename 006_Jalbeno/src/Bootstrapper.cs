@@ -131,6 +131,8 @@ namespace Jalbeno
             RegisterTypeIfMissing<IActivityBasedPlanService, ActivityBasedPlanService>(true);
 
             RegisterTypeIfMissing<ISettingsService, SettingsService>(true);
+            RegisterTypeIfMissing<Core.Documents.IDocumentOutputService, Core.Documents.DocumentOutputService>(true);
+            RegisterTypeIfMissing<Core.Services.Common.IServiceProxyWrapperFactory, Core.Services.Common.ServiceProxyWrapperFactory>(true);
 
             RegisterTypeIfMissing<IColorService, ColorService>(true);
 

@@ -5,14 +5,12 @@ using Jalbeno.Core;
 using Jalbeno.Core.InversionOfControl;
 using Jalbeno.DataClasses.Personal;
 using Jalbeno.DataClasses.Plan;
-using Jalbeno.DataClasses.Services;
 using Jalbeno.DataClasses.Warnings;
 using Jalbeno.Framework;
 using Jalbeno.Framework.Annotations;
 using Jalbeno.Framework.Document;
 using Jalbeno.Framework.Forms;
 using Jalbeno.Framework.Forms.Classes;
-using Jalbeno.Framework.Localization.Services;
 using Jalbeno.Kontakt;
 using Jalbeno.Kontakt.Addressplan;
 

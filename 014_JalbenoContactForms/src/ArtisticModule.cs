@@ -130,7 +130,7 @@ namespace Jalbeno.Contact.Forms
                     new TsDocumentPreviewViewConfiguration
                     {
                         Id = "jalbeno.dispo.artisticreport",
-                        ReportType = "Jalbeno.Core.Forms.TSDocumentArtisticReportSelection, TS_Core.Forms"
+                        ReportType = "Jalbeno.Core.Forms.TSDocumentArtisticReportSelection, Jalbeno.Core"
                     })
                 .WithCommand(new ShowViewCommandConfiguration {Id = "jalbeno.dispo.showartisticreport"})
                 .AsAction(

@@ -45,6 +45,7 @@ using Jalbeno.Framework.Composite.Modularity;
 using Jalbeno.Framework.Composite.Regions;
 using Jalbeno.Contact.Forms;
 using Jalbeno.Contact.Forms.Features;
+using Jalbeno.Contact.Forms.Pages;
 using Jalbeno.Contact.Forms.Filter;
 using Jalbeno.Kontakt.Contracts;
 using Jalbeno.Kontakt.Forms.Controls;
@@ -76,6 +77,11 @@ namespace Jalbeno.Contact.Forms
     public class DispositionModule : IModule
     {
         private readonly IUnityContainer m_unityContainer;
+
+        public DispositionModule(IUnityContainer unityContainer)
+        {
+            m_unityContainer = unityContainer;
+        }
 
         /// <summary>
         /// Fills the container before OnInitialized runs. Many interfaces below get several

@@ -20,6 +20,7 @@ namespace Jalbeno.Core.Actions
         public string Id { get; set; }
         public string ParentId { get; set; }
         public string LabelId { get; set; }
+        public string Label { get; set; }
         public int OrderIndex { get; set; }
         public string IconId { get; set; }
         public string CommandId { get; set; }

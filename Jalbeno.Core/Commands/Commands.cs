@@ -93,6 +93,7 @@ namespace Jalbeno.Core.Commands
         public bool SingleInstance { get; set; }
         public Dictionary<string, object> PropertyBag { get; set; } = new Dictionary<string, object>();
         public string ViewNameGeneratorType { get; set; }
+        public string ViewSecurityPolicyType { get; set; }
     }
 
     public interface IViewRegistrar

@@ -167,7 +167,7 @@ namespace Jalbeno.Core.Commands
                 {
                     continue;
                 }
-                var text = m_resourceService.GetString(action.LabelId) ?? action.LabelId ?? action.Id;
+                var text = action.Label ?? m_resourceService.GetString(action.LabelId) ?? action.LabelId ?? action.Id;
                 ToolStripItem item;
                 if (menu)
                 {

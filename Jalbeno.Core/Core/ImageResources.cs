@@ -16,6 +16,8 @@ namespace Jalbeno.Core
 
         public static Bitmap CloseWindow_16x16 => Blank(16);
 
+        public static Bitmap Addresslist => Blank(16);
+
         private static Bitmap Blank(int size)
         {
             return new Bitmap(size, size, PixelFormat.Format32bppArgb);

@@ -48,3 +48,53 @@ CREATE TABLE ts_lastlogin (
 );
 
 INSERT INTO ts_setting (section, key, value) VALUES ('DBSetting', 'MainTitel', NULL), ('DBSetting', 'MainBackColorARGB', '0');
+
+-- issue 6
+CREATE TABLE persons (
+    personid serial PRIMARY KEY,
+    name text NOT NULL,
+    firstname text,
+    street text,
+    postcode text,
+    city text,
+    phone text,
+    email text
+);
+
+CREATE TABLE personadditionaldatatype (
+    personadditionaldatatypeid serial PRIMARY KEY,
+    name text NOT NULL,
+    typ integer NOT NULL DEFAULT 0,
+    note text,
+    isinactive boolean NOT NULL DEFAULT false
+);
+
+CREATE TABLE personadditionaldata (
+    personadditionaldataid serial PRIMARY KEY,
+    personid integer NOT NULL REFERENCES persons (personid) ON DELETE CASCADE,
+    personadditionaldatatypeid integer NOT NULL REFERENCES personadditionaldatatype (personadditionaldatatypeid) ON DELETE CASCADE,
+    zdint integer,
+    zddate timestamp,
+    zdtext text
+);
+
+-- columns: the person columns the address list shows, separated by commas
+CREATE TABLE addressplan (
+    addressplanid serial PRIMARY KEY,
+    name text NOT NULL,
+    columns text NOT NULL
+);
+
+CREATE TABLE persstatus (
+    persstatusid serial PRIMARY KEY,
+    personid integer NOT NULL REFERENCES persons (personid) ON DELETE CASCADE,
+    status text,
+    startdate timestamp,
+    enddate timestamp
+);
+
+CREATE TABLE qualification (
+    qualificationid serial PRIMARY KEY,
+    name text NOT NULL,
+    module bigint NOT NULL DEFAULT 0
+);

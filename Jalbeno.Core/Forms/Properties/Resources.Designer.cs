@@ -26,5 +26,7 @@ namespace Jalbeno.Core.Forms.Properties
         public static string Program_DoUpdateFailed => ResourceManager.GetString("Program_DoUpdateFailed", resourceCulture);
 
         public static string MainShell_ReLoadMainWindow_UserInactiv_Caption => ResourceManager.GetString("MainShell_ReLoadMainWindow_UserInactiv_Caption", resourceCulture);
+
+        public static string ContactSettingsPage_PageCaption => ResourceManager.GetString("ContactSettingsPage_PageCaption", resourceCulture);
     }
 }

@@ -1,0 +1,9 @@
+using System;
+
+namespace Jalbeno.Core.Annotations
+{
+    [AttributeUsage(AttributeTargets.All)]
+    public sealed class CanBeNullAttribute : Attribute
+    {
+    }
+}

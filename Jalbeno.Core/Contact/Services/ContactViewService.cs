@@ -1,0 +1,11 @@
+using Jalbeno.Kontakt.Commands;
+
+namespace Jalbeno.Contact.Services
+{
+    /// <summary>
+    /// Registered by the modules of TS_Contact.Forms; its own members come with the part of the program that holds it.
+    /// </summary>
+    public class ContactViewService : IContactViewService
+    {
+    }
+}

@@ -1,0 +1,15 @@
+using System;
+
+namespace Jalbeno.Core
+{
+    public static class MessageServiceExtensions
+    {
+        /// <summary>
+        /// Shows the message with the exception's message below it.
+        /// </summary>
+        public static void ShowError(this IMessageService messageService, string message, Exception exception)
+        {
+            messageService.ShowError(message + Environment.NewLine + exception.Message);
+        }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Jalbeno.DataClasses.Addresses
+{
+    public class LookupValue
+    {
+        public string Value { get; set; }
+    }
+}

@@ -1,0 +1,15 @@
+using Jalbeno.Core.Interfaces;
+
+namespace Jalbeno.DataClasses.Global
+{
+    public static class BasicCacheExtensions
+    {
+        /// <summary>
+        /// The list of the master data, read once and kept in the data cache until the caches are cleared.
+        /// </summary>
+        public static T GetData_C<T>(this IBasicCache basicCache, ts_DataClasses dataClass) where T : new()
+        {
+            return ts_evt.DataCache.Get("BasicCache." + dataClass, () => new T());
+        }
+    }
+}

@@ -1,0 +1,13 @@
+namespace Jalbeno.DataClasses.Plan
+{
+    /// <summary>
+    /// Registered by the modules of TS_Contact.Forms; its own members come with the part of the program that holds it.
+    /// </summary>
+    public class ts_DataPlanLayout
+    {
+        public enum PlanLayoutType
+        {
+            ActivityCast
+        }
+    }
+}

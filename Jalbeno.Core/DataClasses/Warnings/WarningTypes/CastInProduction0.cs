@@ -1,0 +1,11 @@
+using Jalbeno.DataClasses.Warnings;
+
+namespace Jalbeno.DataClasses.Warnings.WarningTypes
+{
+    /// <summary>
+    /// Registered by the modules of TS_Contact.Forms; its own members come with the part of the program that holds it.
+    /// </summary>
+    public class CastInProduction0 : IWarningType
+    {
+    }
+}

@@ -1,0 +1,10 @@
+
+namespace Jalbeno.Dispo.Forms.Payment
+{
+    /// <summary>
+    /// Registered by the modules of TS_Contact.Forms; its own members come with the part of the program that holds it.
+    /// </summary>
+    public class CreateEmptyDepartmentCashCommand : ICreateCashCommand
+    {
+    }
+}

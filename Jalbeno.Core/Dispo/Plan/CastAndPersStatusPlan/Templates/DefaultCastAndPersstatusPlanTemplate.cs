@@ -1,0 +1,9 @@
+namespace Jalbeno.Dispo.Plan.CastAndPersStatusPlan.Templates
+{
+    /// <summary>
+    /// Registered by the modules of TS_Contact.Forms; its own members come with the part of the program that holds it.
+    /// </summary>
+    public class DefaultCastAndPersstatusPlanTemplate : ICastAndPersStatusPlanTemplate
+    {
+    }
+}

@@ -1,0 +1,93 @@
+using System;
+using System.IO;
+using Jalbeno.Framework.Document;
+using Jalbeno.Framework.Tools;
+
+namespace Jalbeno.Core.Documents
+{
+    /// <summary>
+    /// Writes Word and PDF files through Aspose.Words, Excel files through Aspose.Cells.
+    /// </summary>
+    public class DocumentOutputService : IDocumentOutputService
+    {
+        public string Save(TsDocument document, string fileName, ts_FileTools.FileFormat format)
+        {
+            fileName = Path.ChangeExtension(fileName, ts_FileTools.GetExtension(format));
+            switch (format)
+            {
+                case ts_FileTools.FileFormat.Word:
+                    ToWord(document).Save(fileName, Aspose.Words.SaveFormat.Docx);
+                    break;
+                case ts_FileTools.FileFormat.PDF:
+                    ToWord(document).Save(fileName, Aspose.Words.SaveFormat.Pdf);
+                    break;
+                case ts_FileTools.FileFormat.Xlsx:
+                    ToWorkbook(document).Save(fileName, Aspose.Cells.SaveFormat.Xlsx);
+                    break;
+                default:
+                    throw new NotSupportedException(string.Format("Documents are not written as {0}.", format));
+            }
+            return fileName;
+        }
+
+        private static Aspose.Words.Document ToWord(TsDocument document)
+        {
+            var word = new Aspose.Words.Document();
+            var builder = new Aspose.Words.DocumentBuilder(word);
+            builder.PageSetup.Orientation = document.Landscape ? Aspose.Words.Orientation.Landscape : Aspose.Words.Orientation.Portrait;
+            foreach (var element in document.Elements)
+            {
+                if (element is TextElement text)
+                {
+                    builder.Writeln(text.Text ?? string.Empty);
+                }
+                else if (element is TableElement table)
+                {
+                    builder.StartTable();
+                    foreach (var row in table.Rows)
+                    {
+                        foreach (var cell in row.Cells)
+                        {
+                            builder.InsertCell();
+                            builder.Write(cell.DisplayText);
+                        }
+                        builder.EndRow();
+                    }
+                    builder.EndTable();
+                }
+            }
+            return word;
+        }
+
+        /// <summary>
+        /// Texts take a row each, tables their rows, with an empty row after each table.
+        /// </summary>
+        private static Aspose.Cells.Workbook ToWorkbook(TsDocument document)
+        {
+            var workbook = new Aspose.Cells.Workbook();
+            var cells = workbook.Worksheets[0].Cells;
+            int row = 0;
+            foreach (var element in document.Elements)
+            {
+                if (element is TextElement text)
+                {
+                    cells[row++, 0].PutValue(text.Text ?? string.Empty);
+                }
+                else if (element is TableElement table)
+                {
+                    foreach (var tableRow in table.Rows)
+                    {
+                        for (int c = 0; c < tableRow.Cells.Count; c++)
+                        {
+                            var cell = tableRow.Cells[c];
+                            cells[row, c].PutValue(cell.Text == null && cell.Value != null && string.IsNullOrEmpty(cell.FormatString ?? table.Cols[c].FormatString) ? cell.Value : cell.DisplayText);
+                        }
+                        row++;
+                    }
+                    row++;
+                }
+            }
+            return workbook;
+        }
+    }
+}

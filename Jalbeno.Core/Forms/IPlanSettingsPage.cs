@@ -1,0 +1,9 @@
+namespace Jalbeno.Core.Forms
+{
+    /// <summary>
+    /// Registered by the modules of TS_Contact.Forms; its own members come with the part of the program that holds it.
+    /// </summary>
+    public interface IPlanSettingsPage
+    {
+    }
+}

@@ -1,0 +1,11 @@
+using Jalbeno.Core.Forms;
+
+namespace Jalbeno.Kontakt.Forms.Controls
+{
+    /// <summary>
+    /// Registered by the modules of TS_Contact.Forms; its own members come with the part of the program that holds it.
+    /// </summary>
+    public class ctrlBodyMeasurements : IPersonTabControl
+    {
+    }
+}
