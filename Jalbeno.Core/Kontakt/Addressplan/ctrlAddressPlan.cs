@@ -24,7 +24,7 @@ namespace Jalbeno.Kontakt.Addressplan
         public ctrlAddressPlan()
         {
             m_cboPlan = new ComboBox { Name = "cboPlan", Dock = DockStyle.Top, DropDownStyle = ComboBoxStyle.DropDownList };
-            m_tabFilter = new TabControl { Name = "tabFilter", Dock = DockStyle.Fill };
+            m_tabFilter = new TabControl { Name = "tabFilter", Dock = DockStyle.Fill, Visible = false };
             Controls.Add(m_tabFilter);
             Controls.Add(m_cboPlan);
             Controls.Add(new Label { Text = "Plan", Dock = DockStyle.Top, Height = 18 });
@@ -57,6 +57,7 @@ namespace Jalbeno.Kontakt.Addressplan
                     m_tabFilter.TabPages.Add(page);
                     m_filterControls.Add(filterControl);
                 }
+                m_tabFilter.Visible = m_tabFilter.TabPages.Count > 0;
             }
             var planId = ts_DataSetting_C.GetUserSetting(SettingSection, "PlanId", 0);
             Plan = new ts_DataAddressPlan { AddressPlanId = planId };

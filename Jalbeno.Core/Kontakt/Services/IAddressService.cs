@@ -1,9 +1,12 @@
 namespace Jalbeno.Kontakt.Services
 {
     /// <summary>
-    /// Registered by the modules of TS_Contact.Forms; its own members come with the part of the program that holds it.
+    /// Streets and cities of a post code, from the address service; null when it cannot be reached.
     /// </summary>
     public interface IAddressService
     {
+        string[] GetStreets(string postCode);
+
+        string[] GetCities(string postCode);
     }
 }
