@@ -31,7 +31,10 @@ namespace Jalbeno.Core.Settings
 
         public static string DefaultOldSettingsFile => Path.Combine(SettingsFolder, "Settings.json");
 
-        public static string QuickConnectionsSettingsFile => Path.Combine(SettingsFolder, "QuickConnections.json");
+        /// <summary>
+        /// The settings folder is made on first use, as the quick connections are written before the user settings.
+        /// </summary>
+        public static string QuickConnectionsSettingsFile => Path.Combine(Directory.CreateDirectory(SettingsFolder).FullName, "QuickConnections.json");
 
         public string UICulture { get; set; }
 
