@@ -5,13 +5,14 @@ set -uo pipefail
 here=$(cd "$(dirname "$0")/.." && pwd)
 cd "$here"
 need=()
-for p in mono-complete xvfb xauth postgresql; do
+for p in mono-complete xvfb xauth postgresql python3-pyftpdlib python3-openssl openssh-server openssl; do
     dpkg -s "$p" >/dev/null 2>&1 || need+=("$p")
 done
 if [ ${#need[@]} -gt 0 ]; then
     apt-get update -qq >/dev/null && DEBIAN_FRONTEND=noninteractive apt-get install -y -qq "${need[@]}" >/dev/null || { echo "installing ${need[*]} failed"; echo "0 passed, 1 failed"; exit 1; }
 fi
-bash scripts/db.sh jalbeno_test >/dev/null || { echo "database setup failed"; echo "0 passed, 1 failed"; exit 1; }
+export JALBENO_TEST_DATABASE=${JALBENO_TEST_DATABASE:-jalbeno_test}
+bash scripts/db.sh "$JALBENO_TEST_DATABASE" >/dev/null || { echo "database setup failed"; echo "0 passed, 1 failed"; exit 1; }
 if ! dotnet build Jalbeno.sln -nologo -v q 2>&1 | tee /tmp/jalbeno-build.log | grep -E " error |Build succeeded" | sort -u; then :; fi
 grep -q "Build succeeded" /tmp/jalbeno-build.log || { echo "build failed"; echo "0 passed, 1 failed"; exit 1; }
 runner=$(ls ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe)

@@ -88,7 +88,7 @@ namespace Jalbeno.Core.FileTransfer.Ftp
 
 		public void SetRootAsWorkingDirectory()
 		{
-			SetWorkingDirectory(string.Empty);
+			SetWorkingDirectory("/");
 		}
 	}
 }
