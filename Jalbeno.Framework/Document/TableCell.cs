@@ -1,0 +1,38 @@
+using System;
+
+namespace Jalbeno.Framework.Document
+{
+    public class TableCell
+    {
+        private readonly TableElement m_table;
+        private readonly int m_col;
+
+        public TableCell(TableElement table, int col)
+        {
+            m_table = table;
+            m_col = col;
+        }
+
+        public string Text { get; set; }
+
+        public object Value { get; set; }
+
+        public string FormatString { get; set; }
+
+        /// <summary>
+        /// The text, else the value formatted with the cell's or the column's format string.
+        /// </summary>
+        public string DisplayText
+        {
+            get
+            {
+                if (Text != null || Value == null)
+                {
+                    return Text ?? string.Empty;
+                }
+                var format = FormatString ?? m_table.Cols[m_col].FormatString;
+                return Value is IFormattable formattable && !string.IsNullOrEmpty(format) ? formattable.ToString(format, null) : Convert.ToString(Value);
+            }
+        }
+    }
+}

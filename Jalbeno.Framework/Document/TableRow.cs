@@ -1,0 +1,15 @@
+using System.Collections.Generic;
+using System.Linq;
+
+namespace Jalbeno.Framework.Document
+{
+    public class TableRow
+    {
+        public TableRow(TableElement table)
+        {
+            Cells = table.Cols.Select((c, i) => new TableCell(table, i)).ToList();
+        }
+
+        public List<TableCell> Cells { get; }
+    }
+}
