@@ -205,6 +205,25 @@ namespace Jalbeno.Tests
         }
 
         [Fact]
+        public void QualificationFilter_HasAConditionOnlyWhileAQualificationIsChecked()
+        {
+            Start();
+            ts_evt.aktConnection.ExecuteNonQuery("delete from qualification");
+            new ts_DataQualification { Name = "Driving licence", Module = ts_Module.Kontakt }.Save();
+            new ts_DataQualification { Name = "Stage rigging", Module = ts_Module.Dispo }.Save();
+            var control = new QualificationFilterControl();
+            Assert.False(control.HasCondition);
+            control.LoadData();
+            var tree = ((Core.Controls.Filter.ctrlQualificationTreeView)control.Controls[0]).Tree;
+            Assert.Equal(new[] { "Driving licence" }, tree.Nodes.Cast<TreeNode>().Select(n => n.Text));
+            Assert.False(control.HasCondition);
+            tree.Nodes[0].Checked = true;
+            Assert.True(control.HasCondition);
+            control.ResetFilter();
+            Assert.False(control.HasCondition);
+        }
+
+        [Fact]
         public void AddressService_AsksTheServerTheSettingNamesAndGivesNullWhenItIsDown()
         {
             Start();
