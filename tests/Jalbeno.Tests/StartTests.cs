@@ -31,7 +31,7 @@ namespace Jalbeno.Tests
             return Program.GetMethod(method, BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, arguments);
         }
 
-        private class RecordingMessageService : IMessageService
+        internal class RecordingMessageService : IMessageService
         {
             public readonly List<string> Errors = new List<string>();
             public void ShowInformation(string message) { }
