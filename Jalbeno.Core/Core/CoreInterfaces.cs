@@ -23,6 +23,12 @@ namespace Jalbeno.Core
         void ShowError(string message, string caption);
 
         MessageServiceResult AskYesNoQuestion(string question);
+
+        void ShowWarningTopMost(string message);
+
+        MessageServiceResult AskYesNoWarning(string question);
+
+        MessageServiceResult AskYesNoQuestionTopMost(string question, string caption);
     }
 
     public interface IMainWindow

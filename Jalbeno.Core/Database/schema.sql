@@ -48,3 +48,130 @@ CREATE TABLE ts_lastlogin (
 );
 
 INSERT INTO ts_setting (section, key, value) VALUES ('DBSetting', 'MainTitel', NULL), ('DBSetting', 'MainBackColorARGB', '0');
+
+-- The remote daily schedule (005): persons, productions, activities, casts, plans and free days.
+CREATE TABLE ts_ownergroup (
+    ownergroupid serial PRIMARY KEY,
+    name text NOT NULL
+);
+
+CREATE TABLE ts_department (
+    departmentid serial PRIMARY KEY,
+    name text NOT NULL
+);
+
+CREATE TABLE ts_contracttype (
+    contracttypeid serial PRIMARY KEY,
+    name text NOT NULL
+);
+
+CREATE TABLE ts_person (
+    personid serial PRIMARY KEY,
+    lastname text NOT NULL DEFAULT '',
+    firstname text,
+    matchcode text,
+    iscompany boolean NOT NULL DEFAULT false,
+    ownergroupid integer REFERENCES ts_ownergroup (ownergroupid)
+);
+
+CREATE TABLE ts_contract (
+    contractid serial PRIMARY KEY,
+    personid integer NOT NULL REFERENCES ts_person (personid) ON DELETE CASCADE,
+    contracttypeid integer REFERENCES ts_contracttype (contracttypeid),
+    departmentid integer REFERENCES ts_department (departmentid),
+    startdate date NOT NULL,
+    enddate date
+);
+
+CREATE TABLE ts_season (
+    seasonid serial PRIMARY KEY,
+    name text,
+    startdate date,
+    enddate date
+);
+
+CREATE TABLE ts_production (
+    productionid serial PRIMARY KEY,
+    name text NOT NULL,
+    parentproductionid integer REFERENCES ts_production (productionid),
+    issolirehearsal boolean NOT NULL DEFAULT false
+);
+
+-- role 0 is "no role"
+CREATE TABLE ts_role (
+    roleid serial PRIMARY KEY,
+    productionid integer REFERENCES ts_production (productionid),
+    name text NOT NULL DEFAULT ''
+);
+
+INSERT INTO ts_role (roleid, name) VALUES (0, '');
+
+CREATE TABLE ts_activitytype (
+    activitytypeid serial PRIMARY KEY,
+    name text NOT NULL,
+    basecategory integer NOT NULL DEFAULT 0
+);
+
+-- the empty stage new activities start on
+CREATE TABLE ts_location (
+    locationid serial PRIMARY KEY,
+    name text NOT NULL,
+    isemptystage boolean NOT NULL DEFAULT false
+);
+
+INSERT INTO ts_location (name, isemptystage) VALUES ('-', true);
+
+CREATE TABLE ts_activity (
+    activityid serial PRIMARY KEY,
+    activitytypeid integer REFERENCES ts_activitytype (activitytypeid),
+    productionid integer REFERENCES ts_production (productionid),
+    seasonid integer REFERENCES ts_season (seasonid),
+    locationid integer REFERENCES ts_location (locationid),
+    ownergroupid integer REFERENCES ts_ownergroup (ownergroupid),
+    starttime timestamp NOT NULL,
+    endtime timestamp NOT NULL
+);
+
+CREATE TABLE ts_cast (
+    castid serial PRIMARY KEY,
+    activityid integer NOT NULL REFERENCES ts_activity (activityid) ON DELETE CASCADE,
+    personid integer NOT NULL REFERENCES ts_person (personid),
+    roleid integer NOT NULL DEFAULT 0 REFERENCES ts_role (roleid),
+    ypos integer NOT NULL DEFAULT 0,
+    castorderindex integer NOT NULL DEFAULT 0,
+    needstart timestamp,
+    needend timestamp,
+    canceled boolean NOT NULL DEFAULT false
+);
+
+CREATE TABLE ts_basiccast (
+    basiccastid serial PRIMARY KEY,
+    productionid integer REFERENCES ts_production (productionid),
+    seasonid integer REFERENCES ts_season (seasonid),
+    roleid integer NOT NULL DEFAULT 0 REFERENCES ts_role (roleid),
+    personid integer NOT NULL REFERENCES ts_person (personid),
+    groupposition integer NOT NULL DEFAULT 0,
+    ownergroupid integer REFERENCES ts_ownergroup (ownergroupid)
+);
+
+CREATE TABLE ts_castrepertoire (
+    castrepertoireid serial PRIMARY KEY,
+    productionid integer REFERENCES ts_production (productionid),
+    personid integer NOT NULL REFERENCES ts_person (personid),
+    roleid integer NOT NULL REFERENCES ts_role (roleid)
+);
+
+-- kind: the plan (1 = daily schedule); settings as JSON
+CREATE TABLE ts_planlayout (
+    planlayoutid serial PRIMARY KEY,
+    kind integer NOT NULL,
+    name text,
+    settings text
+);
+
+CREATE TABLE ts_absence (
+    absenceid serial PRIMARY KEY,
+    personid integer NOT NULL REFERENCES ts_person (personid) ON DELETE CASCADE,
+    absencedate date NOT NULL,
+    kind text
+);

@@ -32,5 +32,24 @@ namespace Jalbeno.Core.Forms
                 ? MessageServiceResult.Yes
                 : MessageServiceResult.No;
         }
+
+        public void ShowWarningTopMost(string message)
+        {
+            MessageBox.Show(message, Caption, MessageBoxButtons.OK, MessageBoxIcon.Warning, MessageBoxDefaultButton.Button1, MessageBoxOptions.DefaultDesktopOnly);
+        }
+
+        public MessageServiceResult AskYesNoWarning(string question)
+        {
+            return MessageBox.Show(question, Caption, MessageBoxButtons.YesNo, MessageBoxIcon.Warning) == DialogResult.Yes
+                ? MessageServiceResult.Yes
+                : MessageServiceResult.No;
+        }
+
+        public MessageServiceResult AskYesNoQuestionTopMost(string question, string caption)
+        {
+            return MessageBox.Show(question, caption, MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button1, MessageBoxOptions.DefaultDesktopOnly) == DialogResult.Yes
+                ? MessageServiceResult.Yes
+                : MessageServiceResult.No;
+        }
     }
 }

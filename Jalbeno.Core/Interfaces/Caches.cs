@@ -8,12 +8,22 @@ namespace Jalbeno.Core.Interfaces
 
         void PreLoad(ts_Module assignedModules);
 
+        /// <summary>
+        /// The row of that kind of master data with that key; null if there is none.
+        /// </summary>
+        T GetDataByPK<T>(Jalbeno.DataClasses.Global.ts_BasicData data, int pk) where T : ts_DataObject;
+
         void Clear();
     }
 
     public interface IDataCache
     {
         T Get<T>(string key, System.Func<T> load);
+
+        /// <summary>
+        /// The row with that key, read once; null if there is none.
+        /// </summary>
+        TItem GetDataByPK<TCollection, TItem>(int pk) where TItem : ts_DataObject, new();
 
         void Clear();
     }

@@ -39,6 +39,9 @@ namespace Jalbeno.Tests
             public void ShowError(string message) => Errors.Add(message);
             public void ShowError(string message, string caption) => Errors.Add(message);
             public MessageServiceResult AskYesNoQuestion(string question) => MessageServiceResult.No;
+            public void ShowWarningTopMost(string message) { }
+            public MessageServiceResult AskYesNoWarning(string question) => MessageServiceResult.No;
+            public MessageServiceResult AskYesNoQuestionTopMost(string question, string caption) => MessageServiceResult.No;
         }
 
         [Fact]

@@ -1,4 +1,7 @@
 using System.Collections.Concurrent;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
 using Jalbeno.Core.Interfaces;
 
 namespace Jalbeno.DataClasses.Global
@@ -8,6 +11,8 @@ namespace Jalbeno.DataClasses.Global
     /// </summary>
     public class BasicCache : IBasicCache
     {
+        private readonly ConcurrentDictionary<ts_BasicData, IList<ts_DataObject>> m_data = new ConcurrentDictionary<ts_BasicData, IList<ts_DataObject>>();
+
         public ts_Module AssignedModules { get; private set; }
 
         public void PreLoad(ts_Module assignedModules)
@@ -15,9 +20,26 @@ namespace Jalbeno.DataClasses.Global
             AssignedModules = assignedModules;
         }
 
+        public T GetDataByPK<T>(ts_BasicData data, int pk) where T : ts_DataObject
+        {
+            return m_data.GetOrAdd(data, Load).OfType<T>().FirstOrDefault(item => Equals(ts_DataIdentity.KeyOf(item), pk));
+        }
+
+        private static IList<ts_DataObject> Load(ts_BasicData data)
+        {
+            switch (data)
+            {
+                case ts_BasicData.DailySchedule:
+                    return ts_DataObject.Load<Plan.ts_DataDailySchedule>(ts_evt.aktConnection, "kind = @p0", (int)data).ToList<ts_DataObject>();
+                default:
+                    throw new System.ArgumentOutOfRangeException(nameof(data));
+            }
+        }
+
         public void Clear()
         {
             AssignedModules = ts_Module.None;
+            m_data.Clear();
         }
     }
 
@@ -31,6 +53,18 @@ namespace Jalbeno.DataClasses.Global
         public T Get<T>(string key, System.Func<T> load)
         {
             return (T)m_items.GetOrAdd(key, k => load());
+        }
+
+        public TItem GetDataByPK<TCollection, TItem>(int pk) where TItem : ts_DataObject, new()
+        {
+            var key = ts_DataIdentity.CacheKey(typeof(TItem), pk);
+            if (m_items.TryGetValue(key, out var item))
+            {
+                return (TItem)item;
+            }
+            var table = typeof(TItem).GetCustomAttribute<TableAttribute>();
+            var loaded = ts_DataObject.Load<TItem>(ts_evt.aktConnection, table.Key + " = @p0", pk).FirstOrDefault();
+            return loaded == null ? null : (TItem)m_items.GetOrAdd(key, loaded);
         }
 
         public void Clear()

@@ -1,0 +1,34 @@
+using System;
+using System.Windows.Forms;
+using Jalbeno.Core.Interfaces;
+using Jalbeno.Core.Properties;
+using Jalbeno.DataClasses.Dispo;
+using Jalbeno.Framework;
+
+namespace Jalbeno.Dispo.Forms.Activities
+{
+    public class ActivityViewService : IActivityViewService
+    {
+        public OperationResult ShowActivityDetailsDialog(ts_DataActivity activity, bool topMost)
+        {
+            using (var dialog = new ActivityDetailsDialog(activity) { TopMost = topMost })
+            {
+                return dialog.ShowDialog() == DialogResult.OK ? OperationResult.Succeeded() : OperationResult.Canceled();
+            }
+        }
+
+        public OperationResult DeleteActivity(ts_DataActivity activity)
+        {
+            try
+            {
+                // the casts go with the activity (on delete cascade)
+                activity.Delete();
+                return OperationResult.Succeeded();
+            }
+            catch (Exception exception)
+            {
+                return OperationResult.Failed(string.Format(Resources.ActivityViewService_DeleteActivity_Failed, exception.Message));
+            }
+        }
+    }
+}

@@ -1,0 +1,127 @@
+using System;
+using System.Collections.Generic;
+using Jalbeno.DataClasses;
+using Jalbeno.DataClasses.Dispo;
+using Jalbeno.DataClasses.Personal;
+using Jalbeno.DataClasses.Plan;
+using Jalbeno.Framework;
+using Jalbeno.Framework.Tools;
+
+namespace Jalbeno.Core.Interfaces
+{
+    public interface ICastService
+    {
+        /// <summary>
+        /// Casts the person in the role on the activity, needed from start to end (null: the activity's own times).
+        /// </summary>
+        OperationResult SetCast(ts_DataActivity activity, ts_DataRole role, ts_DataPerson person, int yPos, DateTime? start, DateTime? end);
+
+        /// <summary>
+        /// Deletes the casts and marks them deleted; returns what kept one from being deleted.
+        /// </summary>
+        IList<ICheckObjects> DeleteCast(IEnumerable<ts_DataCast> casts);
+    }
+
+    public interface ICastViewService
+    {
+        OperationResult<IEnumerable<CastInfo>> ShowCastDialog(IEnumerable<ts_DataBasicCast> basicCasts, ts_DataActivity activity, Zeitraum period, bool multiSelect);
+
+        OperationResult<IEnumerable<CastInfo>> ShowCastDialog(IEnumerable<CastInfo> castInfos, string caption, bool multiSelect);
+
+        /// <summary>
+        /// Lets the user pick the casts to delete; null when canceled.
+        /// </summary>
+        IEnumerable<ts_DataCast> ShowDeleteCastDialog(IEnumerable<ts_DataCast> casts, string caption);
+
+        void ShowDeleteCastMessages(IList<ICheckObjects> checkObjects);
+
+        OperationResult<ts_DataRole> ShowRoleSelector(IEnumerable<ts_DataRole> roles);
+    }
+
+    public interface IContactService
+    {
+        /// <summary>
+        /// The persons whose match code or last name begins with the text, ignoring case.
+        /// </summary>
+        IEnumerable<ts_DataPerson> GetContactByMatchCode(string matchCode);
+    }
+
+    public interface IContactViewService
+    {
+        /// <summary>
+        /// Lets the user pick one of the persons; null when canceled.
+        /// </summary>
+        ts_DataPerson ShowContactSelector(IEnumerable<ts_DataPerson> persons);
+    }
+
+    public interface IActivityService
+    {
+        ts_DataActivity GetActivity(int activityId);
+
+        /// <summary>
+        /// A new, unsaved activity at the start on the location.
+        /// </summary>
+        ts_DataActivity GetNewActivity(DateTime start, ts_DataLocation location);
+    }
+
+    public interface IActivityViewService
+    {
+        /// <summary>
+        /// Shows the activity's details; OK saves it.
+        /// </summary>
+        OperationResult ShowActivityDetailsDialog(ts_DataActivity activity, bool topMost);
+
+        /// <summary>
+        /// Deletes the activity with its casts.
+        /// </summary>
+        OperationResult DeleteActivity(ts_DataActivity activity);
+    }
+
+    public interface IDailyScheduleService
+    {
+        /// <summary>
+        /// The lines of the daily schedule for the configured days, one line per activity.
+        /// </summary>
+        string CreateDocument(ts_DataActivity activity, DailySchedulePlanConfiguration configuration);
+    }
+
+    public interface IAbsencePlaningViewService
+    {
+        /// <summary>
+        /// Gives free days on the date to the persons who are not cast that day and whom the user confirms; returns
+        /// their names.
+        /// </summary>
+        string CalculateAbsenceModelsForDate(DateTime date, ts_DataPerson[] persons, bool onlyNewAbsences);
+
+        /// <summary>
+        /// The absence planning settings of a daily schedule; null if it has none.
+        /// </summary>
+        DailyScheduleAbsencePlaningSettings GetDailyScheduleSettings(int planId);
+    }
+
+    public class DailyScheduleAbsencePlaningSettings
+    {
+        public List<string> DepartmentNames { get; set; }
+
+        public List<string> ContractTypeNames { get; set; }
+
+        /// <summary>
+        /// Leaves persons who already have an absence that day as they are; otherwise their free days are given anew.
+        /// </summary>
+        public bool OnlyNewAbsences { get; set; }
+    }
+}
+
+namespace Jalbeno.Contract
+{
+    /// <summary>
+    /// Contracts of persons.
+    /// </summary>
+    public interface IContractService
+    {
+    }
+
+    public class ContractService : IContractService
+    {
+    }
+}

@@ -1,0 +1,54 @@
+namespace Jalbeno.Framework
+{
+    /// <summary>
+    /// The outcome of an operation: succeeded, failed with a message, or canceled by the user.
+    /// </summary>
+    public class OperationResult
+    {
+        public bool Success { get; protected set; }
+
+        public bool CanceledByUser { get; protected set; }
+
+        public string Message { get; protected set; }
+
+        public static OperationResult Succeeded()
+        {
+            return new OperationResult { Success = true };
+        }
+
+        public static OperationResult<T> Succeeded<T>(T value)
+        {
+            return new OperationResult<T>(value) { Success = true };
+        }
+
+        public static OperationResult Failed(string message)
+        {
+            return new OperationResult { Message = message };
+        }
+
+        public static OperationResult<T> Failed<T>(string message)
+        {
+            return new OperationResult<T>(default(T)) { Message = message };
+        }
+
+        public static OperationResult Canceled()
+        {
+            return new OperationResult { CanceledByUser = true };
+        }
+
+        public static OperationResult<T> Canceled<T>()
+        {
+            return new OperationResult<T>(default(T)) { CanceledByUser = true };
+        }
+    }
+
+    public class OperationResult<T> : OperationResult
+    {
+        public OperationResult(T value)
+        {
+            ReturnValue = value;
+        }
+
+        public T ReturnValue { get; }
+    }
+}

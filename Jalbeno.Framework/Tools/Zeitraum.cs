@@ -1,0 +1,76 @@
+using System;
+using System.Text.RegularExpressions;
+
+namespace Jalbeno.Framework.Tools
+{
+    /// <summary>
+    /// A period from a start to an end.
+    /// </summary>
+    public class Zeitraum
+    {
+        public Zeitraum(DateTime start, DateTime end)
+        {
+            Start = start;
+            End = end;
+        }
+
+        /// <summary>
+        /// The whole day.
+        /// </summary>
+        public Zeitraum(DateTime day)
+            : this(day.Date, day.Date.AddDays(1).AddTicks(-1))
+        {
+        }
+
+        public DateTime Start { get; }
+
+        public DateTime End { get; }
+
+        /// <summary>
+        /// The number of calendar days the period touches.
+        /// </summary>
+        public int NumDays => (End.Date - Start.Date).Days + 1;
+
+        public override string ToString() => Start.ToString("g") + " - " + End.ToString("g");
+    }
+
+    public static class ts_DateTime
+    {
+        private static readonly Regex TimeRange = new Regex(@"(?<start>\d{1,2}[:.]\d{2})?\s*-\s*(?<end>\d{1,2}[:.]\d{2})|(?<start>\d{1,2}[:.]\d{2})");
+
+        /// <summary>
+        /// The day the program works on; times read from text fall on it.
+        /// </summary>
+        public static DateTime BaseDate { get; set; } = DateTime.Today;
+
+        /// <summary>
+        /// The period the program works in: one year from the base date.
+        /// </summary>
+        public static Zeitraum BaseDatePeriod => new Zeitraum(BaseDate, BaseDate.AddYears(1).AddTicks(-1));
+
+        /// <summary>
+        /// Reads the last time range ("10:00-12:00", "10:00", "-12:00") from a text, as times on the base date; a
+        /// part that is not given is null.
+        /// </summary>
+        public static OperationResult<Tuple<DateTime?, DateTime?>> GetLastStartAndEnd(string text)
+        {
+            var matches = TimeRange.Matches(text ?? string.Empty);
+            if (matches.Count == 0)
+            {
+                return OperationResult.Succeeded(Tuple.Create<DateTime?, DateTime?>(null, null));
+            }
+            var last = matches[matches.Count - 1];
+            return OperationResult.Succeeded(Tuple.Create(ToTime(last.Groups["start"]), ToTime(last.Groups["end"])));
+        }
+
+        private static DateTime? ToTime(Group group)
+        {
+            if (!group.Success)
+            {
+                return null;
+            }
+            var parts = group.Value.Split(':', '.');
+            return BaseDate.Date.AddHours(int.Parse(parts[0])).AddMinutes(int.Parse(parts[1]));
+        }
+    }
+}
