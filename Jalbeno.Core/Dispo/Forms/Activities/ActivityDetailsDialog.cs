@@ -28,7 +28,7 @@ namespace Jalbeno.Dispo.Forms.Activities
             Text = Resources.ActivityDetailsDialog_Caption + " " + activity;
             StartPosition = FormStartPosition.CenterScreen;
             ClientSize = new System.Drawing.Size(380, 220);
-            var table = new TableLayoutPanel { Dock = DockStyle.Fill, ColumnCount = 2 };
+            var table = new TableLayoutPanel { Dock = DockStyle.Top, AutoSize = true, ColumnCount = 2 };
             AddRow(table, Resources.ActivityDetailsDialog_Type, cbType);
             AddRow(table, Resources.ActivityDetailsDialog_Production, cbProduction);
             AddRow(table, Resources.ActivityDetailsDialog_Location, cbLocation);
@@ -57,8 +57,9 @@ namespace Jalbeno.Dispo.Forms.Activities
         private static void AddRow(TableLayoutPanel table, string label, Control control)
         {
             control.Dock = DockStyle.Fill;
-            table.Controls.Add(new Label { Text = label, AutoSize = true, Anchor = AnchorStyles.Left });
-            table.Controls.Add(control);
+            table.Controls.Add(new Label { Text = label, AutoSize = true, Anchor = AnchorStyles.Left }, 0, table.RowCount);
+            table.Controls.Add(control, 1, table.RowCount);
+            table.RowCount++;
         }
 
         /// <summary>
