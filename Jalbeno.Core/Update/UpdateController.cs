@@ -54,7 +54,8 @@ namespace Jalbeno.Update.Core
 
         /// <summary>
         /// Asks the service for its version; for a newer one, the local files that the service does not verify are
-        /// downloaded, verified in their downloaded form and then put in place of the old ones.
+        /// downloaded (those it does not have are left), verified in their downloaded form and then put in place of the
+        /// old ones.
         /// </summary>
         public void DoUpdate()
         {
@@ -106,13 +107,25 @@ namespace Jalbeno.Update.Core
                 {
                     var target = Path.Combine(downloadFolder, fileName);
                     Directory.CreateDirectory(Path.GetDirectoryName(target));
-                    using (var response = service.GetUpdateFile(new GetUpdateFileRequest { FileName = fileName }))
-                    using (var file = File.Create(target))
+                    try
                     {
-                        response.FileByteStream.CopyTo(file);
+                        using (var response = service.GetUpdateFile(new GetUpdateFileRequest { FileName = fileName }))
+                        using (var file = File.Create(target))
+                        {
+                            response.FileByteStream.CopyTo(file);
+                        }
+                    }
+                    catch (FaultException<FileNotFoundException>)
+                    {
+                        // a file of this installation only (settings, logs), not one of the update
+                        continue;
                     }
                     downloaded.Add(new VerifyUpdateFileInfo { FileName = fileName, Sha256Hash = Hash(target) });
                     Log("{0} geladen.", fileName);
+                }
+                if (downloaded.Count == 0)
+                {
+                    return;
                 }
 
                 var verification = service.VerifyUpdateFiles(new VerifyUpdateFilesRequest { UpdateFiles = downloaded });
@@ -124,7 +137,7 @@ namespace Jalbeno.Update.Core
 
                 // The old file is removed before the new one is moved in, so a running program keeps the file it has
                 // open and uses the new one from its next start.
-                foreach (var fileName in changed)
+                foreach (var fileName in downloaded.Select(f => f.FileName))
                 {
                     var target = Path.Combine(folder, fileName);
                     File.Delete(target);

@@ -41,6 +41,7 @@ namespace Jalbeno.Tests
             File.WriteAllText(Path.Combine(app, "TS_Remote.dll"), "same");
             File.WriteAllText(Path.Combine(server, "de", "Jalbeno.resources.dll"), "new");
             File.WriteAllText(Path.Combine(app, "de", "Jalbeno.resources.dll"), "old");
+            File.WriteAllText(Path.Combine(app, "ApplicationConfig.json"), "{}");
             var unchanged = File.GetLastWriteTimeUtc(Path.Combine(app, "TS_Remote.dll"));
 
             var url = FreeUrl();
@@ -55,6 +56,7 @@ namespace Jalbeno.Tests
             }
             Assert.Equal("new", File.ReadAllText(Path.Combine(app, "de", "Jalbeno.resources.dll")));
             Assert.Equal(unchanged, File.GetLastWriteTimeUtc(Path.Combine(app, "TS_Remote.dll")));
+            Assert.Equal("{}", File.ReadAllText(Path.Combine(app, "ApplicationConfig.json")));
         }
 
         [Fact]
