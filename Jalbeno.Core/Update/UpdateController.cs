@@ -5,6 +5,7 @@ using System.Linq;
 using System.Reflection;
 using System.Security.Cryptography;
 using System.ServiceModel;
+using System.Threading.Tasks;
 using Common.Logging;
 using Jalbeno.WCF.UpdateService.Contracts.DataContracts;
 using Jalbeno.WCF.UpdateService.Contracts.MessageContracts;
@@ -65,7 +66,9 @@ namespace Jalbeno.Update.Core
                 var service = factory.CreateChannel();
                 try
                 {
-                    DoUpdate(service);
+                    // Mono's WCF client hands replies to the caller's synchronization context, which on the waiting UI
+                    // thread of the start never runs them; so the calls are made on a pool thread.
+                    Task.Run(() => DoUpdate(service)).GetAwaiter().GetResult();
                 }
                 finally
                 {

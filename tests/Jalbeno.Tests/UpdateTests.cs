@@ -2,6 +2,8 @@ using System.IO;
 using System.Net;
 using System.Net.Sockets;
 using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
 using Jalbeno.Core.Configuration;
 using Jalbeno.Stubs.UpdateServer;
 using Jalbeno.Update.Core;
@@ -50,10 +52,14 @@ namespace Jalbeno.Tests
                 Update(url, app);
                 Assert.Equal("old", File.ReadAllText(Path.Combine(app, "de", "Jalbeno.resources.dll")));
             }
+            // as at the start, on a thread with the windows' synchronization context
+            var context = SynchronizationContext.Current;
+            SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
             using (FolderUpdateService.Start(server, "999.0", url))
             {
                 Update(url, app);
             }
+            SynchronizationContext.SetSynchronizationContext(context);
             Assert.Equal("new", File.ReadAllText(Path.Combine(app, "de", "Jalbeno.resources.dll")));
             Assert.Equal(unchanged, File.GetLastWriteTimeUtc(Path.Combine(app, "TS_Remote.dll")));
             Assert.Equal("{}", File.ReadAllText(Path.Combine(app, "ApplicationConfig.json")));
