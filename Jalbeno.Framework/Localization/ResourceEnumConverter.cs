@@ -1,12 +1,13 @@
 using System;
 using System.ComponentModel;
 using System.Globalization;
+using System.Linq;
 using System.Resources;
 
 namespace Jalbeno.Framework.Localization
 {
     /// <summary>
-    /// Shows enum values by the resource "EnumType_Value", else by their name.
+    /// Shows enum values with the text of the resource key "EnumType_Value", and reads such a text back.
     /// </summary>
     public class ResourceEnumConverter : EnumConverter
     {
@@ -22,9 +23,27 @@ namespace Jalbeno.Framework.Localization
         {
             if (destinationType == typeof(string) && value != null && value.GetType() == EnumType)
             {
-                return m_resourceManager.GetString(EnumType.Name + "_" + value, culture) ?? value.ToString();
+                return GetText(value, culture);
             }
             return base.ConvertTo(context, culture, value, destinationType);
+        }
+
+        public override object ConvertFrom(ITypeDescriptorContext context, CultureInfo culture, object value)
+        {
+            if (value is string text)
+            {
+                var match = Enum.GetValues(EnumType).Cast<object>().FirstOrDefault(v => GetText(v, culture) == text);
+                if (match != null)
+                {
+                    return match;
+                }
+            }
+            return base.ConvertFrom(context, culture, value);
+        }
+
+        private string GetText(object value, CultureInfo culture)
+        {
+            return m_resourceManager.GetString(EnumType.Name + "_" + value, culture) ?? value.ToString();
         }
     }
 }

@@ -35,7 +35,7 @@ namespace Jalbeno.Kontakt.Addressplan
                 {
                     row.Cells[c].Value = properties[c]?.GetValue(persons[i]);
                 }
-                ProgressChanged?.Invoke(this, new StatusChangedEventArgs((i + 1) * 100 / persons.Count, persons[i].Name));
+                ProgressChanged?.Invoke(this, new StatusChangedEventArgs((i + 1) * 100 / persons.Count, persons[i].ToString()));
             }
             document.Elements.Add(table);
             return document;

@@ -1,3 +1,4 @@
+using Jalbeno.Kontakt.Commands;
 using Jalbeno.Core.Forms;
 
 namespace Jalbeno.Kontakt.Forms.Controls
