@@ -36,7 +36,7 @@ namespace Jalbeno.Budget
             moduleRegistry.RegisterAction(new OutputActionConfiguration());
             // ImplementingType is a type name with an assembly, resolved at runtime, so a renamed
             // form class breaks it only when the view is opened.
-            ICommandRegistrar registerView = moduleRegistry.RegisterView(new ViewConfiguration
+            IViewRegistrar registerView = moduleRegistry.RegisterView(new ViewConfiguration
             {
                 Id = "jalbeno.Budget.BudgetManagementView",
                 ImplementingType = "Jalbeno.Budget.Forms.BudgetManagementView, DrateZa"

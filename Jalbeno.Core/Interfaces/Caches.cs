@@ -9,11 +9,17 @@ namespace Jalbeno.Core.Interfaces
         void PreLoad(ts_Module assignedModules);
 
         void Clear();
+
+        System.Collections.Generic.IDictionary<System.DateTime, Jalbeno.DataClasses.Plan.ts_DataHoliday> Holidays { get; }
+
+        Jalbeno.DataClasses.Dispo.CalendarDay GetCalenderDay(System.DateTime date);
     }
 
     public interface IDataCache
     {
         T Get<T>(string key, System.Func<T> load);
+
+        T GetDataNew<TC, T>() where T : new();
 
         void Clear();
     }

@@ -24,6 +24,7 @@ namespace Jalbeno.Core.Interfaces
     /// </summary>
     public interface ITaxService
     {
+        float GetTaxValue(Jalbeno.DataClasses.Global.ts_DataTaxes.TaxType taxType, System.DateTime date);
     }
 
     /// <summary>

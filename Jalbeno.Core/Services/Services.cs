@@ -59,6 +59,14 @@ namespace Jalbeno.Core.Services
 
     public class TaxService : ITaxService
     {
+        /// <summary>
+        /// The rate in percent of the tax valid on the date, 0 when none is.
+        /// </summary>
+        public float GetTaxValue(Jalbeno.DataClasses.Global.ts_DataTaxes.TaxType taxType, DateTime date)
+        {
+            var tax = Jalbeno.DataClasses.ts_DataObject.Load<Jalbeno.DataClasses.Global.ts_DataTaxes>(null, "salestaxtype = @p0 and validfrom <= @p1 and validto >= @p1", (int)taxType, date).FirstOrDefault();
+            return tax == null ? 0f : (float)tax.SalesTaxValue;
+        }
     }
 
     public class AbsenteeismService : IAbsenteeismService

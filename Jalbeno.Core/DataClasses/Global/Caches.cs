@@ -18,6 +18,23 @@ namespace Jalbeno.DataClasses.Global
         public void Clear()
         {
             AssignedModules = ts_Module.None;
+            m_holidays = null;
+        }
+
+        private System.Collections.Generic.IDictionary<System.DateTime, Plan.ts_DataHoliday> m_holidays;
+
+        /// <summary>
+        /// The public holidays by date, read on first use.
+        /// </summary>
+        public System.Collections.Generic.IDictionary<System.DateTime, Plan.ts_DataHoliday> Holidays =>
+            m_holidays ?? (m_holidays = System.Linq.Enumerable.ToDictionary(ts_DataObject.Load<Plan.ts_DataHoliday>(null), h => h.Date.Date));
+
+        /// <summary>
+        /// The calendar day of the date with its calendar row, if there is one.
+        /// </summary>
+        public Dispo.CalendarDay GetCalenderDay(System.DateTime date)
+        {
+            return new Dispo.CalendarDay(date.Date, System.Linq.Enumerable.FirstOrDefault(ts_DataObject.Load<Dispo.ts_DataCalendar>(null, "day = @p0", date.Date)));
         }
     }
 
@@ -31,6 +48,14 @@ namespace Jalbeno.DataClasses.Global
         public T Get<T>(string key, System.Func<T> load)
         {
             return (T)m_items.GetOrAdd(key, k => load());
+        }
+
+        /// <summary>
+        /// A new, not yet saved item of the cached collection TC.
+        /// </summary>
+        public T GetDataNew<TC, T>() where T : new()
+        {
+            return new T();
         }
 
         public void Clear()

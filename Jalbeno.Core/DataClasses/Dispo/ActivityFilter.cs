@@ -1,0 +1,43 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Jalbeno.Framework.Tools;
+
+namespace Jalbeno.DataClasses.Dispo
+{
+    /// <summary>
+    /// Which activities ts_DataActivity_C loads: the period, and optionally stages, productions and base categories.
+    /// </summary>
+    public class ActivityFilter
+    {
+        [Flags]
+        public enum PreLoading
+        {
+            None = 0,
+            Production = 1,
+            ActivityDetails = 2,
+            Subscriptions = 4,
+            EventCosts = 8,
+            ProductionFields = 16
+        }
+
+        public ActivityFilter()
+        {
+        }
+
+        public ActivityFilter(Zeitraum period)
+        {
+            Period = period;
+        }
+
+        public Zeitraum Period { get; set; }
+
+        public IEnumerable<ts_DataLocation> Stages { get; set; }
+
+        public IEnumerable<ts_DataProduction> Productions { get; set; }
+
+        public ts_DataActivityType_C.ts_BaseCategorys BaseCategories { get; set; }
+
+        public PreLoading Preload { get; set; }
+    }
+}

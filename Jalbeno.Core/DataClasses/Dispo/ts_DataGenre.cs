@@ -1,0 +1,19 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace Jalbeno.DataClasses.Dispo
+{
+    [Table("ts_genre", "genreid")]
+    public class ts_DataGenre : ts_DataObject
+    {
+        public int GenreId { get; set; }
+        public string Name { get; set; }
+
+        public override bool Equals(object obj) => obj is ts_DataGenre other && other.GenreId == GenreId;
+
+        public override int GetHashCode() => GenreId;
+
+        public override string ToString() => Name;
+    }
+}

@@ -1,0 +1,28 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace Jalbeno.DataClasses.Dispo
+{
+    /// <summary>
+    /// A role of a production.
+    /// </summary>
+    [Table("ts_role", "roleid")]
+    public class ts_DataRole : ts_DataObject
+    {
+        public int RoleId { get; set; }
+        public int? ProductionId { get; set; }
+        public int? RoleTypeId { get; set; }
+        public string Name { get; set; }
+        public string ShortName { get; set; }
+
+        public ts_DataProduction Production { get; set; }
+        public ts_DataRoleType RoleType { get; set; }
+
+        public override bool Equals(object obj) => obj is ts_DataRole other && other.RoleId == RoleId;
+
+        public override int GetHashCode() => RoleId;
+
+        public override string ToString() => ShortName ?? Name;
+    }
+}

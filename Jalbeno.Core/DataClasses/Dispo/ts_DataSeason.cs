@@ -1,0 +1,30 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Jalbeno.Framework.Tools;
+
+namespace Jalbeno.DataClasses.Dispo
+{
+    [Table("ts_season", "seasonid")]
+    public class ts_DataSeason : ts_DataObject
+    {
+        public int SeasonId { get; set; }
+        public string Name { get; set; }
+        public DateTime StartDate { get; set; }
+        public DateTime EndDate { get; set; }
+
+        public Zeitraum Period => new Zeitraum(StartDate, EndDate);
+
+        /// <summary>
+        /// Income maxima of a price category on a seating plan in this season.
+        /// </summary>
+        public Dictionary<Tuple<ts_DataSeatingPlan, ts_DataPriceCategory>, ts_DataPriceCategory> SeasonSeatingPlanPriceCategories { get; } =
+            new Dictionary<Tuple<ts_DataSeatingPlan, ts_DataPriceCategory>, ts_DataPriceCategory>();
+
+        public override bool Equals(object obj) => obj is ts_DataSeason other && other.SeasonId == SeasonId;
+
+        public override int GetHashCode() => SeasonId;
+
+        public override string ToString() => Name;
+    }
+}

@@ -1,0 +1,35 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace Jalbeno.Framework.Extensions
+{
+    public static class EnumerableExtensions
+    {
+        /// <summary>
+        /// The texts of the items joined with the separator; empty texts are left out.
+        /// </summary>
+        public static string JoinToString<T>(this IEnumerable<T> items, string separator, Func<T, string> text, JoinToStringOptions options = JoinToStringOptions.None)
+        {
+            var texts = items.Select(text).Where(t => !string.IsNullOrEmpty(t));
+            if (options == JoinToStringOptions.Distinct)
+            {
+                texts = texts.Distinct();
+            }
+            return string.Join(separator, texts);
+        }
+
+        /// <summary>
+        /// Whether the value equals one of the others.
+        /// </summary>
+        public static bool EqualsAny<T>(this T value, IEnumerable<T> others)
+        {
+            return others.Contains(value);
+        }
+
+        public static bool EqualsAny<T>(this T value, params T[] others)
+        {
+            return others.Contains(value);
+        }
+    }
+}

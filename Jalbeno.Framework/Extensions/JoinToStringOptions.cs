@@ -1,0 +1,8 @@
+namespace Jalbeno.Framework.Extensions
+{
+    public enum JoinToStringOptions
+    {
+        None,
+        Distinct
+    }
+}

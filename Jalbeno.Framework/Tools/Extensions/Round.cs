@@ -1,0 +1,9 @@
+namespace Jalbeno.Framework.Tools.Extensions
+{
+    public enum Round
+    {
+        Nearest,
+        Up,
+        Down
+    }
+}
