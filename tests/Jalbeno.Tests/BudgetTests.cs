@@ -75,17 +75,9 @@ namespace Jalbeno.Tests
             BehindLicence.Start();
             ts_evt.InitializeModules(new[] { JalbenoProduct.Framework, JalbenoProduct.Disposition });
             var manager = Dependency.Resolve<IModuleManager>();
-            Assert.Contains(manager.KnownModules, m => m.ModuleName == nameof(BudgetManagementModule));
-            if (manager.KnownModules.Any(m => m.ModuleName == "DispositionModule"))
-            {
-                var action = Dependency.Resolve<IActionService>().GetChildren("mainmenu.management").Single(a => a.Id == "mainmenu.management.ShowBudgetManagementView");
-                Assert.Equal("Budget management", Dependency.Resolve<IResourceService>().GetString(action.LabelId));
-            }
-            else
-            {
-                // The module it depends on is another part's: without it the module is recorded as failed.
-                Assert.True(manager.FailedModules.ContainsKey(nameof(BudgetManagementModule)));
-            }
+            Assert.Equal(ModuleState.Initialized, manager.KnownModules.Single(m => m.ModuleName == nameof(BudgetManagementModule)).State);
+            var action = Dependency.Resolve<IActionService>().GetChildren("mainmenu.management").Single(a => a.Id == "mainmenu.management.ShowBudgetManagementView");
+            Assert.Equal("Budget management", Dependency.Resolve<IResourceService>().GetString(action.LabelId));
         }
 
         [Fact]
