@@ -7,7 +7,7 @@ namespace Jalbeno.Framework.Document
     /// <summary>
     /// A table of cols columns; rows are given at the start or added with AddRow.
     /// </summary>
-    public class TableElement : DocumentElement
+    public partial class TableElement : DocumentElement
     {
         public TableElement(TsDocument document, int cols, int rows = 0)
             : base(document)
@@ -44,7 +44,7 @@ namespace Jalbeno.Framework.Document
         public string FormatString { get; set; }
     }
 
-    public class TableRow
+    public partial class TableRow
     {
         private readonly TableElement m_table;
 
@@ -57,7 +57,7 @@ namespace Jalbeno.Framework.Document
         public List<TableCell> Cells { get; }
     }
 
-    public class TableCell
+    public partial class TableCell
     {
         private readonly TableElement m_table;
         private readonly int m_col;

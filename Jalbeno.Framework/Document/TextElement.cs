@@ -3,7 +3,7 @@ namespace Jalbeno.Framework.Document
     /// <summary>
     /// A paragraph of text.
     /// </summary>
-    public class TextElement : DocumentElement
+    public partial class TextElement : DocumentElement
     {
         public TextElement(TsDocument document, string text = null)
             : base(document)

@@ -5,7 +5,7 @@ namespace Jalbeno.Framework.Document
     /// <summary>
     /// A document built by a report: its elements in order, written out by the document output.
     /// </summary>
-    public class TsDocument
+    public partial class TsDocument
     {
         public List<DocumentElement> Elements { get; } = new List<DocumentElement>();
 

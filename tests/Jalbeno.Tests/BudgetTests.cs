@@ -12,6 +12,7 @@ using Jalbeno.Core.Services;
 using Jalbeno.DataClasses;
 using Jalbeno.DataClasses.Dispo;
 using Jalbeno.DataClasses.Global;
+using Jalbeno.DataClasses.Perso;
 using Jalbeno.DataClasses.Personal;
 using Jalbeno.DataClasses.Plan;
 using Jalbeno.DataClasses.Security;
@@ -173,24 +174,20 @@ namespace Jalbeno.Tests
 
             var actor = new ts_DataRole { RoleType = new ts_DataRoleType { MainTypeCategoryArea = ts_DataRoleType.RoleTypeCategoryGroups.Schauspiel } };
             var director = new ts_DataRole { RoleType = new ts_DataRoleType { MainTypeCategoryArea = ts_DataRoleType.RoleTypeCategoryGroups.Regie } };
-            FeeCastItems Fee(ts_DataRole role, MaturityCostType type, double fee, double social)
-            {
-                var item = new FeeCastItems { Role = role, CostType = type };
-                item.Values[FeeValuePart.FeeValue] = fee;
-                item.Values[FeeValuePart.SemDirectOeffly] = social;
-                return item;
-            }
-            var uncast = new NotCastedFeeItem { Role = actor, CostType = MaturityCostType.Acter };
-            uncast.Values[FeeValuePart.FeeValue] = 1000;
-            row.CastFees = new List<IFeeSelector> { Fee(actor, MaturityCostType.Acter, 500, 50), Fee(director, MaturityCostType.Leading, 300, 30), Fee(null, MaturityCostType.Ensemble, 70, 0), uncast };
+            var contract = new ts_DataContract { ContractType = new ts_DataContractType { Dues = 10 } };
+            FeeCastItems Fee(ts_DataRole role, MaturityCostType type, double fee) =>
+                new FeeCastItems(contract, role, new Zeitraum(activity.Start, activity.End), fee, new List<ts_DataCast>(), new ts_DataTimeAccount { Formula = 4020, MaturityCostType = type });
+            var uncast = new NotCastedFeeItem(actor) { CostType = MaturityCostType.Acter, Fee = 1000 };
+            row.CastFees = new List<IFeeSelector> { Fee(actor, MaturityCostType.Acter, 500), Fee(director, MaturityCostType.Leading, 300), Fee(null, MaturityCostType.Ensemble, 70), uncast };
 
             // Only cast fees of the acting roles count (the ensemble fee without a role passes the role filter but not its cost type).
             Assert.Equal(500, row.GuestActerFee);
             Assert.Equal(300, row.GuestLeadingFee);
             Assert.Equal(70, row.EnsembleBonusFee);
             Assert.Equal(1000d, row.GetFee(FeeOutput.NonCastRoles, 0, new List<MaturityCostType>()));
-            Assert.Equal(80, row.SocialCosts);
-            Assert.Equal(500 + 300 + 70 + 80, row.TotalFees);
+            // Dues of 10 % on the cast fees.
+            Assert.Equal(87, row.SocialCosts, 6);
+            Assert.Equal(500 + 300 + 70 + 87, row.TotalFees, 6);
         }
     }
 }

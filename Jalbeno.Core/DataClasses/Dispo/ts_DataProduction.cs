@@ -18,6 +18,7 @@ namespace Jalbeno.DataClasses.Dispo
         public ts_DataWorkVersion WorkVersion { get; set; }
         public List<ts_DataProductionCosts> Costs { get; set; } = new List<ts_DataProductionCosts>();
         public List<ts_DataSeason> Seasons { get; set; } = new List<ts_DataSeason>();
+        public List<ts_DataRole> Roles { get; set; } = new List<ts_DataRole>();
 
         public override bool Equals(object obj) => obj is ts_DataProduction other && other.ProductionId == ProductionId;
 

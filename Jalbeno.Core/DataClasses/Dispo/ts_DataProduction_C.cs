@@ -14,6 +14,17 @@ namespace Jalbeno.DataClasses.Dispo
         }
 
         /// <summary>
+        /// The productions with an activity in the filter's season.
+        /// </summary>
+        public ts_DataProduction_C(TsDBA db, ProductionFilter filter)
+            : this(db)
+        {
+            var ids = new HashSet<int>(ts_DataObject.Load<ts_DataActivity>(db, "start >= @p0 and start <= @p1", filter.Season.StartDate, filter.Season.EndDate)
+                                                  .Where(a => a.ProductionId.HasValue).Select(a => a.ProductionId.Value));
+            AddRange(ts_DataObject.Load<ts_DataProduction>(db).Where(p => ids.Contains(p.ProductionId)));
+        }
+
+        /// <summary>
         /// Loads the planned costs of the productions.
         /// </summary>
         public void LoadCosts()
@@ -42,8 +53,17 @@ namespace Jalbeno.DataClasses.Dispo
             }
         }
 
+        /// <summary>
+        /// Loads the roles of the productions (of the owner groups, when given).
+        /// </summary>
         public void LoadRoles(IList<Security.ts_DataOwnerGroup> ownerGroups)
         {
+            var roles = new ts_DataRole_C(m_db, new RoleFilter { Productions = this });
+            var groups = ownerGroups == null ? null : new HashSet<Security.ts_DataOwnerGroup>(ownerGroups);
+            foreach (var production in this)
+            {
+                production.Roles = roles.Where(r => r.Production.Equals(production) && (groups == null || (r.OwnerGroup != null && groups.Contains(r.OwnerGroup)))).ToList();
+            }
         }
 
         public void LoadCostUnits()

@@ -13,11 +13,13 @@ namespace Jalbeno.DataClasses.Dispo
         public int RoleId { get; set; }
         public int? ProductionId { get; set; }
         public int? RoleTypeId { get; set; }
+        public int? OwnerGroupId { get; set; }
         public string Name { get; set; }
         public string ShortName { get; set; }
 
         public ts_DataProduction Production { get; set; }
         public ts_DataRoleType RoleType { get; set; }
+        public Security.ts_DataOwnerGroup OwnerGroup { get; set; }
 
         public override bool Equals(object obj) => obj is ts_DataRole other && other.RoleId == RoleId;
 

@@ -14,5 +14,18 @@ namespace Jalbeno.DataClasses.Dispo
         {
             return ts_DataObject.Load<ts_DataSeason>(Global.ts_evt.aktConnection, "startdate <= @p0 and enddate >= @p1", period.End, period.Start).OrderBy(s => s.StartDate);
         }
+
+        /// <summary>
+        /// The first season that overlaps the period, null when none does.
+        /// </summary>
+        public static ts_DataSeason GetFirstOverlappingSeasons(Zeitraum period)
+        {
+            return GetOverlappingSeasons(period).FirstOrDefault();
+        }
+
+        public static ts_DataSeason GetSeasonFromDate(DateTime date)
+        {
+            return GetOverlappingSeasons(new Zeitraum(date, date)).FirstOrDefault();
+        }
     }
 }

@@ -30,6 +30,8 @@ namespace Jalbeno.DataClasses.Global
 
         public static string CurrencySymbol { get; private set; }
 
+        public static System.Drawing.FontFamily DefaultFontFamily => System.Drawing.FontFamily.GenericSansSerif;
+
         /// <summary>
         /// The products whose modules were loaded by InitializeModules; null before.
         /// </summary>

@@ -14,5 +14,14 @@ namespace Jalbeno.DataClasses.Personal
         public string City { get; set; }
         public string Phone { get; set; }
         public string Email { get; set; }
+        public string PersonnelNo { get; set; }
+
+        /// <summary>
+        /// "SF": surname, first name; else first name and surname.
+        /// </summary>
+        public string ToString(string format)
+        {
+            return format == "SF" ? Name + (string.IsNullOrEmpty(FirstName) ? string.Empty : ", " + FirstName) : (FirstName + " " + Name).Trim();
+        }
     }
 }

@@ -10,6 +10,8 @@ namespace Jalbeno.DataClasses.Security
 
         public string Name { get; set; }
 
+        public ts_Module Modul { get; set; }
+
         public override bool Equals(object obj) => obj is ts_DataOwnerGroup other && other.OwnerGroupId == OwnerGroupId;
 
         public override int GetHashCode() => OwnerGroupId;

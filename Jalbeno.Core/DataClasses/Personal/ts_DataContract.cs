@@ -1,0 +1,50 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Jalbeno.DataClasses.Budget;
+using Jalbeno.DataClasses.Security;
+using Jalbeno.Framework.Tools;
+
+namespace Jalbeno.DataClasses.Personal
+{
+    /// <summary>
+    /// A contract of a person for a period, in an owner group, with its type, approval status, cost center and agency share.
+    /// </summary>
+    [Table("ts_contract", "contractid")]
+    public class ts_DataContract : ts_DataObject
+    {
+        public int ContractId { get; set; }
+        public int PersonId { get; set; }
+        public DateTime StartDate { get; set; }
+        public DateTime EndDate { get; set; }
+        public int? ContractTypeId { get; set; }
+        public int? ContractApprovalStatusId { get; set; }
+        public int? CostCenterId { get; set; }
+        public int? OwnerGroupId { get; set; }
+        public double AgencyPercent { get; set; }
+
+        /// <summary>
+        /// Salary per month, paid for each month of the contract.
+        /// </summary>
+        public double MonthlyFee { get; set; }
+
+        public Zeitraum Period => new Zeitraum(StartDate, EndDate);
+
+        public ts_DataPerson Person { get; set; }
+        public ts_DataContractType ContractType { get; set; }
+        public ts_DataContractApprovalStatus ApprovalStatus { get; set; }
+        public ts_DataCostCenter EffectiveCostCenter { get; set; }
+        public ts_DataOwnerGroup OwnerGroup { get; set; }
+        public List<ts_DataContractEngagement> ContractEngagements { get; set; } = new List<ts_DataContractEngagement>();
+
+        public ts_DataContractDetail ContractDetail => new ts_DataContractDetail { AgencyPercentThaeater = AgencyPercent };
+
+        public string PersonName => Person?.ToString("SF");
+
+        public override bool Equals(object obj) => obj is ts_DataContract other && other.ContractId == ContractId;
+
+        public override int GetHashCode() => ContractId;
+
+        public override string ToString() => PersonName;
+    }
+}

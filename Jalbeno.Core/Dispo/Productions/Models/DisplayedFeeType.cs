@@ -1,0 +1,10 @@
+namespace Jalbeno.Dispo.Productions.Models
+{
+    public enum DisplayedFeeType
+    {
+        FeePerformance,
+        FeeProduction,
+        ProductionStipend,
+        ProductionSalary
+    }
+}

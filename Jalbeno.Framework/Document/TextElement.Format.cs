@@ -1,0 +1,7 @@
+namespace Jalbeno.Framework.Document
+{
+    public partial class TextElement
+    {
+        public TsFormat Format { get; set; } = new TsFormat();
+    }
+}

@@ -1,0 +1,45 @@
+using System;
+
+namespace Jalbeno.Framework.Tools
+{
+    /// <summary>
+    /// A calendar month.
+    /// </summary>
+    public struct YearMonth : IEquatable<YearMonth>
+    {
+        public YearMonth(DateTime date)
+            : this(date.Year, date.Month)
+        {
+        }
+
+        public YearMonth(int year, int month)
+            : this()
+        {
+            Year = year;
+            Month = month;
+        }
+
+        public int Year { get; }
+
+        public int Month { get; }
+
+        public YearMonth AddMonths(int months) => new YearMonth(new DateTime(Year, Month, 1).AddMonths(months));
+
+        /// <summary>
+        /// The month as a period: from its first day to its last day, with withEndTime to the last moment of it.
+        /// </summary>
+        public Zeitraum GetZeitraum(bool withEndTime)
+        {
+            var start = new DateTime(Year, Month, 1);
+            return new Zeitraum(start, withEndTime ? start.AddMonths(1).AddTicks(-1) : start.AddMonths(1).AddDays(-1));
+        }
+
+        public bool Equals(YearMonth other) => Year == other.Year && Month == other.Month;
+
+        public override bool Equals(object obj) => obj is YearMonth other && Equals(other);
+
+        public override int GetHashCode() => Year * 12 + Month;
+
+        public override string ToString() => new DateTime(Year, Month, 1).ToString("yyyy MMMM");
+    }
+}
