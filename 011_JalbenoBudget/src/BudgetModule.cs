@@ -60,7 +60,7 @@ namespace Jalbeno.Budget
                 ParentId = "mainmenu.output.budget",
                 CommandParameters = new Dictionary <string, string>
                 {
-                    { "reporttype", "Jalbeno.Budget.PrintContract, DrateZa" }
+                    { "reporttype", "Jalbeno.Budget.PrintContract, TS_Budget" }
                 }
             });
 
@@ -93,9 +93,9 @@ namespace Jalbeno.Budget
                 OrderIndex = 612
             });
 
-            // This entry passes a report type that is not among the types registered in
-            // RegisterTypes. Its OrderIndex of 99 places it after the contract print entry, which
-            // has 20, under the same parent.
+            // This entry opens the performance budget report registered in RegisterTypes. Its
+            // OrderIndex of 99 places it after the contract print entry, which has 20, under the
+            // same parent.
             moduleRegistry.RegisterAction(new ActionConfiguration
             {
                 Id = "mainmenu.output.budget.showbudgetcostincomeview",
@@ -105,7 +105,7 @@ namespace Jalbeno.Budget
                 ParentId = "mainmenu.output.budget",
                 CommandParameters = new Dictionary<string, string>
                 {
-                    { "reporttype", "Jalbeno.Budget.PerformanceCostsIncomeRapport, DrateZa" }
+                    { "reporttype", "Jalbeno.Budget.PerformanceBudgetRapport.PerformanceBudgetRapport, TS_Budget" }
                 }
             });
         }
