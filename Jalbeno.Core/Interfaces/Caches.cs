@@ -8,6 +8,11 @@ namespace Jalbeno.Core.Interfaces
 
         void PreLoad(ts_Module assignedModules);
 
+        /// <summary>
+        /// The row of that kind of master data with that key; null if there is none.
+        /// </summary>
+        T GetDataByPK<T>(Jalbeno.DataClasses.Global.ts_BasicData data, int pk) where T : ts_DataObject;
+
         void Clear();
 
         System.Collections.Generic.IDictionary<System.DateTime, Jalbeno.DataClasses.Plan.ts_DataHoliday> Holidays { get; }
@@ -20,6 +25,11 @@ namespace Jalbeno.Core.Interfaces
         T Get<T>(string key, System.Func<T> load);
 
         T GetDataNew<TC, T>() where T : new();
+
+        /// <summary>
+        /// The row with that key, read once; null if there is none.
+        /// </summary>
+        TItem GetDataByPK<TCollection, TItem>(int pk) where TItem : ts_DataObject, new();
 
         void Clear();
     }

@@ -7,11 +7,11 @@ namespace Jalbeno.Framework.Extensions
     public static class EnumerableExtensions
     {
         /// <summary>
-        /// The texts of the items joined with the separator; empty texts are left out.
+        /// Joins the texts of the items with the separator; with Distinct each text once.
         /// </summary>
         public static string JoinToString<T>(this IEnumerable<T> items, string separator, Func<T, string> text, JoinToStringOptions options = JoinToStringOptions.None)
         {
-            var texts = items.Select(text).Where(t => !string.IsNullOrEmpty(t));
+            var texts = items.Select(text);
             if (options == JoinToStringOptions.Distinct)
             {
                 texts = texts.Distinct();

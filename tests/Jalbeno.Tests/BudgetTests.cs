@@ -43,7 +43,7 @@ namespace Jalbeno.Tests
             }
             var type = new ts_DataActivityType { Name = "Vorstellung", ShortName = "V", BaseCategory = ts_DataActivityType_C.ts_BaseCategorys.Vorstellung };
             type.Save();
-            var activity = new ts_DataActivity { Title = "Carmen", Start = start, End = end, StageId = m_stage.LocationId, ActivityTypeId = type.ActivityTypeId };
+            var activity = new ts_DataActivity { Title = "Carmen", Start = start, End = end, LocationId = m_stage.LocationId, ActivityTypeId = type.ActivityTypeId };
             activity.Save();
             if (breakStart.HasValue)
             {

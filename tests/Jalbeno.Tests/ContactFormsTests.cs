@@ -44,6 +44,9 @@ namespace Jalbeno.Tests
             public void ShowError(string message) => Messages.Add(message);
             public void ShowError(string message, string caption) => Messages.Add(message);
             public MessageServiceResult AskYesNoQuestion(string question) => MessageServiceResult.No;
+            public void ShowWarningTopMost(string message) => Messages.Add(message);
+            public MessageServiceResult AskYesNoWarning(string question) => MessageServiceResult.No;
+            public MessageServiceResult AskYesNoQuestionTopMost(string question, string caption) => MessageServiceResult.No;
         }
 
         private static RecordingMessageService Start()
@@ -100,7 +103,7 @@ namespace Jalbeno.Tests
         {
             var messages = Start();
             var db = ts_evt.aktConnection;
-            db.ExecuteNonQuery("delete from persons; delete from addressplan");
+            db.ExecuteNonQuery("delete from ts_cast; delete from ts_basiccast; delete from ts_castrepertoire; delete from persons; delete from addressplan");
             new ts_DataPerson { Name = "Berger", FirstName = "Anna", City = "Wien" }.Save();
             new ts_DataPerson { Name = "Adler", FirstName = "Max", City = "Linz" }.Save();
             var plan = new ts_DataAddressPlan { Name = "Phone list", Columns = "Name, FirstName, City" };
@@ -176,7 +179,7 @@ namespace Jalbeno.Tests
         {
             Start();
             var db = ts_evt.aktConnection;
-            db.ExecuteNonQuery("delete from persons; delete from personadditionaldatatype");
+            db.ExecuteNonQuery("delete from ts_cast; delete from ts_basiccast; delete from ts_castrepertoire; delete from persons; delete from personadditionaldatatype");
             var type = new ts_DataPersonAdditionalDataType { Name = "Height", Typ = ts_DataPersonAdditionalDataType.ZusatzdatenTyp.Zahl };
             type.Save();
             var tall = new ts_DataPerson { Name = "Tall" };

@@ -33,11 +33,14 @@ namespace Jalbeno.Tests
         {
             BehindLicence.Start();
             var db = ts_evt.aktConnection;
-            db.ExecuteNonQuery("delete from ts_cast; delete from ts_contractengagement; delete from ts_contract; delete from ts_role_season; delete from ts_role; delete from ts_season; delete from ts_timeaccount; delete from ts_usergroup");
+            db.ExecuteNonQuery("delete from ts_role_season; delete from ts_timeaccount; delete from ts_usergroup");
             var group = new ts_DataOwnerGroup { Name = "Gäste", Modul = ts_Module.Guest };
             group.Save();
             new ts_DataUserGroup { UserId = ts_evt.Security.User.Id, OwnerGroupId = group.OwnerGroupId, PermissionArea = ts_DataPermission.ts_PermissionArea.Module }.Save();
-            new ts_DataSeason { Name = "2026/27", StartDate = new DateTime(2026, 9, 1), EndDate = new DateTime(2027, 7, 31) }.Save();
+            if (ts_DataSeason_C.GetFirstOverlappingSeasons(December) == null)
+            {
+                new ts_DataSeason { Name = "2026/27", StartDate = new DateTime(2026, 9, 1), EndDate = new DateTime(2027, 7, 31) }.Save();
+            }
             new ts_DataTimeAccount { Name = "Vst-Honorar", Formula = 4020, MaturityCostType = MaturityCostType.Performance }.Save();
             new ts_DataTimeAccount { Name = "Proben-Honorar", Formula = 4020, MaturityCostType = MaturityCostType.Rehearsal }.Save();
             new ts_DataTaxes { SalesTaxType = ts_DataTaxes.TaxType.VAT, SalesTaxValue = 19, ValidFrom = new DateTime(2026, 1, 1), ValidTo = new DateTime(2027, 12, 31) }.Save();
@@ -65,7 +68,7 @@ namespace Jalbeno.Tests
             {
                 var activity = new ts_DataActivity { Title = "Carmen", Start = new DateTime(2026, 12, day, 19, 30, 0), End = new DateTime(2026, 12, day, 22, 30, 0), ProductionId = production.ProductionId, ActivityTypeId = activityType.ActivityTypeId };
                 activity.Save();
-                new ts_DataCast { ActivityId = activity.ActivityId, RoleId = carmen.RoleId, ContractId = contract.ContractId }.Save();
+                new ts_DataCast { ActivityId = activity.ActivityId, PersonId = person.PersonId, RoleId = carmen.RoleId, ContractId = contract.ContractId }.Save();
             }
         }
 

@@ -1,6 +1,10 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Jalbeno.DataClasses.Global;
+using Jalbeno.DataClasses.Personal;
+using Jalbeno.DataClasses.Security;
+using Jalbeno.Framework.Tools;
 
 namespace Jalbeno.DataClasses.Dispo
 {
@@ -15,10 +19,12 @@ namespace Jalbeno.DataClasses.Dispo
 
         public string ShortPrintName => string.IsNullOrEmpty(ShortName) ? Name : ShortName;
 
-        public bool IsPerformance => BaseCategory == ts_DataActivityType_C.ts_BaseCategorys.Vorstellung;
+        public bool IsPerformance => BaseCategory.HasFlag(ts_DataActivityType_C.ts_BaseCategorys.Performance);
 
         public override bool Equals(object obj) => obj is ts_DataActivityType other && other.ActivityTypeId == ActivityTypeId;
 
         public override int GetHashCode() => ActivityTypeId;
+
+        public override string ToString() => Name;
     }
 }

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Jalbeno.Framework.Tools;
 
 namespace Jalbeno.DataClasses.Dispo
 {
@@ -12,10 +13,23 @@ namespace Jalbeno.DataClasses.Dispo
     {
         private readonly TsDBA m_db;
 
+        public ts_DataActivity_C()
+        {
+        }
+
+        /// <summary>
+        /// The activities that start in the period, by start.
+        /// </summary>
+        public ts_DataActivity_C(TsDBA connection, Zeitraum period)
+        {
+            m_db = connection;
+            AddRange(new ts_DataQuery().Add("starttime between {0} and {1}", period.Start, period.End).Load<ts_DataActivity>(connection).OrderBy(a => a.Start));
+        }
+
         public ts_DataActivity_C(TsDBA db, ActivityFilter filter)
         {
             m_db = db;
-            var activities = ts_DataObject.Load<ts_DataActivity>(db, "start >= @p0 and start <= @p1", filter.Period.Start, filter.Period.End);
+            var activities = ts_DataObject.Load<ts_DataActivity>(db, "starttime >= @p0 and starttime <= @p1", filter.Period.Start, filter.Period.End);
             var types = ts_DataObject.Load<ts_DataActivityType>(db).ToDictionary(t => t.ActivityTypeId);
             var stages = ts_DataObject.Load<ts_DataLocation>(db).ToDictionary(l => l.LocationId);
             var productions = ts_DataObject.Load<ts_DataProduction>(db).ToDictionary(p => p.ProductionId);
@@ -27,7 +41,7 @@ namespace Jalbeno.DataClasses.Dispo
             foreach (var activity in activities)
             {
                 activity.ActivityType = Find(types, activity.ActivityTypeId);
-                activity.Stage = Find(stages, activity.StageId);
+                activity.Stage = Find(stages, activity.LocationId);
                 activity.Production = Find(productions, activity.ProductionId);
                 activity.PriceCategory = Find(prices, activity.PriceCategoryId);
                 activity.CostUnit = Find(costUnits, activity.CostUnitId);

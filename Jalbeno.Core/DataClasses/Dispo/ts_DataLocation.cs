@@ -1,6 +1,10 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Jalbeno.DataClasses.Global;
+using Jalbeno.DataClasses.Personal;
+using Jalbeno.DataClasses.Security;
+using Jalbeno.Framework.Tools;
 
 namespace Jalbeno.DataClasses.Dispo
 {
@@ -13,6 +17,7 @@ namespace Jalbeno.DataClasses.Dispo
         public int LocationId { get; set; }
         public string Name { get; set; }
         public string ShortName { get; set; }
+        public bool IsEmptyStage { get; set; }
 
         public override bool Equals(object obj) => obj is ts_DataLocation other && other.LocationId == LocationId;
 

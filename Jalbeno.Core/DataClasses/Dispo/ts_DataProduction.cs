@@ -1,18 +1,41 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Jalbeno.DataClasses.Global;
+using Jalbeno.DataClasses.Personal;
+using Jalbeno.DataClasses.Security;
+using Jalbeno.Framework.Tools;
 
 namespace Jalbeno.DataClasses.Dispo
 {
     /// <summary>
-    /// A production (a staged piece) with its genre, work version and planned costs.
+    /// A production (a staged piece) with its parts, genre, work version and planned costs.
     /// </summary>
     [Table("ts_production", "productionid")]
     public class ts_DataProduction : ts_DataObject
     {
         public int ProductionId { get; set; }
-        public string Title { get; set; }
+        public string Name { get; set; }
+        public int? ParentProductionId { get; set; }
+        public bool IsSoliRehearsal { get; set; }
         public int? GenreId { get; set; }
+
+        /// <summary>
+        /// The name under the name reports use.
+        /// </summary>
+        [NotStored]
+        public string Title
+        {
+            get => Name;
+            set => Name = value;
+        }
+
+        /// <summary>
+        /// The production itself and the productions that are parts of it.
+        /// </summary>
+        public IEnumerable<ts_DataProductionPart> ProductionParts =>
+            new[] { this }.Concat(new ts_DataQuery().Add("parentproductionid = {0}", ProductionId).Load<ts_DataProduction>(ts_evt.aktConnection))
+                          .Select(p => new ts_DataProductionPart { ChildProduction = p });
 
         public ts_DataGenre Genre { get; set; }
         public ts_DataWorkVersion WorkVersion { get; set; }
@@ -24,6 +47,6 @@ namespace Jalbeno.DataClasses.Dispo
 
         public override int GetHashCode() => ProductionId;
 
-        public override string ToString() => Title;
+        public override string ToString() => Name;
     }
 }

@@ -8,9 +8,21 @@ namespace Jalbeno.DataClasses.Dispo
     {
         private readonly TsDBA m_db;
 
+        public ts_DataProduction_C()
+        {
+        }
+
         public ts_DataProduction_C(TsDBA db)
         {
             m_db = db;
+        }
+
+        /// <summary>
+        /// The production that solo rehearsals are planned in; null if there is none.
+        /// </summary>
+        public static ts_DataProduction GetSoliRehearsalProduction()
+        {
+            return new ts_DataQuery().Add("issolirehearsal").Load<ts_DataProduction>(Global.ts_evt.aktConnection).FirstOrDefault();
         }
 
         /// <summary>
@@ -19,7 +31,7 @@ namespace Jalbeno.DataClasses.Dispo
         public ts_DataProduction_C(TsDBA db, ProductionFilter filter)
             : this(db)
         {
-            var ids = new HashSet<int>(ts_DataObject.Load<ts_DataActivity>(db, "start >= @p0 and start <= @p1", filter.Season.StartDate, filter.Season.EndDate)
+            var ids = new HashSet<int>(ts_DataObject.Load<ts_DataActivity>(db, "starttime >= @p0 and starttime <= @p1", filter.Season.Period.Start, filter.Season.Period.End)
                                                   .Where(a => a.ProductionId.HasValue).Select(a => a.ProductionId.Value));
             AddRange(ts_DataObject.Load<ts_DataProduction>(db).Where(p => ids.Contains(p.ProductionId)));
         }

@@ -9,6 +9,10 @@ namespace Jalbeno.DataClasses.Dispo
     /// </summary>
     public class ts_DataRole_C : List<ts_DataRole>
     {
+        public ts_DataRole_C()
+        {
+        }
+
         public ts_DataRole_C(TsDBA db, RoleFilter filter)
         {
             var productions = filter.Productions.ToDictionary(p => p.ProductionId);

@@ -1,6 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Jalbeno.DataClasses.Global;
+using Jalbeno.DataClasses.Personal;
+using Jalbeno.DataClasses.Security;
 using Jalbeno.Framework.Tools;
 
 namespace Jalbeno.DataClasses.Dispo
@@ -10,10 +13,10 @@ namespace Jalbeno.DataClasses.Dispo
     {
         public int SeasonId { get; set; }
         public string Name { get; set; }
-        public DateTime StartDate { get; set; }
-        public DateTime EndDate { get; set; }
+        public DateTime? StartDate { get; set; }
+        public DateTime? EndDate { get; set; }
 
-        public Zeitraum Period => new Zeitraum(StartDate, EndDate);
+        public Zeitraum Period => new Zeitraum(StartDate ?? DateTime.MinValue, EndDate ?? DateTime.MaxValue);
 
         /// <summary>
         /// Income maxima of a price category on a seating plan in this season.

@@ -1,4 +1,7 @@
 using System.Collections.Generic;
+using Jalbeno.DataClasses.Perso;
+using Jalbeno.DataClasses.Security;
+using Jalbeno.Framework.Tools;
 
 namespace Jalbeno.DataClasses.Personal
 {
@@ -8,6 +11,26 @@ namespace Jalbeno.DataClasses.Personal
     public class PersonFilter
     {
         public List<string> Conditions { get; } = new List<string>();
+
+        public enum CompanyPerson
+        {
+            Both,
+            Person,
+            Company
+        }
+
+        public string Lastname { get; set; }
+        public QueryStringComparer LastnameBy { get; set; }
+        public CompanyPerson CompanyOrPerson { get; set; }
+        public IEnumerable<ts_DataOwnerGroup> PermissionGroups { get; set; }
+        public IEnumerable<ts_DataContractType> ContractTypes { get; set; }
+        public IEnumerable<ts_DataDepartment> Departments { get; set; }
+
+        /// <summary>
+        /// Persons with a contract in this period (of the contract types and departments, where given).
+        /// </summary>
+        public Zeitraum? Period { get; set; }
+    
 
         public List<ts_DataPerson> LoadPersons(TsDBA db)
         {

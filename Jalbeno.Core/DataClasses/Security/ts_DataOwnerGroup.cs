@@ -1,7 +1,7 @@
 namespace Jalbeno.DataClasses.Security
 {
     /// <summary>
-    /// A group that owns data such as contracts and plans.
+    /// A group that owns data such as persons, activities, basic casts, contracts and plans.
     /// </summary>
     [Table("ts_ownergroup", "ownergroupid")]
     public class ts_DataOwnerGroup : ts_DataObject
