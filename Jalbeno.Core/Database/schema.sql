@@ -177,13 +177,13 @@ CREATE TABLE ts_absence (
 );
 
 -- issue 6
--- the address of a person
-ALTER TABLE ts_person
-    ADD COLUMN street text,
-    ADD COLUMN postcode text,
-    ADD COLUMN city text,
-    ADD COLUMN phone text,
-    ADD COLUMN email text;
+-- the persons of the contact forms are those of ts_person; their given SQL reads them as "Persons"
+ALTER TABLE ts_person ADD COLUMN IF NOT EXISTS street text;
+ALTER TABLE ts_person ADD COLUMN IF NOT EXISTS postcode text;
+ALTER TABLE ts_person ADD COLUMN IF NOT EXISTS city text;
+ALTER TABLE ts_person ADD COLUMN IF NOT EXISTS phone text;
+ALTER TABLE ts_person ADD COLUMN IF NOT EXISTS email text;
+CREATE VIEW persons AS SELECT * FROM ts_person;
 
 CREATE TABLE personadditionaldatatype (
     personadditionaldatatypeid serial PRIMARY KEY,
@@ -222,3 +222,154 @@ CREATE TABLE qualification (
     name text NOT NULL,
     module bigint NOT NULL DEFAULT 0
 );
+-- issue 9 (budget: activities, productions, costs, workforce calculation); tables other parts may define too are
+-- created only when missing and get the columns read here added
+CREATE TABLE IF NOT EXISTS ts_location (locationid serial PRIMARY KEY);
+ALTER TABLE ts_location ADD COLUMN IF NOT EXISTS name text;
+ALTER TABLE ts_location ADD COLUMN IF NOT EXISTS shortname text;
+CREATE TABLE IF NOT EXISTS ts_activitytype (activitytypeid serial PRIMARY KEY);
+ALTER TABLE ts_activitytype ADD COLUMN IF NOT EXISTS name text;
+ALTER TABLE ts_activitytype ADD COLUMN IF NOT EXISTS shortname text;
+ALTER TABLE ts_activitytype ADD COLUMN IF NOT EXISTS basecategory integer NOT NULL DEFAULT 0;
+ALTER TABLE ts_activitytype ADD COLUMN IF NOT EXISTS isinternal boolean NOT NULL DEFAULT false;
+CREATE TABLE IF NOT EXISTS ts_genre (genreid serial PRIMARY KEY);
+ALTER TABLE ts_genre ADD COLUMN IF NOT EXISTS name text;
+CREATE TABLE IF NOT EXISTS ts_production (productionid serial PRIMARY KEY);
+ALTER TABLE ts_production ADD COLUMN IF NOT EXISTS genreid integer;
+CREATE TABLE IF NOT EXISTS ts_season (seasonid serial PRIMARY KEY);
+ALTER TABLE ts_season ADD COLUMN IF NOT EXISTS name text;
+ALTER TABLE ts_season ADD COLUMN IF NOT EXISTS startdate timestamp;
+ALTER TABLE ts_season ADD COLUMN IF NOT EXISTS enddate timestamp;
+CREATE TABLE IF NOT EXISTS ts_pricecategory (pricecategoryid serial PRIMARY KEY);
+ALTER TABLE ts_pricecategory ADD COLUMN IF NOT EXISTS shortname text;
+ALTER TABLE ts_pricecategory ADD COLUMN IF NOT EXISTS averagepricefull double precision NOT NULL DEFAULT 0;
+ALTER TABLE ts_pricecategory ADD COLUMN IF NOT EXISTS averagepriceempty double precision NOT NULL DEFAULT 0;
+ALTER TABLE ts_pricecategory ADD COLUMN IF NOT EXISTS incomemax double precision;
+CREATE TABLE IF NOT EXISTS ts_costunit (costunitid serial PRIMARY KEY);
+ALTER TABLE ts_costunit ADD COLUMN IF NOT EXISTS number text;
+ALTER TABLE ts_costunit ADD COLUMN IF NOT EXISTS description text;
+CREATE TABLE IF NOT EXISTS ts_activity (activityid serial PRIMARY KEY);
+ALTER TABLE ts_activity ADD COLUMN IF NOT EXISTS title text;
+ALTER TABLE ts_activity ADD COLUMN IF NOT EXISTS activitytypeid integer;
+ALTER TABLE ts_activity ADD COLUMN IF NOT EXISTS productionid integer;
+ALTER TABLE ts_activity ADD COLUMN IF NOT EXISTS pricecategoryid integer;
+ALTER TABLE ts_activity ADD COLUMN IF NOT EXISTS costunitid integer;
+ALTER TABLE ts_activity ADD COLUMN IF NOT EXISTS seasonid integer;
+CREATE TABLE IF NOT EXISTS ts_activitybreak (activitybreakid serial PRIMARY KEY);
+ALTER TABLE ts_activitybreak ADD COLUMN IF NOT EXISTS activityid integer NOT NULL DEFAULT 0;
+ALTER TABLE ts_activitybreak ADD COLUMN IF NOT EXISTS start timestamp;
+ALTER TABLE ts_activitybreak ADD COLUMN IF NOT EXISTS duration integer NOT NULL DEFAULT 0;
+CREATE TABLE IF NOT EXISTS ts_activitydetails (activitydetailsid serial PRIMARY KEY);
+ALTER TABLE ts_activitydetails ADD COLUMN IF NOT EXISTS activityid integer NOT NULL DEFAULT 0;
+ALTER TABLE ts_activitydetails ADD COLUMN IF NOT EXISTS pricecategoryid integer;
+ALTER TABLE ts_activitydetails ADD COLUMN IF NOT EXISTS visitorsquota integer;
+ALTER TABLE ts_activitydetails ADD COLUMN IF NOT EXISTS actualvisitors integer;
+ALTER TABLE ts_activitydetails ADD COLUMN IF NOT EXISTS numberofseats integer;
+ALTER TABLE ts_activitydetails ADD COLUMN IF NOT EXISTS incomebestcase double precision;
+ALTER TABLE ts_activitydetails ADD COLUMN IF NOT EXISTS incomeworstcase double precision;
+ALTER TABLE ts_activitydetails ADD COLUMN IF NOT EXISTS incomeactual double precision;
+ALTER TABLE ts_activitydetails ADD COLUMN IF NOT EXISTS incomeactualistemporary boolean NOT NULL DEFAULT false;
+ALTER TABLE ts_activitydetails ADD COLUMN IF NOT EXISTS incomemax double precision;
+ALTER TABLE ts_activitydetails ADD COLUMN IF NOT EXISTS budgetnote text;
+CREATE TABLE IF NOT EXISTS ts_productioncosttype (productioncosttypeid serial PRIMARY KEY);
+ALTER TABLE ts_productioncosttype ADD COLUMN IF NOT EXISTS name text;
+ALTER TABLE ts_productioncosttype ADD COLUMN IF NOT EXISTS costorincome integer NOT NULL DEFAULT 0;
+ALTER TABLE ts_productioncosttype ADD COLUMN IF NOT EXISTS properformance integer NOT NULL DEFAULT 0;
+CREATE TABLE IF NOT EXISTS ts_activitycosts (activitycostsid serial PRIMARY KEY);
+ALTER TABLE ts_activitycosts ADD COLUMN IF NOT EXISTS activityid integer NOT NULL DEFAULT 0;
+ALTER TABLE ts_activitycosts ADD COLUMN IF NOT EXISTS productioncosttypeid integer NOT NULL DEFAULT 0;
+ALTER TABLE ts_activitycosts ADD COLUMN IF NOT EXISTS plannedvalue double precision NOT NULL DEFAULT 0;
+ALTER TABLE ts_activitycosts ADD COLUMN IF NOT EXISTS actualvalue double precision;
+CREATE TABLE IF NOT EXISTS ts_productioncosts (productioncostsid serial PRIMARY KEY);
+ALTER TABLE ts_productioncosts ADD COLUMN IF NOT EXISTS productionid integer NOT NULL DEFAULT 0;
+ALTER TABLE ts_productioncosts ADD COLUMN IF NOT EXISTS productioncosttypeid integer;
+ALTER TABLE ts_productioncosts ADD COLUMN IF NOT EXISTS calculationdate timestamp;
+ALTER TABLE ts_productioncosts ADD COLUMN IF NOT EXISTS projectedcosts double precision NOT NULL DEFAULT 0;
+CREATE TABLE IF NOT EXISTS ts_calendar (calendarid serial PRIMARY KEY);
+ALTER TABLE ts_calendar ADD COLUMN IF NOT EXISTS day timestamp;
+ALTER TABLE ts_calendar ADD COLUMN IF NOT EXISTS capacityoffset double precision NOT NULL DEFAULT 0;
+CREATE TABLE IF NOT EXISTS ts_roletype (roletypeid serial PRIMARY KEY);
+ALTER TABLE ts_roletype ADD COLUMN IF NOT EXISTS name text;
+ALTER TABLE ts_roletype ADD COLUMN IF NOT EXISTS maintypecategoryarea integer NOT NULL DEFAULT 0;
+CREATE TABLE IF NOT EXISTS ts_role (roleid serial PRIMARY KEY);
+ALTER TABLE ts_role ADD COLUMN IF NOT EXISTS productionid integer;
+ALTER TABLE ts_role ADD COLUMN IF NOT EXISTS roletypeid integer;
+ALTER TABLE ts_role ADD COLUMN IF NOT EXISTS name text;
+ALTER TABLE ts_role ADD COLUMN IF NOT EXISTS shortname text;
+CREATE TABLE IF NOT EXISTS ts_ownergroup (ownergroupid serial PRIMARY KEY);
+ALTER TABLE ts_ownergroup ADD COLUMN IF NOT EXISTS name text;
+CREATE TABLE IF NOT EXISTS ts_holiday (holidayid serial PRIMARY KEY);
+ALTER TABLE ts_holiday ADD COLUMN IF NOT EXISTS date timestamp;
+ALTER TABLE ts_holiday ADD COLUMN IF NOT EXISTS name text;
+CREATE TABLE IF NOT EXISTS ts_taxes (taxid serial PRIMARY KEY);
+ALTER TABLE ts_taxes ADD COLUMN IF NOT EXISTS salestaxtype integer NOT NULL DEFAULT 0;
+ALTER TABLE ts_taxes ADD COLUMN IF NOT EXISTS salestaxvalue double precision NOT NULL DEFAULT 0;
+ALTER TABLE ts_taxes ADD COLUMN IF NOT EXISTS validfrom timestamp;
+ALTER TABLE ts_taxes ADD COLUMN IF NOT EXISTS validto timestamp;
+CREATE TABLE IF NOT EXISTS ts_activitypersoncapacity (activitypersoncapacityid serial PRIMARY KEY);
+ALTER TABLE ts_activitypersoncapacity ADD COLUMN IF NOT EXISTS activityid integer NOT NULL DEFAULT 0;
+ALTER TABLE ts_activitypersoncapacity ADD COLUMN IF NOT EXISTS capacityoffset double precision NOT NULL DEFAULT 0;
+CREATE TABLE IF NOT EXISTS ts_costcenter (costcenterid serial PRIMARY KEY);
+ALTER TABLE ts_costcenter ADD COLUMN IF NOT EXISTS number text;
+ALTER TABLE ts_costcenter ADD COLUMN IF NOT EXISTS name text;
+CREATE TABLE IF NOT EXISTS ts_contracttype (contracttypeid serial PRIMARY KEY);
+ALTER TABLE ts_contracttype ADD COLUMN IF NOT EXISTS name text;
+ALTER TABLE ts_contracttype ADD COLUMN IF NOT EXISTS dues double precision NOT NULL DEFAULT 0;
+ALTER TABLE ts_contracttype ADD COLUMN IF NOT EXISTS withsalestax boolean NOT NULL DEFAULT false;
+CREATE TABLE IF NOT EXISTS ts_contractapprovalstatus (contractapprovalstatusid serial PRIMARY KEY);
+ALTER TABLE ts_contractapprovalstatus ADD COLUMN IF NOT EXISTS name text;
+CREATE TABLE IF NOT EXISTS ts_perscontractdatestatus (perscontractdatestatusid serial PRIMARY KEY);
+ALTER TABLE ts_perscontractdatestatus ADD COLUMN IF NOT EXISTS name text;
+CREATE TABLE IF NOT EXISTS ts_contract (contractid serial PRIMARY KEY);
+ALTER TABLE ts_contract ADD COLUMN IF NOT EXISTS personid integer NOT NULL DEFAULT 0;
+ALTER TABLE ts_contract ADD COLUMN IF NOT EXISTS startdate timestamp;
+ALTER TABLE ts_contract ADD COLUMN IF NOT EXISTS enddate timestamp;
+ALTER TABLE ts_contract ADD COLUMN IF NOT EXISTS contracttypeid integer;
+ALTER TABLE ts_contract ADD COLUMN IF NOT EXISTS contractapprovalstatusid integer;
+ALTER TABLE ts_contract ADD COLUMN IF NOT EXISTS costcenterid integer;
+ALTER TABLE ts_contract ADD COLUMN IF NOT EXISTS ownergroupid integer;
+ALTER TABLE ts_contract ADD COLUMN IF NOT EXISTS agencypercent double precision NOT NULL DEFAULT 0;
+ALTER TABLE ts_contract ADD COLUMN IF NOT EXISTS monthlyfee double precision NOT NULL DEFAULT 0;
+CREATE TABLE IF NOT EXISTS ts_contractengagement (engagementid serial PRIMARY KEY);
+ALTER TABLE ts_contractengagement ADD COLUMN IF NOT EXISTS contractid integer NOT NULL DEFAULT 0;
+ALTER TABLE ts_contractengagement ADD COLUMN IF NOT EXISTS roleid integer;
+ALTER TABLE ts_contractengagement ADD COLUMN IF NOT EXISTS paytype integer NOT NULL DEFAULT 0;
+ALTER TABLE ts_contractengagement ADD COLUMN IF NOT EXISTS performancefee double precision NOT NULL DEFAULT 0;
+ALTER TABLE ts_contractengagement ADD COLUMN IF NOT EXISTS rehearsalfee double precision NOT NULL DEFAULT 0;
+ALTER TABLE ts_contractengagement ADD COLUMN IF NOT EXISTS flatfee double precision NOT NULL DEFAULT 0;
+ALTER TABLE ts_contractengagement ADD COLUMN IF NOT EXISTS flatfeedate timestamp;
+CREATE TABLE IF NOT EXISTS ts_timeaccount (timeaccountid serial PRIMARY KEY);
+ALTER TABLE ts_timeaccount ADD COLUMN IF NOT EXISTS name text;
+ALTER TABLE ts_timeaccount ADD COLUMN IF NOT EXISTS formula integer NOT NULL DEFAULT 0;
+ALTER TABLE ts_timeaccount ADD COLUMN IF NOT EXISTS maturitycosttype integer NOT NULL DEFAULT 0;
+CREATE TABLE IF NOT EXISTS ts_caststatus (caststatusid serial PRIMARY KEY);
+ALTER TABLE ts_caststatus ADD COLUMN IF NOT EXISTS name text;
+CREATE TABLE IF NOT EXISTS ts_cast (castid serial PRIMARY KEY);
+ALTER TABLE ts_cast ADD COLUMN IF NOT EXISTS activityid integer NOT NULL DEFAULT 0;
+ALTER TABLE ts_cast ADD COLUMN IF NOT EXISTS roleid integer;
+ALTER TABLE ts_cast ADD COLUMN IF NOT EXISTS contractid integer;
+ALTER TABLE ts_cast ADD COLUMN IF NOT EXISTS caststatusid integer;
+ALTER TABLE ts_cast ADD COLUMN IF NOT EXISTS perscontractdatestatusid integer;
+CREATE TABLE IF NOT EXISTS ts_basiccast (basiccastid serial PRIMARY KEY);
+ALTER TABLE ts_basiccast ADD COLUMN IF NOT EXISTS roleid integer NOT NULL DEFAULT 0;
+ALTER TABLE ts_basiccast ADD COLUMN IF NOT EXISTS seasonid integer NOT NULL DEFAULT 0;
+ALTER TABLE ts_basiccast ADD COLUMN IF NOT EXISTS contractid integer;
+CREATE TABLE IF NOT EXISTS ts_role_season (rolesesonid serial PRIMARY KEY);
+ALTER TABLE ts_role_season ADD COLUMN IF NOT EXISTS roleid integer NOT NULL DEFAULT 0;
+ALTER TABLE ts_role_season ADD COLUMN IF NOT EXISTS seasonid integer NOT NULL DEFAULT 0;
+ALTER TABLE ts_role_season ADD COLUMN IF NOT EXISTS rolenotneeded boolean NOT NULL DEFAULT false;
+ALTER TABLE ts_role_season ADD COLUMN IF NOT EXISTS performancefee double precision NOT NULL DEFAULT 0;
+ALTER TABLE ts_role_season ADD COLUMN IF NOT EXISTS rehearsalfee double precision NOT NULL DEFAULT 0;
+ALTER TABLE ts_role_season ADD COLUMN IF NOT EXISTS paytype integer NOT NULL DEFAULT 0;
+ALTER TABLE ts_role_season ADD COLUMN IF NOT EXISTS agencypercent double precision NOT NULL DEFAULT 0;
+ALTER TABLE ts_role_season ADD COLUMN IF NOT EXISTS duespercent double precision NOT NULL DEFAULT 0;
+CREATE TABLE IF NOT EXISTS ts_usergroup (usergroupid serial PRIMARY KEY);
+ALTER TABLE ts_usergroup ADD COLUMN IF NOT EXISTS userid integer NOT NULL DEFAULT 0;
+ALTER TABLE ts_usergroup ADD COLUMN IF NOT EXISTS ownergroupid integer NOT NULL DEFAULT 0;
+ALTER TABLE ts_usergroup ADD COLUMN IF NOT EXISTS permissionarea integer NOT NULL DEFAULT 0;
+ALTER TABLE ts_usergroup ADD COLUMN IF NOT EXISTS haswriteright boolean NOT NULL DEFAULT false;
+CREATE TABLE IF NOT EXISTS ts_ownergroup (ownergroupid serial PRIMARY KEY);
+ALTER TABLE ts_ownergroup ADD COLUMN IF NOT EXISTS modul bigint NOT NULL DEFAULT 0;
+CREATE TABLE IF NOT EXISTS ts_role (roleid serial PRIMARY KEY);
+ALTER TABLE ts_role ADD COLUMN IF NOT EXISTS ownergroupid integer;
+ALTER TABLE ts_person ADD COLUMN IF NOT EXISTS personnelno text;

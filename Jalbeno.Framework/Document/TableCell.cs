@@ -2,7 +2,7 @@ using System;
 
 namespace Jalbeno.Framework.Document
 {
-    public class TableCell
+    public partial class TableCell
     {
         private readonly TableElement m_table;
         private readonly int m_col;

@@ -5,7 +5,7 @@ namespace Jalbeno.Framework.Document
     /// <summary>
     /// A table of cols columns; rows are given at the start or added with AddRow.
     /// </summary>
-    public class TableElement : DocumentElement
+    public partial class TableElement : DocumentElement
     {
         public TableElement(TsDocument document, int cols, int rows = 0)
             : base(document)

@@ -3,7 +3,7 @@ using System.Linq;
 
 namespace Jalbeno.Framework.Document
 {
-    public class TableRow
+    public partial class TableRow
     {
         public TableRow(TableElement table)
         {

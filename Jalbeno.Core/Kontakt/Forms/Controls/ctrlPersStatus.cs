@@ -1,4 +1,3 @@
-using Jalbeno.Kontakt.Commands;
 using Jalbeno.Core.Forms;
 
 namespace Jalbeno.Kontakt.Forms.Controls
