@@ -138,9 +138,30 @@ namespace Jalbeno.Core.Commands
             {
                 toolbar.Items.Add(item);
             }
+            toolbar.ParentChanged += (sender, e) =>
+            {
+                if (toolbar.Parent is ToolStripPanel panel && panel.IsHandleCreated)
+                {
+                    panel.BeginInvoke(new MethodInvoker(() => PlaceInRows(panel)));
+                }
+            };
             return toolbar;
         }
 
+        /// <summary>
+        /// Mono's tool strip panel gives each strip a row of its own but leaves the strips at the top, one over the
+        /// other; once laid out, each strip is moved into its row.
+        /// </summary>
+        private static void PlaceInRows(ToolStripPanel panel)
+        {
+            foreach (var row in panel.Rows)
+            {
+                foreach (var control in row.Controls)
+                {
+                    control.Location = row.Bounds.Location;
+                }
+            }
+        }
         /// <summary>
         /// Separators at the start or end, or next to another, are left out, as are entries that neither run a
         /// command nor hold entries.
