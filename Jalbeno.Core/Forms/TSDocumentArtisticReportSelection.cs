@@ -49,7 +49,7 @@ namespace Jalbeno.Core.Forms
         {
             if (parameters.TryGetValue("reporttype", out var reportType) && reportType != null)
             {
-                SelectReport(reportType.ToString());
+                SelectReport(reportType.ToString().Split(',')[0].Trim());
             }
         }
 

@@ -13,6 +13,7 @@ using Jalbeno.DataClasses.Personal;
 using Jalbeno.DataClasses.Security;
 using Jalbeno.Framework.Document;
 using Jalbeno.Framework.Tools;
+using Unity;
 using Xunit;
 
 namespace Jalbeno.Tests
@@ -128,6 +129,16 @@ namespace Jalbeno.Tests
             // Totals: fees 2200 + 1000, agency 110 + 100, dues 220.
             Assert.Equal(3200d, table.Rows[6].Cells[9].Value);
             Assert.Equal(3630d, table.Rows[6].Cells[13].Value);
+        }
+
+        [Fact]
+        public void ReportSelection_TakesTheReportTypeOfTheMenuStringAsTypeAndAssembly()
+        {
+            var container = BehindLicence.Start();
+            container.RegisterType<Jalbeno.Core.Forms.ITSDocumentArtisticReport, PrintContract>(typeof(PrintContract).FullName);
+            var selection = new Jalbeno.Core.Forms.TSDocumentArtisticReportSelection(container);
+            selection.Configure(new System.Collections.Generic.Dictionary<string, object> { { "reporttype", "Jalbeno.Budget.PrintContract, TS_Budget" } });
+            Assert.IsType<PrintContract>(selection.SelectedReport);
         }
     }
 }
