@@ -48,3 +48,31 @@ CREATE TABLE ts_lastlogin (
 );
 
 INSERT INTO ts_setting (section, key, value) VALUES ('DBSetting', 'MainTitel', NULL), ('DBSetting', 'MainBackColorARGB', '0');
+
+-- issue 10
+CREATE TABLE ts_ownergroup (
+    ownergroupid serial PRIMARY KEY,
+    name text NOT NULL,
+    modul bigint NOT NULL DEFAULT 0,
+    sort integer NOT NULL DEFAULT 0
+);
+
+CREATE TABLE ts_permission (
+    permissionid serial PRIMARY KEY,
+    userid integer NOT NULL REFERENCES ts_user (id) ON DELETE CASCADE,
+    ownergroupid integer NOT NULL REFERENCES ts_ownergroup (ownergroupid) ON DELETE CASCADE,
+    permissionarea integer NOT NULL,
+    writeright boolean NOT NULL DEFAULT false
+);
+
+CREATE TABLE ts_person (
+    personid serial PRIMARY KEY,
+    keyname text,
+    email text,
+    besitzergruppeid integer REFERENCES ts_ownergroup (ownergroupid)
+);
+
+CREATE TABLE ts_personattachmentcategory (
+    personattachmentcategoryid serial PRIMARY KEY,
+    name text NOT NULL
+);

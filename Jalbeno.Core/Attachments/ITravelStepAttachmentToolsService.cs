@@ -1,0 +1,6 @@
+namespace Jalbeno.Core.Attachments
+{
+    public interface ITravelStepAttachmentToolsService : IAttachmentToolsService
+    {
+    }
+}

@@ -1,0 +1,14 @@
+namespace Jalbeno.DataClasses.Global
+{
+    /// <summary>
+    /// The master data lists the basic cache holds.
+    /// </summary>
+    public enum ts_BasicData
+    {
+        PersAttachCategory_C,
+        NoteResource,
+        DamageCondition,
+        NoteResourceObjectConditions,
+        ResourceObjectCondition
+    }
+}

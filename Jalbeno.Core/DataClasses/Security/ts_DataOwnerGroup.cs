@@ -1,0 +1,20 @@
+namespace Jalbeno.DataClasses.Security
+{
+    /// <summary>
+    /// A group that owns data of one area of the program; users get rights on it by ts_DataPermission.
+    /// </summary>
+    [Table("ts_ownergroup", "ownergroupid")]
+    public class ts_DataOwnerGroup : ts_DataObject
+    {
+        public int OwnerGroupId { get; set; }
+        public string Name { get; set; }
+        public ts_Module Modul { get; set; }
+        public int Sort { get; set; }
+
+        public override bool Equals(object obj) => obj is ts_DataOwnerGroup other && other.OwnerGroupId == OwnerGroupId && OwnerGroupId != 0 || ReferenceEquals(this, obj);
+
+        public override int GetHashCode() => OwnerGroupId;
+
+        public override string ToString() => Name;
+    }
+}

@@ -1,0 +1,40 @@
+using System.Collections.Generic;
+using System.Linq;
+
+namespace Jalbeno.DataClasses.Security
+{
+    /// <summary>
+    /// The user's rights on owner groups.
+    /// </summary>
+    public partial class ts_DataUser
+    {
+        private List<ts_DataPermission> m_userGroups;
+
+        [NotStored]
+        public List<ts_DataPermission> UserGroups => m_userGroups ?? (m_userGroups = Load<ts_DataPermission>(null, "userid = @p0", Id));
+
+        /// <summary>
+        /// The user's permission on the owner group in the area, or null when the user has none.
+        /// </summary>
+        public ts_DataPermission GetUserGroup(ts_DataOwnerGroup ownerGroup, ts_DataPermission.ts_PermissionArea area)
+        {
+            if (ownerGroup == null)
+                return null;
+
+            return UserGroups.FirstOrDefault(p => p.PermissionArea == area && p.OwnerGroupId == ownerGroup.OwnerGroupId);
+        }
+
+        /// <summary>
+        /// The first group by sort order that the user may write to in the area, limited to the given modules.
+        /// </summary>
+        public ts_DataOwnerGroup GetDefaultGroup(ts_DataPermission.ts_PermissionArea area, IEnumerable<ts_Module> modules = null)
+        {
+            var moduleList = modules?.ToList();
+            return UserGroups.Where(p => p.PermissionArea == area && p.HasWriteRight)
+                             .Select(p => p.OwnerGroup)
+                             .Where(g => g != null && (moduleList == null || moduleList.Any(m => (g.Modul & m) != 0)))
+                             .OrderBy(g => g.Sort)
+                             .FirstOrDefault();
+        }
+    }
+}

@@ -1,0 +1,9 @@
+namespace Jalbeno.Core.Events
+{
+    public enum AttachmentChangeType
+    {
+        Added,
+        Updated,
+        Deleted
+    }
+}

@@ -1,0 +1,82 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using Jalbeno.Framework.Enums;
+
+namespace Jalbeno.Core.Forms.Grid
+{
+    /// <summary>
+    /// A grid column bound to the row's property FieldName, or unbound with its own getter and setter.
+    /// </summary>
+    public class GridColumn : IGridColumn
+    {
+        private readonly Func<object, object> m_getValue;
+        private readonly Action<object, object> m_setValue;
+
+        public GridColumn(string fieldName, string caption, Type dataType, int width = -1)
+        {
+            FieldName = fieldName;
+            Caption = caption;
+            DataType = dataType;
+            Width = width;
+        }
+
+        public GridColumn(string fieldName, string caption, Type dataType, Func<object, object> getValue, Action<object, object> setValue)
+            : this(fieldName, caption, dataType)
+        {
+            m_getValue = getValue;
+            m_setValue = setValue;
+            // A column without a setter shows its values only.
+            AllowEditing = setValue != null;
+        }
+
+        public string FieldName { get; set; }
+
+        public string Caption { get; set; }
+
+        public Type DataType { get; set; }
+
+        public string ColumnName { get; set; }
+
+        public int Width { get; set; }
+
+        public bool AllowEditing { get; set; } = true;
+
+        public DefaultBoolean AllowSort { get; set; } = DefaultBoolean.Default;
+
+        public bool AllowFilter { get; set; } = true;
+
+        /// <summary>
+        /// Images shown instead of the value: for bool columns 1 stands for true and 0 for false.
+        /// </summary>
+        public Dictionary<int, Image> ImageMap { get; set; }
+
+        public Func<object, bool> DynamicAllowEditing { get; set; }
+
+        public virtual object GetValue(object row)
+        {
+            if (m_getValue != null)
+                return m_getValue(row);
+
+            return row?.GetType().GetProperty(FieldName)?.GetValue(row);
+        }
+
+        public virtual void SetValue(object row, object value)
+        {
+            if (m_setValue != null)
+            {
+                m_setValue(row, value);
+                return;
+            }
+
+            var property = row?.GetType().GetProperty(FieldName);
+            if (property != null && property.CanWrite)
+                property.SetValue(row, value);
+        }
+
+        public bool IsEditable(object row)
+        {
+            return AllowEditing && (DynamicAllowEditing == null || DynamicAllowEditing(row));
+        }
+    }
+}

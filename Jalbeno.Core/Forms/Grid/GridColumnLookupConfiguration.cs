@@ -1,0 +1,28 @@
+using System;
+using System.Collections;
+
+namespace Jalbeno.Core.Forms.Grid
+{
+    /// <summary>
+    /// The choices of a lookup column: a fixed data source or one built for each row.
+    /// </summary>
+    public class GridColumnLookupConfiguration
+    {
+        public string ColumnNames { get; set; }
+
+        public string DisplayMember { get; set; }
+
+        public IEnumerable DataSource { get; set; }
+
+        public Func<object, IEnumerable> DynamicDataSource { get; set; }
+
+        public bool AllowNull { get; set; }
+
+        public bool AutoComplete { get; set; }
+
+        public IEnumerable GetDataSource(object row)
+        {
+            return DynamicDataSource != null ? DynamicDataSource(row) : DataSource;
+        }
+    }
+}
