@@ -150,6 +150,8 @@ namespace Jalbeno
             RegisterInstanceIfMissing<IDataCache>(ts_evt.DataCache);
 
             RegisterTypeIfMissing<ISystemCheckService, SystemCheckService>(true);
+
+            RegisterTypeIfMissing<Core.BarCode.IBarCodeGeneratorService, Core.BarCode.BarCodeGeneratorService>(true);
         }
 
         protected override ILog CreateLogger()

@@ -22,7 +22,20 @@ namespace Jalbeno.Core
 
         void ShowError(string message, string caption);
 
+        void ShowError(string message, System.Exception error);
+
         MessageServiceResult AskYesNoQuestion(string question);
+
+        void ShowInformation(string message, string caption);
+
+        MessageServiceResult AskYesNoQuestion(string question, string caption);
+
+        MessageServiceResult AskYesNoCancelQuestion(string question);
+
+        /// <summary>
+        /// Asks before something that cannot be undone; true only when the user confirms.
+        /// </summary>
+        bool AskConfirmationQuestion(string question, string caption, string confirmation);
     }
 
     public interface IMainWindow

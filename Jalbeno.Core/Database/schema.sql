@@ -76,3 +76,65 @@ CREATE TABLE ts_personattachmentcategory (
     personattachmentcategoryid serial PRIMARY KEY,
     name text NOT NULL
 );
+
+CREATE TABLE ts_location (
+    locationid serial PRIMARY KEY,
+    shortname text
+);
+
+CREATE TABLE ts_workversion (
+    workversionid serial PRIMARY KEY,
+    name text,
+    additionalmaterial text
+);
+
+CREATE TABLE ts_noteresourcetype (
+    noteresourcetypeid serial PRIMARY KEY,
+    name text NOT NULL
+);
+
+CREATE TABLE ts_resource (
+    resourceid serial PRIMARY KEY,
+    name text,
+    count integer NOT NULL DEFAULT 0,
+    code text,
+    note text,
+    islocked boolean NOT NULL DEFAULT false,
+    ownerid integer REFERENCES ts_ownergroup (ownergroupid),
+    locationid integer REFERENCES ts_location (locationid),
+    workversionid integer REFERENCES ts_workversion (workversionid),
+    noteresourcetypeid integer REFERENCES ts_noteresourcetype (noteresourcetypeid)
+);
+
+CREATE TABLE ts_resourceobjectcondition (
+    resourceobjectconditionid serial PRIMARY KEY,
+    name text NOT NULL
+);
+
+CREATE TABLE ts_resourceobject (
+    resourceobjectid serial PRIMARY KEY,
+    resourceid integer REFERENCES ts_resource (resourceid) ON DELETE CASCADE,
+    name text,
+    identificationcode text,
+    resourcevalue double precision,
+    isarranged boolean NOT NULL DEFAULT false,
+    isinactive boolean NOT NULL DEFAULT false,
+    islocked boolean NOT NULL DEFAULT false,
+    note text,
+    conditionid integer REFERENCES ts_resourceobjectcondition (resourceobjectconditionid)
+);
+
+CREATE TABLE ts_resourceobjectborrow (
+    resourceobjectborrowid serial PRIMARY KEY,
+    resourceobjectid integer NOT NULL REFERENCES ts_resourceobject (resourceobjectid) ON DELETE CASCADE,
+    personid integer REFERENCES ts_person (personid),
+    startdate timestamp,
+    enddate timestamp,
+    note text
+);
+
+CREATE TABLE ts_resourceobjectattachment (
+    resourceobjectattachmentid serial PRIMARY KEY,
+    resourceobjectid integer NOT NULL REFERENCES ts_resourceobject (resourceobjectid) ON DELETE CASCADE,
+    path text
+);

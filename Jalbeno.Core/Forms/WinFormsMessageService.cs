@@ -32,5 +32,41 @@ namespace Jalbeno.Core.Forms
                 ? MessageServiceResult.Yes
                 : MessageServiceResult.No;
         }
+
+        public void ShowError(string message, System.Exception error)
+        {
+            ShowError(error == null ? message : message + System.Environment.NewLine + error.Message);
+        }
+
+        public void ShowInformation(string message, string caption)
+        {
+            MessageBox.Show(message, caption, MessageBoxButtons.OK, MessageBoxIcon.Information);
+        }
+
+        public MessageServiceResult AskYesNoQuestion(string question, string caption)
+        {
+            return MessageBox.Show(question, caption, MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes
+                ? MessageServiceResult.Yes
+                : MessageServiceResult.No;
+        }
+
+        public MessageServiceResult AskYesNoCancelQuestion(string question)
+        {
+            switch (MessageBox.Show(question, Caption, MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question))
+            {
+                case DialogResult.Yes:
+                    return MessageServiceResult.Yes;
+                case DialogResult.No:
+                    return MessageServiceResult.No;
+                default:
+                    return MessageServiceResult.Cancel;
+            }
+        }
+
+        public bool AskConfirmationQuestion(string question, string caption, string confirmation)
+        {
+            return MessageBox.Show(question + System.Environment.NewLine + System.Environment.NewLine + confirmation, caption,
+                MessageBoxButtons.OKCancel, MessageBoxIcon.Warning, MessageBoxDefaultButton.Button2) == DialogResult.OK;
+        }
     }
 }

@@ -31,6 +31,11 @@ namespace Jalbeno.Core.Interfaces
     /// </summary>
     public interface IMailerService
     {
+        /// <summary>
+        /// Sends a mail with the attachments to each person that has a mail address.
+        /// </summary>
+        void SendMailTo(System.Collections.Generic.IEnumerable<Jalbeno.DataClasses.Personal.ts_DataPerson> persons, string subject = null, string body = null,
+            System.Collections.Generic.IEnumerable<Jalbeno.Framework.Mail.AttachmentInfo> attachments = null);
     }
 
     /// <summary>

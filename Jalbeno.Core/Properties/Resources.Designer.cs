@@ -34,5 +34,11 @@ namespace Jalbeno.Core.Properties
         public static string mainmenu_closings => ResourceManager.GetString("mainmenu_closings", resourceCulture);
 
         public static string mainmenu_tools => ResourceManager.GetString("mainmenu_tools", resourceCulture);
+
+        public static string ViewService_SaveViewSaveChangesQuestion => ResourceManager.GetString("ViewService_SaveViewSaveChangesQuestion", resourceCulture);
+
+        public static string ViewService_SaveViewNotPossible => ResourceManager.GetString("ViewService_SaveViewNotPossible", resourceCulture);
+
+        public static string ViewService_SaveViewFailed => ResourceManager.GetString("ViewService_SaveViewFailed", resourceCulture);
     }
 }

@@ -39,6 +39,11 @@ namespace Jalbeno.Tests
             public void ShowError(string message) => Errors.Add(message);
             public void ShowError(string message, string caption) => Errors.Add(message);
             public MessageServiceResult AskYesNoQuestion(string question) => MessageServiceResult.No;
+            public void ShowInformation(string message, string caption) { }
+            public void ShowError(string message, Exception error) => Errors.Add(message);
+            public MessageServiceResult AskYesNoQuestion(string question, string caption) => MessageServiceResult.No;
+            public MessageServiceResult AskYesNoCancelQuestion(string question) => MessageServiceResult.Cancel;
+            public bool AskConfirmationQuestion(string question, string caption, string confirmation) => false;
         }
 
         [Fact]

@@ -25,5 +25,15 @@ namespace Jalbeno.Tests
             Messages.Add("question: " + question);
             return Answer;
         }
+
+        public void ShowError(string message, System.Exception error) => Messages.Add("error: " + message);
+
+        public void ShowInformation(string message, string caption) => Messages.Add("info: " + message);
+
+        public MessageServiceResult AskYesNoQuestion(string question, string caption) => AskYesNoQuestion(question);
+
+        public MessageServiceResult AskYesNoCancelQuestion(string question) => AskYesNoQuestion(question);
+
+        public bool AskConfirmationQuestion(string question, string caption, string confirmation) => AskYesNoQuestion(question) == MessageServiceResult.Yes;
     }
 }

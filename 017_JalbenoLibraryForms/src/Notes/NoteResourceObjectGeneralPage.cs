@@ -22,7 +22,7 @@ using Jalbeno.Library.Forms.Properties;
 
 namespace Jalbeno.Library.Forms.Notes
 {
-	public partial class NoteResourceObjectGeneralPage : XtraUserControl, INoteResourceObjectPage
+	public partial class NoteResourceObjectGeneralPage : XtraUserControl, INoteResourceObjectPage, ISaveableRejectableContent
 	{
 		private readonly ILibraryService m_libraryService;
 

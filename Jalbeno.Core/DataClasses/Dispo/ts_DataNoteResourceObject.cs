@@ -1,3 +1,5 @@
+using System.Linq;
+
 namespace Jalbeno.DataClasses.Dispo
 {
     /// <summary>
@@ -5,5 +7,14 @@ namespace Jalbeno.DataClasses.Dispo
     /// </summary>
     public class ts_DataNoteResourceObject : ts_DataResourceObject
     {
+        public new ts_DataNoteResource Resource
+        {
+            get => (ts_DataNoteResource)base.Resource;
+            set => base.Resource = value;
+        }
+
+        public ts_DataNoteResourceType ResourceType => Resource?.ResourceType;
+
+        protected override ts_DataResource LoadResource(int resourceId) => LoadData<ts_DataNoteResource>("resourceid = @p0", resourceId).FirstOrDefault();
     }
 }

@@ -19,6 +19,15 @@ namespace Jalbeno.DataClasses.Global
             return (T)s_lists.GetOrAdd(data, d => Activator.CreateInstance(typeof(T), ts_evt.aktConnection));
         }
 
+        /// <summary>
+        /// The row of T with the key.
+        /// </summary>
+        public static T GetDataByPK<T>(this IBasicCache cache, ts_BasicData data, int key) where T : ts_DataClass, new()
+        {
+            var table = typeof(T).GetCustomAttributes(typeof(TableAttribute), true).Cast<TableAttribute>().First();
+            return ts_DataClass.LoadData<T>(table.Key + " = @p0", key).FirstOrDefault();
+        }
+
         public static void Remove(this IBasicCache cache, ts_BasicData data)
         {
             s_lists.TryRemove(data, out _);

@@ -74,6 +74,11 @@ namespace Jalbeno.Core.Forms.Grid
                 property.SetValue(row, value);
         }
 
+        /// <summary>
+        /// The column has its own getter rather than a property of the row.
+        /// </summary>
+        public bool HasGetter => m_getValue != null;
+
         public bool IsEditable(object row)
         {
             return AllowEditing && (DynamicAllowEditing == null || DynamicAllowEditing(row));

@@ -32,5 +32,9 @@ namespace Jalbeno.Core.Forms.Properties
         internal static string AttachmentPictureViewer_FileNameColumn => ResourceManager.GetString("AttachmentPictureViewer_FileNameColumn", resourceCulture);
 
         internal static string AttachmentPictureViewer_DeleteQuestion => ResourceManager.GetString("AttachmentPictureViewer_DeleteQuestion", resourceCulture);
+
+        internal static string PrintLabelsSettingsDialog_Caption => ResourceManager.GetString("PrintLabelsSettingsDialog_Caption", resourceCulture);
+
+        internal static string ctrlDataClassGrid_Delete => ResourceManager.GetString("ctrlDataClassGrid_Delete", resourceCulture);
     }
 }

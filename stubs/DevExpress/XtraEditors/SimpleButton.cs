@@ -1,0 +1,7 @@
+// Stand-in for the DevExpress WinForms controls (not served): the members the program calls, on plain Windows Forms.
+namespace DevExpress.XtraEditors
+{
+    public class SimpleButton : System.Windows.Forms.Button
+    {
+    }
+}

@@ -1,0 +1,180 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
+using Common.Logging;
+using Jalbeno.Core;
+using Jalbeno.Core.Mailing;
+using Jalbeno.Core.Settings;
+using Jalbeno.DataClasses;
+using Jalbeno.DataClasses.Dispo;
+using Jalbeno.Library.Forms;
+using Jalbeno.Library.Forms.Notes;
+using Xunit;
+
+namespace Jalbeno.Tests
+{
+    /// <summary>
+    /// 017: the library service on the test database.
+    /// </summary>
+    public class LibraryServiceTests
+    {
+        private readonly AttachmentStore m_store = new AttachmentStore();
+        private readonly TestMessageService m_messages = new TestMessageService();
+
+        private LibraryService Service()
+        {
+            BehindLicence.Start();
+            return new LibraryService(LogManager.GetLogger<LibraryServiceTests>(), m_store, new ClientMailerService(), null, new SettingsService(), m_messages);
+        }
+
+        [Fact]
+        public void AutomaticCode_FillsTheCopysFieldsIntoTheGlobalFormat()
+        {
+            var service = Service();
+            var copy = Library.Copy(Library.Score("C-17"), "Pult 1");
+            service.SetAutomaticCodeFormatString(string.Empty);
+            Assert.False(service.IsAutomaticCodeFormatSetup());
+            Assert.Equal(string.Empty, service.GetAutomaticCode(copy));
+
+            service.SetAutomaticCodeFormatString("[Resource.Code]/[Name]/[ResourceObjectId]");
+
+            Assert.True(new LibraryService(null, m_store, null, null, null, m_messages).IsAutomaticCodeFormatSetup());
+            Assert.Equal("C-17/Pult 1/" + copy.ResourceObjectId, service.GetAutomaticCode(copy));
+            service.SetAutomaticCodeFormatString(string.Empty);
+        }
+
+        [Fact]
+        public void AddScoreResourceObjects_NumbersTheNewCopiesFromTheStartValues()
+        {
+            var service = Service();
+            var score = Library.Score("B-2");
+            var condition = new ts_DataResourceObjectCondition { Name = "good" };
+            condition.Save();
+
+            Assert.True(service.AddScoreResourceObjects(score, new ScoreResourceObjectCreationParameters
+            {
+                Count = 3, SignatureFormat = "[Code]-[value]", SignatureStart = 10, ConditionId = condition.ResourceObjectConditionId
+            }));
+
+            var copies = new ts_DataNoteResourceObject_C(null, score);
+            Assert.Equal(new[] { "B-2-10", "B-2-11", "B-2-12" }, copies.Select(c => c.Name));
+            Assert.All(copies, c => Assert.Null(c.IdentificationCode));
+            Assert.All(copies, c => Assert.Equal(condition, c.Condition));
+            Assert.True(service.AddScoreResourceObjects(score, new ScoreResourceObjectCreationParameters { Count = 0 }));
+        }
+
+        [Fact]
+        public void DeleteNoteResourceObject_KeepsBorrowedOrAttachedCopiesAndOffersToSetThemInactive()
+        {
+            var service = Service();
+            var score = Library.Score("D-1");
+            var borrowed = Library.Copy(score, "borrowed");
+            Library.Borrow(borrowed, Library.Person("Huber"), returned: true);
+            var attached = Library.Copy(score, "attached");
+            new ts_DataResourceObjectAttachment { ResourceObjectId = attached.ResourceObjectId, Path = "a.pdf" }.Save();
+            var free = Library.Copy(score, "free");
+            var locked = Library.Copy(score, "locked");
+            locked.IsLocked = true;
+
+            Assert.False(service.DeleteNoteResourceObject(locked));
+            Assert.False(service.DeleteNoteResourceObject(borrowed));
+            Assert.True(borrowed.IsInactive);
+            m_messages.Answer = MessageServiceResult.No;
+            Assert.False(service.DeleteNoteResourceObject(attached));
+            Assert.False(attached.IsInactive);
+            Assert.True(service.DeleteNoteResourceObject(free));
+
+            var left = new ts_DataNoteResourceObject_C(null, score);
+            Assert.Equal(new[] { "borrowed", "attached", "locked" }, left.Select(c => c.Name));
+            Assert.True(left[0].IsInactive);
+            // An inactive borrowed copy is only reported.
+            Assert.False(service.DeleteNoteResourceObject(left[0]));
+            Assert.StartsWith("info:", m_messages.Messages.Last());
+        }
+
+        [Fact]
+        public void DeleteNoteResource_DeletesTheDeletableCopiesAndKeepsTheScoreWithTheRest()
+        {
+            var service = Service();
+            var score = Library.Score("E-5", count: 5);
+            Library.Borrow(Library.Copy(score, "1"), Library.Person("Berger"));
+            Library.Copy(score, "2");
+            Library.Copy(score, "3");
+
+            Assert.False(service.DeleteNoteResource(score));
+
+            Assert.Equal(new[] { "1" }, new ts_DataNoteResourceObject_C(null, score).Select(c => c.Name));
+            Assert.Equal(1, ts_DataClass.LoadData<ts_DataNoteResource>("resourceid = @p0", score.ResourceId).Single().Count);
+
+            var empty = Library.Score("E-6");
+            Assert.True(service.DeleteNoteResource(empty));
+            Assert.Empty(ts_DataClass.LoadData<ts_DataNoteResource>("resourceid = @p0", empty.ResourceId));
+        }
+
+        [Fact]
+        public void SendAttachmentsToBorrowers_MailsTheAttachmentsToEachCurrentBorrowerOnce()
+        {
+            var service = Service();
+            var score = Library.Score("F-1");
+            var first = Library.Copy(score, "1");
+            var second = Library.Copy(score, "2");
+            var current = Library.Person("Roth", "roth@example.org");
+            Library.Borrow(first, current);
+            Library.Borrow(second, current);
+            Library.Borrow(second, Library.Person("Alt", "alt@example.org"), returned: true);
+            m_store.Put(first.ResourceObjectId, "violin1.pdf", new byte[] { 37, 80, 68, 70 });
+
+            var mailDir = Path.Combine(TestDatabase.NewFolder(), "mail");
+            var port = FreePort();
+            using (var server = Process.Start(new ProcessStartInfo("/usr/bin/python3", $"-m aiosmtpd -n -l 127.0.0.1:{port} -c aiosmtpd.handlers.Mailbox {mailDir}") { UseShellExecute = false }))
+            {
+                try
+                {
+                    WaitForPort(port);
+                    ts_DataSetting_C.SetGlobalSetting("Mail", "SmtpServer", "127.0.0.1:" + port);
+
+                    service.SendAttachmentsToBorrowers(new[] { first, second });
+                }
+                finally
+                {
+                    server.Kill();
+                    ts_DataSetting_C.SetGlobalSetting<string>("Mail", "SmtpServer", null);
+                }
+            }
+
+            var mail = File.ReadAllText(Directory.GetFiles(Path.Combine(mailDir, "new")).Single());
+            Assert.Contains("To: roth@example.org", mail);
+            Assert.Contains("violin1.pdf", mail);
+        }
+
+        private static int FreePort()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            var port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            return port;
+        }
+
+        private static void WaitForPort(int port)
+        {
+            for (var i = 0; i < 100; i++)
+            {
+                try
+                {
+                    using (new TcpClient("127.0.0.1", port))
+                        return;
+                }
+                catch (SocketException)
+                {
+                    Thread.Sleep(100);
+                }
+            }
+            throw new TimeoutException("The mail server did not start.");
+        }
+    }
+}
