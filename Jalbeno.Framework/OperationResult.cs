@@ -3,7 +3,7 @@ using System;
 namespace Jalbeno.Framework
 {
     /// <summary>
-    /// The outcome of an operation: success, or the message and error of its failure.
+    /// The outcome of an operation: succeeded, failed with a message, or canceled by the user.
     /// </summary>
     public class OperationResult
     {
@@ -15,10 +15,44 @@ namespace Jalbeno.Framework
 
         public Exception Error { get; protected set; }
 
-        public static OperationResult Succeeded() => new OperationResult { Success = true };
+        public static OperationResult Succeeded()
+        {
+            return new OperationResult { Success = true };
+        }
 
-        public static OperationResult Failed(string message, Exception error = null) => new OperationResult { Message = message ?? error?.Message, Error = error };
+        public static OperationResult<T> Succeeded<T>(T value)
+        {
+            return new OperationResult<T>(value) { Success = true };
+        }
 
-        public static OperationResult Canceled() => new OperationResult { CanceledByUser = true };
+        public static OperationResult Failed(string message, Exception error = null)
+        {
+            return new OperationResult { Message = message ?? error?.Message, Error = error };
+        }
+
+        public static OperationResult<T> Failed<T>(string message)
+        {
+            return new OperationResult<T>(default(T)) { Message = message };
+        }
+
+        public static OperationResult Canceled()
+        {
+            return new OperationResult { CanceledByUser = true };
+        }
+
+        public static OperationResult<T> Canceled<T>()
+        {
+            return new OperationResult<T>(default(T)) { CanceledByUser = true };
+        }
+    }
+
+    public class OperationResult<T> : OperationResult
+    {
+        public OperationResult(T value)
+        {
+            ReturnValue = value;
+        }
+
+        public T ReturnValue { get; }
     }
 }

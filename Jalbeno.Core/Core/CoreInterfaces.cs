@@ -36,6 +36,11 @@ namespace Jalbeno.Core
         /// Asks before something that cannot be undone; true only when the user confirms.
         /// </summary>
         bool AskConfirmationQuestion(string question, string caption, string confirmation);
+        void ShowWarningTopMost(string message);
+
+        MessageServiceResult AskYesNoWarning(string question);
+
+        MessageServiceResult AskYesNoQuestionTopMost(string question, string caption);
     }
 
     public interface IMainWindow

@@ -1,6 +1,4 @@
 using System;
-using System.Collections.Generic;
-using System.Linq;
 
 namespace Jalbeno.Framework.Extensions
 {
@@ -24,10 +22,5 @@ namespace Jalbeno.Framework.Extensions
         public static string AddWithSpace(this string value, string other) => value.Add(other, " ");
 
         public static string AddLine(this string value, string other) => value.Add(other, Environment.NewLine);
-
-        public static string JoinToString<T>(this IEnumerable<T> items, string separator, Func<T, string> toString)
-        {
-            return string.Join(separator, items.Select(toString));
-        }
     }
 }

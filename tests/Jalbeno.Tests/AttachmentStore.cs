@@ -37,16 +37,16 @@ namespace Jalbeno.Tests
         }
 
         public OperationResult<IList<IDataClassAttachment>> GetAttachments(int parentId) =>
-            OperationResult<IList<IDataClassAttachment>>.Succeeded(Attachments.TryGetValue(parentId, out var list) ? list.Cast<IDataClassAttachment>().ToList() : new List<IDataClassAttachment>());
+            OperationResult.Succeeded<IList<IDataClassAttachment>>(Attachments.TryGetValue(parentId, out var list) ? list.Cast<IDataClassAttachment>().ToList() : new List<IDataClassAttachment>());
 
         public OperationResult<Stream> GetAttachmentData(IDataClassAttachment attachment, bool original = false) =>
-            OperationResult<Stream>.Succeeded(new MemoryStream(((StoredAttachment)attachment).Data));
+            OperationResult.Succeeded<Stream>(new MemoryStream(((StoredAttachment)attachment).Data));
 
         public OperationResult<IDataClassAttachment> AddAttachment(int parentId, Stream data, string fileName, ts_DataOwnerGroup owner)
         {
             var bytes = new MemoryStream();
             data.CopyTo(bytes);
-            return OperationResult<IDataClassAttachment>.Succeeded(Put(parentId, fileName, bytes.ToArray(), owner));
+            return OperationResult.Succeeded<IDataClassAttachment>(Put(parentId, fileName, bytes.ToArray(), owner));
         }
 
         public OperationResult UpdateAttachment(IDataClassAttachment attachment)
@@ -65,10 +65,10 @@ namespace Jalbeno.Tests
             GetAttachments(new List<ts_DataNoteResourceObject> { noteResourceObject });
 
         public OperationResult<IEnumerable<IScoreDataClassAttachment>> GetAttachments(IList<ts_DataNoteResourceObject> noteResourceObjects) =>
-            OperationResult<IEnumerable<IScoreDataClassAttachment>>.Succeeded(noteResourceObjects.SelectMany(n => GetAttachments(n.ResourceObjectId).ReturnValue).Cast<IScoreDataClassAttachment>().ToList());
+            OperationResult.Succeeded<IEnumerable<IScoreDataClassAttachment>>(noteResourceObjects.SelectMany(n => GetAttachments(n.ResourceObjectId).ReturnValue).Cast<IScoreDataClassAttachment>().ToList());
 
         public OperationResult<bool> HasAttachments(ts_DataNoteResourceObject noteResourceObject) =>
-            OperationResult<bool>.Succeeded(GetAttachments(noteResourceObject.ResourceObjectId).ReturnValue.Count > 0);
+            OperationResult.Succeeded<bool>(GetAttachments(noteResourceObject.ResourceObjectId).ReturnValue.Count > 0);
 
         public OperationResult DeleteAttachments(ts_DataNoteResourceObject noteResourceObject)
         {

@@ -94,7 +94,7 @@ namespace Jalbeno.Tests
             new ts_DataPermission { UserId = user.Id, OwnerGroup = writable, PermissionArea = ts_DataPermission.ts_PermissionArea.Person, WriteRight = true }.Save();
             new ts_DataPermission { UserId = user.Id, OwnerGroup = readOnly, PermissionArea = ts_DataPermission.ts_PermissionArea.Person }.Save();
             TestDatabase.Login();
-            var person = new ts_DataPerson { KeyName = "Meier", BesitzerGruppe = readOnly };
+            var person = new ts_DataPerson { LastName = "Meier", BesitzerGruppe = readOnly };
             person.Save();
 
             var store = new AttachmentStore();

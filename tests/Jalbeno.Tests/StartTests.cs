@@ -31,7 +31,7 @@ namespace Jalbeno.Tests
             return Program.GetMethod(method, BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, arguments);
         }
 
-        private class RecordingMessageService : IMessageService
+        internal class RecordingMessageService : IMessageService
         {
             public readonly List<string> Errors = new List<string>();
             public void ShowInformation(string message) { }
@@ -44,6 +44,9 @@ namespace Jalbeno.Tests
             public MessageServiceResult AskYesNoQuestion(string question, string caption) => MessageServiceResult.No;
             public MessageServiceResult AskYesNoCancelQuestion(string question) => MessageServiceResult.Cancel;
             public bool AskConfirmationQuestion(string question, string caption, string confirmation) => false;
+            public void ShowWarningTopMost(string message) { }
+            public MessageServiceResult AskYesNoWarning(string question) => MessageServiceResult.No;
+            public MessageServiceResult AskYesNoQuestionTopMost(string question, string caption) => MessageServiceResult.No;
         }
 
         [Fact]

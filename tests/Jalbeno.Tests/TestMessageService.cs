@@ -26,6 +26,12 @@ namespace Jalbeno.Tests
             return Answer;
         }
 
+        public void ShowWarningTopMost(string message) => Messages.Add("warning: " + message);
+
+        public MessageServiceResult AskYesNoWarning(string question) => AskYesNoQuestion(question);
+
+        public MessageServiceResult AskYesNoQuestionTopMost(string question, string caption) => AskYesNoQuestion(question);
+
         public void ShowError(string message, System.Exception error) => Messages.Add("error: " + message);
 
         public void ShowInformation(string message, string caption) => Messages.Add("info: " + message);

@@ -1,7 +1,7 @@
 namespace Jalbeno.DataClasses.Security
 {
     /// <summary>
-    /// A group that owns data of one area of the program; users get rights on it by ts_DataPermission.
+    /// A group that persons, activities and basic casts belong to.
     /// </summary>
     [Table("ts_ownergroup", "ownergroupid")]
     public class ts_DataOwnerGroup : ts_DataObject
