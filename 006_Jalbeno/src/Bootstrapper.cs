@@ -152,6 +152,7 @@ namespace Jalbeno
             RegisterTypeIfMissing<ISystemCheckService, SystemCheckService>(true);
 
             RegisterTypeIfMissing<Core.BarCode.IBarCodeGeneratorService, Core.BarCode.BarCodeGeneratorService>(true);
+            RegisterTypeIfMissing<Core.Documents.IDocumentOutputService, Core.Documents.DocumentOutputService>(true);
         }
 
         protected override ILog CreateLogger()

@@ -250,3 +250,35 @@ CREATE TABLE ts_resourceobjectattachment (
     resourceobjectid integer NOT NULL REFERENCES ts_resourceobject (resourceobjectid) ON DELETE CASCADE,
     path text
 );
+
+CREATE TABLE ts_scoretype (
+    scoretypeid serial PRIMARY KEY,
+    name text NOT NULL,
+    sort integer NOT NULL DEFAULT 0
+);
+
+CREATE TABLE ts_scoretyperesourcetype (
+    scoretyperesourcetypeid serial PRIMARY KEY,
+    scoretypeid integer NOT NULL REFERENCES ts_scoretype (scoretypeid) ON DELETE CASCADE,
+    noteresourcetypeid integer NOT NULL REFERENCES ts_noteresourcetype (noteresourcetypeid),
+    isoptional boolean NOT NULL DEFAULT false,
+    sort integer NOT NULL DEFAULT 0
+);
+
+CREATE TABLE ts_resourcecontainer (
+    resourcecontainerid serial PRIMARY KEY,
+    workversionid integer REFERENCES ts_workversion (workversionid),
+    code text,
+    islocked boolean NOT NULL DEFAULT false,
+    locationid integer REFERENCES ts_location (locationid)
+);
+
+ALTER TABLE ts_resource ADD COLUMN resourcecontainerid integer REFERENCES ts_resourcecontainer (resourcecontainerid),
+    ADD COLUMN publisherid integer REFERENCES ts_person (personid);
+
+CREATE TABLE ts_template (
+    templateid serial PRIMARY KEY,
+    name text,
+    report integer NOT NULL DEFAULT 0,
+    filename text
+);

@@ -27,6 +27,15 @@ namespace Jalbeno.Core.FieldConverter
             return m_index < m_records.Count;
         }
 
+        /// <summary>
+        /// Fills the fields of the first record into the text.
+        /// </summary>
+        public string EvaluateWith(string format)
+        {
+            m_index = 0;
+            return EvaluateString(format);
+        }
+
         public string EvaluateString(string format)
         {
             if (string.IsNullOrEmpty(format))

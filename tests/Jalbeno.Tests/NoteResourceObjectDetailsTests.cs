@@ -24,7 +24,7 @@ namespace Jalbeno.Tests
     /// </summary>
     public class NoteResourceObjectDetailsTests
     {
-        private static AttachmentStore StartWithLibrary()
+        internal static AttachmentStore StartWithLibrary()
         {
             BehindLicence.Start();
             Framework.Forms.DesignUtilities.InDesignMode = false;
@@ -37,7 +37,7 @@ namespace Jalbeno.Tests
             return store;
         }
 
-        private static T Find<T>(Control parent, string name) where T : Control => (T)parent.Controls.Find(name, true).Single();
+        internal static T Find<T>(Control parent, string name) where T : Control => (T)parent.Controls.Find(name, true).Single();
 
         [Fact]
         public void DetailsDialog_ShowsThePagesAndSavesOrRejectsTheCopy()

@@ -107,6 +107,8 @@ namespace Jalbeno.DataClasses.Dispo
         public string Name { get; set; }
         public bool IsEmptyStage { get; set; }
 
+        public string ShortName => Name;
+
         public override string ToString() => Name;
     }
 

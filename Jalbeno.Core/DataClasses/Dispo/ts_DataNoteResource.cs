@@ -13,6 +13,20 @@ namespace Jalbeno.DataClasses.Dispo
 
         public int? WorkVersionId { get; set; }
         public int? NoteResourceTypeId { get; set; }
+        public int? ResourceContainerId { get; set; }
+        public int? PublisherId { get; set; }
+
+        public ts_DataResourceContainer ResourceContainer
+        {
+            get => ResourceContainerId == null ? null : LoadData<ts_DataResourceContainer>("resourcecontainerid = @p0", ResourceContainerId).FirstOrDefault();
+            set => ResourceContainerId = value?.ResourceContainerId;
+        }
+
+        public Personal.ts_DataPerson Publisher
+        {
+            get => PublisherId == null ? null : Load<Personal.ts_DataPerson>(null, "personid = @p0", PublisherId).FirstOrDefault();
+            set => PublisherId = value?.PersonId;
+        }
 
         public ts_DataWorkVersion WorkVersion
         {

@@ -9,6 +9,10 @@ namespace Jalbeno.DataClasses.Dispo
         public int NoteResourceTypeId { get; set; }
         public string Name { get; set; }
 
+        public override bool Equals(object obj) => obj is ts_DataNoteResourceType other && other.NoteResourceTypeId == NoteResourceTypeId && !IsNew || ReferenceEquals(this, obj);
+
+        public override int GetHashCode() => NoteResourceTypeId;
+
         public override string ToString() => Name;
     }
 }

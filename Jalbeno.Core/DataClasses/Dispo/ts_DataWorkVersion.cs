@@ -1,3 +1,6 @@
+using System.Collections.Generic;
+using System.Linq;
+
 namespace Jalbeno.DataClasses.Dispo
 {
     /// <summary>
@@ -9,6 +12,21 @@ namespace Jalbeno.DataClasses.Dispo
         public int WorkVersionId { get; set; }
         public string Name { get; set; }
         public string AdditionalMaterial { get; set; }
+
+        private List<ts_DataNoteResource> m_noteResource;
+
+        /// <summary>
+        /// The scores of the work version, read once.
+        /// </summary>
+        public List<ts_DataNoteResource> NoteResource => m_noteResource ?? (m_noteResource = LoadData<ts_DataNoteResource>("workversionid = @p0", WorkVersionId));
+
+        public List<ts_DataResourceContainer> ResourceContainers => LoadData<ts_DataResourceContainer>("workversionid = @p0", WorkVersionId);
+
+        /// <summary>
+        /// The scores of the part.
+        /// </summary>
+        public List<ts_DataNoteResource> GetResources(ts_DataNoteResourceType noteResourceType) =>
+            NoteResource.Where(r => r.NoteResourceTypeId == noteResourceType.NoteResourceTypeId).ToList();
 
         public override string ToString() => Name;
     }

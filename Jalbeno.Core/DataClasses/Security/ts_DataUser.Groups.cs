@@ -25,6 +25,14 @@ namespace Jalbeno.DataClasses.Security
         }
 
         /// <summary>
+        /// The user may write to a resource group of the module.
+        /// </summary>
+        public bool CanWriteResources(ts_Module module)
+        {
+            return UserGroups.Any(p => p.PermissionArea == ts_DataPermission.ts_PermissionArea.Resource && p.HasWriteRight && p.OwnerGroup != null && (p.OwnerGroup.Modul & module) != 0);
+        }
+
+        /// <summary>
         /// The first group by sort order that the user may write to in the area, limited to the given modules.
         /// </summary>
         public ts_DataOwnerGroup GetDefaultGroup(ts_DataPermission.ts_PermissionArea area, IEnumerable<ts_Module> modules = null)

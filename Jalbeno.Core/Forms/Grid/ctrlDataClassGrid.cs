@@ -5,6 +5,7 @@ using System.ComponentModel;
 using System.Linq;
 using System.Windows.Forms;
 using C1.Win.C1FlexGrid;
+using Jalbeno.Core.FieldConverter.Settings;
 using Jalbeno.DataClasses;
 
 namespace Jalbeno.Core.Forms.Grid
@@ -104,8 +105,10 @@ namespace Jalbeno.Core.Forms.Grid
             {
                 m_dataSource = value;
                 var addNew = m_grid.AllowUserToAddRows;
+                m_grid.DataSource = null;
                 m_bindingSource.DataSource = value ?? (object)new List<object>();
-                m_grid.DataSource = value == null ? null : m_bindingSource;
+                if (value != null)
+                    m_grid.DataSource = m_bindingSource;
                 AllowAddNew = addNew;
             }
         }
@@ -199,6 +202,10 @@ namespace Jalbeno.Core.Forms.Grid
                     comboColumn.Items.Add(item);
                 gridColumn = comboColumn;
             }
+            else if (column is UnboundImageGridColumn)
+            {
+                gridColumn = new DataGridViewImageColumn { ImageLayout = DataGridViewImageCellLayout.Zoom };
+            }
             else if (column.DataType == typeof(bool))
             {
                 gridColumn = new DataGridViewCheckBoxColumn();
@@ -211,10 +218,10 @@ namespace Jalbeno.Core.Forms.Grid
             gridColumn.Name = column.FieldName;
             gridColumn.HeaderText = column.Caption;
             gridColumn.Tag = column;
-            gridColumn.ValueType = column.DataType;
+            gridColumn.ValueType = column is UnboundImageGridColumn ? typeof(System.Drawing.Image) : column.DataType;
             if (column.Width > 0)
                 gridColumn.Width = column.Width;
-            if (!(column is GridColumn { HasGetter: true }))
+            if (!(column is GridColumn { HasGetter: true }) && !(column is UnboundImageGridColumn))
                 gridColumn.DataPropertyName = column.FieldName;
             m_grid.Columns.Add(gridColumn);
         }
@@ -268,8 +275,8 @@ namespace Jalbeno.Core.Forms.Grid
 
         private void GridOnCellFormatting(object sender, DataGridViewCellFormattingEventArgs e)
         {
-            var column = m_grid.Columns[e.ColumnIndex].Tag as GridColumn;
-            if (e.RowIndex < 0 || column == null || !column.HasGetter || e.RowIndex >= m_grid.Rows.Count || m_grid.Rows[e.RowIndex].IsNewRow)
+            var column = m_grid.Columns[e.ColumnIndex].Tag as IGridColumn;
+            if (e.RowIndex < 0 || column == null || column is GridColumn { HasGetter: false } || e.RowIndex >= m_grid.Rows.Count || m_grid.Rows[e.RowIndex].IsNewRow)
                 return;
 
             e.Value = column.GetValue(m_grid.Rows[e.RowIndex].DataBoundItem);

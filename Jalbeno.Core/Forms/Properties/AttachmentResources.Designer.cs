@@ -36,5 +36,7 @@ namespace Jalbeno.Core.Forms.Properties
         internal static string PrintLabelsSettingsDialog_Caption => ResourceManager.GetString("PrintLabelsSettingsDialog_Caption", resourceCulture);
 
         internal static string ctrlDataClassGrid_Delete => ResourceManager.GetString("ctrlDataClassGrid_Delete", resourceCulture);
+
+        internal static string SelectTemplateDialog_Caption => ResourceManager.GetString("SelectTemplateDialog_Caption", resourceCulture);
     }
 }

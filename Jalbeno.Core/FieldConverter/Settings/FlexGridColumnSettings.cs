@@ -1,4 +1,4 @@
-namespace Jalbeno.Core.Forms.Grid
+namespace Jalbeno.Core.FieldConverter.Settings
 {
     /// <summary>
     /// The stored layout of a grid column.
