@@ -36,6 +36,12 @@ namespace Jalbeno.DataClasses
         [NotStored]
         public bool IsDeleted { get; private set; }
 
+        /// <summary>
+        /// The name of the data; a class whose table has a name column stores it there.
+        /// </summary>
+        [NotStored]
+        public virtual string Name { get; set; }
+
         public bool IsDirty => IsNew || m_original == null || m_original.Any(o => !Equals(o.Key.GetValue(this), o.Value));
 
         /// <summary>

@@ -27,7 +27,7 @@ namespace Jalbeno.DataClasses
     /// <summary>
     /// Leaves a property out of loading and saving.
     /// </summary>
-    [AttributeUsage(AttributeTargets.Property)]
+    [AttributeUsage(AttributeTargets.Property, Inherited = false)]
     public sealed class NotStoredAttribute : Attribute
     {
     }

@@ -282,3 +282,39 @@ CREATE TABLE ts_template (
     report integer NOT NULL DEFAULT 0,
     filename text
 );
+
+CREATE TABLE ts_resourcetype (
+    resourcetypeid serial PRIMARY KEY,
+    name text NOT NULL
+);
+
+CREATE TABLE ts_resourcefieldtype (
+    resourcefieldtypeid serial PRIMARY KEY,
+    name text NOT NULL
+);
+
+ALTER TABLE ts_resource ADD COLUMN resourcetypeid integer REFERENCES ts_resourcetype (resourcetypeid),
+    ADD COLUMN rentalfee numeric(12, 2);
+
+ALTER TABLE ts_resourcecontainer ADD COLUMN name text, ADD COLUMN roleid integer REFERENCES ts_role (roleid);
+
+CREATE TABLE ts_resourcefielddata (
+    resourcefielddataid serial PRIMARY KEY,
+    resourceid integer NOT NULL REFERENCES ts_resource (resourceid) ON DELETE CASCADE,
+    resourcefieldtypeid integer NOT NULL REFERENCES ts_resourcefieldtype (resourcefieldtypeid),
+    datavalue text
+);
+
+CREATE TABLE ts_resourcecontainerpart (
+    resourcecontainerpartid serial PRIMARY KEY,
+    resourceid integer NOT NULL REFERENCES ts_resource (resourceid) ON DELETE CASCADE,
+    resourcecontainerid integer NOT NULL REFERENCES ts_resourcecontainer (resourcecontainerid) ON DELETE CASCADE
+);
+
+CREATE TABLE ts_resourceobjectpersons (
+    resourceobjectpersonsid serial PRIMARY KEY,
+    resourceobjectid integer NOT NULL REFERENCES ts_resourceobject (resourceobjectid) ON DELETE CASCADE,
+    costumedesignid integer REFERENCES ts_resourcecontainer (resourcecontainerid),
+    personid integer REFERENCES ts_person (personid),
+    note text
+);

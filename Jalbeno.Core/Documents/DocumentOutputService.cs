@@ -23,5 +23,14 @@ namespace Jalbeno.Core.Documents
                 Process.Start(fileName);
             return fileName;
         }
+
+        public string SaveDocument(ts_FileTools.FileFormat format, string fileName, Action<string> writer)
+        {
+            var folder = ts_DataSetting_C.GetGlobalSetting("Documents", "OutputFolder", Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments));
+            Directory.CreateDirectory(folder);
+            var file = Path.Combine(folder, fileName);
+            writer(file);
+            return file;
+        }
     }
 }

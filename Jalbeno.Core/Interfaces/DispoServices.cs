@@ -52,6 +52,11 @@ namespace Jalbeno.Core.Interfaces
         /// Lets the user pick one of the persons; null when canceled.
         /// </summary>
         ts_DataPerson ShowContactSelector(IEnumerable<ts_DataPerson> persons);
+
+        /// <summary>
+        /// Shows the details view of the person.
+        /// </summary>
+        void OpenContactDetailsView(ts_DataPerson person);
     }
 
     public interface IActivityService

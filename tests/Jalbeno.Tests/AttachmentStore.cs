@@ -16,7 +16,7 @@ namespace Jalbeno.Tests
     /// </summary>
     public class AttachmentStore : IPersonAttachmentToolsService, IProductionAttachmentToolsService, IStageAttachmentToolsService,
         IInstrumentAttachmentToolsService, ITravelStepAttachmentToolsService, IOrderAttachmentToolsService, IContractDocumentAttachmentToolsService,
-        IScoreAttachmentToolsService
+        IScoreAttachmentToolsService, IResourceAttachmentToolsService
     {
         public readonly Dictionary<int, List<StoredAttachment>> Attachments = new Dictionary<int, List<StoredAttachment>>();
         public readonly List<IDataClassAttachment> Updated = new List<IDataClassAttachment>();
@@ -70,6 +70,12 @@ namespace Jalbeno.Tests
         public OperationResult<bool> HasAttachments(ts_DataNoteResourceObject noteResourceObject) =>
             OperationResult.Succeeded<bool>(GetAttachments(noteResourceObject.ResourceObjectId).ReturnValue.Count > 0);
 
+        public OperationResult<IEnumerable<IResourceDataClassAttachment>> GetAttachments(ts_DataResource resource) =>
+            OperationResult.Succeeded<IEnumerable<IResourceDataClassAttachment>>(GetAttachments(resource.ResourceId).ReturnValue.Cast<IResourceDataClassAttachment>().ToList());
+
+        public OperationResult<IDataClassAttachment> AddAttachment(ts_DataResource resource, Stream data, string fileName, ts_DataOwnerGroup owner) =>
+            AddAttachment(resource.ResourceId, data, fileName, owner);
+
         public OperationResult DeleteAttachments(ts_DataNoteResourceObject noteResourceObject)
         {
             Attachments.Remove(noteResourceObject.ResourceObjectId);
@@ -77,8 +83,11 @@ namespace Jalbeno.Tests
         }
     }
 
-    public class StoredAttachment : IPersonDataClassAttachment, IOrderDataClassAttachment, IProductionDataClassAttachment, IStageDataClassAttachment, IScoreDataClassAttachment
+    public class StoredAttachment : IPersonDataClassAttachment, IOrderDataClassAttachment, IProductionDataClassAttachment, IStageDataClassAttachment, IScoreDataClassAttachment,
+        IResourceDataClassAttachment
     {
+        public bool IsImage => FileType == KnownFileType.Picture;
+
         public int Id { get; set; }
         public int ParentId { get; set; }
         public string OriginalFileName { get; set; }

@@ -29,6 +29,8 @@ namespace Jalbeno.DataClasses.Dispo
         public int ProductionId { get; set; }
         public string Name { get; set; }
         public int? ParentProductionId { get; set; }
+
+        public string Title => Name;
         public bool IsSoliRehearsal { get; set; }
 
         /// <summary>

@@ -34,7 +34,7 @@ namespace Jalbeno.DataClasses.Dispo
             set => WorkVersionId = value?.WorkVersionId;
         }
 
-        public ts_DataNoteResourceType ResourceType
+        public new ts_DataNoteResourceType ResourceType
         {
             get => NoteResourceTypeId == null ? null : LoadData<ts_DataNoteResourceType>("noteresourcetypeid = @p0", NoteResourceTypeId).FirstOrDefault();
             set => NoteResourceTypeId = value?.NoteResourceTypeId;

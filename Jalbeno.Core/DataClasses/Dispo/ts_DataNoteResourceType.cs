@@ -7,7 +7,7 @@ namespace Jalbeno.DataClasses.Dispo
     public class ts_DataNoteResourceType : ts_DataClass
     {
         public int NoteResourceTypeId { get; set; }
-        public string Name { get; set; }
+        public override string Name { get; set; }
 
         public override bool Equals(object obj) => obj is ts_DataNoteResourceType other && other.NoteResourceTypeId == NoteResourceTypeId && !IsNew || ReferenceEquals(this, obj);
 

@@ -10,13 +10,39 @@ namespace Jalbeno.DataClasses.Dispo
     public class ts_DataResource : ts_DataClass
     {
         public int ResourceId { get; set; }
-        public string Name { get; set; }
+        public override string Name { get; set; }
         public int Count { get; set; }
         public string Code { get; set; }
         public string Note { get; set; }
         public bool IsLocked { get; set; }
         public int? OwnerId { get; set; }
         public int? LocationId { get; set; }
+        public int? ResourceTypeId { get; set; }
+        public decimal? RentalFee { get; set; }
+
+        private ts_DataResourceContainerPart_C m_partFromCostumes;
+        private System.Collections.Generic.Dictionary<int, ts_DataResourceFieldData> m_fieldData;
+        private System.Collections.Generic.List<ts_DataResourceObject> m_resourceObjects;
+
+        public ts_DataResourceType ResourceType
+        {
+            get => ResourceTypeId == null ? null : LoadData<ts_DataResourceType>("resourcetypeid = @p0", ResourceTypeId).FirstOrDefault();
+            set => ResourceTypeId = value?.ResourceTypeId;
+        }
+
+        /// <summary>
+        /// The costumes this part is used in.
+        /// </summary>
+        public ts_DataResourceContainerPart_C PartFromCostumes => m_partFromCostumes ?? (m_partFromCostumes = new ts_DataResourceContainerPart_C(this));
+
+        /// <summary>
+        /// The field values by field type id.
+        /// </summary>
+        public System.Collections.Generic.Dictionary<int, ts_DataResourceFieldData> FieldData =>
+            m_fieldData ?? (m_fieldData = IsNew ? new System.Collections.Generic.Dictionary<int, ts_DataResourceFieldData>() : LoadData<ts_DataResourceFieldData>("resourceid = @p0", ResourceId).ToDictionary(f => f.ResourceFieldTypeId));
+
+        public System.Collections.Generic.List<ts_DataResourceObject> ResourceObjects =>
+            m_resourceObjects ?? (m_resourceObjects = IsNew ? new System.Collections.Generic.List<ts_DataResourceObject>() : LoadData<ts_DataResourceObject>("resourceid = @p0", ResourceId));
 
         /// <summary>
         /// Count as it was loaded or last saved; null for a new resource.

@@ -13,9 +13,15 @@ namespace Jalbeno.DataClasses.Dispo
         public string Code { get; set; }
         public bool IsLocked { get; set; }
         public int? LocationId { get; set; }
+        public override string Name { get; set; }
+        public int? RoleId { get; set; }
+
+        public ts_DataRole Role => RoleId == null ? null : Load<ts_DataRole>(null, "roleid = @p0", RoleId).FirstOrDefault();
+
+        public string ProductionTitle => Role?.Production?.Title;
 
         public ts_DataLocation Location => LocationId == null ? null : Load<ts_DataLocation>(null, "locationid = @p0", LocationId).FirstOrDefault();
 
-        public override string ToString() => Code;
+        public override string ToString() => Name ?? Code;
     }
 }

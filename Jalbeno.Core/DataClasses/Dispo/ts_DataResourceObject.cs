@@ -13,7 +13,7 @@ namespace Jalbeno.DataClasses.Dispo
 
         public int ResourceObjectId { get; set; }
         public int? ResourceId { get; set; }
-        public string Name { get; set; }
+        public override string Name { get; set; }
         public string IdentificationCode { get; set; }
         public double? ResourceValue { get; set; }
         public bool IsArranged { get; set; }
@@ -53,6 +53,13 @@ namespace Jalbeno.DataClasses.Dispo
         /// The copy is lent and not yet given back.
         /// </summary>
         public bool HasOpenBorrowReturn => Borrows.Any(b => !b.EndDate.HasValue);
+
+        private ts_DataResourceObjectPersons_C m_partOfCostumes;
+
+        /// <summary>
+        /// The costumes the piece is used in.
+        /// </summary>
+        public ts_DataResourceObjectPersons_C PartOfCostumes => m_partOfCostumes ?? (m_partOfCostumes = new ts_DataResourceObjectPersons_C(this));
 
         public string DisplayName => string.IsNullOrEmpty(Name) ? IdentificationCode ?? ResourceObjectId.ToString() : Name;
 

@@ -7,7 +7,7 @@ namespace Jalbeno.DataClasses.Dispo
     public class ts_DataResourceObjectCondition : ts_DataClass
     {
         public int ResourceObjectConditionId { get; set; }
-        public string Name { get; set; }
+        public override string Name { get; set; }
 
         public override bool Equals(object obj) => obj is ts_DataResourceObjectCondition other && other.ResourceObjectConditionId == ResourceObjectConditionId && !IsNew || ReferenceEquals(this, obj);
 

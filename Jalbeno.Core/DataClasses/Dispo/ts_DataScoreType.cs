@@ -10,7 +10,7 @@ namespace Jalbeno.DataClasses.Dispo
     public class ts_DataScoreType : ts_DataClass
     {
         public int ScoreTypeId { get; set; }
-        public string Name { get; set; }
+        public override string Name { get; set; }
         public int Sort { get; set; }
 
         /// <summary>

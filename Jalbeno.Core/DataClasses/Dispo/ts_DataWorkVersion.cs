@@ -10,7 +10,7 @@ namespace Jalbeno.DataClasses.Dispo
     public class ts_DataWorkVersion : ts_DataClass
     {
         public int WorkVersionId { get; set; }
-        public string Name { get; set; }
+        public override string Name { get; set; }
         public string AdditionalMaterial { get; set; }
 
         private List<ts_DataNoteResource> m_noteResource;

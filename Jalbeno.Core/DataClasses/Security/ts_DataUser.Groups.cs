@@ -25,6 +25,14 @@ namespace Jalbeno.DataClasses.Security
         }
 
         /// <summary>
+        /// The resource groups the user may write to.
+        /// </summary>
+        public IEnumerable<ts_DataOwnerGroup> GetWritableResourceOwnerGroups()
+        {
+            return UserGroups.Where(p => p.PermissionArea == ts_DataPermission.ts_PermissionArea.Resource && p.HasWriteRight).Select(p => p.OwnerGroup);
+        }
+
+        /// <summary>
         /// The user may write to a resource group of the module.
         /// </summary>
         public bool CanWriteResources(ts_Module module)

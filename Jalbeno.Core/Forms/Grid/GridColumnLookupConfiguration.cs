@@ -20,6 +20,10 @@ namespace Jalbeno.Core.Forms.Grid
 
         public bool AutoComplete { get; set; }
 
+        public ColumnConfiguration[] Columns { get; set; }
+
+        public System.Collections.Generic.List<ButtonInformation> ButtonInfos { get; set; }
+
         public IEnumerable GetDataSource(object row)
         {
             return DynamicDataSource != null ? DynamicDataSource(row) : DataSource;

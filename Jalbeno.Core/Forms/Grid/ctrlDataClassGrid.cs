@@ -19,6 +19,7 @@ namespace Jalbeno.Core.Forms.Grid
         private readonly DataGridView m_grid;
         private readonly BindingSource m_bindingSource = new BindingSource();
         private object m_dataSource;
+        private bool m_allowAddNew;
 
         public ctrlDataClassGrid()
         {
@@ -72,8 +73,12 @@ namespace Jalbeno.Core.Forms.Grid
 
         public bool AllowAddNew
         {
-            get => m_grid.AllowUserToAddRows;
-            set => m_grid.AllowUserToAddRows = value && m_dataSource != null;
+            get => m_allowAddNew;
+            set
+            {
+                m_allowAddNew = value;
+                m_grid.AllowUserToAddRows = value && m_dataSource != null;
+            }
         }
 
         public bool AllowEditing
@@ -92,6 +97,21 @@ namespace Jalbeno.Core.Forms.Grid
 
         public string DeleteQuestion { get; set; }
 
+        /// <summary>
+        /// The caption at the start of the header strip.
+        /// </summary>
+        public string ToolbarCaption { get; set; }
+
+        public int TopRowIndex
+        {
+            get => m_grid.FirstDisplayedScrollingRowIndex;
+            set
+            {
+                if (value >= 0 && value < m_grid.Rows.Count)
+                    m_grid.FirstDisplayedScrollingRowIndex = value;
+            }
+        }
+
         public bool MultiSelect
         {
             get => m_grid.MultiSelect;
@@ -104,12 +124,11 @@ namespace Jalbeno.Core.Forms.Grid
             set
             {
                 m_dataSource = value;
-                var addNew = m_grid.AllowUserToAddRows;
                 m_grid.DataSource = null;
                 m_bindingSource.DataSource = value ?? (object)new List<object>();
                 if (value != null)
                     m_grid.DataSource = m_bindingSource;
-                AllowAddNew = addNew;
+                AllowAddNew = m_allowAddNew;
             }
         }
 

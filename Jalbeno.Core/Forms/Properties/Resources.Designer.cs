@@ -26,5 +26,19 @@ namespace Jalbeno.Core.Forms.Properties
         public static string Program_DoUpdateFailed => ResourceManager.GetString("Program_DoUpdateFailed", resourceCulture);
 
         public static string MainShell_ReLoadMainWindow_UserInactiv_Caption => ResourceManager.GetString("MainShell_ReLoadMainWindow_UserInactiv_Caption", resourceCulture);
+
+        public static string ResourceObjectInCostume_Costume => ResourceManager.GetString("ResourceObjectInCostume_Costume", resourceCulture);
+
+        public static string ResourceObjectInCostume_Role => ResourceManager.GetString("ResourceObjectInCostume_Role", resourceCulture);
+
+        public static string ResourceObjectInCostume_Production => ResourceManager.GetString("ResourceObjectInCostume_Production", resourceCulture);
+
+        public static string ResourceObjectInCostume_Cast => ResourceManager.GetString("ResourceObjectInCostume_Cast", resourceCulture);
+
+        public static string ResourceObjectInCostume_FilterButton_All => ResourceManager.GetString("ResourceObjectInCostume_FilterButton_All", resourceCulture);
+
+        public static string ResourceObjectInCostume_FilterButton_Occupied => ResourceManager.GetString("ResourceObjectInCostume_FilterButton_Occupied", resourceCulture);
+
+        public static string ResourceObjectInCostume_Note => ResourceManager.GetString("ResourceObjectInCostume_Note", resourceCulture);
     }
 }

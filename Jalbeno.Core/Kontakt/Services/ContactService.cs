@@ -25,5 +25,11 @@ namespace Jalbeno.Kontakt.Services
         {
             return ListSelectionDialog.Select(Resources.ContactViewService_ContactSelector_Caption, persons, false)?.FirstOrDefault();
         }
+
+        public void OpenContactDetailsView(ts_DataPerson person)
+        {
+            Jalbeno.Core.InversionOfControl.Dependency.Resolve<IViewService>()
+                   .ShowView("jalbeno.contact.persondetailsview", new Dictionary<string, object> { { "person", person } });
+        }
     }
 }

@@ -8,7 +8,6 @@ using Jalbeno.Core.Interfaces;
 using Jalbeno.Core.InversionOfControl;
 using Jalbeno.Core.Services;
 using Jalbeno.Core.Settings;
-using Jalbeno.Core.SplitFile;
 using Jalbeno.DataClasses;
 using Jalbeno.DataClasses.Dispo;
 using Jalbeno.DataClasses.Global;

@@ -1,0 +1,12 @@
+using System;
+
+namespace Jalbeno.Framework.Annotations
+{
+    /// <summary>
+    /// The text of the member is shown to users and is to be translated.
+    /// </summary>
+    [AttributeUsage(AttributeTargets.All)]
+    public sealed class LocalizationRequiredAttribute : Attribute
+    {
+    }
+}

@@ -1,0 +1,106 @@
+using System;
+using System.Linq;
+using System.Windows.Forms;
+using Jalbeno.Core.Attachments;
+using Jalbeno.Core.InversionOfControl;
+using Jalbeno.DataClasses;
+using Jalbeno.DataClasses.Dispo;
+using Jalbeno.DataClasses.Global;
+using Jalbeno.DataClasses.Security;
+using Jalbeno.Library.Forms.Costume;
+using Jalbeno.Library.Forms.Costume.Services;
+using Xunit;
+
+namespace Jalbeno.Tests
+{
+    /// <summary>
+    /// 017: costume parts: copying one with its settings, and the costumes a piece is worn in.
+    /// </summary>
+    public class CostumeTests
+    {
+        private static ts_DataResourceContainer Costume(string name)
+        {
+            var costume = new ts_DataResourceContainer { Name = name };
+            costume.Save();
+            return costume;
+        }
+
+        /// <summary>
+        /// Confirms the next dialog of type T that opens.
+        /// </summary>
+        private static void ConfirmNext<T>(Action<T> edit = null) where T : Form
+        {
+            EventHandler idle = null;
+            idle = (s, e) =>
+            {
+                var dialog = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible);
+                if (dialog == null)
+                    return;
+                Application.Idle -= idle;
+                edit?.Invoke(dialog);
+                dialog.DialogResult = DialogResult.OK;
+            };
+            Application.Idle += idle;
+        }
+
+        [Fact]
+        public void CopyCostumepart_CopiesThePartWithTheChosenSettings()
+        {
+            var store = NoteResourceObjectDetailsTests.StartWithLibrary();
+            Dependency.Registrar.Register<IResourceAttachmentToolsService>(store);
+            var coat = new ts_DataResource { Name = "Coat", Note = "red", RentalFee = 12.5m };
+            coat.Save();
+            var carmen = Costume("Carmen I");
+            coat.PartFromCostumes.Add(new ts_DataResourceContainerPart { ResourceContainerId = carmen.ResourceContainerId });
+            var size = new ts_DataResourceFieldType { Name = "Size" };
+            size.Save();
+            new ts_DataResourceFieldData { ResourceId = coat.ResourceId, ResourceFieldTypeId = size.ResourceFieldTypeId, DataValue = "52" }.Save();
+            store.Put(coat.ResourceId, "notes.pdf", new byte[] { 1 }).Sort = 0;
+            store.Put(coat.ResourceId, "front.png", new byte[] { 2 }).Sort = 1;
+            store.Put(coat.ResourceId, "back.png", new byte[] { 3 }).Sort = 2;
+
+            ConfirmNext<CostumePartCopySettingsDialog>(d => d.chkDynamicFields.Checked = false);
+            var copy = new CostumeService(null, null).CopyCostumepart(ts_DataClass.LoadData<ts_DataResource>("resourceid = @p0", coat.ResourceId).Single());
+
+            var saved = ts_DataClass.LoadData<ts_DataResource>("resourceid = @p0", copy.ResourceId).Single();
+            Assert.Equal("Coat (copy)", saved.Name);
+            Assert.Equal(12.5m, saved.RentalFee);
+            Assert.Equal(new[] { carmen.ResourceContainerId }, saved.PartFromCostumes.Select(p => p.ResourceContainerId));
+            Assert.Empty(saved.FieldData);
+            Assert.Equal(new[] { "front.png" }, store.Attachments[copy.ResourceId].Select(a => a.OriginalFileName));
+        }
+
+        [Fact]
+        public void ResourceObjectInCostumesDialog_ListsAndAddsTheCostumesThePieceIsWornIn()
+        {
+            NoteResourceObjectDetailsTests.StartWithLibrary();
+            var group = new ts_DataOwnerGroup { Name = "Costumes" };
+            group.Save();
+            new ts_DataPermission { UserId = ts_evt.Security.User.Id, OwnerGroup = group, PermissionArea = ts_DataPermission.ts_PermissionArea.Resource, WriteRight = true }.Save();
+            TestDatabase.Login();
+            var hat = new ts_DataResource { Name = "Hat" };
+            hat.Save();
+            var escamillo = Costume("Escamillo");
+            hat.PartFromCostumes.Add(new ts_DataResourceContainerPart { ResourceContainerId = escamillo.ResourceContainerId });
+            var piece = new ts_DataResourceObject { Resource = hat, Name = "Hat 1" };
+            piece.Save();
+            new ts_DataResourceObjectPersons { ResourceObjectId = piece.ResourceObjectId, CostumeDesign = escamillo, Person = Library.Person("Brandt"), Note = "act 2" }.Save();
+
+            using (var dialog = new ResourceObjectInCostumesDialog(piece, null))
+            {
+                dialog.Show();
+                Application.DoEvents();
+                var grid = NoteResourceObjectDetailsTests.Find<Jalbeno.Core.Forms.Grid.ctrlDataClassGrid>(dialog, "ctrlDataClassGrid1");
+                Assert.True(grid.AllowAddNew);
+                Assert.Equal("Brandt", grid.Grid.Rows[0].Cells["Person"].FormattedValue);
+
+                var added = (ts_DataResourceObjectPersons)((BindingSource)grid.Grid.DataSource).AddNew();
+                Assert.Equal(escamillo.ResourceContainerId, added.CostumeDesignId);
+                added.Note = "act 4";
+                Assert.True(grid.TrySaveUnsavedData());
+            }
+
+            Assert.Equal(new[] { "act 2", "act 4" }, new ts_DataResourceObjectPersons_C(piece).Select(p => p.Note));
+        }
+    }
+}
