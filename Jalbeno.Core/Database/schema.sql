@@ -176,36 +176,226 @@ CREATE TABLE ts_absence (
     kind text
 );
 
--- issue 10
-ALTER TABLE ts_ownergroup ADD COLUMN modul bigint NOT NULL DEFAULT 0, ADD COLUMN sort integer NOT NULL DEFAULT 0;
+-- issue 6
+-- the persons of the contact forms are those of ts_person; their given SQL reads them as "Persons"
+ALTER TABLE ts_person ADD COLUMN IF NOT EXISTS street text;
+ALTER TABLE ts_person ADD COLUMN IF NOT EXISTS postcode text;
+ALTER TABLE ts_person ADD COLUMN IF NOT EXISTS city text;
+ALTER TABLE ts_person ADD COLUMN IF NOT EXISTS phone text;
+ALTER TABLE ts_person ADD COLUMN IF NOT EXISTS email text;
+CREATE VIEW persons AS SELECT * FROM ts_person;
 
-ALTER TABLE ts_person ADD COLUMN email text;
-
-CREATE TABLE ts_permission (
-    permissionid serial PRIMARY KEY,
-    userid integer NOT NULL REFERENCES ts_user (id) ON DELETE CASCADE,
-    ownergroupid integer NOT NULL REFERENCES ts_ownergroup (ownergroupid) ON DELETE CASCADE,
-    permissionarea integer NOT NULL,
-    writeright boolean NOT NULL DEFAULT false
+CREATE TABLE personadditionaldatatype (
+    personadditionaldatatypeid serial PRIMARY KEY,
+    name text NOT NULL,
+    typ integer NOT NULL DEFAULT 0,
+    note text,
+    isinactive boolean NOT NULL DEFAULT false
 );
 
-CREATE TABLE ts_personattachmentcategory (
+CREATE TABLE personadditionaldata (
+    personadditionaldataid serial PRIMARY KEY,
+    personid integer NOT NULL REFERENCES ts_person (personid) ON DELETE CASCADE,
+    personadditionaldatatypeid integer NOT NULL REFERENCES personadditionaldatatype (personadditionaldatatypeid) ON DELETE CASCADE,
+    zdint integer,
+    zddate timestamp,
+    zdtext text
+);
+
+-- columns: the person columns the address list shows, separated by commas
+CREATE TABLE addressplan (
+    addressplanid serial PRIMARY KEY,
+    name text NOT NULL,
+    columns text NOT NULL
+);
+
+CREATE TABLE persstatus (
+    persstatusid serial PRIMARY KEY,
+    personid integer NOT NULL REFERENCES ts_person (personid) ON DELETE CASCADE,
+    status text,
+    startdate timestamp,
+    enddate timestamp
+);
+
+CREATE TABLE qualification (
+    qualificationid serial PRIMARY KEY,
+    name text NOT NULL,
+    module bigint NOT NULL DEFAULT 0
+);
+-- issue 9 (budget: activities, productions, costs, workforce calculation); tables other parts may define too are
+-- created only when missing and get the columns read here added
+CREATE TABLE IF NOT EXISTS ts_location (locationid serial PRIMARY KEY);
+ALTER TABLE ts_location ADD COLUMN IF NOT EXISTS name text;
+ALTER TABLE ts_location ADD COLUMN IF NOT EXISTS shortname text;
+CREATE TABLE IF NOT EXISTS ts_activitytype (activitytypeid serial PRIMARY KEY);
+ALTER TABLE ts_activitytype ADD COLUMN IF NOT EXISTS name text;
+ALTER TABLE ts_activitytype ADD COLUMN IF NOT EXISTS shortname text;
+ALTER TABLE ts_activitytype ADD COLUMN IF NOT EXISTS basecategory integer NOT NULL DEFAULT 0;
+ALTER TABLE ts_activitytype ADD COLUMN IF NOT EXISTS isinternal boolean NOT NULL DEFAULT false;
+CREATE TABLE IF NOT EXISTS ts_genre (genreid serial PRIMARY KEY);
+ALTER TABLE ts_genre ADD COLUMN IF NOT EXISTS name text;
+CREATE TABLE IF NOT EXISTS ts_production (productionid serial PRIMARY KEY);
+ALTER TABLE ts_production ADD COLUMN IF NOT EXISTS genreid integer;
+CREATE TABLE IF NOT EXISTS ts_season (seasonid serial PRIMARY KEY);
+ALTER TABLE ts_season ADD COLUMN IF NOT EXISTS name text;
+ALTER TABLE ts_season ADD COLUMN IF NOT EXISTS startdate timestamp;
+ALTER TABLE ts_season ADD COLUMN IF NOT EXISTS enddate timestamp;
+CREATE TABLE IF NOT EXISTS ts_pricecategory (pricecategoryid serial PRIMARY KEY);
+ALTER TABLE ts_pricecategory ADD COLUMN IF NOT EXISTS shortname text;
+ALTER TABLE ts_pricecategory ADD COLUMN IF NOT EXISTS averagepricefull double precision NOT NULL DEFAULT 0;
+ALTER TABLE ts_pricecategory ADD COLUMN IF NOT EXISTS averagepriceempty double precision NOT NULL DEFAULT 0;
+ALTER TABLE ts_pricecategory ADD COLUMN IF NOT EXISTS incomemax double precision;
+CREATE TABLE IF NOT EXISTS ts_costunit (costunitid serial PRIMARY KEY);
+ALTER TABLE ts_costunit ADD COLUMN IF NOT EXISTS number text;
+ALTER TABLE ts_costunit ADD COLUMN IF NOT EXISTS description text;
+CREATE TABLE IF NOT EXISTS ts_activity (activityid serial PRIMARY KEY);
+ALTER TABLE ts_activity ADD COLUMN IF NOT EXISTS title text;
+ALTER TABLE ts_activity ADD COLUMN IF NOT EXISTS activitytypeid integer;
+ALTER TABLE ts_activity ADD COLUMN IF NOT EXISTS productionid integer;
+ALTER TABLE ts_activity ADD COLUMN IF NOT EXISTS pricecategoryid integer;
+ALTER TABLE ts_activity ADD COLUMN IF NOT EXISTS costunitid integer;
+ALTER TABLE ts_activity ADD COLUMN IF NOT EXISTS seasonid integer;
+CREATE TABLE IF NOT EXISTS ts_activitybreak (activitybreakid serial PRIMARY KEY);
+ALTER TABLE ts_activitybreak ADD COLUMN IF NOT EXISTS activityid integer NOT NULL DEFAULT 0;
+ALTER TABLE ts_activitybreak ADD COLUMN IF NOT EXISTS start timestamp;
+ALTER TABLE ts_activitybreak ADD COLUMN IF NOT EXISTS duration integer NOT NULL DEFAULT 0;
+CREATE TABLE IF NOT EXISTS ts_activitydetails (activitydetailsid serial PRIMARY KEY);
+ALTER TABLE ts_activitydetails ADD COLUMN IF NOT EXISTS activityid integer NOT NULL DEFAULT 0;
+ALTER TABLE ts_activitydetails ADD COLUMN IF NOT EXISTS pricecategoryid integer;
+ALTER TABLE ts_activitydetails ADD COLUMN IF NOT EXISTS visitorsquota integer;
+ALTER TABLE ts_activitydetails ADD COLUMN IF NOT EXISTS actualvisitors integer;
+ALTER TABLE ts_activitydetails ADD COLUMN IF NOT EXISTS numberofseats integer;
+ALTER TABLE ts_activitydetails ADD COLUMN IF NOT EXISTS incomebestcase double precision;
+ALTER TABLE ts_activitydetails ADD COLUMN IF NOT EXISTS incomeworstcase double precision;
+ALTER TABLE ts_activitydetails ADD COLUMN IF NOT EXISTS incomeactual double precision;
+ALTER TABLE ts_activitydetails ADD COLUMN IF NOT EXISTS incomeactualistemporary boolean NOT NULL DEFAULT false;
+ALTER TABLE ts_activitydetails ADD COLUMN IF NOT EXISTS incomemax double precision;
+ALTER TABLE ts_activitydetails ADD COLUMN IF NOT EXISTS budgetnote text;
+CREATE TABLE IF NOT EXISTS ts_productioncosttype (productioncosttypeid serial PRIMARY KEY);
+ALTER TABLE ts_productioncosttype ADD COLUMN IF NOT EXISTS name text;
+ALTER TABLE ts_productioncosttype ADD COLUMN IF NOT EXISTS costorincome integer NOT NULL DEFAULT 0;
+ALTER TABLE ts_productioncosttype ADD COLUMN IF NOT EXISTS properformance integer NOT NULL DEFAULT 0;
+CREATE TABLE IF NOT EXISTS ts_activitycosts (activitycostsid serial PRIMARY KEY);
+ALTER TABLE ts_activitycosts ADD COLUMN IF NOT EXISTS activityid integer NOT NULL DEFAULT 0;
+ALTER TABLE ts_activitycosts ADD COLUMN IF NOT EXISTS productioncosttypeid integer NOT NULL DEFAULT 0;
+ALTER TABLE ts_activitycosts ADD COLUMN IF NOT EXISTS plannedvalue double precision NOT NULL DEFAULT 0;
+ALTER TABLE ts_activitycosts ADD COLUMN IF NOT EXISTS actualvalue double precision;
+CREATE TABLE IF NOT EXISTS ts_productioncosts (productioncostsid serial PRIMARY KEY);
+ALTER TABLE ts_productioncosts ADD COLUMN IF NOT EXISTS productionid integer NOT NULL DEFAULT 0;
+ALTER TABLE ts_productioncosts ADD COLUMN IF NOT EXISTS productioncosttypeid integer;
+ALTER TABLE ts_productioncosts ADD COLUMN IF NOT EXISTS calculationdate timestamp;
+ALTER TABLE ts_productioncosts ADD COLUMN IF NOT EXISTS projectedcosts double precision NOT NULL DEFAULT 0;
+CREATE TABLE IF NOT EXISTS ts_calendar (calendarid serial PRIMARY KEY);
+ALTER TABLE ts_calendar ADD COLUMN IF NOT EXISTS day timestamp;
+ALTER TABLE ts_calendar ADD COLUMN IF NOT EXISTS capacityoffset double precision NOT NULL DEFAULT 0;
+CREATE TABLE IF NOT EXISTS ts_roletype (roletypeid serial PRIMARY KEY);
+ALTER TABLE ts_roletype ADD COLUMN IF NOT EXISTS name text;
+ALTER TABLE ts_roletype ADD COLUMN IF NOT EXISTS maintypecategoryarea integer NOT NULL DEFAULT 0;
+CREATE TABLE IF NOT EXISTS ts_role (roleid serial PRIMARY KEY);
+ALTER TABLE ts_role ADD COLUMN IF NOT EXISTS productionid integer;
+ALTER TABLE ts_role ADD COLUMN IF NOT EXISTS roletypeid integer;
+ALTER TABLE ts_role ADD COLUMN IF NOT EXISTS name text;
+ALTER TABLE ts_role ADD COLUMN IF NOT EXISTS shortname text;
+CREATE TABLE IF NOT EXISTS ts_ownergroup (ownergroupid serial PRIMARY KEY);
+ALTER TABLE ts_ownergroup ADD COLUMN IF NOT EXISTS name text;
+CREATE TABLE IF NOT EXISTS ts_holiday (holidayid serial PRIMARY KEY);
+ALTER TABLE ts_holiday ADD COLUMN IF NOT EXISTS date timestamp;
+ALTER TABLE ts_holiday ADD COLUMN IF NOT EXISTS name text;
+CREATE TABLE IF NOT EXISTS ts_taxes (taxid serial PRIMARY KEY);
+ALTER TABLE ts_taxes ADD COLUMN IF NOT EXISTS salestaxtype integer NOT NULL DEFAULT 0;
+ALTER TABLE ts_taxes ADD COLUMN IF NOT EXISTS salestaxvalue double precision NOT NULL DEFAULT 0;
+ALTER TABLE ts_taxes ADD COLUMN IF NOT EXISTS validfrom timestamp;
+ALTER TABLE ts_taxes ADD COLUMN IF NOT EXISTS validto timestamp;
+CREATE TABLE IF NOT EXISTS ts_activitypersoncapacity (activitypersoncapacityid serial PRIMARY KEY);
+ALTER TABLE ts_activitypersoncapacity ADD COLUMN IF NOT EXISTS activityid integer NOT NULL DEFAULT 0;
+ALTER TABLE ts_activitypersoncapacity ADD COLUMN IF NOT EXISTS capacityoffset double precision NOT NULL DEFAULT 0;
+CREATE TABLE IF NOT EXISTS ts_costcenter (costcenterid serial PRIMARY KEY);
+ALTER TABLE ts_costcenter ADD COLUMN IF NOT EXISTS number text;
+ALTER TABLE ts_costcenter ADD COLUMN IF NOT EXISTS name text;
+CREATE TABLE IF NOT EXISTS ts_contracttype (contracttypeid serial PRIMARY KEY);
+ALTER TABLE ts_contracttype ADD COLUMN IF NOT EXISTS name text;
+ALTER TABLE ts_contracttype ADD COLUMN IF NOT EXISTS dues double precision NOT NULL DEFAULT 0;
+ALTER TABLE ts_contracttype ADD COLUMN IF NOT EXISTS withsalestax boolean NOT NULL DEFAULT false;
+CREATE TABLE IF NOT EXISTS ts_contractapprovalstatus (contractapprovalstatusid serial PRIMARY KEY);
+ALTER TABLE ts_contractapprovalstatus ADD COLUMN IF NOT EXISTS name text;
+CREATE TABLE IF NOT EXISTS ts_perscontractdatestatus (perscontractdatestatusid serial PRIMARY KEY);
+ALTER TABLE ts_perscontractdatestatus ADD COLUMN IF NOT EXISTS name text;
+CREATE TABLE IF NOT EXISTS ts_contract (contractid serial PRIMARY KEY);
+ALTER TABLE ts_contract ADD COLUMN IF NOT EXISTS personid integer NOT NULL DEFAULT 0;
+ALTER TABLE ts_contract ADD COLUMN IF NOT EXISTS startdate timestamp;
+ALTER TABLE ts_contract ADD COLUMN IF NOT EXISTS enddate timestamp;
+ALTER TABLE ts_contract ADD COLUMN IF NOT EXISTS contracttypeid integer;
+ALTER TABLE ts_contract ADD COLUMN IF NOT EXISTS contractapprovalstatusid integer;
+ALTER TABLE ts_contract ADD COLUMN IF NOT EXISTS costcenterid integer;
+ALTER TABLE ts_contract ADD COLUMN IF NOT EXISTS ownergroupid integer;
+ALTER TABLE ts_contract ADD COLUMN IF NOT EXISTS agencypercent double precision NOT NULL DEFAULT 0;
+ALTER TABLE ts_contract ADD COLUMN IF NOT EXISTS monthlyfee double precision NOT NULL DEFAULT 0;
+CREATE TABLE IF NOT EXISTS ts_contractengagement (engagementid serial PRIMARY KEY);
+ALTER TABLE ts_contractengagement ADD COLUMN IF NOT EXISTS contractid integer NOT NULL DEFAULT 0;
+ALTER TABLE ts_contractengagement ADD COLUMN IF NOT EXISTS roleid integer;
+ALTER TABLE ts_contractengagement ADD COLUMN IF NOT EXISTS paytype integer NOT NULL DEFAULT 0;
+ALTER TABLE ts_contractengagement ADD COLUMN IF NOT EXISTS performancefee double precision NOT NULL DEFAULT 0;
+ALTER TABLE ts_contractengagement ADD COLUMN IF NOT EXISTS rehearsalfee double precision NOT NULL DEFAULT 0;
+ALTER TABLE ts_contractengagement ADD COLUMN IF NOT EXISTS flatfee double precision NOT NULL DEFAULT 0;
+ALTER TABLE ts_contractengagement ADD COLUMN IF NOT EXISTS flatfeedate timestamp;
+CREATE TABLE IF NOT EXISTS ts_timeaccount (timeaccountid serial PRIMARY KEY);
+ALTER TABLE ts_timeaccount ADD COLUMN IF NOT EXISTS name text;
+ALTER TABLE ts_timeaccount ADD COLUMN IF NOT EXISTS formula integer NOT NULL DEFAULT 0;
+ALTER TABLE ts_timeaccount ADD COLUMN IF NOT EXISTS maturitycosttype integer NOT NULL DEFAULT 0;
+CREATE TABLE IF NOT EXISTS ts_caststatus (caststatusid serial PRIMARY KEY);
+ALTER TABLE ts_caststatus ADD COLUMN IF NOT EXISTS name text;
+CREATE TABLE IF NOT EXISTS ts_cast (castid serial PRIMARY KEY);
+ALTER TABLE ts_cast ADD COLUMN IF NOT EXISTS activityid integer NOT NULL DEFAULT 0;
+ALTER TABLE ts_cast ADD COLUMN IF NOT EXISTS roleid integer;
+ALTER TABLE ts_cast ADD COLUMN IF NOT EXISTS contractid integer;
+ALTER TABLE ts_cast ADD COLUMN IF NOT EXISTS caststatusid integer;
+ALTER TABLE ts_cast ADD COLUMN IF NOT EXISTS perscontractdatestatusid integer;
+CREATE TABLE IF NOT EXISTS ts_basiccast (basiccastid serial PRIMARY KEY);
+ALTER TABLE ts_basiccast ADD COLUMN IF NOT EXISTS roleid integer NOT NULL DEFAULT 0;
+ALTER TABLE ts_basiccast ADD COLUMN IF NOT EXISTS seasonid integer NOT NULL DEFAULT 0;
+ALTER TABLE ts_basiccast ADD COLUMN IF NOT EXISTS contractid integer;
+CREATE TABLE IF NOT EXISTS ts_role_season (rolesesonid serial PRIMARY KEY);
+ALTER TABLE ts_role_season ADD COLUMN IF NOT EXISTS roleid integer NOT NULL DEFAULT 0;
+ALTER TABLE ts_role_season ADD COLUMN IF NOT EXISTS seasonid integer NOT NULL DEFAULT 0;
+ALTER TABLE ts_role_season ADD COLUMN IF NOT EXISTS rolenotneeded boolean NOT NULL DEFAULT false;
+ALTER TABLE ts_role_season ADD COLUMN IF NOT EXISTS performancefee double precision NOT NULL DEFAULT 0;
+ALTER TABLE ts_role_season ADD COLUMN IF NOT EXISTS rehearsalfee double precision NOT NULL DEFAULT 0;
+ALTER TABLE ts_role_season ADD COLUMN IF NOT EXISTS paytype integer NOT NULL DEFAULT 0;
+ALTER TABLE ts_role_season ADD COLUMN IF NOT EXISTS agencypercent double precision NOT NULL DEFAULT 0;
+ALTER TABLE ts_role_season ADD COLUMN IF NOT EXISTS duespercent double precision NOT NULL DEFAULT 0;
+CREATE TABLE IF NOT EXISTS ts_usergroup (usergroupid serial PRIMARY KEY);
+ALTER TABLE ts_usergroup ADD COLUMN IF NOT EXISTS userid integer NOT NULL DEFAULT 0;
+ALTER TABLE ts_usergroup ADD COLUMN IF NOT EXISTS ownergroupid integer NOT NULL DEFAULT 0;
+ALTER TABLE ts_usergroup ADD COLUMN IF NOT EXISTS permissionarea integer NOT NULL DEFAULT 0;
+ALTER TABLE ts_usergroup ADD COLUMN IF NOT EXISTS haswriteright boolean NOT NULL DEFAULT false;
+CREATE TABLE IF NOT EXISTS ts_ownergroup (ownergroupid serial PRIMARY KEY);
+ALTER TABLE ts_ownergroup ADD COLUMN IF NOT EXISTS modul bigint NOT NULL DEFAULT 0;
+CREATE TABLE IF NOT EXISTS ts_role (roleid serial PRIMARY KEY);
+ALTER TABLE ts_role ADD COLUMN IF NOT EXISTS ownergroupid integer;
+ALTER TABLE ts_person ADD COLUMN IF NOT EXISTS personnelno text;
+
+-- issue 10
+ALTER TABLE ts_ownergroup ADD COLUMN IF NOT EXISTS modul bigint NOT NULL DEFAULT 0, ADD COLUMN IF NOT EXISTS sort integer NOT NULL DEFAULT 0;
+
+CREATE TABLE IF NOT EXISTS ts_personattachmentcategory (
     personattachmentcategoryid serial PRIMARY KEY,
     name text NOT NULL
 );
 
-CREATE TABLE ts_workversion (
+CREATE TABLE IF NOT EXISTS ts_workversion (
     workversionid serial PRIMARY KEY,
     name text,
-    additionalmaterial text
+    additionalmaterial text,
+    royaltychoreographypercentage double precision,
+    royaltymusicpercentage double precision
 );
 
-CREATE TABLE ts_noteresourcetype (
+CREATE TABLE IF NOT EXISTS ts_noteresourcetype (
     noteresourcetypeid serial PRIMARY KEY,
     name text NOT NULL
 );
 
-CREATE TABLE ts_resource (
+CREATE TABLE IF NOT EXISTS ts_resource (
     resourceid serial PRIMARY KEY,
     name text,
     count integer NOT NULL DEFAULT 0,
@@ -218,12 +408,12 @@ CREATE TABLE ts_resource (
     noteresourcetypeid integer REFERENCES ts_noteresourcetype (noteresourcetypeid)
 );
 
-CREATE TABLE ts_resourceobjectcondition (
+CREATE TABLE IF NOT EXISTS ts_resourceobjectcondition (
     resourceobjectconditionid serial PRIMARY KEY,
     name text NOT NULL
 );
 
-CREATE TABLE ts_resourceobject (
+CREATE TABLE IF NOT EXISTS ts_resourceobject (
     resourceobjectid serial PRIMARY KEY,
     resourceid integer REFERENCES ts_resource (resourceid) ON DELETE CASCADE,
     name text,
@@ -236,28 +426,28 @@ CREATE TABLE ts_resourceobject (
     conditionid integer REFERENCES ts_resourceobjectcondition (resourceobjectconditionid)
 );
 
-CREATE TABLE ts_resourceobjectborrow (
+CREATE TABLE IF NOT EXISTS ts_resourceobjectborrow (
     resourceobjectborrowid serial PRIMARY KEY,
     resourceobjectid integer NOT NULL REFERENCES ts_resourceobject (resourceobjectid) ON DELETE CASCADE,
-    personid integer REFERENCES ts_person (personid),
+    personid integer REFERENCES ts_person (personid) ON DELETE SET NULL,
     startdate timestamp,
     enddate timestamp,
     note text
 );
 
-CREATE TABLE ts_resourceobjectattachment (
+CREATE TABLE IF NOT EXISTS ts_resourceobjectattachment (
     resourceobjectattachmentid serial PRIMARY KEY,
     resourceobjectid integer NOT NULL REFERENCES ts_resourceobject (resourceobjectid) ON DELETE CASCADE,
     path text
 );
 
-CREATE TABLE ts_scoretype (
+CREATE TABLE IF NOT EXISTS ts_scoretype (
     scoretypeid serial PRIMARY KEY,
     name text NOT NULL,
     sort integer NOT NULL DEFAULT 0
 );
 
-CREATE TABLE ts_scoretyperesourcetype (
+CREATE TABLE IF NOT EXISTS ts_scoretyperesourcetype (
     scoretyperesourcetypeid serial PRIMARY KEY,
     scoretypeid integer NOT NULL REFERENCES ts_scoretype (scoretypeid) ON DELETE CASCADE,
     noteresourcetypeid integer NOT NULL REFERENCES ts_noteresourcetype (noteresourcetypeid),
@@ -265,7 +455,7 @@ CREATE TABLE ts_scoretyperesourcetype (
     sort integer NOT NULL DEFAULT 0
 );
 
-CREATE TABLE ts_resourcecontainer (
+CREATE TABLE IF NOT EXISTS ts_resourcecontainer (
     resourcecontainerid serial PRIMARY KEY,
     workversionid integer REFERENCES ts_workversion (workversionid),
     code text,
@@ -273,48 +463,48 @@ CREATE TABLE ts_resourcecontainer (
     locationid integer REFERENCES ts_location (locationid)
 );
 
-ALTER TABLE ts_resource ADD COLUMN resourcecontainerid integer REFERENCES ts_resourcecontainer (resourcecontainerid),
-    ADD COLUMN publisherid integer REFERENCES ts_person (personid);
+ALTER TABLE ts_resource ADD COLUMN IF NOT EXISTS resourcecontainerid integer REFERENCES ts_resourcecontainer (resourcecontainerid),
+    ADD COLUMN IF NOT EXISTS publisherid integer REFERENCES ts_person (personid) ON DELETE SET NULL;
 
-CREATE TABLE ts_template (
+CREATE TABLE IF NOT EXISTS ts_template (
     templateid serial PRIMARY KEY,
     name text,
     report integer NOT NULL DEFAULT 0,
     filename text
 );
 
-CREATE TABLE ts_resourcetype (
+CREATE TABLE IF NOT EXISTS ts_resourcetype (
     resourcetypeid serial PRIMARY KEY,
     name text NOT NULL
 );
 
-CREATE TABLE ts_resourcefieldtype (
+CREATE TABLE IF NOT EXISTS ts_resourcefieldtype (
     resourcefieldtypeid serial PRIMARY KEY,
     name text NOT NULL
 );
 
-ALTER TABLE ts_resource ADD COLUMN resourcetypeid integer REFERENCES ts_resourcetype (resourcetypeid),
-    ADD COLUMN rentalfee numeric(12, 2);
+ALTER TABLE ts_resource ADD COLUMN IF NOT EXISTS resourcetypeid integer REFERENCES ts_resourcetype (resourcetypeid),
+    ADD COLUMN IF NOT EXISTS rentalfee numeric(12, 2);
 
-ALTER TABLE ts_resourcecontainer ADD COLUMN name text, ADD COLUMN roleid integer REFERENCES ts_role (roleid);
+ALTER TABLE ts_resourcecontainer ADD COLUMN IF NOT EXISTS name text, ADD COLUMN IF NOT EXISTS roleid integer REFERENCES ts_role (roleid);
 
-CREATE TABLE ts_resourcefielddata (
+CREATE TABLE IF NOT EXISTS ts_resourcefielddata (
     resourcefielddataid serial PRIMARY KEY,
     resourceid integer NOT NULL REFERENCES ts_resource (resourceid) ON DELETE CASCADE,
     resourcefieldtypeid integer NOT NULL REFERENCES ts_resourcefieldtype (resourcefieldtypeid),
     datavalue text
 );
 
-CREATE TABLE ts_resourcecontainerpart (
+CREATE TABLE IF NOT EXISTS ts_resourcecontainerpart (
     resourcecontainerpartid serial PRIMARY KEY,
     resourceid integer NOT NULL REFERENCES ts_resource (resourceid) ON DELETE CASCADE,
     resourcecontainerid integer NOT NULL REFERENCES ts_resourcecontainer (resourcecontainerid) ON DELETE CASCADE
 );
 
-CREATE TABLE ts_resourceobjectpersons (
+CREATE TABLE IF NOT EXISTS ts_resourceobjectpersons (
     resourceobjectpersonsid serial PRIMARY KEY,
     resourceobjectid integer NOT NULL REFERENCES ts_resourceobject (resourceobjectid) ON DELETE CASCADE,
     costumedesignid integer REFERENCES ts_resourcecontainer (resourcecontainerid),
-    personid integer REFERENCES ts_person (personid),
+    personid integer REFERENCES ts_person (personid) ON DELETE SET NULL,
     note text
 );

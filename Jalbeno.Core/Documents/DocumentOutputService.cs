@@ -2,22 +2,45 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using Jalbeno.DataClasses;
+using Jalbeno.Framework.Document;
 using Jalbeno.Framework.Tools;
 
 namespace Jalbeno.Core.Documents
 {
     /// <summary>
-    /// Saves documents into the folder of the global setting Documents/OutputFolder (else the user's documents),
-    /// one subfolder per module.
+    /// Writes Word and PDF files through Aspose.Words, Excel files through Aspose.Cells.
     /// </summary>
     public class DocumentOutputService : IDocumentOutputService
     {
+        public string Save(TsDocument document, string fileName, ts_FileTools.FileFormat format)
+        {
+            fileName = Path.ChangeExtension(fileName, ts_FileTools.GetExtension(format));
+            switch (format)
+            {
+                case ts_FileTools.FileFormat.Word:
+                    ToWord(document).Save(fileName, Aspose.Words.SaveFormat.Docx);
+                    break;
+                case ts_FileTools.FileFormat.PDF:
+                    ToWord(document).Save(fileName, Aspose.Words.SaveFormat.Pdf);
+                    break;
+                case ts_FileTools.FileFormat.Xlsx:
+                    ToWorkbook(document).Save(fileName, Aspose.Cells.SaveFormat.Xlsx);
+                    break;
+                default:
+                    throw new NotSupportedException(string.Format("Documents are not written as {0}.", format));
+            }
+            return fileName;
+        }
+
+        /// <summary>
+        /// The folder of the global setting Documents/OutputFolder, else the user's documents; spreadsheets are
+        /// written as .xlsx.
+        /// </summary>
         public string SaveDocument(ts_FileTools.FileFormat format, string module, string name, string templateFileName, Action<string> writer, bool openDocument)
         {
-            var root = ts_DataSetting_C.GetGlobalSetting("Documents", "OutputFolder", Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments));
-            var folder = Path.Combine(root, module);
+            var folder = Path.Combine(OutputFolder, module);
             Directory.CreateDirectory(folder);
-            var fileName = Path.Combine(folder, name + ts_FileTools.GetDefaultExtension(format));
+            var fileName = Path.Combine(folder, name + ts_FileTools.GetExtension(format == ts_FileTools.FileFormat.XLS ? ts_FileTools.FileFormat.Xlsx : format));
             writer(fileName);
             if (openDocument)
                 Process.Start(fileName);
@@ -26,11 +49,72 @@ namespace Jalbeno.Core.Documents
 
         public string SaveDocument(ts_FileTools.FileFormat format, string fileName, Action<string> writer)
         {
-            var folder = ts_DataSetting_C.GetGlobalSetting("Documents", "OutputFolder", Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments));
-            Directory.CreateDirectory(folder);
-            var file = Path.Combine(folder, fileName);
+            Directory.CreateDirectory(OutputFolder);
+            var file = Path.Combine(OutputFolder, fileName);
             writer(file);
             return file;
+        }
+
+        private static string OutputFolder => ts_DataSetting_C.GetGlobalSetting("Documents", "OutputFolder", Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments));
+
+        private static Aspose.Words.Document ToWord(TsDocument document)
+        {
+            var word = new Aspose.Words.Document();
+            var builder = new Aspose.Words.DocumentBuilder(word);
+            builder.PageSetup.Orientation = document.Landscape ? Aspose.Words.Orientation.Landscape : Aspose.Words.Orientation.Portrait;
+            foreach (var element in document.Elements)
+            {
+                if (element is TextElement text)
+                {
+                    builder.Writeln(text.Text ?? string.Empty);
+                }
+                else if (element is TableElement table)
+                {
+                    builder.StartTable();
+                    foreach (var row in table.Rows)
+                    {
+                        foreach (var cell in row.Cells)
+                        {
+                            builder.InsertCell();
+                            builder.Write(cell.DisplayText);
+                        }
+                        builder.EndRow();
+                    }
+                    builder.EndTable();
+                }
+            }
+            return word;
+        }
+
+        /// <summary>
+        /// Texts take a row each, tables their rows, with an empty row after each table.
+        /// </summary>
+        private static Aspose.Cells.Workbook ToWorkbook(TsDocument document)
+        {
+            var workbook = new Aspose.Cells.Workbook();
+            var cells = workbook.Worksheets[0].Cells;
+            int row = 0;
+            foreach (var element in document.Elements)
+            {
+                if (element is TextElement text)
+                {
+                    cells[row++, 0].PutValue(text.Text ?? string.Empty);
+                }
+                else if (element is TableElement table)
+                {
+                    foreach (var tableRow in table.Rows)
+                    {
+                        for (int c = 0; c < tableRow.Cells.Count; c++)
+                        {
+                            var cell = tableRow.Cells[c];
+                            cells[row, c].PutValue(cell.Text == null && cell.Value != null && string.IsNullOrEmpty(cell.FormatString ?? table.Cols[c].FormatString) ? cell.Value : cell.DisplayText);
+                        }
+                        row++;
+                    }
+                    row++;
+                }
+            }
+            return workbook;
         }
     }
 }

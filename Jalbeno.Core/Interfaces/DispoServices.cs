@@ -117,16 +117,3 @@ namespace Jalbeno.Core.Interfaces
     }
 }
 
-namespace Jalbeno.Contract
-{
-    /// <summary>
-    /// Contracts of persons.
-    /// </summary>
-    public interface IContractService
-    {
-    }
-
-    public class ContractService : IContractService
-    {
-    }
-}

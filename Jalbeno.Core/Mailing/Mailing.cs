@@ -37,9 +37,9 @@ namespace Jalbeno.Core.Mailing
             var files = (attachments ?? Enumerable.Empty<AttachmentInfo>()).Select(a => Tuple.Create(a.DisplayName, ReadAll(a.Stream))).ToList();
             using (var client = new SmtpClient(parts[0], parts.Length > 1 ? int.Parse(parts[1]) : 25))
             {
-                foreach (var person in persons.Where(p => !string.IsNullOrEmpty(p?.EMail)))
+                foreach (var person in persons.Where(p => !string.IsNullOrEmpty(p?.Email)))
                 {
-                    using (var mail = new MailMessage(ts_DataSetting_C.GetGlobalSetting("Mail", "Sender", "jalbeno@localhost"), person.EMail, subject ?? string.Empty, body ?? string.Empty))
+                    using (var mail = new MailMessage(ts_DataSetting_C.GetGlobalSetting("Mail", "Sender", "jalbeno@localhost"), person.Email, subject ?? string.Empty, body ?? string.Empty))
                     {
                         foreach (var file in files)
                             mail.Attachments.Add(new Attachment(new MemoryStream(file.Item2), file.Item1));

@@ -3,10 +3,30 @@ using Jalbeno.DataClasses;
 namespace Jalbeno.Core.Settings
 {
     /// <summary>
-    /// The user's settings by section and key, or by their type.
+    /// Settings objects stored under their type's full name.
     /// </summary>
     public static class SettingsServiceExtensions
     {
+        public static T GetGlobalSettingOrNew<T>(this ISettingsService settingsService) where T : class, new()
+        {
+            return settingsService.GetGlobalSettings<T>(typeof(T).FullName) ?? new T();
+        }
+
+        public static void SetGlobalSetting<T>(this ISettingsService settingsService, T value)
+        {
+            settingsService.SetGlobalSettings(typeof(T).FullName, value);
+        }
+
+        public static T GetUserSetting<T>(this ISettingsService settingsService) where T : class
+        {
+            return settingsService.GetUserSettings<T>(typeof(T).FullName);
+        }
+
+        public static void SetUserSetting<T>(this ISettingsService settingsService, T value)
+        {
+            settingsService.SetUserSettings(typeof(T).FullName, value);
+        }
+
         /// <summary>
         /// The stored value, else the default; the flag asks for a copy kept per machine, which these settings are not.
         /// </summary>
@@ -30,17 +50,5 @@ namespace Jalbeno.Core.Settings
             ts_DataSetting_C.SetUserSetting(info.Section, info.Key, value);
         }
 
-        /// <summary>
-        /// The setting stored under the name of its type.
-        /// </summary>
-        public static T GetUserSetting<T>(this ISettingsService service)
-        {
-            return ts_DataSetting_C.GetUserSetting(typeof(T).Name, typeof(T).FullName, default(T));
-        }
-
-        public static void SetUserSetting<T>(this ISettingsService service, T value)
-        {
-            ts_DataSetting_C.SetUserSetting(typeof(T).Name, typeof(T).FullName, value);
-        }
     }
 }

@@ -7,23 +7,29 @@ namespace Jalbeno.Framework.Extensions
     public static class EnumerableExtensions
     {
         /// <summary>
-        /// Joins the texts of the items with the separator.
+        /// Joins the texts of the items with the separator; with Distinct each text once.
         /// </summary>
-        public static string JoinToString<T>(this IEnumerable<T> items, string separator, Func<T, string> text)
+        public static string JoinToString<T>(this IEnumerable<T> items, string separator, Func<T, string> text, JoinToStringOptions options = JoinToStringOptions.None)
         {
-            return string.Join(separator, items.Select(text));
+            var texts = items.Select(text);
+            if (options == JoinToStringOptions.Distinct)
+            {
+                texts = texts.Distinct();
+            }
+            return string.Join(separator, texts);
         }
-    }
 
-    public static class StringAddExtensions
-    {
         /// <summary>
-        /// Appends separator, extension and suffix, e.g. "Meier" and "A" with " " and "." give "Meier A."; an empty
-        /// extension leaves the value.
+        /// Whether the value equals one of the others.
         /// </summary>
-        public static string Add(this string value, string extension, string separator, string suffix)
+        public static bool EqualsAny<T>(this T value, IEnumerable<T> others)
         {
-            return string.IsNullOrEmpty(extension) ? value : value + separator + extension + suffix;
+            return others.Contains(value);
+        }
+
+        public static bool EqualsAny<T>(this T value, params T[] others)
+        {
+            return others.Contains(value);
         }
     }
 }

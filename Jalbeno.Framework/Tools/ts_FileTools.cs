@@ -5,22 +5,24 @@ namespace Jalbeno.Framework.Tools
         public enum FileFormat
         {
             Word,
-            Excel,
             PDF,
-            XLS
+            XLS,
+            Xlsx,
+            XlsxMailBody
         }
 
-        public static string GetDefaultExtension(FileFormat format)
+        public static string GetExtension(FileFormat format)
         {
             switch (format)
             {
-                case FileFormat.Excel:
-                case FileFormat.XLS:
-                    return ".xlsx";
+                case FileFormat.Word:
+                    return ".docx";
                 case FileFormat.PDF:
                     return ".pdf";
+                case FileFormat.XLS:
+                    return ".xls";
                 default:
-                    return ".docx";
+                    return ".xlsx";
             }
         }
     }

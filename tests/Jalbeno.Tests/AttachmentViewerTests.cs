@@ -91,8 +91,8 @@ namespace Jalbeno.Tests
             var readOnly = new ts_DataOwnerGroup { Name = "Direction" };
             readOnly.Save();
             var user = ts_evt.Security.User;
-            new ts_DataPermission { UserId = user.Id, OwnerGroup = writable, PermissionArea = ts_DataPermission.ts_PermissionArea.Person, WriteRight = true }.Save();
-            new ts_DataPermission { UserId = user.Id, OwnerGroup = readOnly, PermissionArea = ts_DataPermission.ts_PermissionArea.Person }.Save();
+            new ts_DataUserGroup { UserId = user.Id, OwnerGroupId = writable.OwnerGroupId, PermissionArea = ts_DataPermission.ts_PermissionArea.Person, HasWriteRight = true }.Save();
+            new ts_DataUserGroup { UserId = user.Id, OwnerGroupId = readOnly.OwnerGroupId, PermissionArea = ts_DataPermission.ts_PermissionArea.Person }.Save();
             TestDatabase.Login();
             var person = new ts_DataPerson { LastName = "Meier", BesitzerGruppe = readOnly };
             person.Save();

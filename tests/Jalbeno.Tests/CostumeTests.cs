@@ -76,7 +76,7 @@ namespace Jalbeno.Tests
             NoteResourceObjectDetailsTests.StartWithLibrary();
             var group = new ts_DataOwnerGroup { Name = "Costumes" };
             group.Save();
-            new ts_DataPermission { UserId = ts_evt.Security.User.Id, OwnerGroup = group, PermissionArea = ts_DataPermission.ts_PermissionArea.Resource, WriteRight = true }.Save();
+            new ts_DataUserGroup { UserId = ts_evt.Security.User.Id, OwnerGroupId = group.OwnerGroupId, PermissionArea = ts_DataPermission.ts_PermissionArea.Resource, HasWriteRight = true }.Save();
             TestDatabase.Login();
             var hat = new ts_DataResource { Name = "Hat" };
             hat.Save();

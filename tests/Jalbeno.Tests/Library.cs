@@ -36,7 +36,7 @@ namespace Jalbeno.Tests
 
         public static ts_DataPerson Person(string name, string mail = null)
         {
-            var person = new ts_DataPerson { LastName = name, EMail = mail };
+            var person = new ts_DataPerson { LastName = name, Email = mail };
             person.Save();
             return person;
         }

@@ -24,7 +24,7 @@ namespace Jalbeno.Tests
             NoteResourceObjectDetailsTests.StartWithLibrary();
             var group = new ts_DataOwnerGroup { Name = "Library", Modul = ts_Module.Library };
             group.Save();
-            new ts_DataPermission { UserId = ts_evt.Security.User.Id, OwnerGroup = group, PermissionArea = ts_DataPermission.ts_PermissionArea.Resource, WriteRight = true }.Save();
+            new ts_DataUserGroup { UserId = ts_evt.Security.User.Id, OwnerGroupId = group.OwnerGroupId, PermissionArea = ts_DataPermission.ts_PermissionArea.Resource, HasWriteRight = true }.Save();
             TestDatabase.Login();
             var strings = new ts_DataScoreType { Name = "Strings " + System.Guid.NewGuid().ToString("N").Substring(0, 6) };
             strings.Save();

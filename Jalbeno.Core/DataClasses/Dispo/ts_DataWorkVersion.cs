@@ -12,6 +12,8 @@ namespace Jalbeno.DataClasses.Dispo
         public int WorkVersionId { get; set; }
         public override string Name { get; set; }
         public string AdditionalMaterial { get; set; }
+        public double? RoyaltyChoreographyPercentage { get; set; }
+        public double? RoyaltyMusicPercentage { get; set; }
 
         private List<ts_DataNoteResource> m_noteResource;
 

@@ -19,6 +19,14 @@ namespace Jalbeno.DataClasses.Global
             return (T)s_lists.GetOrAdd(data, d => Activator.CreateInstance(typeof(T), ts_evt.aktConnection));
         }
 
+        /// <summary>
+        /// The list of the master data, read once and kept in the data cache until the caches are cleared.
+        /// </summary>
+        public static T GetData_C<T>(this IBasicCache basicCache, ts_DataClasses dataClass) where T : new()
+        {
+            return ts_evt.DataCache.Get("BasicCache." + dataClass, () => new T());
+        }
+
         public static void Remove(this IBasicCache cache, ts_BasicData data)
         {
             s_lists.TryRemove(data, out _);

@@ -8,11 +8,6 @@ namespace Jalbeno.DataClasses.Security
     /// </summary>
     public partial class ts_DataUser
     {
-        private List<ts_DataPermission> m_userGroups;
-
-        [NotStored]
-        public List<ts_DataPermission> UserGroups => m_userGroups ?? (m_userGroups = Load<ts_DataPermission>(null, "userid = @p0", Id));
-
         /// <summary>
         /// The user's permission on the owner group in the area, or null when the user has none.
         /// </summary>

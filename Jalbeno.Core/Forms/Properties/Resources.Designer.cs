@@ -40,5 +40,6 @@ namespace Jalbeno.Core.Forms.Properties
         public static string ResourceObjectInCostume_FilterButton_Occupied => ResourceManager.GetString("ResourceObjectInCostume_FilterButton_Occupied", resourceCulture);
 
         public static string ResourceObjectInCostume_Note => ResourceManager.GetString("ResourceObjectInCostume_Note", resourceCulture);
+        public static string ContactSettingsPage_PageCaption => ResourceManager.GetString("ContactSettingsPage_PageCaption", resourceCulture);
     }
 }
