@@ -1,3 +1,5 @@
+using System;
+
 namespace Jalbeno.Framework
 {
     /// <summary>
@@ -11,6 +13,8 @@ namespace Jalbeno.Framework
 
         public string Message { get; protected set; }
 
+        public Exception Error { get; protected set; }
+
         public static OperationResult Succeeded()
         {
             return new OperationResult { Success = true };
@@ -21,9 +25,9 @@ namespace Jalbeno.Framework
             return new OperationResult<T>(value) { Success = true };
         }
 
-        public static OperationResult Failed(string message)
+        public static OperationResult Failed(string message, Exception error = null)
         {
-            return new OperationResult { Message = message };
+            return new OperationResult { Message = message ?? error?.Message, Error = error };
         }
 
         public static OperationResult<T> Failed<T>(string message)

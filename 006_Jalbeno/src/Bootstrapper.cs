@@ -152,6 +152,9 @@ namespace Jalbeno
             RegisterInstanceIfMissing<IDataCache>(ts_evt.DataCache);
 
             RegisterTypeIfMissing<ISystemCheckService, SystemCheckService>(true);
+
+            RegisterTypeIfMissing<Core.BarCode.IBarCodeGeneratorService, Core.BarCode.BarCodeGeneratorService>(true);
+            RegisterTypeIfMissing<Core.Documents.IDocumentOutputService, Core.Documents.DocumentOutputService>(true);
         }
 
         protected override ILog CreateLogger()

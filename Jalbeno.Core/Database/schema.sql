@@ -373,3 +373,138 @@ ALTER TABLE ts_ownergroup ADD COLUMN IF NOT EXISTS modul bigint NOT NULL DEFAULT
 CREATE TABLE IF NOT EXISTS ts_role (roleid serial PRIMARY KEY);
 ALTER TABLE ts_role ADD COLUMN IF NOT EXISTS ownergroupid integer;
 ALTER TABLE ts_person ADD COLUMN IF NOT EXISTS personnelno text;
+
+-- issue 10
+ALTER TABLE ts_ownergroup ADD COLUMN IF NOT EXISTS modul bigint NOT NULL DEFAULT 0, ADD COLUMN IF NOT EXISTS sort integer NOT NULL DEFAULT 0;
+
+CREATE TABLE IF NOT EXISTS ts_personattachmentcategory (
+    personattachmentcategoryid serial PRIMARY KEY,
+    name text NOT NULL
+);
+
+CREATE TABLE IF NOT EXISTS ts_workversion (
+    workversionid serial PRIMARY KEY,
+    name text,
+    additionalmaterial text,
+    royaltychoreographypercentage double precision,
+    royaltymusicpercentage double precision
+);
+
+CREATE TABLE IF NOT EXISTS ts_noteresourcetype (
+    noteresourcetypeid serial PRIMARY KEY,
+    name text NOT NULL
+);
+
+CREATE TABLE IF NOT EXISTS ts_resource (
+    resourceid serial PRIMARY KEY,
+    name text,
+    count integer NOT NULL DEFAULT 0,
+    code text,
+    note text,
+    islocked boolean NOT NULL DEFAULT false,
+    ownerid integer REFERENCES ts_ownergroup (ownergroupid),
+    locationid integer REFERENCES ts_location (locationid),
+    workversionid integer REFERENCES ts_workversion (workversionid),
+    noteresourcetypeid integer REFERENCES ts_noteresourcetype (noteresourcetypeid)
+);
+
+CREATE TABLE IF NOT EXISTS ts_resourceobjectcondition (
+    resourceobjectconditionid serial PRIMARY KEY,
+    name text NOT NULL
+);
+
+CREATE TABLE IF NOT EXISTS ts_resourceobject (
+    resourceobjectid serial PRIMARY KEY,
+    resourceid integer REFERENCES ts_resource (resourceid) ON DELETE CASCADE,
+    name text,
+    identificationcode text,
+    resourcevalue double precision,
+    isarranged boolean NOT NULL DEFAULT false,
+    isinactive boolean NOT NULL DEFAULT false,
+    islocked boolean NOT NULL DEFAULT false,
+    note text,
+    conditionid integer REFERENCES ts_resourceobjectcondition (resourceobjectconditionid)
+);
+
+CREATE TABLE IF NOT EXISTS ts_resourceobjectborrow (
+    resourceobjectborrowid serial PRIMARY KEY,
+    resourceobjectid integer NOT NULL REFERENCES ts_resourceobject (resourceobjectid) ON DELETE CASCADE,
+    personid integer REFERENCES ts_person (personid) ON DELETE SET NULL,
+    startdate timestamp,
+    enddate timestamp,
+    note text
+);
+
+CREATE TABLE IF NOT EXISTS ts_resourceobjectattachment (
+    resourceobjectattachmentid serial PRIMARY KEY,
+    resourceobjectid integer NOT NULL REFERENCES ts_resourceobject (resourceobjectid) ON DELETE CASCADE,
+    path text
+);
+
+CREATE TABLE IF NOT EXISTS ts_scoretype (
+    scoretypeid serial PRIMARY KEY,
+    name text NOT NULL,
+    sort integer NOT NULL DEFAULT 0
+);
+
+CREATE TABLE IF NOT EXISTS ts_scoretyperesourcetype (
+    scoretyperesourcetypeid serial PRIMARY KEY,
+    scoretypeid integer NOT NULL REFERENCES ts_scoretype (scoretypeid) ON DELETE CASCADE,
+    noteresourcetypeid integer NOT NULL REFERENCES ts_noteresourcetype (noteresourcetypeid),
+    isoptional boolean NOT NULL DEFAULT false,
+    sort integer NOT NULL DEFAULT 0
+);
+
+CREATE TABLE IF NOT EXISTS ts_resourcecontainer (
+    resourcecontainerid serial PRIMARY KEY,
+    workversionid integer REFERENCES ts_workversion (workversionid),
+    code text,
+    islocked boolean NOT NULL DEFAULT false,
+    locationid integer REFERENCES ts_location (locationid)
+);
+
+ALTER TABLE ts_resource ADD COLUMN IF NOT EXISTS resourcecontainerid integer REFERENCES ts_resourcecontainer (resourcecontainerid),
+    ADD COLUMN IF NOT EXISTS publisherid integer REFERENCES ts_person (personid) ON DELETE SET NULL;
+
+CREATE TABLE IF NOT EXISTS ts_template (
+    templateid serial PRIMARY KEY,
+    name text,
+    report integer NOT NULL DEFAULT 0,
+    filename text
+);
+
+CREATE TABLE IF NOT EXISTS ts_resourcetype (
+    resourcetypeid serial PRIMARY KEY,
+    name text NOT NULL
+);
+
+CREATE TABLE IF NOT EXISTS ts_resourcefieldtype (
+    resourcefieldtypeid serial PRIMARY KEY,
+    name text NOT NULL
+);
+
+ALTER TABLE ts_resource ADD COLUMN IF NOT EXISTS resourcetypeid integer REFERENCES ts_resourcetype (resourcetypeid),
+    ADD COLUMN IF NOT EXISTS rentalfee numeric(12, 2);
+
+ALTER TABLE ts_resourcecontainer ADD COLUMN IF NOT EXISTS name text, ADD COLUMN IF NOT EXISTS roleid integer REFERENCES ts_role (roleid);
+
+CREATE TABLE IF NOT EXISTS ts_resourcefielddata (
+    resourcefielddataid serial PRIMARY KEY,
+    resourceid integer NOT NULL REFERENCES ts_resource (resourceid) ON DELETE CASCADE,
+    resourcefieldtypeid integer NOT NULL REFERENCES ts_resourcefieldtype (resourcefieldtypeid),
+    datavalue text
+);
+
+CREATE TABLE IF NOT EXISTS ts_resourcecontainerpart (
+    resourcecontainerpartid serial PRIMARY KEY,
+    resourceid integer NOT NULL REFERENCES ts_resource (resourceid) ON DELETE CASCADE,
+    resourcecontainerid integer NOT NULL REFERENCES ts_resourcecontainer (resourcecontainerid) ON DELETE CASCADE
+);
+
+CREATE TABLE IF NOT EXISTS ts_resourceobjectpersons (
+    resourceobjectpersonsid serial PRIMARY KEY,
+    resourceobjectid integer NOT NULL REFERENCES ts_resourceobject (resourceobjectid) ON DELETE CASCADE,
+    costumedesignid integer REFERENCES ts_resourcecontainer (resourcecontainerid),
+    personid integer REFERENCES ts_person (personid) ON DELETE SET NULL,
+    note text
+);

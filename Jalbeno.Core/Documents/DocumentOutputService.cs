@@ -1,5 +1,7 @@
 using System;
+using System.Diagnostics;
 using System.IO;
+using Jalbeno.DataClasses;
 using Jalbeno.Framework.Document;
 using Jalbeno.Framework.Tools;
 
@@ -29,6 +31,31 @@ namespace Jalbeno.Core.Documents
             }
             return fileName;
         }
+
+        /// <summary>
+        /// The folder of the global setting Documents/OutputFolder, else the user's documents; spreadsheets are
+        /// written as .xlsx.
+        /// </summary>
+        public string SaveDocument(ts_FileTools.FileFormat format, string module, string name, string templateFileName, Action<string> writer, bool openDocument)
+        {
+            var folder = Path.Combine(OutputFolder, module);
+            Directory.CreateDirectory(folder);
+            var fileName = Path.Combine(folder, name + ts_FileTools.GetExtension(format == ts_FileTools.FileFormat.XLS ? ts_FileTools.FileFormat.Xlsx : format));
+            writer(fileName);
+            if (openDocument)
+                Process.Start(fileName);
+            return fileName;
+        }
+
+        public string SaveDocument(ts_FileTools.FileFormat format, string fileName, Action<string> writer)
+        {
+            Directory.CreateDirectory(OutputFolder);
+            var file = Path.Combine(OutputFolder, fileName);
+            writer(file);
+            return file;
+        }
+
+        private static string OutputFolder => ts_DataSetting_C.GetGlobalSetting("Documents", "OutputFolder", Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments));
 
         private static Aspose.Words.Document ToWord(TsDocument document)
         {

@@ -47,6 +47,11 @@ namespace Jalbeno.Tests
             public void ShowWarningTopMost(string message) => Messages.Add(message);
             public MessageServiceResult AskYesNoWarning(string question) => MessageServiceResult.No;
             public MessageServiceResult AskYesNoQuestionTopMost(string question, string caption) => MessageServiceResult.No;
+            public void ShowInformation(string message, string caption) => Messages.Add(message);
+            public void ShowError(string message, System.Exception error) => Messages.Add(message);
+            public MessageServiceResult AskYesNoQuestion(string question, string caption) => MessageServiceResult.No;
+            public MessageServiceResult AskYesNoCancelQuestion(string question) => MessageServiceResult.Cancel;
+            public bool AskConfirmationQuestion(string question, string caption, string confirmation) => false;
         }
 
         private static RecordingMessageService Start()

@@ -31,6 +31,8 @@ namespace Jalbeno.DataClasses.Global
             {
                 case ts_BasicData.DailySchedule:
                     return ts_DataObject.Load<Plan.ts_DataDailySchedule>(ts_evt.aktConnection, "kind = @p0", (int)data).ToList<ts_DataObject>();
+                case ts_BasicData.ResourceObjectCondition:
+                    return ts_DataClass.LoadData<Dispo.ts_DataResourceObjectCondition>().ToList<ts_DataObject>();
                 default:
                     throw new System.ArgumentOutOfRangeException(nameof(data));
             }

@@ -33,6 +33,21 @@ namespace Jalbeno.DataClasses.Personal
         }
 
         /// <summary>
+        /// The owner group, which decides who may see and change the person.
+        /// </summary>
+        public ts_DataOwnerGroup BesitzerGruppe
+        {
+            get => OwnerGroupId == null ? null : Load<ts_DataOwnerGroup>(null, "ownergroupid = @p0", OwnerGroupId).FirstOrDefault();
+            set => OwnerGroupId = value?.OwnerGroupId;
+        }
+
+        public string KeyName => ToString();
+
+        public override bool Equals(object obj) => obj is ts_DataPerson other && other.PersonId == PersonId && PersonId != 0 || ReferenceEquals(this, obj);
+
+        public override int GetHashCode() => PersonId;
+
+        /// <summary>
         /// The first letter of the first name.
         /// </summary>
         public string FirstNameCode => string.IsNullOrEmpty(FirstName) ? string.Empty : FirstName.Substring(0, 1);

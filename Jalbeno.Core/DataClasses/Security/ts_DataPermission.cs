@@ -1,10 +1,11 @@
-using System;
-using System.Collections.Generic;
 using System.Linq;
 
 namespace Jalbeno.DataClasses.Security
 {
-    public class ts_DataPermission
+    /// <summary>
+    /// A right on the data of an owner group in one permission area, with or without the right to write.
+    /// </summary>
+    public abstract class ts_DataPermission : ts_DataObject
     {
         /// <summary>
         /// The areas a user group grants rights in.
@@ -14,7 +15,17 @@ namespace Jalbeno.DataClasses.Security
             Order = 1,
             PlanLayoutArt = 2,
             Module = 3,
-            Produktion = 4
+            Produktion = 4,
+            Person = 5,
+            Resource = 6
         }
+
+        public int OwnerGroupId { get; set; }
+
+        public ts_PermissionArea PermissionArea { get; set; }
+
+        public bool HasWriteRight { get; set; }
+
+        public ts_DataOwnerGroup OwnerGroup => Load<ts_DataOwnerGroup>(null, "ownergroupid = @p0", OwnerGroupId).FirstOrDefault();
     }
 }
