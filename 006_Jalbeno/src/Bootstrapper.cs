@@ -107,6 +107,7 @@ namespace Jalbeno
             RegisterTypeIfMissing<ITaxService, TaxService>(true);
             RegisterTypeIfMissing<IMailingService, MailingService>(true);
             RegisterTypeIfMissing<IMailerService, ClientMailerService>(true);
+            RegisterTypeIfMissing<Core.Documents.IDocumentOutputService, Core.Documents.DocumentOutputService>(true);
 
             // Service Registration
             RegisterTypeIfMissing<IAppointmentService, AppointmentService>(true);
@@ -125,6 +126,7 @@ namespace Jalbeno
             RegisterInstanceIfMissing<IConverterFieldSettingsSerializerService>(ConverterTools.ConverterFieldSettingsSerializerService);
             RegisterTypeIfMissing<IConverterConditionSerializerService, ConverterConditionSerializerService>(true);
             RegisterTypeIfMissing<IPointInTimeSerializerService, PointInTimeSerializerService>(true);
+            RegisterTypeIfMissing<IConverterContext, ConverterContext>(true);
             
             //AccessControl
             RegisterTypeIfMissing<IPlanPermissionsSettingsService, PlanPermissionsSettingsService>(true);

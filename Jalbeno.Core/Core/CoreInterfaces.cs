@@ -23,6 +23,8 @@ namespace Jalbeno.Core
         void ShowError(string message, string caption);
 
         MessageServiceResult AskYesNoQuestion(string question);
+
+        MessageServiceResult AskYesNoQuestion(string question, string caption);
     }
 
     public interface IMainWindow

@@ -48,3 +48,34 @@ CREATE TABLE ts_lastlogin (
 );
 
 INSERT INTO ts_setting (section, key, value) VALUES ('DBSetting', 'MainTitel', NULL), ('DBSetting', 'MainBackColorARGB', '0');
+
+-- issue 11
+ALTER TABLE ts_user ADD COLUMN primarygroupid integer;
+
+CREATE TABLE ts_ownergroup (ownergroupid serial PRIMARY KEY, name text, modul bigint NOT NULL DEFAULT 0);
+CREATE TABLE ts_usergroup (usergroupid serial PRIMARY KEY, userid integer NOT NULL, ownergroupid integer NOT NULL, permissionarea integer NOT NULL, haswritepermission integer NOT NULL);
+CREATE TABLE ts_person (personid serial PRIMARY KEY, firstname text, lastname text, mail text, ownergroupid integer);
+CREATE TABLE ts_costunit (costunitid serial PRIMARY KEY, name text, productionid integer, bookablefrom timestamp NOT NULL DEFAULT '1900-01-01', bookableto timestamp NOT NULL DEFAULT '9999-12-31');
+CREATE TABLE ts_production (productionid serial PRIMARY KEY, title text, performancebackcolorargb integer NOT NULL DEFAULT 0);
+CREATE TABLE ts_contract (contractid serial PRIMARY KEY, personid integer NOT NULL, startdate timestamp NOT NULL, enddate timestamp NOT NULL, costunitid integer, externalcontractno text);
+CREATE TABLE ts_contractengagement (engagementid serial PRIMARY KEY, contractid integer NOT NULL, productionid integer, costunitid integer, startdate timestamp NOT NULL, enddate timestamp NOT NULL);
+CREATE TABLE ts_taxes (taxid serial PRIMARY KEY, salestaxtype integer NOT NULL, salestaxvalue double precision NOT NULL, validfrom timestamp NOT NULL, validto timestamp NOT NULL);
+CREATE TABLE ts_template (templateid serial PRIMARY KEY, name text, reporttype integer NOT NULL DEFAULT 0, report integer NOT NULL DEFAULT 0, filename text);
+CREATE TABLE ts_locationgroup (locationgroupid serial PRIMARY KEY, name text, shortname text, sort integer NOT NULL DEFAULT 0);
+CREATE TABLE ts_location (locationid serial PRIMARY KEY, name text, shortname text, sort integer NOT NULL DEFAULT 0, isaccommodation boolean NOT NULL DEFAULT false,
+    isinactive boolean NOT NULL DEFAULT false, locationgroupid integer, backcolorargb integer NOT NULL DEFAULT 0);
+CREATE TABLE ts_holiday (holidayid serial PRIMARY KEY, date timestamp NOT NULL, name text);
+CREATE TABLE ts_travelsteptype (steptypeid serial PRIMARY KEY, name text, isovernightstay boolean NOT NULL DEFAULT false, isjourney boolean NOT NULL DEFAULT false);
+CREATE TABLE ts_travel (travelid serial PRIMARY KEY, personid integer NOT NULL, contractid integer, ownergroupid integer, costunitid integer, description text);
+CREATE TABLE ts_travelstep (travelstepid serial PRIMARY KEY, travelid integer NOT NULL, steptypeid integer, sort integer NOT NULL DEFAULT 0, payedbytravler boolean,
+    costs numeric NOT NULL DEFAULT 0, dailycosts numeric NOT NULL DEFAULT 0, bookingstatus integer NOT NULL DEFAULT 0, startdate timestamp NOT NULL, enddate timestamp,
+    notes text, apartmentid integer, invoiceid integer, parentstepid integer, islocked boolean NOT NULL DEFAULT false, differentinvoicerecipientid integer,
+    organisation text, fromlocation text, destination text);
+CREATE TABLE ts_invoice (invoiceid serial PRIMARY KEY, invoicenumber integer NOT NULL, invoicedate timestamp NOT NULL, recipientid integer, ownergroupid integer, note text,
+    status integer NOT NULL DEFAULT 0);
+CREATE TABLE ts_invoiceposition (invoicepositionid serial PRIMARY KEY, invoiceid integer NOT NULL, position integer NOT NULL, quantity numeric NOT NULL DEFAULT 0,
+    netprice numeric NOT NULL DEFAULT 0, tax numeric NOT NULL DEFAULT 0, description text, costunitid integer, performancedate timestamp);
+CREATE TABLE ts_resourceobjectborrowset (borrowsetid serial PRIMARY KEY, personid integer, productionid integer, ownergroupid integer, invoiceid integer,
+    startdate timestamp NOT NULL, lumpsum numeric, note text);
+CREATE TABLE ts_resourceobjectborrow (borrowid serial PRIMARY KEY, borrowsetid integer NOT NULL, resourceobjectname text, note text, startdate timestamp NOT NULL,
+    enddate timestamp, quantity numeric NOT NULL DEFAULT 0, rentalfee numeric NOT NULL DEFAULT 0, cleaningcost numeric NOT NULL DEFAULT 0);

@@ -28,7 +28,12 @@ namespace Jalbeno.Core.Forms
 
         public MessageServiceResult AskYesNoQuestion(string question)
         {
-            return MessageBox.Show(question, Caption, MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes
+            return AskYesNoQuestion(question, Caption);
+        }
+
+        public MessageServiceResult AskYesNoQuestion(string question, string caption)
+        {
+            return MessageBox.Show(question, caption, MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes
                 ? MessageServiceResult.Yes
                 : MessageServiceResult.No;
         }

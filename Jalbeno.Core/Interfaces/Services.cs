@@ -31,6 +31,9 @@ namespace Jalbeno.Core.Interfaces
     /// </summary>
     public interface IMailerService
     {
+        void SendMailTo(string recipient, string subject = null, string body = null, Jalbeno.Framework.Mail.AttachmentInfo attachment = null);
+
+        void SendMailTo(IList<Jalbeno.DataClasses.Personal.ts_DataPerson> persons, string subject = null, string body = null, IEnumerable<Jalbeno.Framework.Mail.AttachmentInfo> attachments = null);
     }
 
     /// <summary>

@@ -1,4 +1,12 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Net.Mail;
 using Jalbeno.Core.Interfaces;
+using Jalbeno.DataClasses;
+using Jalbeno.DataClasses.Personal;
+using Jalbeno.Framework.Mail;
 
 namespace Jalbeno.Core.Mailing
 {
@@ -13,7 +21,48 @@ namespace Jalbeno.Core.Mailing
     {
     }
 
+    /// <summary>
+    /// Sends mails through the SMTP server of the global settings "Mail/SmtpServer" (host or host:port) and
+    /// "Mail/SenderAddress".
+    /// </summary>
     public class ClientMailerService : IMailerService
     {
+        public void SendMailTo(string recipient, string subject = null, string body = null, AttachmentInfo attachment = null)
+        {
+            Send(new[] { recipient }, subject, body, attachment == null ? new AttachmentInfo[0] : new[] { attachment });
+        }
+
+        public void SendMailTo(IList<ts_DataPerson> persons, string subject = null, string body = null, IEnumerable<AttachmentInfo> attachments = null)
+        {
+            Send(persons.Select(p => p.Mail), subject, body, attachments ?? new AttachmentInfo[0]);
+        }
+
+        private static void Send(IEnumerable<string> recipients, string subject, string body, IEnumerable<AttachmentInfo> attachments)
+        {
+            var server = ts_DataSetting_C.GetGlobalSetting<string>("Mail", "SmtpServer");
+            if (string.IsNullOrEmpty(server))
+            {
+                throw new InvalidOperationException("No mail server is set (setting Mail/SmtpServer).");
+            }
+            var parts = server.Split(':');
+            using (var message = new MailMessage())
+            using (var client = new SmtpClient(parts[0], parts.Length > 1 ? int.Parse(parts[1]) : 25))
+            {
+                message.From = new MailAddress(ts_DataSetting_C.GetGlobalSetting("Mail", "SenderAddress", "jalbeno@localhost"));
+                foreach (var recipient in recipients)
+                {
+                    message.To.Add(recipient);
+                }
+                message.Subject = subject ?? string.Empty;
+                message.Body = body ?? string.Empty;
+                foreach (var info in attachments)
+                {
+                    message.Attachments.Add(info.Stream != null
+                        ? new Attachment(info.Stream, Path.GetFileName(info.DisplayName))
+                        : new Attachment(info.FullFileName) { Name = info.DisplayName });
+                }
+                client.Send(message);
+            }
+        }
     }
 }

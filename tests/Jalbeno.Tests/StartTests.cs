@@ -39,6 +39,7 @@ namespace Jalbeno.Tests
             public void ShowError(string message) => Errors.Add(message);
             public void ShowError(string message, string caption) => Errors.Add(message);
             public MessageServiceResult AskYesNoQuestion(string question) => MessageServiceResult.No;
+            public MessageServiceResult AskYesNoQuestion(string question, string caption) => MessageServiceResult.No;
         }
 
         [Fact]

@@ -26,5 +26,37 @@ namespace Jalbeno.Core.Forms.Properties
         public static string Program_DoUpdateFailed => ResourceManager.GetString("Program_DoUpdateFailed", resourceCulture);
 
         public static string MainShell_ReLoadMainWindow_UserInactiv_Caption => ResourceManager.GetString("MainShell_ReLoadMainWindow_UserInactiv_Caption", resourceCulture);
+
+        public static string InvoiceService_GetDescription_Till => ResourceManager.GetString("InvoiceService_GetDescription_Till", resourceCulture);
+
+        public static string InvoiceService_BorrowSetPosition_LumpSum => ResourceManager.GetString("InvoiceService_BorrowSetPosition_LumpSum", resourceCulture);
+
+        public static string InvoiceService_DeleteInvoicePosition_ConfirmationQuestion => ResourceManager.GetString("InvoiceService_DeleteInvoicePosition_ConfirmationQuestion", resourceCulture);
+
+        public static string InvoiceService_DeleteInvoicePosition_ConfirmationWord => ResourceManager.GetString("InvoiceService_DeleteInvoicePosition_ConfirmationWord", resourceCulture);
+
+        public static string InvoiceService_DeleteInvoice_ConfirmationQuestion => ResourceManager.GetString("InvoiceService_DeleteInvoice_ConfirmationQuestion", resourceCulture);
+
+        public static string InvoiceService_DeleteInvoice_ConfirmationWord => ResourceManager.GetString("InvoiceService_DeleteInvoice_ConfirmationWord", resourceCulture);
+
+        public static string InvoiceService_InvoicePosition_DescriptionOvernights => ResourceManager.GetString("InvoiceService_InvoicePosition_DescriptionOvernights", resourceCulture);
+
+        public static string InvoiceService_InvoicePosition_Description => ResourceManager.GetString("InvoiceService_InvoicePosition_Description", resourceCulture);
+
+        public static string InvoiceMail_Subject => ResourceManager.GetString("InvoiceMail_Subject", resourceCulture);
+
+        public static string InvoiceService_SendMailFailed => ResourceManager.GetString("InvoiceService_SendMailFailed", resourceCulture);
+
+        public static string ApartmentExcelExport_GroupHeader => ResourceManager.GetString("ApartmentExcelExport_GroupHeader", resourceCulture);
+
+        public static string ApartmentExcelExport_Sum => ResourceManager.GetString("ApartmentExcelExport_Sum", resourceCulture);
+
+        public static string ApartmentExcelExport_Net => ResourceManager.GetString("ApartmentExcelExport_Net", resourceCulture);
+
+        public static string ApartmentExcelExport_Tax => ResourceManager.GetString("ApartmentExcelExport_Tax", resourceCulture);
+
+        public static string ApartmentExcelExport_Gross => ResourceManager.GetString("ApartmentExcelExport_Gross", resourceCulture);
+
+        public static string ApartmentExcelExport_Total => ResourceManager.GetString("ApartmentExcelExport_Total", resourceCulture);
     }
 }

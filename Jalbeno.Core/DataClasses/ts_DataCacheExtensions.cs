@@ -1,0 +1,41 @@
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using Jalbeno.Core.Interfaces;
+using Jalbeno.DataClasses.Global;
+
+namespace Jalbeno.DataClasses
+{
+    /// <summary>
+    /// Reading data classes through the caches: a collection class loads its rows when created.
+    /// </summary>
+    public static class ts_DataCacheExtensions
+    {
+        public static T GetDataNew<TC, T>(this IDataCache cache) where T : new()
+        {
+            return new T();
+        }
+
+        public static TC GetMasterDataList<TC, T>(this IDataCache cache) where TC : IList<T>, new()
+        {
+            return new TC();
+        }
+
+        public static T GetDataByPrimaryKey<TC, T>(this IDataCache cache, int id) where TC : IList<T>, new() where T : ts_DataObject
+        {
+            var key = typeof(T).GetCustomAttribute<TableAttribute>().Key;
+            var property = typeof(T).GetProperties().Single(p => p.Name.Equals(key, System.StringComparison.OrdinalIgnoreCase));
+            return new TC().FirstOrDefault(t => Equals(property.GetValue(t), id));
+        }
+
+        public static TC GetData_C<TC>(this IBasicCache cache) where TC : new()
+        {
+            return new TC();
+        }
+
+        public static TC GetData_C<TC>(this IBasicCache cache, ts_BasicData data) where TC : new()
+        {
+            return new TC();
+        }
+    }
+}

@@ -1,0 +1,26 @@
+using System.IO;
+using Jalbeno.DataClasses;
+using Jalbeno.Framework.Tools;
+
+namespace Jalbeno.Core.Documents
+{
+    /// <summary>
+    /// Templates for documents and where documents are saved.
+    /// </summary>
+    public interface IDocumentOutputService
+    {
+        TemplateResult GetTemplateResult(tsReportType reportType, ts_Module module);
+
+        Stream GetTemplateStream(ts_DataTemplate template, bool readOnly);
+
+        /// <summary>
+        /// Saves the document at the given path.
+        /// </summary>
+        void SaveDocumentWithPath(string fileName, FileOperationHandler handler);
+
+        /// <summary>
+        /// Saves the document under the name in the output folder; returns the file written.
+        /// </summary>
+        string SaveDocument(ts_FileTools.FileFormat format, string name, FileOperationHandler handler, bool openDocument, object owner, bool askForFileName);
+    }
+}

@@ -1,0 +1,30 @@
+using Jalbeno.DataClasses;
+
+namespace Jalbeno.Core.Settings
+{
+    /// <summary>
+    /// Settings named by a SettingsInfo, global or for the logged-in user.
+    /// </summary>
+    public static class SettingsServiceExtensions
+    {
+        public static T GetGlobalSetting<T>(this ISettingsService service, SettingsInfo info, T defaultValue = default(T))
+        {
+            return ts_DataSetting_C.GetGlobalSetting(info.Section, info.FullKey, defaultValue);
+        }
+
+        public static void SetGlobalSetting<T>(this ISettingsService service, SettingsInfo info, T value)
+        {
+            ts_DataSetting_C.SetGlobalSetting(info.Section, info.FullKey, value);
+        }
+
+        public static T GetUserSetting<T>(this ISettingsService service, SettingsInfo info, T defaultValue = default(T))
+        {
+            return ts_DataSetting_C.GetUserSetting(info.Section, info.FullKey, defaultValue);
+        }
+
+        public static void SetUserSetting<T>(this ISettingsService service, SettingsInfo info, T value)
+        {
+            ts_DataSetting_C.SetUserSetting(info.Section, info.FullKey, value);
+        }
+    }
+}

@@ -1,0 +1,101 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace Jalbeno.Framework.Tools
+{
+    /// <summary>
+    /// A period of date-times from Start to End.
+    /// </summary>
+    public struct Zeitraum : IComparable<Zeitraum>, IComparable
+    {
+        public Zeitraum(DateTime start, DateTime end)
+            : this()
+        {
+            Start = start;
+            End = end;
+        }
+
+        public DateTime Start { get; set; }
+
+        public DateTime End { get; set; }
+
+        /// <summary>
+        /// Shown by ToString instead of the dates when set.
+        /// </summary>
+        public string Caption { get; set; }
+
+        /// <summary>
+        /// The calendar days touched, both ends counted: the 3rd to the 5th gives 3.
+        /// </summary>
+        public int NumDays => (End.Date - Start.Date).Days + 1;
+
+        public IEnumerable<DateTime> Days
+        {
+            get
+            {
+                var start = Start.Date;
+                return Enumerable.Range(0, Math.Max(0, NumDays)).Select(i => start.AddDays(i));
+            }
+        }
+
+        /// <summary>
+        /// The calendar months touched, in order.
+        /// </summary>
+        public IEnumerable<YearMonth> Month
+        {
+            get
+            {
+                var end = new YearMonth(End);
+                for (var month = new YearMonth(Start); month <= end; month = month.AddMonths(1))
+                {
+                    yield return month;
+                }
+            }
+        }
+
+        public bool ContainsDate(DateTime date) => date >= Start && date <= End;
+
+        public bool ContainsPeriod(Zeitraum other) => other.Start >= Start && other.End <= End;
+
+        public bool OverlapsWith(Zeitraum other) => OverlapsWith(other, PeriodComparisonType.OverlapsInclusiveBorder);
+
+        public bool OverlapsWith(Zeitraum other, PeriodComparisonType comparisonType)
+        {
+            return comparisonType == PeriodComparisonType.OverlapsExclusiveBorder
+                ? Start < other.End && other.Start < End
+                : Start <= other.End && other.Start <= End;
+        }
+
+        public Zeitraum? GetOverlappingPeriod(Zeitraum other) => GetOverlappingPeriod(other, PeriodComparisonType.OverlapsInclusiveBorder);
+
+        public Zeitraum? GetOverlappingPeriod(Zeitraum other, PeriodComparisonType comparisonType)
+        {
+            if (!OverlapsWith(other, comparisonType))
+            {
+                return null;
+            }
+            return new Zeitraum(Start > other.Start ? Start : other.Start, End < other.End ? End : other.End);
+        }
+
+        /// <summary>
+        /// The dates of this period as a date period.
+        /// </summary>
+        public DatePeriod GetDatePeriodFromDateTimePeriod() => new DatePeriod(Start, End);
+
+        public string PrettyPrint() => ToString();
+
+        public int CompareTo(Zeitraum other)
+        {
+            var result = Start.CompareTo(other.Start);
+            return result != 0 ? result : End.CompareTo(other.End);
+        }
+
+        public int CompareTo(object obj) => CompareTo((Zeitraum)obj);
+
+        public override string ToString()
+        {
+            return Caption ?? (Start.Date == End.Date ? Start.ToShortDateString() : Start.ToShortDateString() + " - " + End.ToShortDateString());
+        }
+    }
+}

@@ -1,0 +1,12 @@
+namespace Jalbeno.Framework
+{
+    /// <summary>
+    /// How an appointment shows its time: free, tentative or busy.
+    /// </summary>
+    public enum eAppStatus
+    {
+        Free,
+        Tentative,
+        Busy
+    }
+}

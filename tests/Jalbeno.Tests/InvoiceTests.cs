@@ -1,0 +1,174 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Reflection;
+using DocumentFormat.OpenXml;
+using DocumentFormat.OpenXml.Packaging;
+using DocumentFormat.OpenXml.Wordprocessing;
+using Jalbeno.Core;
+using Jalbeno.Core.Documents;
+using Jalbeno.Core.Interfaces;
+using Jalbeno.Core.InversionOfControl;
+using Jalbeno.DataClasses;
+using Jalbeno.DataClasses.Dispo;
+using Jalbeno.DataClasses.Global;
+using Jalbeno.DataClasses.Invoice;
+using Jalbeno.DataClasses.Personal;
+using Jalbeno.DataClasses.Security;
+using Jalbeno.Framework.Converter.Interfaces;
+using Jalbeno.Invoice.Forms.Services;
+using Unity;
+using Xunit;
+
+namespace Jalbeno.Tests
+{
+    public class InvoiceTests
+    {
+        /// <summary>
+        /// Answers every question with Yes, as a user confirming would.
+        /// </summary>
+        internal class ConfirmingMessageService : IMessageService
+        {
+            public void ShowInformation(string message) { }
+            public void ShowWarning(string message) { }
+            public void ShowError(string message) => throw new InvalidOperationException(message);
+            public void ShowError(string message, string caption) => throw new InvalidOperationException(message);
+            public MessageServiceResult AskYesNoQuestion(string question) => MessageServiceResult.Yes;
+            public MessageServiceResult AskYesNoQuestion(string question, string caption) => MessageServiceResult.Yes;
+        }
+
+        private static InvoiceService Service(IUnityContainer container)
+        {
+            return new InvoiceService(Dependency.Resolve<IConverterContext>(), new ConfirmingMessageService(),
+                Dependency.Resolve<IDocumentOutputService>(), Dependency.Resolve<IMailerService>());
+        }
+
+        /// <summary>
+        /// A stay of the 1st to the 5th at 80 a night plus 30 costs, with the 7 % reduced rate.
+        /// </summary>
+        private static ts_DataTravelStep Stay(string name)
+        {
+            new ts_DataTaxes { SalesTaxType = ts_DataTaxes.TaxType.SalesTaxReduced, SalesTaxValue = 7, ValidFrom = DateTime.Today.AddYears(-1), ValidTo = DateTime.Today.AddYears(1) }.Save();
+            var group = new ts_DataOwnerGroup { Name = "Travel", Modul = ts_Module.Dispo };
+            group.Save();
+            var person = new ts_DataPerson { FirstName = "Anna", LastName = name, Mail = name.ToLowerInvariant() + "@example.org" };
+            person.Save();
+            var apartment = new ts_DataLocation { Name = "Apartment " + name, ShortName = name, IsAccommodation = true };
+            apartment.Save();
+            var type = new ts_DataTravelStepType { Name = "Overnight", IsOvernightStay = true };
+            type.Save();
+            var travel = new ts_DataTravel { Person = person, OwnerGroup = group, Description = "Guest" };
+            travel.TravelSteps.Add(new ts_DataTravelStep { StepType = type, Apartment = apartment, StartDate = new DateTime(2026, 3, 1), EndDate = new DateTime(2026, 3, 5), DailyCosts = 80, Costs = 30 });
+            travel.Save();
+            return travel.TravelSteps[0];
+        }
+
+        private static string Template()
+        {
+            var file = Path.Combine(Path.GetTempPath(), "invoice-template-" + Guid.NewGuid().ToString("N") + ".docx");
+            using (var doc = WordprocessingDocument.Create(file, WordprocessingDocumentType.Document))
+            {
+                Paragraph Field(string name) => new Paragraph(new SimpleField { Instruction = " MERGEFIELD " + name + " " });
+                var row = new TableRow(new TableCell(new Paragraph(new SimpleField { Instruction = " MERGEFIELD TableStart:InvoicePositions " }, new SimpleField { Instruction = " MERGEFIELD Description " })),
+                                       new TableCell(new Paragraph(new SimpleField { Instruction = " MERGEFIELD GrossAmount " }, new SimpleField { Instruction = " MERGEFIELD TableEnd:InvoicePositions " })));
+                doc.AddMainDocumentPart().Document = new Document(new Body(Field("Recipient"), new Table(row), Field("GrossSum")));
+            }
+            new ts_DataTemplate { Name = "Invoice", Report = tsReportType.tsRecepitForTravelCost, FileName = file }.Save();
+            return file;
+        }
+
+        [Fact]
+        public void CreateInvoiceFromAccomodation_BillsTheNightsAndTheCosts()
+        {
+            var container = BehindLicence.Start();
+            var stay = Stay("Nights");
+
+            Service(container).CreateInvoiceFromAccomodation(stay, true);
+
+            var invoice = new ts_DataInvoice_C(ts_evt.aktConnection, stay.InvoiceId.Value).Single();
+            var positions = invoice.InvoicePositions.OrderBy(p => p.Position).ToList();
+            Assert.Equal("Anna Nights", invoice.Recipient.Fullname);
+            Assert.Equal(new[] { 4m, 1m }, positions.Select(p => p.Quantity));
+            Assert.Equal(new[] { 80m, 30m }, positions.Select(p => p.NetPrice));
+            Assert.All(positions, p => Assert.Equal(7m, p.Tax));
+            Assert.Equal(350m, invoice.NetSum);
+            Assert.Equal(24.5m, invoice.TaxSum);
+            Assert.Equal(374.5m, invoice.GrossSum);
+        }
+
+        [Fact]
+        public void DeleteInvoicePosition_RemovesItFromInvoiceAndDatabase()
+        {
+            var container = BehindLicence.Start();
+            var stay = Stay("Delete");
+            var service = Service(container);
+            service.CreateInvoiceFromAccomodation(stay, true);
+            var invoice = new ts_DataInvoice_C(ts_evt.aktConnection, stay.InvoiceId.Value).Single();
+
+            Assert.True(service.DeleteInvoicePosition(invoice.InvoicePositions.Last()));
+
+            Assert.Single(invoice.InvoicePositions);
+            Assert.Single(new ts_DataInvoice_C(ts_evt.aktConnection, invoice.InvoiceId).Single().InvoicePositions);
+        }
+
+        [Fact]
+        public void InvoiceDocument_IsSavedAsPdfInTheConfiguredFolderUnderTheConfiguredName()
+        {
+            var container = BehindLicence.Start();
+            var stay = Stay("Pdf");
+            var service = Service(container);
+            service.CreateInvoiceFromAccomodation(stay, true);
+            var invoice = new ts_DataInvoice_C(ts_evt.aktConnection, stay.InvoiceId.Value).Single();
+            var folder = Path.Combine(Path.GetTempPath(), "invoices-" + Guid.NewGuid().ToString("N"));
+            ts_DataSetting_C.SetGlobalSetting("Invoice", "InvoiceDirectory." + ts_Module.Dispo, folder);
+            ts_DataSetting_C.SetGlobalSetting("Invoice", "InvoiceFilenameFormat." + ts_Module.Dispo, "Invoice {InvoiceNumber} {Recipient}");
+
+            typeof(InvoiceService).GetMethod("CreateInvoiceDocument", BindingFlags.NonPublic | BindingFlags.Instance)
+                .Invoke(service, new object[] { service.GetType().GetMethod("GetInvoiceTemplate", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(service, null), invoice });
+
+            var file = Path.Combine(folder, "Invoice_" + invoice.Invoicenumber + "_Anna_Pdf.pdf");
+            var text = File.ReadAllText(file);
+            Assert.StartsWith("%PDF-", text);
+            Assert.Contains("Anna Pdf", text);
+            Assert.Contains(374.5m.ToString("N2"), text);
+        }
+
+        [Fact]
+        public void SendMail_DeliversTheInvoiceToTheLocalMailServer()
+        {
+            var container = BehindLicence.Start();
+            var stay = Stay("Mail");
+            var service = Service(container);
+            service.CreateInvoiceFromAccomodation(stay, true);
+            var invoice = new ts_DataInvoice_C(ts_evt.aktConnection, stay.InvoiceId.Value).Single();
+            Template();
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            var port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            var mailFolder = Path.Combine(Path.GetTempPath(), "mails-" + Guid.NewGuid().ToString("N"));
+            using (var server = Process.Start(new ProcessStartInfo("/usr/bin/python3", "-m aiosmtpd -n -c aiosmtpd.handlers.Mailbox " + mailFolder + " -l 127.0.0.1:" + port) { UseShellExecute = false }))
+            {
+                try
+                {
+                    System.Threading.Thread.Sleep(1500);
+                    ts_DataSetting_C.SetGlobalSetting("Mail", "SmtpServer", "127.0.0.1:" + port);
+
+                    var result = service.SendMail(invoice);
+
+                    Assert.True(result.Success, result.Message + " " + result.Exception);
+                    var mail = File.ReadAllText(Directory.GetFiles(Path.Combine(mailFolder, "new")).Single());
+                    Assert.Contains("mail@example.org", mail);
+                    Assert.Contains(".pdf", mail);
+                }
+                finally
+                {
+                    server.Kill();
+                }
+            }
+        }
+    }
+}
