@@ -25,6 +25,8 @@ namespace Jalbeno.Core
         MessageServiceResult AskYesNoQuestion(string question);
 
         MessageServiceResult AskYesNoQuestion(string question, string caption);
+
+        MessageServiceResult AskYesNoCancelQuestion(string question, string caption);
     }
 
     public interface IMainWindow
@@ -72,10 +74,22 @@ namespace Jalbeno.Core
     /// </summary>
     public interface IColorService
     {
+        /// <summary>
+        /// The back colour of a day: weekends and holidays stand out.
+        /// </summary>
+        System.Drawing.Color GetColorForDate(DateTime date);
     }
 
     public class ColorService : IColorService
     {
+        public System.Drawing.Color GetColorForDate(DateTime date)
+        {
+            if (DataClasses.Global.ts_evt.BasicCache.Holidays.ContainsKey(date.Date))
+            {
+                return System.Drawing.Color.LightSalmon;
+            }
+            return date.DayOfWeek == DayOfWeek.Saturday || date.DayOfWeek == DayOfWeek.Sunday ? System.Drawing.Color.LightGray : System.Drawing.Color.White;
+        }
     }
 
     /// <summary>

@@ -6,7 +6,7 @@ namespace Jalbeno.Core
     /// <summary>
     /// The program's images. The pictures are missing, so each is a blank placeholder of its size.
     /// </summary>
-    public static class ImageResources
+    public static partial class ImageResources
     {
         private static Icon s_applicationIcon;
 

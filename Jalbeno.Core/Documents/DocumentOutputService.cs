@@ -1,7 +1,10 @@
 using System;
 using System.IO;
 using System.Linq;
+using Jalbeno.Core.IntegratedService;
 using Jalbeno.DataClasses;
+using Jalbeno.DataClasses.Plan;
+using Jalbeno.Framework.Document;
 using Jalbeno.Framework.Tools;
 
 namespace Jalbeno.Core.Documents
@@ -31,6 +34,13 @@ namespace Jalbeno.Core.Documents
             }
             handler(fileName);
         }
+
+        public string SaveDocument(TsDocument document)
+        {
+            return SaveDocument(ts_FileTools.FileFormat.Excel, "Document_" + DateTime.Now.ToString("yyyyMMdd_HHmmss_fff"), fileName => TsDocumentSpreadsheetWriter.Save(document, fileName), true, null, false);
+        }
+
+        public CompatibilityMode GetCurrentCompatibilityMode() => new CompatibilityMode();
 
         public string SaveDocument(ts_FileTools.FileFormat format, string name, FileOperationHandler handler, bool openDocument, object owner, bool askForFileName)
         {

@@ -1,5 +1,8 @@
 using System.IO;
+using Jalbeno.Core.IntegratedService;
 using Jalbeno.DataClasses;
+using Jalbeno.DataClasses.Plan;
+using Jalbeno.Framework.Document;
 using Jalbeno.Framework.Tools;
 
 namespace Jalbeno.Core.Documents
@@ -22,5 +25,12 @@ namespace Jalbeno.Core.Documents
         /// Saves the document under the name in the output folder; returns the file written.
         /// </summary>
         string SaveDocument(ts_FileTools.FileFormat format, string name, FileOperationHandler handler, bool openDocument, object owner, bool askForFileName);
+
+        /// <summary>
+        /// Saves the document as a spreadsheet in the output folder; returns the file written.
+        /// </summary>
+        string SaveDocument(TsDocument document);
+
+        CompatibilityMode GetCurrentCompatibilityMode();
     }
 }

@@ -1,6 +1,7 @@
 using Aspose.Words;
 using Jalbeno.Core.FieldConverter.Converter;
 using Jalbeno.DataClasses;
+using Jalbeno.DataClasses.Plan;
 using Jalbeno.DataClasses.Invoice;
 using Jalbeno.Framework.Aspose.Word;
 using Jalbeno.Framework.Converter;

@@ -1,4 +1,5 @@
 using Jalbeno.DataClasses;
+using Jalbeno.DataClasses.Plan;
 
 namespace Jalbeno.Core.Documents
 {

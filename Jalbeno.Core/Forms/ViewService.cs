@@ -53,7 +53,7 @@ namespace Jalbeno.Core.Forms
 
         public bool CloseView(IView view, bool force)
         {
-            if (!force && !view.CanClose())
+            if (view is ViewBase viewBase ? !viewBase.CloseView(force) : !force && !view.CanClose())
             {
                 return false;
             }
@@ -69,7 +69,7 @@ namespace Jalbeno.Core.Forms
     /// <summary>
     /// Base of the views shown in the main window's regions.
     /// </summary>
-    public class ViewBase : DevExpress.XtraEditors.XtraUserControl, IView
+    public partial class ViewBase : DevExpress.XtraEditors.XtraUserControl, IView
     {
         public virtual string Title => Text;
 

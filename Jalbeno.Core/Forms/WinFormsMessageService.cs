@@ -31,6 +31,19 @@ namespace Jalbeno.Core.Forms
             return AskYesNoQuestion(question, Caption);
         }
 
+        public MessageServiceResult AskYesNoCancelQuestion(string question, string caption)
+        {
+            switch (MessageBox.Show(question, caption, MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question))
+            {
+                case DialogResult.Yes:
+                    return MessageServiceResult.Yes;
+                case DialogResult.No:
+                    return MessageServiceResult.No;
+                default:
+                    return MessageServiceResult.Cancel;
+            }
+        }
+
         public MessageServiceResult AskYesNoQuestion(string question, string caption)
         {
             return MessageBox.Show(question, caption, MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes

@@ -6,6 +6,11 @@ namespace Jalbeno.Core.Interfaces
     {
         ts_Module AssignedModules { get; }
 
+        /// <summary>
+        /// The public holidays by date.
+        /// </summary>
+        System.Collections.Generic.IDictionary<System.DateTime, Jalbeno.DataClasses.Dispo.ts_DataHoliday> Holidays { get; }
+
         void PreLoad(ts_Module assignedModules);
 
         void Clear();

@@ -24,6 +24,10 @@ namespace Jalbeno.Core.Interfaces
     /// </summary>
     public interface ITaxService
     {
+        /// <summary>
+        /// The rate in percent of the tax valid on the date; 0 when none is.
+        /// </summary>
+        float GetTaxValue(Jalbeno.DataClasses.Global.ts_DataTaxes.TaxType taxType, System.DateTime date);
     }
 
     /// <summary>

@@ -59,6 +59,11 @@ namespace Jalbeno.Core.Services
 
     public class TaxService : ITaxService
     {
+        public float GetTaxValue(DataClasses.Global.ts_DataTaxes.TaxType taxType, DateTime date)
+        {
+            var tax = new DataClasses.Global.ts_DataTaxes_C().FirstOrDefault(t => t.SalesTaxType == taxType && t.ValidPeriod.ContainsDate(date));
+            return tax == null ? 0f : (float)tax.SalesTaxValue;
+        }
     }
 
     public class AbsenteeismService : IAbsenteeismService

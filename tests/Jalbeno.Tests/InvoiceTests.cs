@@ -17,6 +17,7 @@ using Jalbeno.DataClasses.Dispo;
 using Jalbeno.DataClasses.Global;
 using Jalbeno.DataClasses.Invoice;
 using Jalbeno.DataClasses.Personal;
+using Jalbeno.DataClasses.Plan;
 using Jalbeno.DataClasses.Security;
 using Jalbeno.Framework.Converter.Interfaces;
 using Jalbeno.Invoice.Forms.Services;
@@ -38,6 +39,7 @@ namespace Jalbeno.Tests
             public void ShowError(string message, string caption) => throw new InvalidOperationException(message);
             public MessageServiceResult AskYesNoQuestion(string question) => MessageServiceResult.Yes;
             public MessageServiceResult AskYesNoQuestion(string question, string caption) => MessageServiceResult.Yes;
+            public MessageServiceResult AskYesNoCancelQuestion(string question, string caption) => MessageServiceResult.Yes;
         }
 
         private static InvoiceService Service(IUnityContainer container)

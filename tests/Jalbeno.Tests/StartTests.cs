@@ -40,6 +40,7 @@ namespace Jalbeno.Tests
             public void ShowError(string message, string caption) => Errors.Add(message);
             public MessageServiceResult AskYesNoQuestion(string question) => MessageServiceResult.No;
             public MessageServiceResult AskYesNoQuestion(string question, string caption) => MessageServiceResult.No;
+            public MessageServiceResult AskYesNoCancelQuestion(string question, string caption) => MessageServiceResult.Cancel;
         }
 
         [Fact]

@@ -10,6 +10,8 @@ using Jalbeno.Framework.Document;
 using Jalbeno.Framework.Enums;
 using Jalbeno.Framework.Extensions;
 using Jalbeno.Framework.Tools;
+using Global = Jalbeno.DataClasses.Global;
+using InversionOfControl = Jalbeno.Core.InversionOfControl;
 
 namespace Jalbeno.Travel.Forms.Accommodation
 {

@@ -16,6 +16,7 @@ using Jalbeno.Framework.Forms.Extensions;
 using Jalbeno.Framework.Tools;
 using Jalbeno.Travel.Forms.Properties;
 using Jalbeno.Travel.Print;
+using Global = Jalbeno.DataClasses.Global;
 
 namespace Jalbeno.Travel.Forms.Accommodation {
     /// <summary>

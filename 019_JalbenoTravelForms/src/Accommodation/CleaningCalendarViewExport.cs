@@ -14,6 +14,7 @@ using Jalbeno.Framework.Annotations;
 using Jalbeno.Framework.Document;
 using Jalbeno.Framework.Extensions;
 using Jalbeno.Framework.Tools;
+using Enums = Jalbeno.Framework.Enums;
 
 namespace Jalbeno.Travel.Forms.Accommodation
 {

@@ -26,7 +26,6 @@ using Jalbeno.Framework.Converter.Interfaces;
 using Jalbeno.Framework.Extensions;
 using Jalbeno.Framework.Forms.TaskDialog;
 using Jalbeno.Framework.Localization;
-using Jalbeno.Framework.Logging.Core;
 using Jalbeno.Framework.Mail;
 using Jalbeno.Framework.Tools;
 using Jalbeno.Kontakt.Contracts.Travel;

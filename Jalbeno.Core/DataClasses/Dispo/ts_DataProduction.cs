@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
@@ -15,6 +16,18 @@ namespace Jalbeno.DataClasses.Dispo
             public Color PerformanceBackColor { get; set; }
         }
 
+        public class PremiereActivityType
+        {
+            public string ShortName { get; set; }
+        }
+
+        public class ProductionPremiere
+        {
+            public DateTime Date { get; set; }
+
+            public PremiereActivityType ActivityType { get; set; }
+        }
+
         public class ProductionCostUnit
         {
             public ts_DataCostUnit CostUnit { get; set; }
@@ -23,6 +36,13 @@ namespace Jalbeno.DataClasses.Dispo
         public int ProductionId { get; set; }
         public string Title { get; set; }
         public int PerformanceBackColorArgb { get; set; }
+        public DateTime? PremiereDate { get; set; }
+        public string PremiereActivityShortName { get; set; }
+
+        /// <summary>
+        /// The first performance; null when none is set.
+        /// </summary>
+        public ProductionPremiere Premiere => PremiereDate.HasValue ? new ProductionPremiere { Date = PremiereDate.Value, ActivityType = new PremiereActivityType { ShortName = PremiereActivityShortName } } : null;
 
         public ProductionFormatSettings FormatSettings => new ProductionFormatSettings { PerformanceBackColor = PerformanceBackColorArgb == 0 ? Color.Empty : Color.FromArgb(PerformanceBackColorArgb) };
 

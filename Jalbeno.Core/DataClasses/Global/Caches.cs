@@ -6,7 +6,7 @@ namespace Jalbeno.DataClasses.Global
     /// <summary>
     /// Master data read once per session: the modules assigned to the user.
     /// </summary>
-    public class BasicCache : IBasicCache
+    public partial class BasicCache : IBasicCache
     {
         public ts_Module AssignedModules { get; private set; }
 

@@ -11,7 +11,7 @@ namespace Jalbeno.DataClasses.Global
     /// <summary>
     /// The program's global state: the connection, the logged-in user, the caches and the loaded modules.
     /// </summary>
-    public static class ts_evt
+    public static partial class ts_evt
     {
         public static TsDBA aktConnection { get; set; }
 

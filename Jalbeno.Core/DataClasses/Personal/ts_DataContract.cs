@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Jalbeno.DataClasses.Contracts;
 using Jalbeno.DataClasses.Dispo;
 using Jalbeno.Framework.Tools;
 
@@ -18,6 +19,23 @@ namespace Jalbeno.DataClasses.Personal
         public DateTime EndDate { get; set; }
         public int? CostUnitId { get; set; }
         public string ExternalContractNo { get; set; }
+        public int? ContractTypeId { get; set; }
+        public string Notes { get; set; }
+
+        public ts_DataContractType ContractType => ContractTypeId.HasValue ? Load<ts_DataContractType>(null, "contracttypeid = @p0", ContractTypeId.Value).FirstOrDefault() : null;
+
+        public ts_DataContractDetail ContractDetail => Load<ts_DataContractDetail>(null, "contractid = @p0", ContractId).FirstOrDefault();
+
+        public bool CanHaveTravels => ContractType?.CanHaveTravels ?? false;
+
+        public List<ts_DataTravel> Travels => Load<ts_DataTravel>(null, "contractid = @p0", ContractId);
+
+        public ts_DataPerson Person => Load<ts_DataPerson>(null, "personid = @p0", PersonId).FirstOrDefault();
+
+        /// <summary>
+        /// The notes of the contract, parts separated by "|".
+        /// </summary>
+        public string GetAdditionalContractInformation() => Notes ?? string.Empty;
 
         public Zeitraum Period => new Zeitraum(StartDate, EndDate);
 

@@ -9,6 +9,8 @@ using Jalbeno.Framework.Converter.Interfaces;
 
 namespace Jalbeno.Framework.Aspose.Word
 {
+    using Document = global::Aspose.Words.Document;
+
     /// <summary>
     /// Mail merge of Word templates with converters.
     /// </summary>

@@ -1,6 +1,6 @@
 using System;
 
-namespace Jalbeno.DataClasses.Plan
+namespace Jalbeno.DataClasses.Dispo
 {
     /// <summary>
     /// A public holiday.

@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 
-namespace Jalbeno.DataClasses
+namespace Jalbeno.DataClasses.Plan
 {
     public class ts_DataTemplate_C : List<ts_DataTemplate>
     {

@@ -1,4 +1,4 @@
-namespace Jalbeno.DataClasses
+namespace Jalbeno.DataClasses.Plan
 {
     /// <summary>
     /// A document template (Word file) for one kind of report.

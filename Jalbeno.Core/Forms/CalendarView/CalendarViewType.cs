@@ -1,0 +1,10 @@
+namespace Jalbeno.Core.Forms.CalendarView
+{
+    public enum CalendarViewType
+    {
+        DayView,
+        WeekView,
+        MonthView,
+        TimelineMonthView
+    }
+}

@@ -1,0 +1,9 @@
+namespace Jalbeno.Framework.Enums
+{
+    public enum HAlign
+    {
+        Left,
+        Center,
+        Right
+    }
+}

@@ -1,0 +1,10 @@
+namespace Jalbeno.Framework.Enums
+{
+    public enum VAlign
+    {
+        Top,
+        Center,
+        Middle = Center,
+        Bottom
+    }
+}

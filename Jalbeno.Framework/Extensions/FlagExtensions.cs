@@ -1,0 +1,23 @@
+using System;
+using System.Linq;
+
+namespace Jalbeno.Framework.Extensions
+{
+    public static class FlagExtensions
+    {
+        /// <summary>
+        /// Any: the value is one of the given; All: it equals each of them.
+        /// </summary>
+        public static bool IsFlaggedWith<T>(this T value, FlagType flagType, params T[] values)
+        {
+            return flagType == FlagType.Any ? values.Any(v => Equals(v, value)) : values.All(v => Equals(v, value));
+        }
+
+        /// <summary>
+        /// True when the value is one of the given.
+        /// </summary>
+        public static bool EqualsAny<T>(this T value, params T[] values) => values.Any(v => Equals(v, value));
+
+        public static Tools.YearMonth GetYearMonth(this DateTime date) => new Tools.YearMonth(date);
+    }
+}

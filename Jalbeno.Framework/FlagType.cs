@@ -1,0 +1,8 @@
+namespace Jalbeno.Framework
+{
+    public enum FlagType
+    {
+        Any,
+        All
+    }
+}

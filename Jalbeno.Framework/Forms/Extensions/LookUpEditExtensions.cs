@@ -1,0 +1,33 @@
+using System.Collections;
+using DevExpress.XtraEditors;
+
+namespace Jalbeno.Framework.Forms.Extensions
+{
+    public static class LookUpEditExtensions
+    {
+        /// <summary>
+        /// Lists the data, shown by the display member.
+        /// </summary>
+        public static void SetData(this LookUpEdit edit, string displayMember, IEnumerable data)
+        {
+            edit.Properties.DisplayMember = displayMember;
+            edit.Properties.DataSource = data;
+        }
+
+        /// <summary>
+        /// Lets the value be empty, without a button to clear it.
+        /// </summary>
+        public static void MakeNullableWithoutButton(this LookUpEdit edit)
+        {
+            edit.Properties.AllowNullInput = true;
+        }
+
+        /// <summary>
+        /// Lets the value be empty, an empty value meaning no filter.
+        /// </summary>
+        public static void MakeNullableFilter(this LookUpEdit edit)
+        {
+            edit.Properties.AllowNullInput = true;
+        }
+    }
+}

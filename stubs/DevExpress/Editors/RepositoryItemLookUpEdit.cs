@@ -1,0 +1,61 @@
+// Stand-in for DevExpress.XtraEditors.Repository.RepositoryItemLookUpEdit (DevExpress is not served): the settings of a
+// look-up editor.
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using DevExpress.XtraEditors.Controls;
+
+namespace DevExpress.XtraEditors.Repository
+{
+    public class RepositoryItemLookUpEdit : ISupportInitialize
+    {
+        private object m_dataSource;
+        private string m_displayMember;
+
+        internal event EventHandler Changed;
+
+        public List<EditorButton> Buttons { get; } = new List<EditorButton>();
+
+        public List<LookUpColumnInfo> Columns { get; } = new List<LookUpColumnInfo>();
+
+        public int DropDownRows { get; set; }
+
+        public bool ShowHeader { get; set; }
+
+        public string NullText { get; set; }
+
+        public string NullValuePrompt { get; set; }
+
+        public bool AllowNullInput { get; set; }
+
+        public string ValueMember { get; set; }
+
+        public string DisplayMember
+        {
+            get { return m_displayMember; }
+            set
+            {
+                m_displayMember = value;
+                Changed?.Invoke(this, EventArgs.Empty);
+            }
+        }
+
+        public object DataSource
+        {
+            get { return m_dataSource; }
+            set
+            {
+                m_dataSource = value;
+                Changed?.Invoke(this, EventArgs.Empty);
+            }
+        }
+
+        public void BeginInit()
+        {
+        }
+
+        public void EndInit()
+        {
+        }
+    }
+}
