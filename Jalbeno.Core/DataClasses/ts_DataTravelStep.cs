@@ -20,7 +20,7 @@ namespace Jalbeno.DataClasses
 
     /// <summary>
     /// One step of a travel: a journey or an overnight stay in an apartment from StartDate to EndDate (days).
-    /// As an appointment it runs from the start of the first day to the start of the day after the last.
+    /// As an appointment it runs from the start of the first day to the end of the last.
     /// </summary>
     [Table("ts_travelstep", "travelstepid")]
     public class ts_DataTravelStep : ts_DataObject, IAppointment
@@ -190,12 +190,12 @@ namespace Jalbeno.DataClasses
         }
 
         /// <summary>
-        /// The start of the day after the last; a value at midnight closes the day before.
+        /// The end of the last day; a value at midnight closes the day before.
         /// </summary>
         [NotStored]
         public DateTime End
         {
-            get => (EndDate ?? StartDate).AddDays(1);
+            get => (EndDate ?? StartDate).AddDays(1).AddTicks(-1);
             set => EndDate = value.TimeOfDay == TimeSpan.Zero ? value.Date.AddDays(-1) : value.Date;
         }
 

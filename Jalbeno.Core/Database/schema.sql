@@ -56,8 +56,11 @@ CREATE TABLE ts_ownergroup (ownergroupid serial PRIMARY KEY, name text, modul bi
 CREATE TABLE ts_usergroup (usergroupid serial PRIMARY KEY, userid integer NOT NULL, ownergroupid integer NOT NULL, permissionarea integer NOT NULL, haswritepermission integer NOT NULL);
 CREATE TABLE ts_person (personid serial PRIMARY KEY, firstname text, lastname text, mail text, ownergroupid integer);
 CREATE TABLE ts_costunit (costunitid serial PRIMARY KEY, name text, productionid integer, bookablefrom timestamp NOT NULL DEFAULT '1900-01-01', bookableto timestamp NOT NULL DEFAULT '9999-12-31');
-CREATE TABLE ts_production (productionid serial PRIMARY KEY, title text, performancebackcolorargb integer NOT NULL DEFAULT 0);
-CREATE TABLE ts_contract (contractid serial PRIMARY KEY, personid integer NOT NULL, startdate timestamp NOT NULL, enddate timestamp NOT NULL, costunitid integer, externalcontractno text);
+CREATE TABLE ts_production (productionid serial PRIMARY KEY, title text, performancebackcolorargb integer NOT NULL DEFAULT 0, premieredate timestamp, premiereactivityshortname text);
+CREATE TABLE ts_contract (contractid serial PRIMARY KEY, personid integer NOT NULL, startdate timestamp NOT NULL, enddate timestamp NOT NULL, costunitid integer, externalcontractno text,
+    contracttypeid integer, notes text);
+CREATE TABLE ts_contracttype (contracttypeid serial PRIMARY KEY, name text, canhavetravels boolean NOT NULL DEFAULT true);
+CREATE TABLE ts_contractdetail (contractid integer PRIMARY KEY, journeyisorganizedbyus boolean, accommodationisorganizedbyus boolean);
 CREATE TABLE ts_contractengagement (engagementid serial PRIMARY KEY, contractid integer NOT NULL, productionid integer, costunitid integer, startdate timestamp NOT NULL, enddate timestamp NOT NULL);
 CREATE TABLE ts_taxes (taxid serial PRIMARY KEY, salestaxtype integer NOT NULL, salestaxvalue double precision NOT NULL, validfrom timestamp NOT NULL, validto timestamp NOT NULL);
 CREATE TABLE ts_template (templateid serial PRIMARY KEY, name text, reporttype integer NOT NULL DEFAULT 0, report integer NOT NULL DEFAULT 0, filename text);
@@ -79,3 +82,11 @@ CREATE TABLE ts_resourceobjectborrowset (borrowsetid serial PRIMARY KEY, personi
     startdate timestamp NOT NULL, lumpsum numeric, note text);
 CREATE TABLE ts_resourceobjectborrow (borrowid serial PRIMARY KEY, borrowsetid integer NOT NULL, resourceobjectname text, note text, startdate timestamp NOT NULL,
     enddate timestamp, quantity numeric NOT NULL DEFAULT 0, rentalfee numeric NOT NULL DEFAULT 0, cleaningcost numeric NOT NULL DEFAULT 0);
+CREATE TABLE ts_season (seasonid serial PRIMARY KEY, name text, startdate timestamp NOT NULL, enddate timestamp NOT NULL);
+CREATE TABLE ts_cleaningtype (cleaningtypeid serial PRIMARY KEY, name text, groupingmark text);
+CREATE TABLE ts_cleaningcost (cleaningcostid serial PRIMARY KEY, name text, code text, netprice numeric NOT NULL DEFAULT 0, cleaningtypeid integer NOT NULL,
+    validfrom timestamp NOT NULL, validto timestamp NOT NULL);
+CREATE TABLE ts_cleaning (cleaningid serial PRIMARY KEY, locationid integer NOT NULL, cleaningcostid integer, cleaningdate timestamp NOT NULL, quantity numeric NOT NULL DEFAULT 0, notes text);
+CREATE TABLE ts_travelstepstemplate (travelstepstemplateid serial PRIMARY KEY, name text);
+CREATE TABLE ts_travelstepstemplatestep (travelsteptemplatestepid serial PRIMARY KEY, travelstepstemplateid integer NOT NULL, parenttravelsteptemplatestepid integer,
+    sort integer NOT NULL DEFAULT 0, steptypeid integer, payedbytravler boolean, organisation text, fromlocation text, destination text, notes text, duration integer NOT NULL DEFAULT 0);

@@ -20,7 +20,7 @@ namespace Jalbeno.Framework.Document
         public int RowSpan { get; set; } = 1;
         public int ColSpan { get; set; } = 1;
         public bool IsTextWrapped { get; set; }
-        public TsFormat Format { get; set; }
+        public TsFormat Format { get; set; } = new TsFormat();
 
         public void SetNumericValue(double value, string formatString)
         {

@@ -9,7 +9,7 @@ namespace Jalbeno.Framework.Document
     /// </summary>
     public class TsFormat : ICloneable
     {
-        public Font Font { get; set; }
+        public Font Font { get; set; } = SystemFonts.DefaultFont;
         public HAlign HorizontalAlignment { get; set; }
         public VAlign VerticalAlignment { get; set; }
         public Color BackColor { get; set; }

@@ -14,6 +14,10 @@ namespace Jalbeno.DataClasses.Security
 
         public override int GetHashCode() => OwnerGroupId;
 
+        public static bool operator ==(ts_DataOwnerGroup a, ts_DataOwnerGroup b) => ReferenceEquals(a, b) || !ReferenceEquals(a, null) && a.Equals(b);
+
+        public static bool operator !=(ts_DataOwnerGroup a, ts_DataOwnerGroup b) => !(a == b);
+
         public override string ToString() => Name;
     }
 }
