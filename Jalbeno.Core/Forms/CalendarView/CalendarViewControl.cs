@@ -95,12 +95,13 @@ namespace Jalbeno.Core.Forms.CalendarView
         public IList<IAppointment> SelectedAppointments => m_scheduler.SelectedAppointments.Where(m_appointments.ContainsKey).Select(a => m_appointments[a]).ToList();
 
         /// <summary>
-        /// Shows the day at the left and selects it on the first resource row.
+        /// Scrolls the day to the left and selects it on the selected (else the first) resource row.
         /// </summary>
         public void ShowDay(DateTime day)
         {
             var resource = m_scheduler.SelectedResource ?? m_scheduler.Resources.FirstOrDefault();
             m_scheduler.SelectInterval(day.Date, day.Date.AddDays(1), resource);
+            m_scheduler.ScrollToDay(day);
         }
 
         /// <summary>

@@ -1,6 +1,6 @@
 // Stand-in for DevExpress.XtraScheduler.SchedulerControl (DevExpress is not served): a timeline on plain Windows
-// Forms, one row per resource, one column per day from Start; a click selects a day cell or an appointment, dragging an
-// appointment moves it, dragging its right edge resizes it.
+// Forms, one row per resource, one column per day from Start, scrolling; a click selects a day cell or an appointment,
+// dragging an appointment moves it, dragging its right edge resizes it.
 using System;
 using System.Collections.Generic;
 using System.Drawing;
@@ -9,7 +9,7 @@ using System.Windows.Forms;
 
 namespace DevExpress.XtraScheduler
 {
-    public class SchedulerControl : Control
+    public class SchedulerControl : Panel
     {
         private Appointment m_dragged;
         private bool m_resizing;
@@ -19,6 +19,7 @@ namespace DevExpress.XtraScheduler
         {
             DoubleBuffered = true;
             BackColor = Color.White;
+            AutoScroll = true;
         }
 
         public DateTime Start { get; set; } = DateTime.Today;
@@ -60,8 +61,20 @@ namespace DevExpress.XtraScheduler
         public void RefreshData()
         {
             SelectedAppointments.RemoveAll(a => !Appointments.Contains(a));
+            AutoScrollMinSize = new Size(ResourceColumnWidth + DayCount * ColumnWidth, RowHeight * (Resources.Count + 1));
             Invalidate();
         }
+
+        /// <summary>
+        /// Scrolls the day to the left edge.
+        /// </summary>
+        public void ScrollToDay(DateTime day)
+        {
+            AutoScrollPosition = new Point(Math.Max(0, (int)(day.Date - Start).TotalDays * ColumnWidth), -AutoScrollPosition.Y);
+            Invalidate();
+        }
+
+        private Point Content(Point point) => new Point(point.X < ResourceColumnWidth ? point.X : point.X - AutoScrollPosition.X, point.Y - AutoScrollPosition.Y);
 
         private Rectangle Bounds(Appointment appointment)
         {
@@ -85,6 +98,7 @@ namespace DevExpress.XtraScheduler
         {
             base.OnPaint(e);
             var g = e.Graphics;
+            g.TranslateTransform(AutoScrollPosition.X, AutoScrollPosition.Y);
             for (int day = 0; day < DayCount; day++)
             {
                 var x = ResourceColumnWidth + day * ColumnWidth;
@@ -93,13 +107,7 @@ namespace DevExpress.XtraScheduler
             }
             for (int row = 0; row < Resources.Count; row++)
             {
-                var y = RowHeight * (row + 1);
-                using (var brush = new SolidBrush(Resources[row].Color.IsEmpty ? Color.WhiteSmoke : Resources[row].Color))
-                {
-                    g.FillRectangle(brush, 0, y, ResourceColumnWidth, RowHeight);
-                }
-                g.DrawString(Resources[row].Caption, Font, Brushes.Black, 2, y + 4);
-                g.DrawLine(Pens.LightGray, 0, y, Width, y);
+                g.DrawLine(Pens.LightGray, 0, RowHeight * (row + 1), AutoScrollMinSize.Width, RowHeight * (row + 1));
             }
             if (SelectedResource != null)
             {
@@ -117,13 +125,31 @@ namespace DevExpress.XtraScheduler
                 g.DrawRectangle(SelectedAppointments.Contains(appointment) ? Pens.Blue : Pens.Gray, bounds);
                 g.DrawString(appointment.Subject, Font, Brushes.Black, bounds);
             }
+            // The resource column stays in place when the days scroll.
+            g.ResetTransform();
+            g.TranslateTransform(0, AutoScrollPosition.Y);
+            using (var brush = new SolidBrush(BackColor))
+            {
+                g.FillRectangle(brush, 0, 0, ResourceColumnWidth, RowHeight);
+            }
+            for (int row = 0; row < Resources.Count; row++)
+            {
+                var y = RowHeight * (row + 1);
+                using (var brush = new SolidBrush(Resources[row].Color.IsEmpty ? Color.WhiteSmoke : Resources[row].Color))
+                {
+                    g.FillRectangle(brush, 0, y, ResourceColumnWidth, RowHeight);
+                }
+                g.DrawString(Resources[row].Caption, Font, Brushes.Black, 2, y + 4);
+            }
         }
 
         protected override void OnMouseDown(MouseEventArgs e)
         {
             base.OnMouseDown(e);
-            var resource = ResourceAt(e.Y);
-            var appointment = AppointmentAt(e.Location);
+            Focus();
+            var location = Content(e.Location);
+            var resource = ResourceAt(location.Y);
+            var appointment = AppointmentAt(location);
             if (appointment != null)
             {
                 SelectedInterval = new TimeInterval(appointment.Start, appointment.End);
@@ -134,13 +160,13 @@ namespace DevExpress.XtraScheduler
                 if (e.Button == MouseButtons.Left && !appointment.ReadOnly)
                 {
                     m_dragged = appointment;
-                    m_resizing = e.X >= Bounds(appointment).Right - 4;
-                    m_dragStart = e.Location;
+                    m_resizing = location.X >= Bounds(appointment).Right - 4;
+                    m_dragStart = location;
                 }
                 Invalidate();
                 return;
             }
-            var day = DayAt(e.X);
+            var day = DayAt(location.X);
             SelectInterval(day, day.AddDays(1), resource);
         }
 
@@ -151,13 +177,14 @@ namespace DevExpress.XtraScheduler
             {
                 return;
             }
-            var days = (int)Math.Round((double)(e.X - m_dragStart.X) / ColumnWidth);
+            var location = Content(e.Location);
+            var days = (int)Math.Round((double)(location.X - m_dragStart.X) / ColumnWidth);
             var args = new AppointmentChangedEventArgs
             {
                 Appointment = m_dragged,
                 NewStart = m_resizing ? m_dragged.Start : m_dragged.Start.AddDays(days),
                 NewEnd = m_dragged.End.AddDays(days),
-                NewResourceId = m_resizing ? m_dragged.ResourceId : ResourceAt(e.Y)?.Id ?? m_dragged.ResourceId
+                NewResourceId = m_resizing ? m_dragged.ResourceId : ResourceAt(location.Y)?.Id ?? m_dragged.ResourceId
             };
             m_dragged = null;
             if (days != 0 || !Equals(args.NewResourceId, args.Appointment.ResourceId))
@@ -170,7 +197,7 @@ namespace DevExpress.XtraScheduler
         protected override void OnMouseDoubleClick(MouseEventArgs e)
         {
             base.OnMouseDoubleClick(e);
-            if (AppointmentAt(e.Location) != null)
+            if (AppointmentAt(Content(e.Location)) != null)
             {
                 AppointmentDoubleClick?.Invoke(this, EventArgs.Empty);
             }
