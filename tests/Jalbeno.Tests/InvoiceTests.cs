@@ -102,6 +102,28 @@ namespace Jalbeno.Tests
         }
 
         [Fact]
+        public void CreateInvoiceFromDeliverySlip_BillsEachPositionAndTheLumpSumOnce()
+        {
+            var container = BehindLicence.Start();
+            Stay("Slip");
+            var person = new ts_DataPerson { FirstName = "Bert", LastName = "Borrower" };
+            person.Save();
+            var slip = new ts_DataResourceObjectBorrowSet { Person = person, StartDate = new DateTime(2026, 4, 1), LumpSum = 30, Note = "Costumes" };
+            slip.Save();
+            new ts_DataResourceObjectBorrow { BorrowSetId = slip.BorrowSetId, ResourceObjectName = "Coat", StartDate = slip.StartDate, EndDate = new DateTime(2026, 4, 9), Quantity = 2, RentalFee = 10, CleaningCost = 5 }.Save();
+            new ts_DataResourceObjectBorrow { BorrowSetId = slip.BorrowSetId, ResourceObjectName = "Hat", StartDate = slip.StartDate, Quantity = 1, RentalFee = 20 }.Save();
+            var service = Service(container);
+
+            service.CreateInvoiceFromDeliverySlip(slip);
+            service.CreateInvoiceFromDeliverySlip(slip);
+
+            var invoice = new ts_DataInvoice_C(ts_evt.aktConnection, slip.InvoiceId.Value).Single();
+            Assert.Equal(new[] { "Coat (till " + new DateTime(2026, 4, 9).ToShortDateString() + ")", "Hat", "Lump sum" }, invoice.InvoicePositions.OrderBy(p => p.Position).Select(p => p.Description));
+            Assert.Equal(80m, invoice.NetSum);
+            Assert.Equal(85.6m, invoice.GrossSum);
+        }
+
+        [Fact]
         public void DeleteInvoicePosition_RemovesItFromInvoiceAndDatabase()
         {
             var container = BehindLicence.Start();

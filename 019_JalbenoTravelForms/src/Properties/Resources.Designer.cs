@@ -69,6 +69,8 @@ namespace Jalbeno.Travel.Forms.Properties
 
         internal static string TravelService_GetNewTravel_MainInstruction => ResourceManager.GetString("TravelService_GetNewTravel_MainInstruction", resourceCulture);
 
+        internal static string TravelService_GetNewTravel_NoWriteRight => ResourceManager.GetString("TravelService_GetNewTravel_NoWriteRight", resourceCulture);
+
         internal static string TravelService_SelectTravelByDialog => ResourceManager.GetString("TravelService_SelectTravelByDialog", resourceCulture);
 
         internal static string TravelService_SelectTravelByDialog_NewTravelCommandString => ResourceManager.GetString("TravelService_SelectTravelByDialog_NewTravelCommandString", resourceCulture);

@@ -8,6 +8,7 @@ using Jalbeno.DataClasses.Global;
 using Jalbeno.DataClasses.Personal;
 using Jalbeno.DataClasses.Security;
 using Jalbeno.Framework;
+using Jalbeno.Framework.Annotations;
 using Jalbeno.Framework.Tools;
 using Jalbeno.Travel.Forms.Properties;
 
@@ -74,12 +75,12 @@ namespace Jalbeno.Travel.Forms.Services
         /// A new, unsaved travel of the person in the best fitting owner group the user may write in; null when the user
         /// may write travels in no group.
         /// </summary>
-        public ts_DataTravel GetNewTravel([Framework.Annotations.NotNull] ts_DataPerson person, ts_DataOwnerGroup ownerGroup)
+        public ts_DataTravel GetNewTravel([NotNull] ts_DataPerson person, ts_DataOwnerGroup ownerGroup)
         {
             var group = GetBestFittingGroup(ownerGroup);
             if (group == null)
             {
-                m_messageService.ShowError(Resources.TravelService_SelectTravelContract_ErrorMessage);
+                m_messageService.ShowError(Resources.TravelService_GetNewTravel_NoWriteRight);
                 return null;
             }
 
@@ -89,7 +90,7 @@ namespace Jalbeno.Travel.Forms.Services
         /// <summary>
         /// A new, unsaved travel under the contract, named name.
         /// </summary>
-        public ts_DataTravel GetNewTravel([Framework.Annotations.NotNull] ts_DataContract contract, string name)
+        public ts_DataTravel GetNewTravel([NotNull] ts_DataContract contract, string name)
         {
             var travel = GetNewTravel(contract.Person, contract.Person?.BesitzerGruppe);
             if (travel != null)
