@@ -3,19 +3,61 @@ using System;
 namespace Jalbeno.Framework
 {
     /// <summary>
-    /// The outcome of an operation: success, failure with a message, or cancelled by the user.
+    /// The outcome of an operation: succeeded, failed with a message, or canceled by the user.
     /// </summary>
     public class OperationResult
     {
-        public bool Success { get; private set; }
-        public bool CanceledByUser { get; private set; }
-        public string Message { get; private set; }
-        public Exception Exception { get; private set; }
+        public bool Success { get; protected set; }
 
-        public static OperationResult Succeeded() => new OperationResult { Success = true };
+        public bool CanceledByUser { get; protected set; }
 
-        public static OperationResult Failed(string message, Exception exception = null) => new OperationResult { Message = message, Exception = exception };
+        public string Message { get; protected set; }
 
-        public static OperationResult Canceled() => new OperationResult { CanceledByUser = true };
+        public Exception Exception { get; protected set; }
+
+        public static OperationResult Succeeded()
+        {
+            return new OperationResult { Success = true };
+        }
+
+        public static OperationResult<T> Succeeded<T>(T value)
+        {
+            return new OperationResult<T>(value) { Success = true };
+        }
+
+        public static OperationResult Failed(string message)
+        {
+            return new OperationResult { Message = message };
+        }
+
+        public static OperationResult Failed(string message, Exception exception)
+        {
+            return new OperationResult { Message = message, Exception = exception };
+        }
+
+        public static OperationResult<T> Failed<T>(string message)
+        {
+            return new OperationResult<T>(default(T)) { Message = message };
+        }
+
+        public static OperationResult Canceled()
+        {
+            return new OperationResult { CanceledByUser = true };
+        }
+
+        public static OperationResult<T> Canceled<T>()
+        {
+            return new OperationResult<T>(default(T)) { CanceledByUser = true };
+        }
+    }
+
+    public class OperationResult<T> : OperationResult
+    {
+        public OperationResult(T value)
+        {
+            ReturnValue = value;
+        }
+
+        public T ReturnValue { get; }
     }
 }

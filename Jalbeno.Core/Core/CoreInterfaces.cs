@@ -27,6 +27,12 @@ namespace Jalbeno.Core
         MessageServiceResult AskYesNoQuestion(string question, string caption);
 
         MessageServiceResult AskYesNoCancelQuestion(string question, string caption);
+
+        void ShowWarningTopMost(string message);
+
+        MessageServiceResult AskYesNoWarning(string question);
+
+        MessageServiceResult AskYesNoQuestionTopMost(string question, string caption);
     }
 
     public interface IMainWindow

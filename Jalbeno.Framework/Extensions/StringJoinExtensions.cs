@@ -24,7 +24,5 @@ namespace Jalbeno.Framework.Extensions
         public static string AddLine(this string value, string other) => value.Add(other, Environment.NewLine);
 
         public static string JoinToString<T>(this IEnumerable<T> items, string separator) => string.Join(separator, items);
-
-        public static string JoinToString<T>(this IEnumerable<T> items, string separator, Func<T, string> text) => string.Join(separator, items.Select(text));
     }
 }

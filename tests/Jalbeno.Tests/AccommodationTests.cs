@@ -31,7 +31,7 @@ using W = DocumentFormat.OpenXml.Wordprocessing;
 
 namespace Jalbeno.Tests
 {
-    public class AccommodationTests
+    public class AccommodationTests : IDisposable
     {
         /// <summary>
         /// Answers yes/no questions with YesNo and yes/no/cancel questions with YesNoCancel; keeps the questions.
@@ -48,6 +48,9 @@ namespace Jalbeno.Tests
             public MessageServiceResult AskYesNoQuestion(string question) => AskYesNoQuestion(question, null);
             public MessageServiceResult AskYesNoQuestion(string question, string caption) { Questions.Add(question); return YesNo; }
             public MessageServiceResult AskYesNoCancelQuestion(string question, string caption) { Questions.Add(question); return YesNoCancel; }
+            public void ShowWarningTopMost(string message) { }
+            public MessageServiceResult AskYesNoWarning(string question) => AskYesNoQuestion(question, null);
+            public MessageServiceResult AskYesNoQuestionTopMost(string question, string caption) => AskYesNoQuestion(question, caption);
         }
 
         private readonly AnsweringMessageService m_messages = new AnsweringMessageService();
@@ -60,6 +63,7 @@ namespace Jalbeno.Tests
         private readonly TravelService m_travelService;
         private readonly AccommodationManagementCalendarViewController m_controller;
         private readonly string m_output;
+        private readonly List<Form> m_forms = new List<Form>();
 
         /// <summary>
         /// Behind the licence: a season around today, a guest, two apartments of one house, the right to write travels.
@@ -96,6 +100,14 @@ namespace Jalbeno.Tests
                 Dependency.Resolve<IAppointmentService>(), m_travelService);
         }
 
+        public void Dispose()
+        {
+            foreach (var form in m_forms)
+            {
+                form.Dispose();
+            }
+        }
+
         private ts_DataTravelStep Stay(ts_DataLocation apartment, int firstDay, int lastDay)
         {
             var travel = new ts_DataTravel { Person = m_guest, OwnerGroup = m_group, Description = "Guest" };
@@ -111,6 +123,7 @@ namespace Jalbeno.Tests
             var view = new AccommodationManagementView(m_controller, null, null, Dependency.Resolve<ISettingsService>(), m_travelService,
                 Dependency.Resolve<IColorService>(), m_messages, Dependency.Resolve<IDocumentOutputService>()) { Dock = DockStyle.Fill };
             var form = new Form { Size = new System.Drawing.Size(900, 500) };
+            m_forms.Add(form);
             form.Controls.Add(view);
             form.Show();
             Application.DoEvents();

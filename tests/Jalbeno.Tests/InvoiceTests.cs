@@ -40,6 +40,9 @@ namespace Jalbeno.Tests
             public MessageServiceResult AskYesNoQuestion(string question) => MessageServiceResult.Yes;
             public MessageServiceResult AskYesNoQuestion(string question, string caption) => MessageServiceResult.Yes;
             public MessageServiceResult AskYesNoCancelQuestion(string question, string caption) => MessageServiceResult.Yes;
+            public void ShowWarningTopMost(string message) { }
+            public MessageServiceResult AskYesNoWarning(string question) => MessageServiceResult.Yes;
+            public MessageServiceResult AskYesNoQuestionTopMost(string question, string caption) => MessageServiceResult.Yes;
         }
 
         private static InvoiceService Service(IUnityContainer container)

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Jalbeno.DataClasses.Contracts;
+using Jalbeno.DataClasses.Perso;
 using Jalbeno.DataClasses.Dispo;
 using Jalbeno.Framework.Tools;
 

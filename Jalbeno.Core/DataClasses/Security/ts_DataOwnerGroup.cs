@@ -1,7 +1,7 @@
 namespace Jalbeno.DataClasses.Security
 {
     /// <summary>
-    /// A group owning data (travels, invoices) of one area of the program.
+    /// A group that persons, activities and basic casts belong to.
     /// </summary>
     [Table("ts_ownergroup", "ownergroupid")]
     public class ts_DataOwnerGroup : ts_DataObject

@@ -6,9 +6,4 @@ namespace Jalbeno.DataClasses.Personal
         Employee,
         Extern
     }
-
-    public class PersonFilter
-    {
-        public EmployeeOrExtern EmployeeOrExtern { get; set; }
-    }
 }
