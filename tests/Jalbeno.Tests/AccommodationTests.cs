@@ -187,7 +187,8 @@ namespace Jalbeno.Tests
 
             Item(view, "tsmiGoToToday").PerformClick();
             Assert.Equal(DateTime.Today, m_controller.ActiveDay);
-            Assert.Equal(12, ((ToolStripDropDownButton)Item(view, "tsddbtnGoTo")).DropDownItems.Cast<ToolStripItem>().Count(i => i.Tag is DateTime));
+            Assert.Equal(ts_DataSeason_C.GetCurrentOrBestFittingSeason().Period.Month.Count(),
+                ((ToolStripDropDownButton)Item(view, "tsddbtnGoTo")).DropDownItems.Cast<ToolStripItem>().Count(i => i.Tag is DateTime));
         }
 
         [Fact]
