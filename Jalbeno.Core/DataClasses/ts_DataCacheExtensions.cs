@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using Jalbeno.Core.Interfaces;
 using Jalbeno.DataClasses.Global;
 
@@ -21,11 +20,9 @@ namespace Jalbeno.DataClasses
             return new TC();
         }
 
-        public static T GetDataByPrimaryKey<TC, T>(this IDataCache cache, int id) where TC : IList<T>, new() where T : ts_DataObject
+        public static T GetDataByPrimaryKey<TC, T>(this IDataCache cache, int id) where T : ts_DataObject, new()
         {
-            var key = typeof(T).GetCustomAttribute<TableAttribute>().Key;
-            var property = typeof(T).GetProperties().Single(p => p.Name.Equals(key, System.StringComparison.OrdinalIgnoreCase));
-            return new TC().FirstOrDefault(t => Equals(property.GetValue(t), id));
+            return cache.GetDataByPK<TC, T>(id);
         }
 
         public static TC GetData_C<TC>(this IBasicCache cache) where TC : new()
