@@ -27,12 +27,13 @@ namespace Jalbeno.DataClasses
 
         public static TC GetData_C<TC>(this IBasicCache cache) where TC : new()
         {
-            return new TC();
+            // A collection class that loads from a connection is given the program's.
+            return typeof(TC).GetConstructor(new[] { typeof(TsDBA) }) != null ? (TC)System.Activator.CreateInstance(typeof(TC), ts_evt.aktConnection) : new TC();
         }
 
         public static TC GetData_C<TC>(this IBasicCache cache, ts_BasicData data) where TC : new()
         {
-            return new TC();
+            return cache.GetData_C<TC>();
         }
     }
 }

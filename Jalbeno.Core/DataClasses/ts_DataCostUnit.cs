@@ -1,15 +1,19 @@
 using System;
+using System.Collections.Generic;
+using System.Linq;
 using Jalbeno.Framework.Tools;
 
 namespace Jalbeno.DataClasses
 {
     /// <summary>
-    /// A cost unit positions are booked on.
+    /// A cost unit costs are booked on.
     /// </summary>
     [Table("ts_costunit", "costunitid")]
     public class ts_DataCostUnit : ts_DataObject
     {
         public int CostUnitId { get; set; }
+        public string Number { get; set; }
+        public string Description { get; set; }
         public string Name { get; set; }
         public int? ProductionId { get; set; }
         public DateTime BookableFrom { get; set; }
@@ -21,6 +25,6 @@ namespace Jalbeno.DataClasses
 
         public override int GetHashCode() => CostUnitId;
 
-        public override string ToString() => Name;
+        public override string ToString() => Description;
     }
 }

@@ -100,9 +100,9 @@ namespace Jalbeno.DataClasses
             return ByNames<Perso.ts_DataDepartment>(names);
         }
 
-        public static IEnumerable<Perso.ts_DataContractType> GetContractTypesByNames(IEnumerable<string> names)
+        public static IEnumerable<Personal.ts_DataContractType> GetContractTypesByNames(IEnumerable<string> names)
         {
-            return ByNames<Perso.ts_DataContractType>(names);
+            return ByNames<Personal.ts_DataContractType>(names);
         }
 
         /// <summary>

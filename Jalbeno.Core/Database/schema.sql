@@ -176,42 +176,370 @@ CREATE TABLE ts_absence (
     kind text
 );
 
--- issue 11
-ALTER TABLE ts_user ADD COLUMN primarygroupid integer;
-ALTER TABLE ts_ownergroup ADD COLUMN modul bigint NOT NULL DEFAULT 0;
-ALTER TABLE ts_person ADD COLUMN mail text;
-ALTER TABLE ts_contracttype ADD COLUMN canhavetravels boolean NOT NULL DEFAULT true;
-ALTER TABLE ts_contract ADD COLUMN costunitid integer, ADD COLUMN externalcontractno text, ADD COLUMN notes text;
-ALTER TABLE ts_production ADD COLUMN performancebackcolorargb integer NOT NULL DEFAULT 0, ADD COLUMN premieredate timestamp, ADD COLUMN premiereactivityshortname text;
-ALTER TABLE ts_location ADD COLUMN shortname text, ADD COLUMN sort integer NOT NULL DEFAULT 0, ADD COLUMN isaccommodation boolean NOT NULL DEFAULT false,
-    ADD COLUMN isinactive boolean NOT NULL DEFAULT false, ADD COLUMN locationgroupid integer, ADD COLUMN backcolorargb integer NOT NULL DEFAULT 0;
+-- issue 6
+-- the persons of the contact forms are those of ts_person; their given SQL reads them as "Persons"
+ALTER TABLE ts_person ADD COLUMN IF NOT EXISTS street text;
+ALTER TABLE ts_person ADD COLUMN IF NOT EXISTS postcode text;
+ALTER TABLE ts_person ADD COLUMN IF NOT EXISTS city text;
+ALTER TABLE ts_person ADD COLUMN IF NOT EXISTS phone text;
+ALTER TABLE ts_person ADD COLUMN IF NOT EXISTS email text;
+CREATE VIEW persons AS SELECT * FROM ts_person;
 
-CREATE TABLE ts_usergroup (usergroupid serial PRIMARY KEY, userid integer NOT NULL, ownergroupid integer NOT NULL, permissionarea integer NOT NULL, haswritepermission integer NOT NULL);
-CREATE TABLE ts_costunit (costunitid serial PRIMARY KEY, name text, productionid integer, bookablefrom timestamp NOT NULL DEFAULT '1900-01-01', bookableto timestamp NOT NULL DEFAULT '9999-12-31');
-CREATE TABLE ts_contractdetail (contractid integer PRIMARY KEY, journeyisorganizedbyus boolean, accommodationisorganizedbyus boolean);
-CREATE TABLE ts_contractengagement (engagementid serial PRIMARY KEY, contractid integer NOT NULL, productionid integer, costunitid integer, startdate timestamp NOT NULL, enddate timestamp NOT NULL);
-CREATE TABLE ts_taxes (taxid serial PRIMARY KEY, salestaxtype integer NOT NULL, salestaxvalue double precision NOT NULL, validfrom timestamp NOT NULL, validto timestamp NOT NULL);
-CREATE TABLE ts_template (templateid serial PRIMARY KEY, name text, reporttype integer NOT NULL DEFAULT 0, report integer NOT NULL DEFAULT 0, filename text);
-CREATE TABLE ts_locationgroup (locationgroupid serial PRIMARY KEY, name text, shortname text, sort integer NOT NULL DEFAULT 0);
-CREATE TABLE ts_holiday (holidayid serial PRIMARY KEY, date timestamp NOT NULL, name text);
-CREATE TABLE ts_travelsteptype (steptypeid serial PRIMARY KEY, name text, isovernightstay boolean NOT NULL DEFAULT false, isjourney boolean NOT NULL DEFAULT false);
-CREATE TABLE ts_travel (travelid serial PRIMARY KEY, personid integer NOT NULL, contractid integer, ownergroupid integer, costunitid integer, description text);
-CREATE TABLE ts_travelstep (travelstepid serial PRIMARY KEY, travelid integer NOT NULL, steptypeid integer, sort integer NOT NULL DEFAULT 0, payedbytravler boolean,
-    costs numeric NOT NULL DEFAULT 0, dailycosts numeric NOT NULL DEFAULT 0, bookingstatus integer NOT NULL DEFAULT 0, startdate timestamp NOT NULL, enddate timestamp,
-    notes text, apartmentid integer, invoiceid integer, parentstepid integer, islocked boolean NOT NULL DEFAULT false, differentinvoicerecipientid integer,
-    organisation text, fromlocation text, destination text);
-CREATE TABLE ts_invoice (invoiceid serial PRIMARY KEY, invoicenumber integer NOT NULL, invoicedate timestamp NOT NULL, recipientid integer, ownergroupid integer, note text,
-    status integer NOT NULL DEFAULT 0);
-CREATE TABLE ts_invoiceposition (invoicepositionid serial PRIMARY KEY, invoiceid integer NOT NULL, position integer NOT NULL, quantity numeric NOT NULL DEFAULT 0,
-    netprice numeric NOT NULL DEFAULT 0, tax numeric NOT NULL DEFAULT 0, description text, costunitid integer, performancedate timestamp);
-CREATE TABLE ts_resourceobjectborrowset (borrowsetid serial PRIMARY KEY, personid integer, productionid integer, ownergroupid integer, invoiceid integer,
-    startdate timestamp NOT NULL, lumpsum numeric, note text);
-CREATE TABLE ts_resourceobjectborrow (borrowid serial PRIMARY KEY, borrowsetid integer NOT NULL, resourceobjectname text, note text, startdate timestamp NOT NULL,
-    enddate timestamp, quantity numeric NOT NULL DEFAULT 0, rentalfee numeric NOT NULL DEFAULT 0, cleaningcost numeric NOT NULL DEFAULT 0);
-CREATE TABLE ts_cleaningtype (cleaningtypeid serial PRIMARY KEY, name text, groupingmark text);
-CREATE TABLE ts_cleaningcost (cleaningcostid serial PRIMARY KEY, name text, code text, netprice numeric NOT NULL DEFAULT 0, cleaningtypeid integer NOT NULL,
-    validfrom timestamp NOT NULL, validto timestamp NOT NULL);
-CREATE TABLE ts_cleaning (cleaningid serial PRIMARY KEY, locationid integer NOT NULL, cleaningcostid integer, cleaningdate timestamp NOT NULL, quantity numeric NOT NULL DEFAULT 0, notes text);
-CREATE TABLE ts_travelstepstemplate (travelstepstemplateid serial PRIMARY KEY, name text);
-CREATE TABLE ts_travelstepstemplatestep (travelsteptemplatestepid serial PRIMARY KEY, travelstepstemplateid integer NOT NULL, parenttravelsteptemplatestepid integer,
-    sort integer NOT NULL DEFAULT 0, steptypeid integer, payedbytravler boolean, organisation text, fromlocation text, destination text, notes text, duration integer NOT NULL DEFAULT 0);
+CREATE TABLE personadditionaldatatype (
+    personadditionaldatatypeid serial PRIMARY KEY,
+    name text NOT NULL,
+    typ integer NOT NULL DEFAULT 0,
+    note text,
+    isinactive boolean NOT NULL DEFAULT false
+);
+
+CREATE TABLE personadditionaldata (
+    personadditionaldataid serial PRIMARY KEY,
+    personid integer NOT NULL REFERENCES ts_person (personid) ON DELETE CASCADE,
+    personadditionaldatatypeid integer NOT NULL REFERENCES personadditionaldatatype (personadditionaldatatypeid) ON DELETE CASCADE,
+    zdint integer,
+    zddate timestamp,
+    zdtext text
+);
+
+-- columns: the person columns the address list shows, separated by commas
+CREATE TABLE addressplan (
+    addressplanid serial PRIMARY KEY,
+    name text NOT NULL,
+    columns text NOT NULL
+);
+
+CREATE TABLE persstatus (
+    persstatusid serial PRIMARY KEY,
+    personid integer NOT NULL REFERENCES ts_person (personid) ON DELETE CASCADE,
+    status text,
+    startdate timestamp,
+    enddate timestamp
+);
+
+CREATE TABLE qualification (
+    qualificationid serial PRIMARY KEY,
+    name text NOT NULL,
+    module bigint NOT NULL DEFAULT 0
+);
+-- issue 9 (budget: activities, productions, costs, workforce calculation); tables other parts may define too are
+-- created only when missing and get the columns read here added
+CREATE TABLE IF NOT EXISTS ts_location (locationid serial PRIMARY KEY);
+ALTER TABLE ts_location ADD COLUMN IF NOT EXISTS name text;
+ALTER TABLE ts_location ADD COLUMN IF NOT EXISTS shortname text;
+CREATE TABLE IF NOT EXISTS ts_activitytype (activitytypeid serial PRIMARY KEY);
+ALTER TABLE ts_activitytype ADD COLUMN IF NOT EXISTS name text;
+ALTER TABLE ts_activitytype ADD COLUMN IF NOT EXISTS shortname text;
+ALTER TABLE ts_activitytype ADD COLUMN IF NOT EXISTS basecategory integer NOT NULL DEFAULT 0;
+ALTER TABLE ts_activitytype ADD COLUMN IF NOT EXISTS isinternal boolean NOT NULL DEFAULT false;
+CREATE TABLE IF NOT EXISTS ts_genre (genreid serial PRIMARY KEY);
+ALTER TABLE ts_genre ADD COLUMN IF NOT EXISTS name text;
+CREATE TABLE IF NOT EXISTS ts_production (productionid serial PRIMARY KEY);
+ALTER TABLE ts_production ADD COLUMN IF NOT EXISTS genreid integer;
+CREATE TABLE IF NOT EXISTS ts_season (seasonid serial PRIMARY KEY);
+ALTER TABLE ts_season ADD COLUMN IF NOT EXISTS name text;
+ALTER TABLE ts_season ADD COLUMN IF NOT EXISTS startdate timestamp;
+ALTER TABLE ts_season ADD COLUMN IF NOT EXISTS enddate timestamp;
+CREATE TABLE IF NOT EXISTS ts_pricecategory (pricecategoryid serial PRIMARY KEY);
+ALTER TABLE ts_pricecategory ADD COLUMN IF NOT EXISTS shortname text;
+ALTER TABLE ts_pricecategory ADD COLUMN IF NOT EXISTS averagepricefull double precision NOT NULL DEFAULT 0;
+ALTER TABLE ts_pricecategory ADD COLUMN IF NOT EXISTS averagepriceempty double precision NOT NULL DEFAULT 0;
+ALTER TABLE ts_pricecategory ADD COLUMN IF NOT EXISTS incomemax double precision;
+CREATE TABLE IF NOT EXISTS ts_costunit (costunitid serial PRIMARY KEY);
+ALTER TABLE ts_costunit ADD COLUMN IF NOT EXISTS number text;
+ALTER TABLE ts_costunit ADD COLUMN IF NOT EXISTS description text;
+CREATE TABLE IF NOT EXISTS ts_activity (activityid serial PRIMARY KEY);
+ALTER TABLE ts_activity ADD COLUMN IF NOT EXISTS title text;
+ALTER TABLE ts_activity ADD COLUMN IF NOT EXISTS activitytypeid integer;
+ALTER TABLE ts_activity ADD COLUMN IF NOT EXISTS productionid integer;
+ALTER TABLE ts_activity ADD COLUMN IF NOT EXISTS pricecategoryid integer;
+ALTER TABLE ts_activity ADD COLUMN IF NOT EXISTS costunitid integer;
+ALTER TABLE ts_activity ADD COLUMN IF NOT EXISTS seasonid integer;
+CREATE TABLE IF NOT EXISTS ts_activitybreak (activitybreakid serial PRIMARY KEY);
+ALTER TABLE ts_activitybreak ADD COLUMN IF NOT EXISTS activityid integer NOT NULL DEFAULT 0;
+ALTER TABLE ts_activitybreak ADD COLUMN IF NOT EXISTS start timestamp;
+ALTER TABLE ts_activitybreak ADD COLUMN IF NOT EXISTS duration integer NOT NULL DEFAULT 0;
+CREATE TABLE IF NOT EXISTS ts_activitydetails (activitydetailsid serial PRIMARY KEY);
+ALTER TABLE ts_activitydetails ADD COLUMN IF NOT EXISTS activityid integer NOT NULL DEFAULT 0;
+ALTER TABLE ts_activitydetails ADD COLUMN IF NOT EXISTS pricecategoryid integer;
+ALTER TABLE ts_activitydetails ADD COLUMN IF NOT EXISTS visitorsquota integer;
+ALTER TABLE ts_activitydetails ADD COLUMN IF NOT EXISTS actualvisitors integer;
+ALTER TABLE ts_activitydetails ADD COLUMN IF NOT EXISTS numberofseats integer;
+ALTER TABLE ts_activitydetails ADD COLUMN IF NOT EXISTS incomebestcase double precision;
+ALTER TABLE ts_activitydetails ADD COLUMN IF NOT EXISTS incomeworstcase double precision;
+ALTER TABLE ts_activitydetails ADD COLUMN IF NOT EXISTS incomeactual double precision;
+ALTER TABLE ts_activitydetails ADD COLUMN IF NOT EXISTS incomeactualistemporary boolean NOT NULL DEFAULT false;
+ALTER TABLE ts_activitydetails ADD COLUMN IF NOT EXISTS incomemax double precision;
+ALTER TABLE ts_activitydetails ADD COLUMN IF NOT EXISTS budgetnote text;
+CREATE TABLE IF NOT EXISTS ts_productioncosttype (productioncosttypeid serial PRIMARY KEY);
+ALTER TABLE ts_productioncosttype ADD COLUMN IF NOT EXISTS name text;
+ALTER TABLE ts_productioncosttype ADD COLUMN IF NOT EXISTS costorincome integer NOT NULL DEFAULT 0;
+ALTER TABLE ts_productioncosttype ADD COLUMN IF NOT EXISTS properformance integer NOT NULL DEFAULT 0;
+CREATE TABLE IF NOT EXISTS ts_activitycosts (activitycostsid serial PRIMARY KEY);
+ALTER TABLE ts_activitycosts ADD COLUMN IF NOT EXISTS activityid integer NOT NULL DEFAULT 0;
+ALTER TABLE ts_activitycosts ADD COLUMN IF NOT EXISTS productioncosttypeid integer NOT NULL DEFAULT 0;
+ALTER TABLE ts_activitycosts ADD COLUMN IF NOT EXISTS plannedvalue double precision NOT NULL DEFAULT 0;
+ALTER TABLE ts_activitycosts ADD COLUMN IF NOT EXISTS actualvalue double precision;
+CREATE TABLE IF NOT EXISTS ts_productioncosts (productioncostsid serial PRIMARY KEY);
+ALTER TABLE ts_productioncosts ADD COLUMN IF NOT EXISTS productionid integer NOT NULL DEFAULT 0;
+ALTER TABLE ts_productioncosts ADD COLUMN IF NOT EXISTS productioncosttypeid integer;
+ALTER TABLE ts_productioncosts ADD COLUMN IF NOT EXISTS calculationdate timestamp;
+ALTER TABLE ts_productioncosts ADD COLUMN IF NOT EXISTS projectedcosts double precision NOT NULL DEFAULT 0;
+CREATE TABLE IF NOT EXISTS ts_calendar (calendarid serial PRIMARY KEY);
+ALTER TABLE ts_calendar ADD COLUMN IF NOT EXISTS day timestamp;
+ALTER TABLE ts_calendar ADD COLUMN IF NOT EXISTS capacityoffset double precision NOT NULL DEFAULT 0;
+CREATE TABLE IF NOT EXISTS ts_roletype (roletypeid serial PRIMARY KEY);
+ALTER TABLE ts_roletype ADD COLUMN IF NOT EXISTS name text;
+ALTER TABLE ts_roletype ADD COLUMN IF NOT EXISTS maintypecategoryarea integer NOT NULL DEFAULT 0;
+CREATE TABLE IF NOT EXISTS ts_role (roleid serial PRIMARY KEY);
+ALTER TABLE ts_role ADD COLUMN IF NOT EXISTS productionid integer;
+ALTER TABLE ts_role ADD COLUMN IF NOT EXISTS roletypeid integer;
+ALTER TABLE ts_role ADD COLUMN IF NOT EXISTS name text;
+ALTER TABLE ts_role ADD COLUMN IF NOT EXISTS shortname text;
+CREATE TABLE IF NOT EXISTS ts_ownergroup (ownergroupid serial PRIMARY KEY);
+ALTER TABLE ts_ownergroup ADD COLUMN IF NOT EXISTS name text;
+CREATE TABLE IF NOT EXISTS ts_holiday (holidayid serial PRIMARY KEY);
+ALTER TABLE ts_holiday ADD COLUMN IF NOT EXISTS date timestamp;
+ALTER TABLE ts_holiday ADD COLUMN IF NOT EXISTS name text;
+CREATE TABLE IF NOT EXISTS ts_taxes (taxid serial PRIMARY KEY);
+ALTER TABLE ts_taxes ADD COLUMN IF NOT EXISTS salestaxtype integer NOT NULL DEFAULT 0;
+ALTER TABLE ts_taxes ADD COLUMN IF NOT EXISTS salestaxvalue double precision NOT NULL DEFAULT 0;
+ALTER TABLE ts_taxes ADD COLUMN IF NOT EXISTS validfrom timestamp;
+ALTER TABLE ts_taxes ADD COLUMN IF NOT EXISTS validto timestamp;
+CREATE TABLE IF NOT EXISTS ts_activitypersoncapacity (activitypersoncapacityid serial PRIMARY KEY);
+ALTER TABLE ts_activitypersoncapacity ADD COLUMN IF NOT EXISTS activityid integer NOT NULL DEFAULT 0;
+ALTER TABLE ts_activitypersoncapacity ADD COLUMN IF NOT EXISTS capacityoffset double precision NOT NULL DEFAULT 0;
+CREATE TABLE IF NOT EXISTS ts_costcenter (costcenterid serial PRIMARY KEY);
+ALTER TABLE ts_costcenter ADD COLUMN IF NOT EXISTS number text;
+ALTER TABLE ts_costcenter ADD COLUMN IF NOT EXISTS name text;
+CREATE TABLE IF NOT EXISTS ts_contracttype (contracttypeid serial PRIMARY KEY);
+ALTER TABLE ts_contracttype ADD COLUMN IF NOT EXISTS name text;
+ALTER TABLE ts_contracttype ADD COLUMN IF NOT EXISTS dues double precision NOT NULL DEFAULT 0;
+ALTER TABLE ts_contracttype ADD COLUMN IF NOT EXISTS withsalestax boolean NOT NULL DEFAULT false;
+CREATE TABLE IF NOT EXISTS ts_contractapprovalstatus (contractapprovalstatusid serial PRIMARY KEY);
+ALTER TABLE ts_contractapprovalstatus ADD COLUMN IF NOT EXISTS name text;
+CREATE TABLE IF NOT EXISTS ts_perscontractdatestatus (perscontractdatestatusid serial PRIMARY KEY);
+ALTER TABLE ts_perscontractdatestatus ADD COLUMN IF NOT EXISTS name text;
+CREATE TABLE IF NOT EXISTS ts_contract (contractid serial PRIMARY KEY);
+ALTER TABLE ts_contract ADD COLUMN IF NOT EXISTS personid integer NOT NULL DEFAULT 0;
+ALTER TABLE ts_contract ADD COLUMN IF NOT EXISTS startdate timestamp;
+ALTER TABLE ts_contract ADD COLUMN IF NOT EXISTS enddate timestamp;
+ALTER TABLE ts_contract ADD COLUMN IF NOT EXISTS contracttypeid integer;
+ALTER TABLE ts_contract ADD COLUMN IF NOT EXISTS contractapprovalstatusid integer;
+ALTER TABLE ts_contract ADD COLUMN IF NOT EXISTS costcenterid integer;
+ALTER TABLE ts_contract ADD COLUMN IF NOT EXISTS ownergroupid integer;
+ALTER TABLE ts_contract ADD COLUMN IF NOT EXISTS agencypercent double precision NOT NULL DEFAULT 0;
+ALTER TABLE ts_contract ADD COLUMN IF NOT EXISTS monthlyfee double precision NOT NULL DEFAULT 0;
+CREATE TABLE IF NOT EXISTS ts_contractengagement (engagementid serial PRIMARY KEY);
+ALTER TABLE ts_contractengagement ADD COLUMN IF NOT EXISTS contractid integer NOT NULL DEFAULT 0;
+ALTER TABLE ts_contractengagement ADD COLUMN IF NOT EXISTS roleid integer;
+ALTER TABLE ts_contractengagement ADD COLUMN IF NOT EXISTS paytype integer NOT NULL DEFAULT 0;
+ALTER TABLE ts_contractengagement ADD COLUMN IF NOT EXISTS performancefee double precision NOT NULL DEFAULT 0;
+ALTER TABLE ts_contractengagement ADD COLUMN IF NOT EXISTS rehearsalfee double precision NOT NULL DEFAULT 0;
+ALTER TABLE ts_contractengagement ADD COLUMN IF NOT EXISTS flatfee double precision NOT NULL DEFAULT 0;
+ALTER TABLE ts_contractengagement ADD COLUMN IF NOT EXISTS flatfeedate timestamp;
+CREATE TABLE IF NOT EXISTS ts_timeaccount (timeaccountid serial PRIMARY KEY);
+ALTER TABLE ts_timeaccount ADD COLUMN IF NOT EXISTS name text;
+ALTER TABLE ts_timeaccount ADD COLUMN IF NOT EXISTS formula integer NOT NULL DEFAULT 0;
+ALTER TABLE ts_timeaccount ADD COLUMN IF NOT EXISTS maturitycosttype integer NOT NULL DEFAULT 0;
+CREATE TABLE IF NOT EXISTS ts_caststatus (caststatusid serial PRIMARY KEY);
+ALTER TABLE ts_caststatus ADD COLUMN IF NOT EXISTS name text;
+CREATE TABLE IF NOT EXISTS ts_cast (castid serial PRIMARY KEY);
+ALTER TABLE ts_cast ADD COLUMN IF NOT EXISTS activityid integer NOT NULL DEFAULT 0;
+ALTER TABLE ts_cast ADD COLUMN IF NOT EXISTS roleid integer;
+ALTER TABLE ts_cast ADD COLUMN IF NOT EXISTS contractid integer;
+ALTER TABLE ts_cast ADD COLUMN IF NOT EXISTS caststatusid integer;
+ALTER TABLE ts_cast ADD COLUMN IF NOT EXISTS perscontractdatestatusid integer;
+CREATE TABLE IF NOT EXISTS ts_basiccast (basiccastid serial PRIMARY KEY);
+ALTER TABLE ts_basiccast ADD COLUMN IF NOT EXISTS roleid integer NOT NULL DEFAULT 0;
+ALTER TABLE ts_basiccast ADD COLUMN IF NOT EXISTS seasonid integer NOT NULL DEFAULT 0;
+ALTER TABLE ts_basiccast ADD COLUMN IF NOT EXISTS contractid integer;
+CREATE TABLE IF NOT EXISTS ts_role_season (rolesesonid serial PRIMARY KEY);
+ALTER TABLE ts_role_season ADD COLUMN IF NOT EXISTS roleid integer NOT NULL DEFAULT 0;
+ALTER TABLE ts_role_season ADD COLUMN IF NOT EXISTS seasonid integer NOT NULL DEFAULT 0;
+ALTER TABLE ts_role_season ADD COLUMN IF NOT EXISTS rolenotneeded boolean NOT NULL DEFAULT false;
+ALTER TABLE ts_role_season ADD COLUMN IF NOT EXISTS performancefee double precision NOT NULL DEFAULT 0;
+ALTER TABLE ts_role_season ADD COLUMN IF NOT EXISTS rehearsalfee double precision NOT NULL DEFAULT 0;
+ALTER TABLE ts_role_season ADD COLUMN IF NOT EXISTS paytype integer NOT NULL DEFAULT 0;
+ALTER TABLE ts_role_season ADD COLUMN IF NOT EXISTS agencypercent double precision NOT NULL DEFAULT 0;
+ALTER TABLE ts_role_season ADD COLUMN IF NOT EXISTS duespercent double precision NOT NULL DEFAULT 0;
+CREATE TABLE IF NOT EXISTS ts_usergroup (usergroupid serial PRIMARY KEY);
+ALTER TABLE ts_usergroup ADD COLUMN IF NOT EXISTS userid integer NOT NULL DEFAULT 0;
+ALTER TABLE ts_usergroup ADD COLUMN IF NOT EXISTS ownergroupid integer NOT NULL DEFAULT 0;
+ALTER TABLE ts_usergroup ADD COLUMN IF NOT EXISTS permissionarea integer NOT NULL DEFAULT 0;
+ALTER TABLE ts_usergroup ADD COLUMN IF NOT EXISTS haswriteright boolean NOT NULL DEFAULT false;
+CREATE TABLE IF NOT EXISTS ts_ownergroup (ownergroupid serial PRIMARY KEY);
+ALTER TABLE ts_ownergroup ADD COLUMN IF NOT EXISTS modul bigint NOT NULL DEFAULT 0;
+CREATE TABLE IF NOT EXISTS ts_role (roleid serial PRIMARY KEY);
+ALTER TABLE ts_role ADD COLUMN IF NOT EXISTS ownergroupid integer;
+ALTER TABLE ts_person ADD COLUMN IF NOT EXISTS personnelno text;
+
+-- issue 11
+ALTER TABLE ts_user ADD COLUMN IF NOT EXISTS primarygroupid integer;
+CREATE TABLE IF NOT EXISTS ts_ownergroup (ownergroupid serial PRIMARY KEY);
+ALTER TABLE ts_ownergroup ADD COLUMN IF NOT EXISTS name text;
+ALTER TABLE ts_ownergroup ADD COLUMN IF NOT EXISTS modul bigint NOT NULL DEFAULT 0;
+CREATE TABLE IF NOT EXISTS ts_person (personid serial PRIMARY KEY);
+ALTER TABLE ts_person ADD COLUMN IF NOT EXISTS firstname text;
+ALTER TABLE ts_person ADD COLUMN IF NOT EXISTS lastname text;
+ALTER TABLE ts_person ADD COLUMN IF NOT EXISTS ownergroupid integer;
+CREATE TABLE IF NOT EXISTS ts_costunit (costunitid serial PRIMARY KEY);
+ALTER TABLE ts_costunit ADD COLUMN IF NOT EXISTS name text;
+ALTER TABLE ts_costunit ADD COLUMN IF NOT EXISTS productionid integer;
+ALTER TABLE ts_costunit ADD COLUMN IF NOT EXISTS bookablefrom timestamp NOT NULL DEFAULT '1900-01-01';
+ALTER TABLE ts_costunit ADD COLUMN IF NOT EXISTS bookableto timestamp NOT NULL DEFAULT '9999-12-31';
+CREATE TABLE IF NOT EXISTS ts_production (productionid serial PRIMARY KEY);
+ALTER TABLE ts_production ADD COLUMN IF NOT EXISTS performancebackcolorargb integer NOT NULL DEFAULT 0;
+ALTER TABLE ts_production ADD COLUMN IF NOT EXISTS premieredate timestamp;
+ALTER TABLE ts_production ADD COLUMN IF NOT EXISTS premiereactivityshortname text;
+CREATE TABLE IF NOT EXISTS ts_contract (contractid serial PRIMARY KEY);
+ALTER TABLE ts_contract ADD COLUMN IF NOT EXISTS personid integer NOT NULL DEFAULT 0;
+ALTER TABLE ts_contract ADD COLUMN IF NOT EXISTS startdate timestamp NOT NULL DEFAULT '1900-01-01';
+ALTER TABLE ts_contract ADD COLUMN IF NOT EXISTS enddate timestamp NOT NULL DEFAULT '1900-01-01';
+ALTER TABLE ts_contract ADD COLUMN IF NOT EXISTS costunitid integer;
+ALTER TABLE ts_contract ADD COLUMN IF NOT EXISTS externalcontractno text;
+ALTER TABLE ts_contract ADD COLUMN IF NOT EXISTS contracttypeid integer;
+ALTER TABLE ts_contract ADD COLUMN IF NOT EXISTS notes text;
+CREATE TABLE IF NOT EXISTS ts_contracttype (contracttypeid serial PRIMARY KEY);
+ALTER TABLE ts_contracttype ADD COLUMN IF NOT EXISTS name text;
+ALTER TABLE ts_contracttype ADD COLUMN IF NOT EXISTS canhavetravels boolean NOT NULL DEFAULT true;
+CREATE TABLE IF NOT EXISTS ts_contractdetail (contractid integer PRIMARY KEY);
+ALTER TABLE ts_contractdetail ADD COLUMN IF NOT EXISTS journeyisorganizedbyus boolean;
+ALTER TABLE ts_contractdetail ADD COLUMN IF NOT EXISTS accommodationisorganizedbyus boolean;
+CREATE TABLE IF NOT EXISTS ts_contractengagement (engagementid serial PRIMARY KEY);
+ALTER TABLE ts_contractengagement ADD COLUMN IF NOT EXISTS contractid integer NOT NULL DEFAULT 0;
+ALTER TABLE ts_contractengagement ADD COLUMN IF NOT EXISTS productionid integer;
+ALTER TABLE ts_contractengagement ADD COLUMN IF NOT EXISTS costunitid integer;
+ALTER TABLE ts_contractengagement ADD COLUMN IF NOT EXISTS startdate timestamp NOT NULL DEFAULT '1900-01-01';
+ALTER TABLE ts_contractengagement ADD COLUMN IF NOT EXISTS enddate timestamp NOT NULL DEFAULT '1900-01-01';
+ALTER TABLE ts_contractengagement ADD COLUMN IF NOT EXISTS roleid integer;
+ALTER TABLE ts_contractengagement ADD COLUMN IF NOT EXISTS paytype integer NOT NULL DEFAULT 0;
+ALTER TABLE ts_contractengagement ADD COLUMN IF NOT EXISTS performancefee double precision NOT NULL DEFAULT 0;
+ALTER TABLE ts_contractengagement ADD COLUMN IF NOT EXISTS rehearsalfee double precision NOT NULL DEFAULT 0;
+ALTER TABLE ts_contractengagement ADD COLUMN IF NOT EXISTS flatfee double precision NOT NULL DEFAULT 0;
+ALTER TABLE ts_contractengagement ADD COLUMN IF NOT EXISTS flatfeedate timestamp;
+CREATE TABLE IF NOT EXISTS ts_taxes (taxid serial PRIMARY KEY);
+ALTER TABLE ts_taxes ADD COLUMN IF NOT EXISTS salestaxtype integer NOT NULL DEFAULT 0;
+ALTER TABLE ts_taxes ADD COLUMN IF NOT EXISTS salestaxvalue double precision NOT NULL DEFAULT 0;
+ALTER TABLE ts_taxes ADD COLUMN IF NOT EXISTS validfrom timestamp NOT NULL DEFAULT '1900-01-01';
+ALTER TABLE ts_taxes ADD COLUMN IF NOT EXISTS validto timestamp NOT NULL DEFAULT '1900-01-01';
+CREATE TABLE IF NOT EXISTS ts_template (templateid serial PRIMARY KEY);
+ALTER TABLE ts_template ADD COLUMN IF NOT EXISTS name text;
+ALTER TABLE ts_template ADD COLUMN IF NOT EXISTS reporttype integer NOT NULL DEFAULT 0;
+ALTER TABLE ts_template ADD COLUMN IF NOT EXISTS report integer NOT NULL DEFAULT 0;
+ALTER TABLE ts_template ADD COLUMN IF NOT EXISTS filename text;
+CREATE TABLE IF NOT EXISTS ts_locationgroup (locationgroupid serial PRIMARY KEY);
+ALTER TABLE ts_locationgroup ADD COLUMN IF NOT EXISTS name text;
+ALTER TABLE ts_locationgroup ADD COLUMN IF NOT EXISTS shortname text;
+ALTER TABLE ts_locationgroup ADD COLUMN IF NOT EXISTS sort integer NOT NULL DEFAULT 0;
+CREATE TABLE IF NOT EXISTS ts_location (locationid serial PRIMARY KEY);
+ALTER TABLE ts_location ADD COLUMN IF NOT EXISTS name text;
+ALTER TABLE ts_location ADD COLUMN IF NOT EXISTS shortname text;
+ALTER TABLE ts_location ADD COLUMN IF NOT EXISTS sort integer NOT NULL DEFAULT 0;
+ALTER TABLE ts_location ADD COLUMN IF NOT EXISTS isaccommodation boolean NOT NULL DEFAULT false;
+ALTER TABLE ts_location ADD COLUMN IF NOT EXISTS isinactive boolean NOT NULL DEFAULT false;
+ALTER TABLE ts_location ADD COLUMN IF NOT EXISTS locationgroupid integer;
+ALTER TABLE ts_location ADD COLUMN IF NOT EXISTS backcolorargb integer NOT NULL DEFAULT 0;
+CREATE TABLE IF NOT EXISTS ts_holiday (holidayid serial PRIMARY KEY);
+ALTER TABLE ts_holiday ADD COLUMN IF NOT EXISTS date timestamp NOT NULL DEFAULT '1900-01-01';
+ALTER TABLE ts_holiday ADD COLUMN IF NOT EXISTS name text;
+CREATE TABLE IF NOT EXISTS ts_season (seasonid serial PRIMARY KEY);
+ALTER TABLE ts_season ADD COLUMN IF NOT EXISTS name text;
+ALTER TABLE ts_season ADD COLUMN IF NOT EXISTS startdate timestamp NOT NULL DEFAULT '1900-01-01';
+ALTER TABLE ts_season ADD COLUMN IF NOT EXISTS enddate timestamp NOT NULL DEFAULT '1900-01-01';
+CREATE TABLE IF NOT EXISTS ts_usergroup (usergroupid serial PRIMARY KEY);
+ALTER TABLE ts_usergroup ADD COLUMN IF NOT EXISTS userid integer NOT NULL DEFAULT 0;
+ALTER TABLE ts_usergroup ADD COLUMN IF NOT EXISTS ownergroupid integer NOT NULL DEFAULT 0;
+ALTER TABLE ts_usergroup ADD COLUMN IF NOT EXISTS permissionarea integer NOT NULL DEFAULT 0;
+ALTER TABLE ts_usergroup ADD COLUMN IF NOT EXISTS haswriteright boolean NOT NULL DEFAULT false;
+CREATE TABLE IF NOT EXISTS ts_travelsteptype (steptypeid serial PRIMARY KEY);
+ALTER TABLE ts_travelsteptype ADD COLUMN IF NOT EXISTS name text;
+ALTER TABLE ts_travelsteptype ADD COLUMN IF NOT EXISTS isovernightstay boolean NOT NULL DEFAULT false;
+ALTER TABLE ts_travelsteptype ADD COLUMN IF NOT EXISTS isjourney boolean NOT NULL DEFAULT false;
+CREATE TABLE IF NOT EXISTS ts_travel (travelid serial PRIMARY KEY);
+ALTER TABLE ts_travel ADD COLUMN IF NOT EXISTS personid integer NOT NULL DEFAULT 0;
+ALTER TABLE ts_travel ADD COLUMN IF NOT EXISTS contractid integer;
+ALTER TABLE ts_travel ADD COLUMN IF NOT EXISTS ownergroupid integer;
+ALTER TABLE ts_travel ADD COLUMN IF NOT EXISTS costunitid integer;
+ALTER TABLE ts_travel ADD COLUMN IF NOT EXISTS description text;
+CREATE TABLE IF NOT EXISTS ts_travelstep (travelstepid serial PRIMARY KEY);
+ALTER TABLE ts_travelstep ADD COLUMN IF NOT EXISTS travelid integer NOT NULL DEFAULT 0;
+ALTER TABLE ts_travelstep ADD COLUMN IF NOT EXISTS steptypeid integer;
+ALTER TABLE ts_travelstep ADD COLUMN IF NOT EXISTS sort integer NOT NULL DEFAULT 0;
+ALTER TABLE ts_travelstep ADD COLUMN IF NOT EXISTS payedbytravler boolean;
+ALTER TABLE ts_travelstep ADD COLUMN IF NOT EXISTS costs numeric NOT NULL DEFAULT 0;
+ALTER TABLE ts_travelstep ADD COLUMN IF NOT EXISTS dailycosts numeric NOT NULL DEFAULT 0;
+ALTER TABLE ts_travelstep ADD COLUMN IF NOT EXISTS bookingstatus integer NOT NULL DEFAULT 0;
+ALTER TABLE ts_travelstep ADD COLUMN IF NOT EXISTS startdate timestamp NOT NULL DEFAULT '1900-01-01';
+ALTER TABLE ts_travelstep ADD COLUMN IF NOT EXISTS enddate timestamp;
+ALTER TABLE ts_travelstep ADD COLUMN IF NOT EXISTS notes text;
+ALTER TABLE ts_travelstep ADD COLUMN IF NOT EXISTS apartmentid integer;
+ALTER TABLE ts_travelstep ADD COLUMN IF NOT EXISTS invoiceid integer;
+ALTER TABLE ts_travelstep ADD COLUMN IF NOT EXISTS parentstepid integer;
+ALTER TABLE ts_travelstep ADD COLUMN IF NOT EXISTS islocked boolean NOT NULL DEFAULT false;
+ALTER TABLE ts_travelstep ADD COLUMN IF NOT EXISTS differentinvoicerecipientid integer;
+ALTER TABLE ts_travelstep ADD COLUMN IF NOT EXISTS organisation text;
+ALTER TABLE ts_travelstep ADD COLUMN IF NOT EXISTS fromlocation text;
+ALTER TABLE ts_travelstep ADD COLUMN IF NOT EXISTS destination text;
+CREATE TABLE IF NOT EXISTS ts_invoice (invoiceid serial PRIMARY KEY);
+ALTER TABLE ts_invoice ADD COLUMN IF NOT EXISTS invoicenumber integer NOT NULL DEFAULT 0;
+ALTER TABLE ts_invoice ADD COLUMN IF NOT EXISTS invoicedate timestamp NOT NULL DEFAULT '1900-01-01';
+ALTER TABLE ts_invoice ADD COLUMN IF NOT EXISTS recipientid integer;
+ALTER TABLE ts_invoice ADD COLUMN IF NOT EXISTS ownergroupid integer;
+ALTER TABLE ts_invoice ADD COLUMN IF NOT EXISTS note text;
+ALTER TABLE ts_invoice ADD COLUMN IF NOT EXISTS status integer NOT NULL DEFAULT 0;
+CREATE TABLE IF NOT EXISTS ts_invoiceposition (invoicepositionid serial PRIMARY KEY);
+ALTER TABLE ts_invoiceposition ADD COLUMN IF NOT EXISTS invoiceid integer NOT NULL DEFAULT 0;
+ALTER TABLE ts_invoiceposition ADD COLUMN IF NOT EXISTS position integer NOT NULL DEFAULT 0;
+ALTER TABLE ts_invoiceposition ADD COLUMN IF NOT EXISTS quantity numeric NOT NULL DEFAULT 0;
+ALTER TABLE ts_invoiceposition ADD COLUMN IF NOT EXISTS netprice numeric NOT NULL DEFAULT 0;
+ALTER TABLE ts_invoiceposition ADD COLUMN IF NOT EXISTS tax numeric NOT NULL DEFAULT 0;
+ALTER TABLE ts_invoiceposition ADD COLUMN IF NOT EXISTS description text;
+ALTER TABLE ts_invoiceposition ADD COLUMN IF NOT EXISTS costunitid integer;
+ALTER TABLE ts_invoiceposition ADD COLUMN IF NOT EXISTS performancedate timestamp;
+CREATE TABLE IF NOT EXISTS ts_resourceobjectborrowset (borrowsetid serial PRIMARY KEY);
+ALTER TABLE ts_resourceobjectborrowset ADD COLUMN IF NOT EXISTS personid integer;
+ALTER TABLE ts_resourceobjectborrowset ADD COLUMN IF NOT EXISTS productionid integer;
+ALTER TABLE ts_resourceobjectborrowset ADD COLUMN IF NOT EXISTS ownergroupid integer;
+ALTER TABLE ts_resourceobjectborrowset ADD COLUMN IF NOT EXISTS invoiceid integer;
+ALTER TABLE ts_resourceobjectborrowset ADD COLUMN IF NOT EXISTS startdate timestamp NOT NULL DEFAULT '1900-01-01';
+ALTER TABLE ts_resourceobjectborrowset ADD COLUMN IF NOT EXISTS lumpsum numeric;
+ALTER TABLE ts_resourceobjectborrowset ADD COLUMN IF NOT EXISTS note text;
+CREATE TABLE IF NOT EXISTS ts_resourceobjectborrow (borrowid serial PRIMARY KEY);
+ALTER TABLE ts_resourceobjectborrow ADD COLUMN IF NOT EXISTS borrowsetid integer NOT NULL DEFAULT 0;
+ALTER TABLE ts_resourceobjectborrow ADD COLUMN IF NOT EXISTS resourceobjectname text;
+ALTER TABLE ts_resourceobjectborrow ADD COLUMN IF NOT EXISTS note text;
+ALTER TABLE ts_resourceobjectborrow ADD COLUMN IF NOT EXISTS startdate timestamp NOT NULL DEFAULT '1900-01-01';
+ALTER TABLE ts_resourceobjectborrow ADD COLUMN IF NOT EXISTS enddate timestamp;
+ALTER TABLE ts_resourceobjectborrow ADD COLUMN IF NOT EXISTS quantity numeric NOT NULL DEFAULT 0;
+ALTER TABLE ts_resourceobjectborrow ADD COLUMN IF NOT EXISTS rentalfee numeric NOT NULL DEFAULT 0;
+ALTER TABLE ts_resourceobjectborrow ADD COLUMN IF NOT EXISTS cleaningcost numeric NOT NULL DEFAULT 0;
+CREATE TABLE IF NOT EXISTS ts_cleaningtype (cleaningtypeid serial PRIMARY KEY);
+ALTER TABLE ts_cleaningtype ADD COLUMN IF NOT EXISTS name text;
+ALTER TABLE ts_cleaningtype ADD COLUMN IF NOT EXISTS groupingmark text;
+CREATE TABLE IF NOT EXISTS ts_cleaningcost (cleaningcostid serial PRIMARY KEY);
+ALTER TABLE ts_cleaningcost ADD COLUMN IF NOT EXISTS name text;
+ALTER TABLE ts_cleaningcost ADD COLUMN IF NOT EXISTS code text;
+ALTER TABLE ts_cleaningcost ADD COLUMN IF NOT EXISTS netprice numeric NOT NULL DEFAULT 0;
+ALTER TABLE ts_cleaningcost ADD COLUMN IF NOT EXISTS cleaningtypeid integer NOT NULL DEFAULT 0;
+ALTER TABLE ts_cleaningcost ADD COLUMN IF NOT EXISTS validfrom timestamp NOT NULL DEFAULT '1900-01-01';
+ALTER TABLE ts_cleaningcost ADD COLUMN IF NOT EXISTS validto timestamp NOT NULL DEFAULT '1900-01-01';
+CREATE TABLE IF NOT EXISTS ts_cleaning (cleaningid serial PRIMARY KEY);
+ALTER TABLE ts_cleaning ADD COLUMN IF NOT EXISTS locationid integer NOT NULL DEFAULT 0;
+ALTER TABLE ts_cleaning ADD COLUMN IF NOT EXISTS cleaningcostid integer;
+ALTER TABLE ts_cleaning ADD COLUMN IF NOT EXISTS cleaningdate timestamp NOT NULL DEFAULT '1900-01-01';
+ALTER TABLE ts_cleaning ADD COLUMN IF NOT EXISTS quantity numeric NOT NULL DEFAULT 0;
+ALTER TABLE ts_cleaning ADD COLUMN IF NOT EXISTS notes text;
+CREATE TABLE IF NOT EXISTS ts_travelstepstemplate (travelstepstemplateid serial PRIMARY KEY);
+ALTER TABLE ts_travelstepstemplate ADD COLUMN IF NOT EXISTS name text;
+CREATE TABLE IF NOT EXISTS ts_travelstepstemplatestep (travelsteptemplatestepid serial PRIMARY KEY);
+ALTER TABLE ts_travelstepstemplatestep ADD COLUMN IF NOT EXISTS travelstepstemplateid integer NOT NULL DEFAULT 0;
+ALTER TABLE ts_travelstepstemplatestep ADD COLUMN IF NOT EXISTS parenttravelsteptemplatestepid integer;
+ALTER TABLE ts_travelstepstemplatestep ADD COLUMN IF NOT EXISTS sort integer NOT NULL DEFAULT 0;
+ALTER TABLE ts_travelstepstemplatestep ADD COLUMN IF NOT EXISTS steptypeid integer;
+ALTER TABLE ts_travelstepstemplatestep ADD COLUMN IF NOT EXISTS payedbytravler boolean;
+ALTER TABLE ts_travelstepstemplatestep ADD COLUMN IF NOT EXISTS organisation text;
+ALTER TABLE ts_travelstepstemplatestep ADD COLUMN IF NOT EXISTS fromlocation text;
+ALTER TABLE ts_travelstepstemplatestep ADD COLUMN IF NOT EXISTS destination text;
+ALTER TABLE ts_travelstepstemplatestep ADD COLUMN IF NOT EXISTS notes text;
+ALTER TABLE ts_travelstepstemplatestep ADD COLUMN IF NOT EXISTS duration integer NOT NULL DEFAULT 0;

@@ -8,10 +8,15 @@ using Jalbeno.Framework.Tools;
 namespace Jalbeno.Core.Documents
 {
     /// <summary>
-    /// Templates for documents and where documents are saved.
+    /// Writes documents; templates for documents and where documents are saved.
     /// </summary>
     public interface IDocumentOutputService
     {
+        /// <summary>
+        /// Writes the document in the format; returns the file written (its extension set by the format).
+        /// </summary>
+        string Save(TsDocument document, string fileName, ts_FileTools.FileFormat format);
+
         TemplateResult GetTemplateResult(tsReportType reportType, ts_Module module);
 
         Stream GetTemplateStream(ts_DataTemplate template, bool readOnly);

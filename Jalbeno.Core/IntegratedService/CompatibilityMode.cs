@@ -7,6 +7,6 @@ namespace Jalbeno.Core.IntegratedService
     /// </summary>
     public class CompatibilityMode
     {
-        public string GetDefaultDocumentExtension(ts_FileTools.FileFormat format) => ts_FileTools.GetDefaultExtension(format);
+        public string GetDefaultDocumentExtension(ts_FileTools.FileFormat format) => ts_FileTools.GetExtension(format);
     }
 }

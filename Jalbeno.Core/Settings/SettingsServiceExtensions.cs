@@ -3,7 +3,8 @@ using Jalbeno.DataClasses;
 namespace Jalbeno.Core.Settings
 {
     /// <summary>
-    /// Settings named by a SettingsInfo, global or for the logged-in user.
+    /// Settings named by a SettingsInfo, global or for the logged-in user; settings objects stored under their type's
+    /// full name.
     /// </summary>
     public static class SettingsServiceExtensions
     {
@@ -25,6 +26,21 @@ namespace Jalbeno.Core.Settings
         public static void SetUserSetting<T>(this ISettingsService service, SettingsInfo info, T value)
         {
             ts_DataSetting_C.SetUserSetting(info.Section, info.FullKey, value);
+        }
+
+        public static T GetGlobalSettingOrNew<T>(this ISettingsService settingsService) where T : class, new()
+        {
+            return settingsService.GetGlobalSettings<T>(typeof(T).FullName) ?? new T();
+        }
+
+        public static void SetGlobalSetting<T>(this ISettingsService settingsService, T value)
+        {
+            settingsService.SetGlobalSettings(typeof(T).FullName, value);
+        }
+
+        public static T GetUserSetting<T>(this ISettingsService settingsService) where T : class
+        {
+            return settingsService.GetUserSettings<T>(typeof(T).FullName);
         }
     }
 }

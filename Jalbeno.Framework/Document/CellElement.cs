@@ -1,31 +1,52 @@
+using System;
+
 namespace Jalbeno.Framework.Document
 {
     /// <summary>
-    /// A cell of a table: a text, a value with its format string or a formula (A1 references, without "=").
+    /// A cell of a table: a text, a value with its format string or a formula (A1 references, without "="), spanning
+    /// RowSpan rows and ColSpan columns.
     /// </summary>
-    public class CellElement
+    public partial class CellElement
     {
-        internal CellElement(RowElement row, ColElement col)
+        private readonly TableElement m_table;
+        private readonly int m_col;
+
+        public CellElement(TableElement table, int col)
         {
-            Row = row;
-            Col = col;
+            m_table = table;
+            m_col = col;
         }
 
-        public RowElement Row { get; }
-        public ColElement Col { get; }
-        public string Text { get; set; }
-        public object Value { get; set; }
-        public string FormatString { get; set; }
-        public string Formula { get; set; }
-        public int RowSpan { get; set; } = 1;
-        public int ColSpan { get; set; } = 1;
-        public bool IsTextWrapped { get; set; }
-        public TsFormat Format { get; set; } = new TsFormat();
+        public RowElement Row { get; internal set; }
 
-        public void SetNumericValue(double value, string formatString)
+        public ColElement Col => m_table.Cols[m_col];
+
+        public string Text { get; set; }
+
+        public object Value { get; set; }
+
+        public string FormatString { get; set; }
+
+        public string Formula { get; set; }
+
+        public int RowSpan { get; set; } = 1;
+
+        public bool IsTextWrapped { get; set; }
+
+        /// <summary>
+        /// The text, else the value in the cell's (else the column's) format.
+        /// </summary>
+        public string DisplayText
         {
-            Value = value;
-            FormatString = formatString;
+            get
+            {
+                if (Text != null || Value == null)
+                {
+                    return Text ?? string.Empty;
+                }
+                var format = FormatString ?? m_table.Cols[m_col].FormatString;
+                return Value is IFormattable formattable && !string.IsNullOrEmpty(format) ? formattable.ToString(format, null) : Convert.ToString(Value);
+            }
         }
     }
 }

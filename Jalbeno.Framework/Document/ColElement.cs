@@ -3,20 +3,15 @@ using System.Collections.Generic;
 namespace Jalbeno.Framework.Document
 {
     /// <summary>
-    /// A column of a table with its width (characters) and its cells by row.
+    /// A column of a table: its width (characters), the format of its values and its cells by row.
     /// </summary>
     public class ColElement
     {
-        internal ColElement(int index)
-        {
-            Index = index;
-        }
-
-        public int Index { get; }
-
         public double ColWidth { get; set; }
 
         public bool ColAutoWidth { get; set; }
+
+        public string FormatString { get; set; }
 
         public List<CellElement> Cells { get; } = new List<CellElement>();
     }

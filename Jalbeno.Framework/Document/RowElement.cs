@@ -1,19 +1,18 @@
 using System.Collections.Generic;
+using System.Linq;
 
 namespace Jalbeno.Framework.Document
 {
     /// <summary>
     /// A row of a table with its cells by column.
     /// </summary>
-    public class RowElement
+    public partial class RowElement
     {
-        internal RowElement(int index)
+        public RowElement(TableElement table)
         {
-            Index = index;
+            Cells = table.Cols.Select((c, i) => new CellElement(table, i) { Row = this }).ToList();
         }
 
-        public int Index { get; }
-
-        public List<CellElement> Cells { get; } = new List<CellElement>();
+        public List<CellElement> Cells { get; }
     }
 }

@@ -1,33 +1,38 @@
 using System.Collections.Generic;
-using System.Linq;
 
 namespace Jalbeno.Framework.Document
 {
     /// <summary>
-    /// A table of colCount columns and rowCount rows; a cell is reached by row or by column.
+    /// A table of cols columns; rows are given at the start or added with AddRow. A cell is reached by row or by column.
     /// </summary>
-    public class TableElement : IDocumentElement
+    public partial class TableElement : DocumentElement
     {
-        public TableElement(TsDocument document, int colCount, int rowCount)
+        public TableElement(TsDocument document, int cols, int rows = 0)
+            : base(document)
         {
-            Document = document;
-            Cols = Enumerable.Range(0, colCount).Select(i => new ColElement(i)).ToList();
-            Rows = Enumerable.Range(0, rowCount).Select(i => new RowElement(i)).ToList();
-            foreach (var row in Rows)
+            for (int i = 0; i < cols; i++)
             {
-                foreach (var col in Cols)
-                {
-                    var cell = new CellElement(row, col);
-                    row.Cells.Add(cell);
-                    col.Cells.Add(cell);
-                }
+                Cols.Add(new ColElement());
+            }
+            for (int i = 0; i < rows; i++)
+            {
+                AddRow();
             }
         }
 
-        public TsDocument Document { get; }
+        public List<ColElement> Cols { get; } = new List<ColElement>();
 
-        public List<RowElement> Rows { get; }
+        public List<RowElement> Rows { get; } = new List<RowElement>();
 
-        public List<ColElement> Cols { get; }
+        public RowElement AddRow()
+        {
+            var row = new RowElement(this);
+            Rows.Add(row);
+            for (int i = 0; i < Cols.Count; i++)
+            {
+                Cols[i].Cells.Add(row.Cells[i]);
+            }
+            return row;
+        }
     }
 }

@@ -3,10 +3,12 @@ using System.Collections.Generic;
 namespace Jalbeno.Framework.Document
 {
     /// <summary>
-    /// A document made of elements, written by the document output as a spreadsheet.
+    /// A document built by a report: its elements in order, written out by the document output.
     /// </summary>
-    public class TsDocument
+    public partial class TsDocument
     {
-        public List<IDocumentElement> Elements { get; } = new List<IDocumentElement>();
+        public List<DocumentElement> Elements { get; } = new List<DocumentElement>();
+
+        public bool Landscape { get; set; }
     }
 }

@@ -18,15 +18,19 @@ namespace Jalbeno.Framework.Document
             var rowOffset = 0;
             foreach (var table in document.Elements.OfType<TableElement>())
             {
-                foreach (var col in table.Cols.Where(c => c.ColWidth > 0))
+                for (int colIndex = 0; colIndex < table.Cols.Count; colIndex++)
                 {
-                    cells.SetColumnWidth(col.Index, col.ColWidth);
-                }
-                foreach (var row in table.Rows)
-                {
-                    foreach (var element in row.Cells)
+                    if (table.Cols[colIndex].ColWidth > 0)
                     {
-                        var cell = cells[rowOffset + row.Index, element.Col.Index];
+                        cells.SetColumnWidth(colIndex, table.Cols[colIndex].ColWidth);
+                    }
+                }
+                for (int rowIndex = 0; rowIndex < table.Rows.Count; rowIndex++)
+                {
+                    for (int colIndex = 0; colIndex < table.Cols.Count; colIndex++)
+                    {
+                        var element = table.Rows[rowIndex].Cells[colIndex];
+                        var cell = cells[rowOffset + rowIndex, colIndex];
                         if (!string.IsNullOrEmpty(element.Formula))
                         {
                             cell.Formula = "=" + element.Formula;
@@ -42,7 +46,7 @@ namespace Jalbeno.Framework.Document
                         cell.SetStyle(ToStyle(element));
                         if (element.RowSpan > 1 || element.ColSpan > 1)
                         {
-                            cells.Merge(rowOffset + row.Index, element.Col.Index, element.RowSpan, element.ColSpan);
+                            cells.Merge(rowOffset + rowIndex, colIndex, element.RowSpan, element.ColSpan);
                         }
                     }
                 }
@@ -78,12 +82,12 @@ namespace Jalbeno.Framework.Document
             return style;
         }
 
-        private static void Set(Border border, TsBorder tsBorder)
+        private static void Set(Border border, TsBorder.TsBorderLine line)
         {
-            border.LineStyle = tsBorder.BorderStyle == TsBorder.TsBorderStyle.None ? CellBorderType.None
-                : tsBorder.BorderStyle == TsBorder.TsBorderStyle.Dashed ? CellBorderType.Dashed
-                : tsBorder.Width > 1 ? CellBorderType.Thick : CellBorderType.Thin;
-            border.Color = tsBorder.Color;
+            border.LineStyle = line.BorderStyle == TsBorder.TsBorderStyle.none ? CellBorderType.None
+                : line.BorderStyle == TsBorder.TsBorderStyle.Dashed || line.BorderStyle == TsBorder.TsBorderStyle.dotted ? CellBorderType.Dashed
+                : line.Width > 1 ? CellBorderType.Thick : CellBorderType.Thin;
+            border.Color = line.Color;
         }
 
         /// <summary>

@@ -5,16 +5,21 @@ using Jalbeno.Framework.Enums;
 namespace Jalbeno.Framework.Document
 {
     /// <summary>
-    /// How a cell looks: font, alignment, colours and borders.
+    /// Font, alignment, colours and border of a document element, a row or a cell.
     /// </summary>
     public class TsFormat : ICloneable
     {
-        public Font Font { get; set; } = SystemFonts.DefaultFont;
+        public Font Font { get; set; } = new Font(FontFamily.GenericSansSerif, 10);
+
+        public TsBorder Border { get; set; } = new TsBorder();
+
         public HAlign HorizontalAlignment { get; set; }
+
         public VAlign VerticalAlignment { get; set; }
+
         public Color BackColor { get; set; }
+
         public Color ForeColor { get; set; }
-        public TsBorders Border { get; private set; } = new TsBorders();
 
         public object Clone()
         {

@@ -13,11 +13,6 @@ namespace Jalbeno.Framework.Extensions
             return flagType == FlagType.Any ? values.Any(v => Equals(v, value)) : values.All(v => Equals(v, value));
         }
 
-        /// <summary>
-        /// True when the value is one of the given.
-        /// </summary>
-        public static bool EqualsAny<T>(this T value, params T[] values) => values.Any(v => Equals(v, value));
-
         public static Tools.YearMonth GetYearMonth(this DateTime date) => new Tools.YearMonth(date);
     }
 }

@@ -6,7 +6,7 @@ using System.Text.RegularExpressions;
 namespace Jalbeno.Framework.Tools
 {
     /// <summary>
-    /// A period of date-times from Start to End.
+    /// A period from a start to an end.
     /// </summary>
     public struct Zeitraum : IComparable<Zeitraum>, IComparable
     {
@@ -22,6 +22,14 @@ namespace Jalbeno.Framework.Tools
         /// </summary>
         public Zeitraum(DateTime day)
             : this(day.Date, day.Date.AddDays(1).AddTicks(-1))
+        {
+        }
+
+        /// <summary>
+        /// The time range on the given day; a range ending at or before its start ends on the next day.
+        /// </summary>
+        public Zeitraum(DateTime date, TimeRange range)
+            : this(date.Date + range.Start, date.Date + range.End + (range.End <= range.Start ? TimeSpan.FromDays(1) : TimeSpan.Zero))
         {
         }
 
@@ -63,7 +71,21 @@ namespace Jalbeno.Framework.Tools
             }
         }
 
+        /// <summary>
+        /// The number of calendar days the period touches.
+        /// </summary>
+
         public bool ContainsDate(DateTime date) => date >= Start && date <= End;
+
+        /// <summary>
+        /// The whole minutes both periods share, 0 when they do not overlap.
+        /// </summary>
+        public int OverlapsMinutesWith(Zeitraum other)
+        {
+            var start = Start > other.Start ? Start : other.Start;
+            var end = End < other.End ? End : other.End;
+            return end > start ? (int)(end - start).TotalMinutes : 0;
+        }
 
         public bool ContainsPeriod(Zeitraum other) => other.Start >= Start && other.End <= End;
 
@@ -102,10 +124,7 @@ namespace Jalbeno.Framework.Tools
 
         public int CompareTo(object obj) => CompareTo((Zeitraum)obj);
 
-        public override string ToString()
-        {
-            return Caption ?? (Start.Date == End.Date ? Start.ToShortDateString() : Start.ToShortDateString() + " - " + End.ToShortDateString());
-        }
+        public override string ToString() => Caption ?? Start.ToString("g") + " - " + End.ToString("g");
     }
 
     public static class ts_DateTime

@@ -9,8 +9,10 @@ namespace Jalbeno.Framework.Tools
         public enum FileFormat
         {
             Word,
-            Excel,
-            PDF
+            PDF,
+            XLS,
+            Xlsx,
+            XlsxMailBody
         }
 
         /// <summary>
@@ -32,16 +34,18 @@ namespace Jalbeno.Framework.Tools
             return Path.Combine(directory, GetSafeFileName(name) + extension);
         }
 
-        public static string GetDefaultExtension(FileFormat format)
+        public static string GetExtension(FileFormat format)
         {
             switch (format)
             {
-                case FileFormat.Excel:
-                    return ".xlsx";
+                case FileFormat.Word:
+                    return ".docx";
                 case FileFormat.PDF:
                     return ".pdf";
+                case FileFormat.XLS:
+                    return ".xls";
                 default:
-                    return ".docx";
+                    return ".xlsx";
             }
         }
     }

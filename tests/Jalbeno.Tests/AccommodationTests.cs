@@ -81,7 +81,7 @@ namespace Jalbeno.Tests
             var name = Guid.NewGuid().ToString("N").Substring(0, 6);
             m_group = new ts_DataOwnerGroup { Name = "Travel " + name, Modul = ts_Module.Dispo };
             m_group.Save();
-            new ts_DataUserGroup { UserId = ts_evt.Security.User.Id, OwnerGroupId = m_group.OwnerGroupId, PermissionArea = ts_DataPermission.ts_PermissionArea.Travel, HasWritePermission = GroupRight.Write }.Save();
+            new ts_DataUserGroup { UserId = ts_evt.Security.User.Id, OwnerGroupId = m_group.OwnerGroupId, PermissionArea = ts_DataPermission.ts_PermissionArea.Travel, HasWriteRight = true }.Save();
             m_guest = new ts_DataPerson { FirstName = "Gina", LastName = "Guest" + name, OwnerGroupId = m_group.OwnerGroupId };
             m_guest.Save();
             var house = new ts_DataLocationGroup { Name = "House " + name };

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using Jalbeno.DataClasses.Dispo;
 using Jalbeno.Framework.Tools;
@@ -6,13 +7,26 @@ using Jalbeno.Framework.Tools;
 namespace Jalbeno.DataClasses.Personal
 {
     /// <summary>
-    /// An engagement of a contract for a period, in a production and on a cost unit.
+    /// A contract's engagement for a role: its fees per performance and rehearsal, or a flat fee, and how they are paid.
     /// </summary>
     [Table("ts_contractengagement", "engagementid")]
     public class ts_DataContractEngagement : ts_DataObject
     {
+        public enum eVAbrechnung
+        {
+            ProVorstellung,
+            Pauschal,
+            PerProductionPerProducer
+        }
+
         public int EngagementId { get; set; }
         public int ContractId { get; set; }
+        public int? RoleId { get; set; }
+        public eVAbrechnung PayType { get; set; }
+        public double PerformanceFee { get; set; }
+        public double RehearsalFee { get; set; }
+        public double FlatFee { get; set; }
+        public DateTime? FlatFeeDate { get; set; }
         public int? ProductionId { get; set; }
         public int? CostUnitId { get; set; }
         public DateTime StartDate { get; set; }
@@ -29,5 +43,12 @@ namespace Jalbeno.DataClasses.Personal
         {
             return CostUnitId.HasValue && Period.OverlapsWith(period) ? Load<ts_DataCostUnit>(null, "costunitid = @p0", CostUnitId.Value).FirstOrDefault() : null;
         }
+
+        public ts_DataContract Contract { get; set; }
+        public ts_DataRole Role { get; set; }
+
+        public override bool Equals(object obj) => obj is ts_DataContractEngagement other && other.EngagementId == EngagementId;
+
+        public override int GetHashCode() => EngagementId;
     }
 }

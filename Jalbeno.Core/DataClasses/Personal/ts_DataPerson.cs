@@ -16,7 +16,19 @@ namespace Jalbeno.DataClasses.Personal
         public string MatchCode { get; set; }
         public bool IsCompany { get; set; }
         public int? OwnerGroupId { get; set; }
-        public string Mail { get; set; }
+        public string Street { get; set; }
+        public string PostCode { get; set; }
+        public string City { get; set; }
+        public string Phone { get; set; }
+        public string Email { get; set; }
+        public string PersonnelNo { get; set; }
+
+        [NotStored]
+        public string Mail
+        {
+            get => Email;
+            set => Email = value;
+        }
 
         public string Fullname => string.IsNullOrEmpty(FirstName) ? LastName : FirstName + " " + LastName;
 
@@ -36,34 +48,29 @@ namespace Jalbeno.DataClasses.Personal
         public override int GetHashCode() => PersonId;
 
         /// <summary>
+        /// The last name under the name the contact forms use.
+        /// </summary>
+        [NotStored]
+        public string Name
+        {
+            get => LastName;
+            set => LastName = value;
+        }
+
+        /// <summary>
         /// The first letter of the first name.
         /// </summary>
         public string FirstNameCode => string.IsNullOrEmpty(FirstName) ? string.Empty : FirstName.Substring(0, 1);
 
         public override string ToString() => string.IsNullOrEmpty(FirstName) ? LastName : LastName + ", " + FirstName;
-    }
-
-    public class PersonFilter
-    {
-        public enum CompanyPerson
-        {
-            Both,
-            Person,
-            Company
-        }
-
-        public string Lastname { get; set; }
-        public QueryStringComparer LastnameBy { get; set; }
-        public CompanyPerson CompanyOrPerson { get; set; }
-        public EmployeeOrExtern EmployeeOrExtern { get; set; }
-        public IEnumerable<ts_DataOwnerGroup> PermissionGroups { get; set; }
-        public IEnumerable<ts_DataContractType> ContractTypes { get; set; }
-        public IEnumerable<ts_DataDepartment> Departments { get; set; }
 
         /// <summary>
-        /// Persons with a contract in this period (of the contract types and departments, where given).
+        /// "SF": surname, first name; else first name and surname.
         /// </summary>
-        public Zeitraum? Period { get; set; }
+        public string ToString(string format)
+        {
+            return format == "SF" ? ToString() : (FirstName + " " + LastName).Trim();
+        }
     }
 
     public class ts_DataPerson_C : List<ts_DataPerson>

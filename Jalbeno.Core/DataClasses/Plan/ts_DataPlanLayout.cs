@@ -12,6 +12,11 @@ namespace Jalbeno.DataClasses.Plan
     [Table("ts_planlayout", "planlayoutid")]
     public class ts_DataPlanLayout : ts_DataObject
     {
+        public enum PlanLayoutType
+        {
+            ActivityCast
+        }
+
         public int PlanLayoutId { get; set; }
         public ts_BasicData Kind { get; set; }
         public string Name { get; set; }

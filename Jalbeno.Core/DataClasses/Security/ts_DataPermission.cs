@@ -1,21 +1,22 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
 namespace Jalbeno.DataClasses.Security
 {
-    public enum GroupRight
-    {
-        None,
-        Read,
-        Write
-    }
-
-    public static class ts_DataPermission
+    public class ts_DataPermission
     {
         /// <summary>
-        /// The areas rights on owner groups are given for.
+        /// The areas a user group grants rights in.
         /// </summary>
         public enum ts_PermissionArea
         {
-            Travel,
-            Invoice
+            Order = 1,
+            PlanLayoutArt = 2,
+            Module = 3,
+            Produktion = 4,
+            Travel = 5,
+            Invoice = 6
         }
     }
 }

@@ -1,21 +1,27 @@
+using System;
+using System.Collections.Generic;
 using System.Linq;
 
 namespace Jalbeno.DataClasses.Security
 {
     /// <summary>
-    /// The right of a user on an owner group in one area of the program.
+    /// A user's membership in an owner group for one permission area, with or without the right to write.
     /// </summary>
     [Table("ts_usergroup", "usergroupid")]
     public class ts_DataUserGroup : ts_DataObject
     {
         public int UserGroupId { get; set; }
+
         public int UserId { get; set; }
+
         public int OwnerGroupId { get; set; }
+
         public ts_DataPermission.ts_PermissionArea PermissionArea { get; set; }
-        public GroupRight HasWritePermission { get; set; }
 
-        public bool HasWriteRight => HasWritePermission == GroupRight.Write;
+        public bool HasWriteRight { get; set; }
 
-        public ts_DataOwnerGroup OwnerGroup => Load<ts_DataOwnerGroup>(null, "ownergroupid = @p0", OwnerGroupId).FirstOrDefault();
+        public GroupRight HasWritePermission => HasWriteRight ? GroupRight.Write : GroupRight.Read;
+
+        public ts_DataOwnerGroup OwnerGroup => ts_DataObject.Load<ts_DataOwnerGroup>(null, "ownergroupid = @p0", OwnerGroupId).FirstOrDefault();
     }
 }

@@ -58,5 +58,6 @@ namespace Jalbeno.Core.Forms.Properties
         public static string ApartmentExcelExport_Gross => ResourceManager.GetString("ApartmentExcelExport_Gross", resourceCulture);
 
         public static string ApartmentExcelExport_Total => ResourceManager.GetString("ApartmentExcelExport_Total", resourceCulture);
+        public static string ContactSettingsPage_PageCaption => ResourceManager.GetString("ContactSettingsPage_PageCaption", resourceCulture);
     }
 }

@@ -12,6 +12,8 @@ namespace Aspose.Cells
             m_cell = cell;
         }
 
+        public object Value => m_cell.Value;
+
         public void PutValue(object value)
         {
             m_cell.Value = value;

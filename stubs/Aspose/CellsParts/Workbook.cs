@@ -1,6 +1,5 @@
 // Stand-in for Aspose.Cells.Workbook (served only with a paid licence): a workbook held as a ClosedXML workbook and
 // saved as a real .xlsx file.
-using System.Collections.Generic;
 using System.IO;
 using ClosedXML.Excel;
 
@@ -12,12 +11,17 @@ namespace Aspose.Cells
 
         public Workbook()
         {
-            Worksheets = new List<Worksheet> { new Worksheet(m_workbook.AddWorksheet("Sheet1")) };
+            Worksheets = new WorksheetCollection { new Worksheet(m_workbook.AddWorksheet("Sheet1")) };
         }
 
-        public List<Worksheet> Worksheets { get; }
+        public WorksheetCollection Worksheets { get; }
 
         public void Save(string fileName)
+        {
+            m_workbook.SaveAs(fileName);
+        }
+
+        public void Save(string fileName, SaveFormat saveFormat)
         {
             m_workbook.SaveAs(fileName);
         }

@@ -1,6 +1,9 @@
 // Stand-in for Aspose.Words.Document (served only with a paid licence): a Word document held as .docx
-// (DocumentFormat.OpenXml), saved as .docx or, by its text, as PDF.
+// (DocumentFormat.OpenXml), saved as .docx or, by its text, as PDF; or one a DocumentBuilder fills with paragraphs and
+// tables, saved as .docx or .pdf (PdfWriter).
+using System.Collections.Generic;
 using System.IO;
+using DocumentFormat.OpenXml;
 using System.Linq;
 using System.Text;
 using DocumentFormat.OpenXml.Packaging;
@@ -11,6 +14,15 @@ namespace Aspose.Words
     public class Document
     {
         private readonly MemoryStream m_content = new MemoryStream();
+        private readonly bool m_built;
+
+        /// <summary>
+        /// An empty document that a DocumentBuilder fills.
+        /// </summary>
+        public Document()
+        {
+            m_built = true;
+        }
 
         public Document(Stream stream)
         {
@@ -28,6 +40,13 @@ namespace Aspose.Words
         }
 
         public MailMerging.MailMerge MailMerge { get; }
+
+        /// <summary>
+        /// What a DocumentBuilder wrote: each block is a string (paragraph) or a list of rows of cell texts (table).
+        /// </summary>
+        internal List<object> Blocks { get; } = new List<object>();
+
+        internal PageSetup PageSetup { get; } = new PageSetup();
 
         internal WordprocessingDocument Open()
         {
@@ -61,6 +80,19 @@ namespace Aspose.Words
             }
         }
 
+        public void Save(string fileName, SaveFormat saveFormat)
+        {
+            if (m_built)
+            {
+                SaveBlocks(fileName, saveFormat);
+                return;
+            }
+            using (var file = File.Create(fileName))
+            {
+                Save(file, saveFormat);
+            }
+        }
+
         public void Save(string fileName)
         {
             using (var file = File.Create(fileName))
@@ -78,6 +110,64 @@ namespace Aspose.Words
             }
             m_content.Position = 0;
             m_content.CopyTo(stream);
+        }
+
+        private void SaveBlocks(string fileName, SaveFormat saveFormat)
+        {
+            if (saveFormat == SaveFormat.Pdf)
+            {
+                var lines = new List<string>();
+                foreach (var block in Blocks)
+                {
+                    if (block is string text)
+                    {
+                        lines.Add(text);
+                        lines.Add(string.Empty);
+                    }
+                    else
+                    {
+                        lines.AddRange(PdfWriter.FormatTable((List<List<string>>)block));
+                        lines.Add(string.Empty);
+                    }
+                }
+                PdfWriter.Write(fileName, lines, PageSetup.Orientation == Orientation.Landscape);
+                return;
+            }
+            using (var package = WordprocessingDocument.Create(fileName, WordprocessingDocumentType.Document))
+            {
+                var main = package.AddMainDocumentPart();
+                var body = new W.Body();
+                foreach (var block in Blocks)
+                {
+                    if (block is string text)
+                    {
+                        body.AppendChild(new W.Paragraph(new W.Run(new W.Text(text ?? string.Empty) { Space = SpaceProcessingModeValues.Preserve })));
+                        continue;
+                    }
+                    var table = new W.Table(new W.TableProperties(new W.TableBorders(
+                        new W.TopBorder { Val = W.BorderValues.Single, Size = 4 }, new W.BottomBorder { Val = W.BorderValues.Single, Size = 4 },
+                        new W.LeftBorder { Val = W.BorderValues.Single, Size = 4 }, new W.RightBorder { Val = W.BorderValues.Single, Size = 4 },
+                        new W.InsideHorizontalBorder { Val = W.BorderValues.Single, Size = 4 }, new W.InsideVerticalBorder { Val = W.BorderValues.Single, Size = 4 })));
+                    foreach (var row in (List<List<string>>)block)
+                    {
+                        var tableRow = new W.TableRow();
+                        foreach (var cell in row)
+                        {
+                            tableRow.AppendChild(new W.TableCell(new W.Paragraph(new W.Run(new W.Text(cell ?? string.Empty) { Space = SpaceProcessingModeValues.Preserve }))));
+                        }
+                        table.AppendChild(tableRow);
+                    }
+                    body.AppendChild(table);
+                }
+                var section = new W.SectionProperties();
+                if (PageSetup.Orientation == Orientation.Landscape)
+                {
+                    section.AppendChild(new W.PageSize { Width = 16838, Height = 11906, Orient = W.PageOrientationValues.Landscape });
+                }
+                body.AppendChild(section);
+                main.Document = new W.Document(body);
+                main.Document.Save();
+            }
         }
     }
 }

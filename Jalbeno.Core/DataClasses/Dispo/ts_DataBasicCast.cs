@@ -1,0 +1,29 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Jalbeno.DataClasses.Global;
+using Jalbeno.DataClasses.Personal;
+using Jalbeno.DataClasses.Security;
+using Jalbeno.Framework.Tools;
+
+namespace Jalbeno.DataClasses.Dispo
+{
+    /// <summary>
+    /// Who is cast in a role of a production by default.
+    /// </summary>
+    [Table("ts_basiccast", "basiccastid")]
+    public class ts_DataBasicCast : ts_DataObject
+    {
+        public int BasicCastId { get; set; }
+        public int? ProductionId { get; set; }
+        public int? SeasonId { get; set; }
+        public int RoleId { get; set; }
+        public int PersonId { get; set; }
+        public int GroupPosition { get; set; }
+        public int? OwnerGroupId { get; set; }
+
+        public ts_DataPerson Person => ts_evt.DataCache.GetDataByPK<ts_DataPerson_C, ts_DataPerson>(PersonId);
+
+        public ts_DataRole Role => ts_evt.DataCache.GetDataByPK<ts_DataRole_C, ts_DataRole>(RoleId);
+    }
+}
