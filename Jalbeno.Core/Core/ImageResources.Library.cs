@@ -11,12 +11,6 @@ namespace Jalbeno.Core
 
         public static Bitmap ExportToFile_16x16 => Blank(16);
 
-        public static Bitmap GenericPrint => Blank(16);
-
-        public static Bitmap Add => Blank(16);
-
-        public static Bitmap Delete => Blank(16);
-
         public static Bitmap PaperClip => Blank(16);
 
         public static Bitmap PaperClip_12x12 => Blank(12);

@@ -13,9 +13,16 @@ namespace Jalbeno.Core.Interfaces
         /// </summary>
         T GetDataByPK<T>(Jalbeno.DataClasses.Global.ts_BasicData data, int pk) where T : ts_DataObject;
 
+        /// <summary>
+        /// The list of that kind of master data, read once by its collection class and kept until cleared or removed.
+        /// </summary>
+        T GetData_C<T>(Jalbeno.DataClasses.Global.ts_BasicData data);
+
+        void Remove(Jalbeno.DataClasses.Global.ts_BasicData data);
+
         void Clear();
 
-        System.Collections.Generic.IDictionary<System.DateTime, Jalbeno.DataClasses.Plan.ts_DataHoliday> Holidays { get; }
+        System.Collections.Generic.IDictionary<System.DateTime, Jalbeno.DataClasses.Dispo.ts_DataHoliday> Holidays { get; }
 
         Jalbeno.DataClasses.Dispo.CalendarDay GetCalenderDay(System.DateTime date);
     }

@@ -24,6 +24,9 @@ namespace Jalbeno.Core.Interfaces
     /// </summary>
     public interface ITaxService
     {
+        /// <summary>
+        /// The rate in percent of the tax valid on the date; 0 when none is.
+        /// </summary>
         float GetTaxValue(Jalbeno.DataClasses.Global.ts_DataTaxes.TaxType taxType, System.DateTime date);
     }
 
@@ -37,6 +40,8 @@ namespace Jalbeno.Core.Interfaces
         /// </summary>
         void SendMailTo(System.Collections.Generic.IEnumerable<Jalbeno.DataClasses.Personal.ts_DataPerson> persons, string subject = null, string body = null,
             System.Collections.Generic.IEnumerable<Jalbeno.Framework.Mail.AttachmentInfo> attachments = null);
+
+        void SendMailTo(string recipient, string subject = null, string body = null, Jalbeno.Framework.Mail.AttachmentInfo attachment = null);
     }
 
     /// <summary>

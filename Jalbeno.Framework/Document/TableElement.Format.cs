@@ -20,15 +20,15 @@ namespace Jalbeno.Framework.Document
 
         public List<RowGroup> RowGroups { get; } = new List<RowGroup>();
 
-        public TableRow AddNewRow() => AddRow();
+        public RowElement AddNewRow() => AddRow();
     }
 
-    public partial class TableRow
+    public partial class RowElement
     {
         public TsFormat Format { get; set; } = new TsFormat();
     }
 
-    public partial class TableCell
+    public partial class CellElement
     {
         public TsFormat Format { get; set; } = new TsFormat();
 

@@ -12,7 +12,10 @@ namespace Jalbeno.Framework.Document
             none,
             single,
             dotted,
-            doubled
+            doubled,
+            Dashed,
+            None = none,
+            Single = single
         }
 
         public class TsBorderLine
@@ -48,6 +51,24 @@ namespace Jalbeno.Framework.Document
                 line.Color = color;
                 line.Width = width;
             }
+        }
+
+        /// <summary>
+        /// Thin black single lines.
+        /// </summary>
+        public void SetForAllDefault()
+        {
+            SetForAll(TsBorderStyle.single, Color.Black, 0.1);
+        }
+
+        public void SetColorForAll(Color color)
+        {
+            Top.Color = Bottom.Color = Left.Color = Right.Color = color;
+        }
+
+        public void SetStyleForAll(TsBorderStyle style)
+        {
+            Top.BorderStyle = Bottom.BorderStyle = Left.BorderStyle = Right.BorderStyle = style;
         }
 
         public TsBorder Clone() => new TsBorder { Top = Top.Clone(), Bottom = Bottom.Clone(), Left = Left.Clone(), Right = Right.Clone() };

@@ -1,10 +1,11 @@
 using System;
 using System.Drawing;
+using Jalbeno.Framework.Enums;
 
 namespace Jalbeno.Framework.Document
 {
     /// <summary>
-    /// Font and border of a document element, a row or a cell.
+    /// Font, alignment, colours and border of a document element, a row or a cell.
     /// </summary>
     public class TsFormat : ICloneable
     {
@@ -12,6 +13,29 @@ namespace Jalbeno.Framework.Document
 
         public TsBorder Border { get; set; } = new TsBorder();
 
-        public object Clone() => new TsFormat { Font = Font, Border = Border.Clone() };
+        public HAlign HorizontalAlignment { get; set; }
+
+        public VAlign VerticalAlignment { get; set; }
+
+        public Color BackColor { get; set; }
+
+        public Color ForeColor { get; set; }
+
+        public object Clone()
+        {
+            var clone = (TsFormat)MemberwiseClone();
+            clone.Border = Border.Clone();
+            return clone;
+        }
+
+        /// <summary>
+        /// A copy with the back colour.
+        /// </summary>
+        public TsFormat Clone(Color backColor)
+        {
+            var clone = (TsFormat)Clone();
+            clone.BackColor = backColor;
+            return clone;
+        }
     }
 }

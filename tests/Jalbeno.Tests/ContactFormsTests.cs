@@ -52,6 +52,7 @@ namespace Jalbeno.Tests
             public MessageServiceResult AskYesNoQuestion(string question, string caption) => MessageServiceResult.No;
             public MessageServiceResult AskYesNoCancelQuestion(string question) => MessageServiceResult.Cancel;
             public bool AskConfirmationQuestion(string question, string caption, string confirmation) => false;
+            public MessageServiceResult AskYesNoCancelQuestion(string question, string caption) => MessageServiceResult.Cancel;
         }
 
         private static RecordingMessageService Start()

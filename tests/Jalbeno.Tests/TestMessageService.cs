@@ -40,6 +40,8 @@ namespace Jalbeno.Tests
 
         public MessageServiceResult AskYesNoCancelQuestion(string question) => AskYesNoQuestion(question);
 
+        public MessageServiceResult AskYesNoCancelQuestion(string question, string caption) => AskYesNoQuestion(question);
+
         public bool AskConfirmationQuestion(string question, string caption, string confirmation) => AskYesNoQuestion(question) == MessageServiceResult.Yes;
     }
 }

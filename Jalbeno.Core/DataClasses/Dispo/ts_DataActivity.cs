@@ -148,6 +148,11 @@ namespace Jalbeno.DataClasses.Dispo
 
     public class ts_DataLocation_C : List<ts_DataLocation>
     {
+        public ts_DataLocation_C()
+            : this(ts_evt.aktConnection)
+        {
+        }
+
         public ts_DataLocation_C(TsDBA connection)
         {
             AddRange(new ts_DataQuery().Load<ts_DataLocation>(connection));

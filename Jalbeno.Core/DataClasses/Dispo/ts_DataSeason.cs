@@ -11,6 +11,12 @@ namespace Jalbeno.DataClasses.Dispo
     [Table("ts_season", "seasonid")]
     public class ts_DataSeason : ts_DataObject
     {
+        public static class PropertyNames
+        {
+            public const string Name = "Name";
+            public const string DisplayName = "DisplayName";
+        }
+
         public int SeasonId { get; set; }
         public string Name { get; set; }
         public DateTime? StartDate { get; set; }
@@ -27,6 +33,8 @@ namespace Jalbeno.DataClasses.Dispo
         public override bool Equals(object obj) => obj is ts_DataSeason other && other.SeasonId == SeasonId;
 
         public override int GetHashCode() => SeasonId;
+
+        public string DisplayName => Name;
 
         public override string ToString() => Name;
     }

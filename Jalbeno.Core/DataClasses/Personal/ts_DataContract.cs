@@ -27,6 +27,9 @@ namespace Jalbeno.DataClasses.Personal
         /// Salary per month, paid for each month of the contract.
         /// </summary>
         public double MonthlyFee { get; set; }
+        public int? CostUnitId { get; set; }
+        public string ExternalContractNo { get; set; }
+        public string Notes { get; set; }
 
         public Zeitraum Period => new Zeitraum(StartDate, EndDate);
 
@@ -37,7 +40,38 @@ namespace Jalbeno.DataClasses.Personal
         public ts_DataOwnerGroup OwnerGroup { get; set; }
         public List<ts_DataContractEngagement> ContractEngagements { get; set; } = new List<ts_DataContractEngagement>();
 
-        public ts_DataContractDetail ContractDetail => new ts_DataContractDetail { AgencyPercentThaeater = AgencyPercent };
+        public ts_DataContractDetail ContractDetail
+        {
+            get
+            {
+                var travel = Load<Contracts.ts_DataContractDetail>(null, "contractid = @p0", ContractId).FirstOrDefault();
+                return new ts_DataContractDetail
+                {
+                    AgencyPercentThaeater = AgencyPercent,
+                    JourneyIsOrganizedByUs = travel?.JourneyIsOrganizedByUs,
+                    AccommodationIsOrganizedByUs = travel?.AccommodationIsOrganizedByUs
+                };
+            }
+        }
+
+        public ts_DataCostUnit CostUnit => CostUnitId.HasValue ? Load<ts_DataCostUnit>(null, "costunitid = @p0", CostUnitId.Value).FirstOrDefault() : null;
+
+        public bool CanHaveTravels => ContractType?.CanHaveTravels ?? false;
+
+        public List<ts_DataTravel> Travels => Load<ts_DataTravel>(null, "contractid = @p0", ContractId);
+
+        /// <summary>
+        /// The notes of the contract, parts separated by "|".
+        /// </summary>
+        public string GetAdditionalContractInformation() => Notes ?? string.Empty;
+
+        /// <summary>
+        /// The productions the contract's engagements assign during the period, in order.
+        /// </summary>
+        public IEnumerable<Dispo.ts_DataProduction> GetAssignedProductions(Zeitraum period)
+        {
+            return ContractEngagements.Where(e => e.ProductionId.HasValue && e.Period.OverlapsWith(period)).Select(e => e.Production);
+        }
 
         public string PersonName => Person?.ToString("SF");
 

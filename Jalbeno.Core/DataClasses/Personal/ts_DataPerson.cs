@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using Jalbeno.DataClasses.Global;
 using Jalbeno.DataClasses.Perso;
 using Jalbeno.DataClasses.Security;
 using Jalbeno.Framework.Tools;
@@ -22,6 +23,30 @@ namespace Jalbeno.DataClasses.Personal
         public string Email { get; set; }
         public string PersonnelNo { get; set; }
 
+        [NotStored]
+        public string Mail
+        {
+            get => Email;
+            set => Email = value;
+        }
+
+        public string Fullname => string.IsNullOrEmpty(FirstName) ? LastName : FirstName + " " + LastName;
+
+        public string KeyName => LastName + (string.IsNullOrEmpty(FirstName) ? string.Empty : ", " + FirstName);
+
+        /// <summary>
+        /// The owner group the person belongs to.
+        /// </summary>
+        public ts_DataOwnerGroup BesitzerGruppe
+        {
+            get { return OwnerGroupId.HasValue ? Load<ts_DataOwnerGroup>(null, "ownergroupid = @p0", OwnerGroupId.Value).FirstOrDefault() : null; }
+            set { OwnerGroupId = value?.OwnerGroupId; }
+        }
+
+        public override bool Equals(object obj) => obj is ts_DataPerson other && other.PersonId == PersonId && PersonId != 0 || ReferenceEquals(this, obj);
+
+        public override int GetHashCode() => PersonId;
+
         /// <summary>
         /// The last name under the name the contact forms use.
         /// </summary>
@@ -32,20 +57,6 @@ namespace Jalbeno.DataClasses.Personal
             set => LastName = value;
         }
 
-        /// <summary>
-        /// The owner group, which decides who may see and change the person.
-        /// </summary>
-        public ts_DataOwnerGroup BesitzerGruppe
-        {
-            get => OwnerGroupId == null ? null : Load<ts_DataOwnerGroup>(null, "ownergroupid = @p0", OwnerGroupId).FirstOrDefault();
-            set => OwnerGroupId = value?.OwnerGroupId;
-        }
-
-        public string KeyName => ToString();
-
-        public override bool Equals(object obj) => obj is ts_DataPerson other && other.PersonId == PersonId && PersonId != 0 || ReferenceEquals(this, obj);
-
-        public override int GetHashCode() => PersonId;
 
         /// <summary>
         /// The first letter of the first name.
@@ -65,6 +76,16 @@ namespace Jalbeno.DataClasses.Personal
 
     public class ts_DataPerson_C : List<ts_DataPerson>
     {
+        public ts_DataPerson_C()
+            : this(ts_evt.aktConnection, new PersonFilter())
+        {
+        }
+
+        public ts_DataPerson_C(TsDBA connection, PersonFilter filter, object parameter)
+            : this(connection, filter)
+        {
+        }
+
         public ts_DataPerson_C(TsDBA connection, PersonFilter filter)
         {
             var query = new ts_DataQuery();

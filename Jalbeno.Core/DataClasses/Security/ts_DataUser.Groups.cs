@@ -8,6 +8,10 @@ namespace Jalbeno.DataClasses.Security
     /// </summary>
     public partial class ts_DataUser
     {
+        public int? PrimaryGroupId { get; set; }
+
+        public ts_DataOwnerGroup PrimaerGruppe => PrimaryGroupId.HasValue ? Load<ts_DataOwnerGroup>(null, "ownergroupid = @p0", PrimaryGroupId.Value).FirstOrDefault() : null;
+
         /// <summary>
         /// The user's permission on the owner group in the area, or null when the user has none.
         /// </summary>

@@ -9,5 +9,7 @@ namespace Jalbeno.DataClasses.Security
         public int UserGroupId { get; set; }
 
         public int UserId { get; set; }
+
+        public GroupRight HasWritePermission => HasWriteRight ? GroupRight.Write : GroupRight.Read;
     }
 }

@@ -16,7 +16,7 @@ namespace Jalbeno.Core.Forms.Views
         private SelectTemplateDialog(ts_DataTemplate[] templates)
         {
             Text = Properties.AttachmentResources.SelectTemplateDialog_Caption;
-            m_templates.Items.AddRange(templates.Cast<object>().ToArray());
+            m_templates.Items.AddRange(templates);
             m_templates.SelectedIndex = 0;
             var ok = new Button { Text = "OK", DialogResult = DialogResult.OK, Dock = DockStyle.Bottom };
             Controls.Add(m_templates);
@@ -27,12 +27,19 @@ namespace Jalbeno.Core.Forms.Views
         public static TemplateSelectResult ShowTemplateSelector(tsReportType reportType, ts_FileTools.FileFormat fileFormat)
         {
             var templates = new ts_DataTemplate_C(reportType).ToArray();
-            if (templates.Length <= 1)
-                return new TemplateSelectResult { Template = templates.FirstOrDefault() };
-
+            if (templates.Length == 0)
+            {
+                return new TemplateSelectResult { Message = new TemplateSelectMessage { Description = "No template is stored for " + reportType + "." } };
+            }
+            if (templates.Length == 1)
+            {
+                return new TemplateSelectResult { Template = templates[0] };
+            }
             using (var dialog = new SelectTemplateDialog(templates))
             {
-                return new TemplateSelectResult { Template = dialog.ShowDialog() == DialogResult.OK ? (ts_DataTemplate)dialog.m_templates.SelectedItem : null };
+                return dialog.ShowDialog() == DialogResult.OK
+                    ? new TemplateSelectResult { Template = (ts_DataTemplate)dialog.m_templates.SelectedItem }
+                    : new TemplateSelectResult { CanceledByUser = true };
             }
         }
     }

@@ -1,9 +1,12 @@
+using System.Globalization;
+
 namespace Jalbeno.Framework.Converter.Interfaces
 {
     /// <summary>
-    /// What converters of documents share (the fields, the data source); handed to the document builders.
+    /// What converters format values with.
     /// </summary>
     public interface IConverterContext
     {
+        CultureInfo Culture { get; }
     }
 }

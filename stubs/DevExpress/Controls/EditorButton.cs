@@ -21,16 +21,6 @@ namespace DevExpress.XtraEditors.Controls
         public void AddRange(EditorButton[] buttons) => base.AddRange(buttons);
     }
 
-    public class LookUpColumnInfo
-    {
-        public LookUpColumnInfo(string fieldName)
-        {
-            FieldName = fieldName;
-        }
-
-        public string FieldName { get; }
-    }
-
     public class ButtonPressedEventArgs : EventArgs
     {
         public ButtonPressedEventArgs(EditorButton button)

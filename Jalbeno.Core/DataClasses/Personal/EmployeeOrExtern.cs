@@ -1,0 +1,9 @@
+namespace Jalbeno.DataClasses.Personal
+{
+    public enum EmployeeOrExtern
+    {
+        Undefined,
+        Employee,
+        Extern
+    }
+}
