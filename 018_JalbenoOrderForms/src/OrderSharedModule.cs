@@ -1,4 +1,5 @@
 using Jalbeno.Core;
+using Jalbeno.Core.ActionConfigurations;
 using Jalbeno.Core.Actions;
 using Jalbeno.Core.Commands;
 using Jalbeno.Core.Forms;

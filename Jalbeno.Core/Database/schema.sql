@@ -48,3 +48,58 @@ CREATE TABLE ts_lastlogin (
 );
 
 INSERT INTO ts_setting (section, key, value) VALUES ('DBSetting', 'MainTitel', NULL), ('DBSetting', 'MainBackColorARGB', '0');
+
+-- issue 8
+CREATE TABLE ts_budget (
+    budgetid serial PRIMARY KEY,
+    name text,
+    closed boolean NOT NULL DEFAULT false
+);
+
+CREATE TABLE ts_orderapprovalstatus (
+    orderapprovalstatusid serial PRIMARY KEY,
+    name text
+);
+
+CREATE TABLE ts_orderpaymentstatustype (
+    orderpaymentstatustypeid serial PRIMARY KEY,
+    name text,
+    exportcode text
+);
+
+CREATE TABLE ts_order (
+    orderid serial PRIMARY KEY,
+    ordernumber text,
+    subject text,
+    ordertype integer NOT NULL DEFAULT 0,
+    orderdate timestamp,
+    amount double precision NOT NULL DEFAULT 0,
+    payedamount double precision NOT NULL DEFAULT 0,
+    budgetid integer REFERENCES ts_budget (budgetid),
+    orderapprovalstatusid integer REFERENCES ts_orderapprovalstatus (orderapprovalstatusid),
+    paymentstatustypeid integer REFERENCES ts_orderpaymentstatustype (orderpaymentstatustypeid)
+);
+
+CREATE TABLE ts_planlayout (
+    planlayoutid serial PRIMARY KEY,
+    name text,
+    note text,
+    planart integer NOT NULL,
+    ownergroupid integer,
+    columns text,
+    settings text
+);
+
+CREATE TABLE ts_ownergroup (
+    ownergroupid serial PRIMARY KEY,
+    name text,
+    ispublic boolean NOT NULL DEFAULT false
+);
+
+CREATE TABLE ts_usergroup (
+    usergroupid serial PRIMARY KEY,
+    userid integer NOT NULL REFERENCES ts_user (id) ON DELETE CASCADE,
+    ownergroupid integer NOT NULL REFERENCES ts_ownergroup (ownergroupid),
+    permissionarea integer NOT NULL,
+    haswriteright boolean NOT NULL DEFAULT false
+);

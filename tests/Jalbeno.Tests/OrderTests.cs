@@ -1,0 +1,211 @@
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using Common.Logging;
+using Common.Logging.Simple;
+using Jalbeno.Core.Commands;
+using Jalbeno.Core.Configuration;
+using Jalbeno.Core.Import;
+using Jalbeno.Core.Services;
+using Jalbeno.Core.InversionOfControl;
+using Jalbeno.Core.Jobs;
+using Jalbeno.DataClasses;
+using Jalbeno.DataClasses.Budget;
+using Jalbeno.DataClasses.Global;
+using Jalbeno.DataClasses.Plan;
+using Jalbeno.DataClasses.Security;
+using Jalbeno.Framework.Tools;
+using Jalbeno.Order;
+using Jalbeno.Order.Export;
+using Jalbeno.Order.Forms;
+using Jalbeno.Order.Forms.Import;
+using Jalbeno.Order.Import;
+using Xunit;
+
+namespace Jalbeno.Tests
+{
+    /// <summary>
+    /// Orders behind the licence check: the export and import console jobs and the rules they rest on.
+    /// </summary>
+    public class OrderTests : System.IDisposable
+    {
+        private static ts_DataOrderApprovalStatus s_approved, s_exported;
+        private readonly ILoggerFactoryAdapter m_previousAdapter = LogManager.Adapter;
+        private readonly CapturingLoggerFactoryAdapter m_log = new CapturingLoggerFactoryAdapter();
+
+        public OrderTests()
+        {
+            LogManager.Adapter = m_log;
+        }
+
+        public void Dispose()
+        {
+            LogManager.Adapter = m_previousAdapter;
+        }
+
+        private void Start(bool canWriteOrders = true)
+        {
+            BehindLicence.Start();
+            Thread.CurrentThread.CurrentCulture = CultureInfo.InvariantCulture;
+            ts_evt.aktConnection.ExecuteNonQuery("delete from ts_order; delete from ts_planlayout; delete from ts_usergroup; delete from ts_ownergroup; delete from ts_orderapprovalstatus; delete from ts_orderpaymentstatustype");
+            ts_evt.DataCache.Clear();
+            s_approved = new ts_DataOrderApprovalStatus { Name = "approved" };
+            s_approved.Save();
+            s_exported = new ts_DataOrderApprovalStatus { Name = "exported" };
+            s_exported.Save();
+            if (canWriteOrders)
+            {
+                var group = new ts_DataOwnerGroup { Name = "orders" };
+                group.Save();
+                new ts_DataUserGroup { UserId = ts_evt.Security.User.Id, OwnerGroupId = group.OwnerGroupId, PermissionArea = ts_DataPermission.ts_PermissionArea.Order, HasWriteRight = true }.Save();
+            }
+            ts_evt.InitializeModules(new[] { JalbenoProduct.JalbenoOrder_Product });
+        }
+
+        private static ts_DataOrder NewOrder(string number, ts_DataOrderApprovalStatus status, string subject = null, double amount = 0, double payed = 0)
+        {
+            var order = new ts_DataOrder { OrderNumber = number, Subject = subject, Amount = amount, PayedAmount = payed, OrderApprovalStatusId = status.OrderApprovalStatusId };
+            order.Save();
+            return order;
+        }
+
+        private static ts_DataOrder Reload(ts_DataOrder order) => ts_DataObject.Load<ts_DataOrder>(null, "orderid = @p0", order.OrderId).Single();
+
+        private List<string> RunJobs(params string[] args)
+        {
+            m_log.Clear();
+            Dependency.Resolve<IJobRunnerService>().RunJobs(args);
+            return m_log.LoggerEvents.Select(e => e.RenderedMessage + " " + e.Exception?.Message).ToList();
+        }
+
+        [Fact]
+        public void OrderExportJob_WritesTheProfileOrdersDelimitedAndSetsThemToTheNewStatus()
+        {
+            Start();
+            var file = Path.Combine(TestDatabase.NewFolder(), "orders.csv");
+            var profile = new ts_DataOrderExportPlan { Name = "Accounting" };
+            profile.PlanColumns.Add(new PlanColumn { FieldName = "OrderNumber" });
+            profile.PlanColumns.Add(new PlanColumn { FieldName = "Subject" });
+            profile.PlanColumns.Add(new PlanColumn { FieldName = "Amount" });
+            profile.PlanSettings = new OrderExportPlanSettings { OutputPath = file, ColumnSeparator = ";", RowSeparator = @"\n", ValueDelimiter = "\"", OldOrderStatus = s_approved, NewOrderStatus = s_exported };
+            profile.Save();
+            var first = NewOrder("A-1", s_approved, "paper; pens", 12.5);
+            var second = NewOrder("A-2", s_approved, "say \"hi\"", 3);
+            var other = NewOrder("A-3", s_exported, "done", 7);
+
+            RunJobs("--oe", "accounting");
+            var log = RunJobs("--orderexport=Missing");
+
+            Assert.Equal("A-1;\"paper; pens\";12.5\nA-2;\"say \"\"hi\"\"\";3\n", File.ReadAllText(file));
+            Assert.All(new[] { first, second, other }, o => Assert.Equal(s_exported.OrderApprovalStatusId, Reload(o).OrderApprovalStatusId));
+            Assert.Contains(log, l => l.Contains("\"Missing\" was not found"));
+        }
+
+        [Fact]
+        public void OrderExport_AlwaysDelimitQuotesEveryValueAndEscapedSeparatorsAreUnescaped()
+        {
+            var profile = new ts_DataOrderExportPlan();
+            profile.PlanColumns.Add(new PlanColumn { FieldName = "OrderNumber" });
+            profile.PlanColumns.Add(new PlanColumn { FieldName = "PayedAmount" });
+            profile.PlanSettings = new OrderExportPlanSettings { ColumnSeparator = @"\t", RowSeparator = @"\r\n", ValueDelimiter = "'", AlwaysDelimit = true };
+            Thread.CurrentThread.CurrentCulture = CultureInfo.InvariantCulture;
+
+            var text = OrderExportPlanGenerator.GetText(profile, new[] { new ts_DataOrder { OrderNumber = "B-1", PayedAmount = 2 } });
+
+            Assert.Equal("'B-1'\t'2'\r\n", text);
+            profile.PlanSettings.ValueDelimiter = "";
+            Assert.Equal("B-1\t2\r\n", OrderExportPlanGenerator.GetText(profile, new[] { new ts_DataOrder { OrderNumber = "B-1", PayedAmount = 2 } }));
+        }
+
+        [Fact]
+        public void OrderExport_WithoutAStatusToExportFailsAndChangesNothing()
+        {
+            Start();
+            var order = NewOrder("C-1", s_approved);
+            var profile = new ts_DataOrderExportPlan { PlanSettings = new OrderExportPlanSettings { OutputPath = Path.Combine(TestDatabase.NewFolder(), "x.csv"), NewOrderStatus = s_exported } };
+
+            Assert.False(Dependency.Resolve<IOrderExportManager>().GetProvider(profile).RunExport(profile, out var message));
+
+            Assert.Contains("no order status", message);
+            Assert.Equal(s_approved.OrderApprovalStatusId, Reload(order).OrderApprovalStatusId);
+        }
+
+        private static void SaveImportSettings(string file)
+        {
+            var settings = new OrderDataImportSettings { FilePath = file, ColumnSeparator = ";", FirstRowIsHeader = true };
+            settings.MappedFields.Add(new MappedField { ColumnIndex = 0, FieldId = "ORDER_NUMBER" });
+            settings.MappedFields.Add(new MappedField { ColumnIndex = 1, FieldId = "ORDER_PAYEDAMOUNT", Configuration = new NumberValueParameter { CultureName = "de-DE" } });
+            settings.MappedFields.Add(new MappedField { ColumnIndex = 2, FieldId = "ORDER_PAYMENTSTATUS" });
+            Dependency.Resolve<OrderDataImportController>().SaveSettings("Payments", settings);
+        }
+
+        [Fact]
+        public void OrderDataImportJob_MatchesByNumberAddsPaidAmountsAndSetsThePaymentStatusByExportCode()
+        {
+            Start();
+            var open = new ts_DataOrderPaymentStatusType { Name = "open", ExportCode = "OPEN" };
+            open.Save();
+            var paid = new ts_DataOrderPaymentStatusType { Name = "paid", ExportCode = "PAID" };
+            paid.Save();
+            var a17 = NewOrder("A-17", s_approved, payed: 100);
+            a17.PaymentStatusTypeId = open.OrderPaymentStatusTypeId;
+            a17.Save();
+            var b2 = NewOrder("B-2", s_approved, payed: 5);
+            var file = Path.Combine(TestDatabase.NewFolder(), "payments.csv");
+            File.WriteAllLines(file, new[] { "number;paid;status", " a-17 ;20,5;paid", "A-17;30;UNKNOWN", "X-9;5;PAID", "B-2;abc;PAID" });
+            SaveImportSettings(file);
+
+            var log = string.Join("\n", RunJobs("--oi", "Payments").Concat(RunJobs("--orderimport=Nothing")));
+
+            var imported = Reload(a17);
+            Assert.Equal(150.5, imported.PayedAmount, 6);
+            Assert.Equal(paid.OrderPaymentStatusTypeId, imported.PaymentStatusTypeId);
+            Assert.Equal(5, Reload(b2).PayedAmount);
+            Assert.Null(Reload(b2).PaymentStatusTypeId);
+            Assert.Contains("Order X-9 not found", log);
+            Assert.Contains("The import settings Nothing were not found", log);
+        }
+
+        [Fact]
+        public void OrderDataImport_WithoutTheRightToWriteOrdersSavesNothing()
+        {
+            Start(canWriteOrders: false);
+            var order = NewOrder("A-17", s_approved, payed: 100);
+            var file = Path.Combine(TestDatabase.NewFolder(), "payments.csv");
+            File.WriteAllLines(file, new[] { "number;paid;status", "A-17;20;" });
+            SaveImportSettings(file);
+            var controller = Dependency.Resolve<OrderDataImportController>();
+
+            var log = controller.RunImport(controller.LoadSettings("Payments"));
+
+            Assert.Contains("You may not change orders.", log);
+            Assert.Equal(100, Reload(order).PayedAmount);
+        }
+    
+        [Fact]
+        public void OrderSharedModule_LoadsForTheOrderProductAndRegistersServicesPagesAndTheManagementEntry()
+        {
+            Start();
+
+            var module = Dependency.Resolve<Jalbeno.Core.Modularity.IModuleManager>().KnownModules.Single(m => m.ModuleName == "Order.Shared");
+            Assert.Equal(Jalbeno.Framework.Composite.Modularity.ModuleState.Initialized, module.State);
+            Assert.Same(Dependency.Resolve<IOrderService>(), Dependency.Resolve<IOrderService>());
+            Assert.NotNull(Dependency.Resolve<IOptionsPage>("OrderSettingsPage"));
+            Assert.NotNull(Dependency.Resolve<IOrderListControl>("OrderListPage"));
+            var entry = Dependency.Resolve<IActionService>().GetChildren("mainmenu.management").Single(a => a.Id == "mainmenu.management.ShowOrderManagementView");
+            Assert.Equal("jalbeno.order.ShowOrderManagementView", entry.CommandId);
+            Assert.Equal("Orders", Dependency.Resolve<IResourceService>().GetString(entry.LabelId));
+        }
+
+        [Fact]
+        public void OrderDataImportSecurityPolicy_FollowsTheRightToWriteOrders()
+        {
+            Start(canWriteOrders: false);
+            Assert.False(new OrderDataImportSecurityPolicy().HasAccess(null));
+            Start();
+            Assert.True(new OrderDataImportSecurityPolicy().HasAccess(null));
+        }
+    }
+}
