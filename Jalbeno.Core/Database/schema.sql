@@ -103,3 +103,8 @@ CREATE TABLE ts_usergroup (
     permissionarea integer NOT NULL,
     haswriteright boolean NOT NULL DEFAULT false
 );
+
+CREATE TABLE ts_personadditionaldatatype (
+    personadditionaldatatypeid serial PRIMARY KEY,
+    name text
+);

@@ -6,9 +6,4 @@ namespace Jalbeno.Framework.Forms
     {
         public static Icon DefaultIcon { get; set; }
     }
-
-    public static class DesignUtilities
-    {
-        public static bool InDesignMode { get; set; } = true;
-    }
 }

@@ -60,6 +60,7 @@ namespace Jalbeno.Tests
                 var group = new ts_DataOwnerGroup { Name = "orders" };
                 group.Save();
                 new ts_DataUserGroup { UserId = ts_evt.Security.User.Id, OwnerGroupId = group.OwnerGroupId, PermissionArea = ts_DataPermission.ts_PermissionArea.Order, HasWriteRight = true }.Save();
+                new ts_DataUserGroup { UserId = ts_evt.Security.User.Id, OwnerGroupId = group.OwnerGroupId, PermissionArea = ts_DataPermission.ts_PermissionArea.PlanLayoutArt, HasWriteRight = true }.Save();
             }
             ts_evt.InitializeModules(new[] { JalbenoProduct.JalbenoOrder_Product });
         }
@@ -206,6 +207,107 @@ namespace Jalbeno.Tests
             Assert.False(new OrderDataImportSecurityPolicy().HasAccess(null));
             Start();
             Assert.True(new OrderDataImportSecurityPolicy().HasAccess(null));
+        }
+    
+        private class Answers : Jalbeno.Core.IMessageService
+        {
+            public readonly List<string> Shown = new List<string>();
+            public void ShowInformation(string message) => Shown.Add(message);
+            public void ShowWarning(string message) => Shown.Add(message);
+            public void ShowError(string message) => Shown.Add(message);
+            public void ShowError(string message, string caption) => Shown.Add(message);
+            public Jalbeno.Core.MessageServiceResult AskYesNoQuestion(string question)
+            {
+                Shown.Add(question);
+                return Jalbeno.Core.MessageServiceResult.Yes;
+            }
+        }
+
+        private static ts_DataOrderApprovalStatus Cached(ts_DataOrderApprovalStatus status) =>
+            ts_evt.BasicCache.GetData_C<ts_DataOrderApprovalStatus_C>(ts_BasicData.OrderApprovalStatus).Single(s => s.OrderApprovalStatusId == status.OrderApprovalStatusId);
+
+        private static T Find<T>(System.Windows.Forms.Control parent, string name) where T : System.Windows.Forms.Control
+        {
+            var found = parent.Controls.Find(name, true);
+            Assert.True(found.Length == 1, name);
+            return (T)found[0];
+        }
+
+        private static IEnumerable<System.Windows.Forms.Control> All(System.Windows.Forms.Control c) => c.Controls.Cast<System.Windows.Forms.Control>().SelectMany(x => new[] { x }.Concat(All(x)));
+
+        /// <summary>
+        /// Fills in the modal dialogs the export dialog opens, as a user would, while they are shown.
+        /// </summary>
+        private static void AnswerDialogs(System.Windows.Forms.Timer timer, string file)
+        {
+            timer.Tick += (sender, e) =>
+            {
+                foreach (var form in System.Windows.Forms.Application.OpenForms.Cast<System.Windows.Forms.Form>().ToList())
+                {
+                    if (form is Jalbeno.Core.Forms.Export.CreateExportProfileDialog create)
+                    {
+                        Find<System.Windows.Forms.TextBox>(create, "txtName").Text = "Accounting";
+                        Find<System.Windows.Forms.ComboBox>(create, "cboOwnerGroup").SelectedIndex = 0;
+                        Find<System.Windows.Forms.Button>(create, "btnOk").PerformClick();
+                    }
+                    else if (form is Jalbeno.Dispo.Forms.ExportPlan.ExportPlanSettingsDialog settings)
+                    {
+                        var columns = Find<System.Windows.Forms.CheckedListBox>(settings, "lstColumns");
+                        columns.SetItemChecked(columns.Items.IndexOf("OrderNumber"), true);
+                        // Mono's binding does not follow the file page's nested paths (PlanSettings.OutputPath): set on the plan.
+                        var filePage = All(settings).OfType<Jalbeno.Order.Forms.Export.OrderExportFileSettingsPage>().Single();
+                        ((ts_DataOrderExportPlan)filePage.Plan).PlanSettings.OutputPath = file;
+                        var tabs = Find<System.Windows.Forms.TabControl>(settings, "tabPages");
+                        tabs.SelectedTab = tabs.TabPages["OrderExportPlanSettingsPage"];
+                        System.Windows.Forms.Application.DoEvents();
+                        Find<DevExpress.XtraEditors.LookUpEdit>(settings, "cboOrderStatus").EditValue = Cached(s_approved);
+                        Find<DevExpress.XtraEditors.LookUpEdit>(settings, "cboNewOrderStatus").EditValue = Cached(s_exported);
+                        Find<System.Windows.Forms.Button>(settings, "btnOk").PerformClick();
+                    }
+                }
+            };
+        }
+
+        [Fact]
+        public void OrderExportDialog_CreatesEditsRunsAndDeletesAProfile()
+        {
+            Start();
+            NewOrder("D-1", s_approved);
+            var file = Path.Combine(TestDatabase.NewFolder(), "dialog.csv");
+            var answers = new Answers();
+            Jalbeno.Core.DesignUtilities.InDesignMode = false;
+            try
+            {
+                using (var timer = new System.Windows.Forms.Timer { Interval = 200 })
+                using (var dialog = new Jalbeno.Order.Forms.Export.OrderExportDialog(answers, Dependency.Resolve<IOrderExportManager>()))
+                {
+                    AnswerDialogs(timer, file);
+                    timer.Start();
+                    dialog.Show();
+                    var definitions = Find<DevExpress.XtraEditors.LookUpEdit>(dialog, "cboDefinitions");
+                    var buttons = definitions.Properties.Buttons;
+
+                    definitions.PerformClick(buttons.Single(b => Equals(b.Tag, Jalbeno.Framework.Data.ButtonKind.New)));
+
+                    var profile = (ts_DataOrderExportPlan)definitions.EditValue;
+                    Assert.Equal("Accounting", profile.Name);
+                    var saved = new ts_DataPlanLayout_C(null, new[] { ts_DataPlanLayout.PlanLayoutType.Export_Order }).Cast<ts_DataOrderExportPlan>().Single();
+                    Assert.Equal(new[] { "OrderNumber" }, saved.PlanColumns.Select(c => c.FieldName));
+                    Assert.Equal(file, saved.PlanSettings.OutputPath);
+                    Assert.Equal(s_exported.OrderApprovalStatusId, saved.PlanSettings.NewOrderStatusId);
+
+                    Find<System.Windows.Forms.Button>(dialog, "btnRun").PerformClick();
+                    Assert.Equal("D-1\r\n", File.ReadAllText(file));
+                    Assert.Equal("The export is complete.", answers.Shown.Last());
+
+                    definitions.PerformClick(buttons.Single(b => Equals(b.Tag, Jalbeno.Framework.Data.ButtonKind.Delete)));
+                    Assert.Empty(new ts_DataPlanLayout_C(null, new[] { ts_DataPlanLayout.PlanLayoutType.Export_Order }));
+                }
+            }
+            finally
+            {
+                Jalbeno.Core.DesignUtilities.InDesignMode = true;
+            }
         }
     }
 }

@@ -10,7 +10,7 @@ namespace Jalbeno.DataClasses.Global
         /// </summary>
         public static TCollection GetData_C<TCollection>(this IBasicCache cache, ts_BasicData data) where TCollection : new()
         {
-            return ts_evt.DataCache.Get("BasicData." + data + "." + typeof(TCollection).FullName, () => new TCollection());
+            return ts_evt.DataCache.Get("BasicData." + (int)data + "." + typeof(TCollection).FullName, () => new TCollection());
         }
     }
 }

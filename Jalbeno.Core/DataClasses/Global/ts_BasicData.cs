@@ -6,9 +6,10 @@ namespace Jalbeno.DataClasses.Global
     public enum ts_BasicData
     {
         PaymentStatustype,
-        OrderStatus,
         OrderApprovalStatus,
-        CashFundOwnerFields,
+        // the approval status of orders
+        OrderStatus = OrderApprovalStatus,
+        CashFundOwnerFields = 3,
         PersonAdditionalDataType,
         OwnerGroup
     }

@@ -1,5 +1,7 @@
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
+using Jalbeno.DataClasses.Security;
 using System.Xml.Serialization;
 
 namespace Jalbeno.DataClasses.Plan
@@ -30,6 +32,15 @@ namespace Jalbeno.DataClasses.Plan
         public int? OwnerGroupId { get; set; }
 
         public string PlanArtName => PlanArt.ToString();
+
+        /// <summary>
+        /// The owner group by OwnerGroupId, from the basic cache.
+        /// </summary>
+        public ts_DataOwnerGroup Owner
+        {
+            get { return OwnerGroupId == null ? null : ts_DataOwnerGroup_C.Cached.FirstOrDefault(g => g.OwnerGroupId == OwnerGroupId); }
+            set { OwnerGroupId = value?.OwnerGroupId; }
+        }
 
         public List<PlanColumn> PlanColumns { get; set; } = new List<PlanColumn>();
 

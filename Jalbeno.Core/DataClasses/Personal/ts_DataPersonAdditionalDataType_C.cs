@@ -1,0 +1,12 @@
+using System.Collections.Generic;
+using Jalbeno.DataClasses.Global;
+
+namespace Jalbeno.DataClasses.Personal
+{
+    public class ts_DataPersonAdditionalDataType_C : List<ts_DataPersonAdditionalDataType>
+    {
+        public ts_DataPersonAdditionalDataType_C() : base(ts_DataObject.Load<ts_DataPersonAdditionalDataType>(ts_evt.aktConnection))
+        {
+        }
+    }
+}
