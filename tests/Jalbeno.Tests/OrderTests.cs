@@ -309,5 +309,32 @@ namespace Jalbeno.Tests
                 Jalbeno.Core.DesignUtilities.InDesignMode = true;
             }
         }
+    
+        [Fact]
+        public void AddCostumePartsToOrder_GroupsThePartsByResourceAndReturnsTheSelectedOnes()
+        {
+            Thread.CurrentThread.CurrentCulture = CultureInfo.InvariantCulture;
+            var costume = new ts_DataResource { ResourceId = 1, ResourceType = new ts_DataResourceType { Name = "Costume" }, Note = "red" };
+            var hat = new ts_DataResource { ResourceId = 2, ResourceType = new ts_DataResourceType { Name = "Hat" } };
+            var parts = new[]
+            {
+                new ts_DataResourceCreationPartList { Resource = costume, Description = "Silk", ReferenceNo = "S-1", Options = "3 m", Price = 12.5m },
+                new ts_DataResourceCreationPartList { Resource = hat, Description = "Felt" },
+                new ts_DataResourceCreationPartList { Resource = costume, Description = "Buttons", Price = 2m }
+            };
+            using (var dialog = new Jalbeno.Order.Forms.Commands.AddCostumePartsToOrder())
+            {
+                dialog.Show();
+                dialog.SetPartList(parts);
+
+                var list = Find<System.Windows.Forms.ListView>(dialog, "lvCast");
+                Assert.Equal(new[] { "Costume (red)", "Hat" }, list.Groups.Cast<System.Windows.Forms.ListViewGroup>().Select(g => g.Header));
+                Assert.Equal(new[] { "Silk (S-1 / 3 m)", "12.50" }, list.Items[0].SubItems.Cast<System.Windows.Forms.ListViewItem.ListViewSubItem>().Select(i => i.Text));
+                Assert.Equal("", list.Items[2].SubItems[1].Text);
+                typeof(Jalbeno.Order.Forms.Commands.AddCostumePartsToOrder).GetMethod("lblSelectAll_LinkClicked", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+                    .Invoke(dialog, new object[] { null, null });
+                Assert.Equal(parts.OrderBy(p => p.Description), dialog.GetSelected().OrderBy(p => p.Description));
+            }
+        }
     }
 }
