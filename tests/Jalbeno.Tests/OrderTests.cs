@@ -49,7 +49,7 @@ namespace Jalbeno.Tests
         {
             BehindLicence.Start();
             Thread.CurrentThread.CurrentCulture = CultureInfo.InvariantCulture;
-            ts_evt.aktConnection.ExecuteNonQuery("delete from ts_order; delete from ts_planlayout; delete from ts_usergroup; delete from ts_ownergroup; delete from ts_orderapprovalstatus; delete from ts_orderpaymentstatustype");
+            ts_evt.aktConnection.ExecuteNonQuery("delete from ts_order; delete from ts_planlayout where planart <> 0; delete from ts_usergroup; delete from ts_orderapprovalstatus; delete from ts_orderpaymentstatustype");
             ts_evt.DataCache.Clear();
             s_approved = new ts_DataOrderApprovalStatus { Name = "approved" };
             s_approved.Save();
@@ -216,6 +216,9 @@ namespace Jalbeno.Tests
             public void ShowWarning(string message) => Shown.Add(message);
             public void ShowError(string message) => Shown.Add(message);
             public void ShowError(string message, string caption) => Shown.Add(message);
+            public void ShowWarningTopMost(string message) => Shown.Add(message);
+            public Jalbeno.Core.MessageServiceResult AskYesNoWarning(string question) => AskYesNoQuestion(question);
+            public Jalbeno.Core.MessageServiceResult AskYesNoQuestionTopMost(string question, string caption) => AskYesNoQuestion(question);
             public Jalbeno.Core.MessageServiceResult AskYesNoQuestion(string question)
             {
                 Shown.Add(question);

@@ -13,7 +13,7 @@ namespace Jalbeno.DataClasses.Plan
 
         public OrderExportPlanSettings PlanSettings { get; set; } = new OrderExportPlanSettings();
 
-        public string Settings
+        public override string Settings
         {
             get { return ToXml(PlanSettings); }
             set { PlanSettings = FromXml<OrderExportPlanSettings>(value) ?? new OrderExportPlanSettings(); }

@@ -1,13 +1,18 @@
+using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using Jalbeno.DataClasses.Security;
 using System.Xml.Serialization;
+using Jalbeno.DataClasses.Dispo;
+using Jalbeno.DataClasses.Global;
+using Jalbeno.DataClasses.Security;
+using Newtonsoft.Json;
 
 namespace Jalbeno.DataClasses.Plan
 {
     /// <summary>
-    /// A plan layout or export profile: its type, name, owner group and columns. The columns are stored as XML.
+    /// A plan's layout and settings; Kind tells which plan it belongs to. Export profiles have a plan type (PlanArt),
+    /// an owner group and columns (stored as XML).
     /// </summary>
     [Table("ts_planlayout", "planlayoutid")]
     public class ts_DataPlanLayout : ts_DataObject
@@ -22,8 +27,13 @@ namespace Jalbeno.DataClasses.Plan
         }
 
         public int PlanLayoutId { get; set; }
-
+        public ts_BasicData Kind { get; set; }
         public string Name { get; set; }
+
+        /// <summary>
+        /// The plan's settings as JSON.
+        /// </summary>
+        public virtual string Settings { get; set; }
 
         public string Note { get; set; }
 
@@ -63,5 +73,33 @@ namespace Jalbeno.DataClasses.Plan
         }
 
         public override string ToString() => Name;
+    }
+
+    public class ts_DataDailySchedule : ts_DataPlanLayout
+    {
+        public DailyScheduleSettings DailyScheduleSettings => JsonConvert.DeserializeObject<DailyScheduleSettings>(Settings ?? "{}");
+    }
+
+    public class DailyScheduleSettings
+    {
+        /// <summary>
+        /// The owner groups whose casts the daily schedule plans.
+        /// </summary>
+        public List<string> OwnerGroups { get; set; }
+
+        /// <summary>
+        /// The owner groups whose persons the daily schedule plans free days for.
+        /// </summary>
+        public List<string> OwnerGroupsPersons { get; set; }
+    }
+
+    /// <summary>
+    /// What a daily schedule document is made for: the days from Date on, and the schedule.
+    /// </summary>
+    public class DailySchedulePlanConfiguration
+    {
+        public DateTime Date { get; set; }
+        public int Days { get; set; }
+        public ts_DataDailySchedule DailySchedule { get; set; }
     }
 }
