@@ -8,12 +8,14 @@ using Jalbeno.Order.Import;
 namespace Jalbeno.Order
 {
     /// <summary>
-    /// Registers the order console jobs (export and data import), the export manager and its provider.
+    /// Registers the order console jobs (export and data import), the export manager and its provider. The import job
+    /// saves through the IOrderService that Order.Shared registers.
     /// </summary>
     [JalbenoProduct(JalbenoProduct.TS_DispoProduct)]
     [JalbenoProduct(JalbenoProduct.JalbenoOrder_Product)]
     [JalbenoProduct(JalbenoProduct.TS_ChorusProduct)]
     [Module(ModuleName = "Order")]
+    [ModuleDependency("Order.Shared")]
     public class OrderModule : IModule
     {
         public void RegisterTypes(IContainerRegistry containerRegistry)
