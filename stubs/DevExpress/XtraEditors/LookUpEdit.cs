@@ -89,7 +89,7 @@ namespace DevExpress.XtraEditors
             m_buttons.Controls.Clear();
             foreach (var editorButton in Properties.Buttons.Where(b => b.Kind != ButtonPredefines.Combo && b.Visible))
             {
-                var button = new Button { Text = Caption(editorButton), Width = 24, Height = Height, Enabled = editorButton.Enabled, Tag = editorButton };
+                var button = new Button { Text = Caption(editorButton), Width = 24, Height = Height, Margin = Padding.Empty, Font = new System.Drawing.Font(Font.FontFamily, 7f), Enabled = editorButton.Enabled, Tag = editorButton };
                 button.Click += (s, e) => PerformClick((EditorButton)((Button)s).Tag);
                 m_buttons.Controls.Add(button);
             }
