@@ -1,7 +1,7 @@
 namespace Jalbeno.Core.Configuration
 {
     /// <summary>
-    /// A page of the options dialog; modules register theirs by name.
+    /// A page of the options dialog.
     /// </summary>
     public interface IOptionsPage
     {

@@ -14,11 +14,17 @@ namespace Jalbeno.Core.Interfaces
         T GetDataByPK<T>(Jalbeno.DataClasses.Global.ts_BasicData data, int pk) where T : ts_DataObject;
 
         void Clear();
+
+        System.Collections.Generic.IDictionary<System.DateTime, Jalbeno.DataClasses.Plan.ts_DataHoliday> Holidays { get; }
+
+        Jalbeno.DataClasses.Dispo.CalendarDay GetCalenderDay(System.DateTime date);
     }
 
     public interface IDataCache
     {
         T Get<T>(string key, System.Func<T> load);
+
+        T GetDataNew<TC, T>() where T : new();
 
         /// <summary>
         /// The row with that key, read once; null if there is none.

@@ -5,6 +5,14 @@ namespace Jalbeno.DataClasses.Global
     public static class BasicCacheExtensions
     {
         /// <summary>
+        /// The list of the master data, read once and kept in the data cache until the caches are cleared.
+        /// </summary>
+        public static T GetData_C<T>(this IBasicCache basicCache, ts_DataClasses dataClass) where T : new()
+        {
+            return ts_evt.DataCache.Get("BasicCache." + dataClass, () => new T());
+        }
+
+        /// <summary>
         /// The collection of the master data, read once (its parameterless constructor loads it) and kept until the
         /// data cache is cleared.
         /// </summary>

@@ -9,15 +9,6 @@ namespace Jalbeno.DataClasses.Perso
         public override string ToString() => Name;
     }
 
-    [Table("ts_contracttype", "contracttypeid")]
-    public class ts_DataContractType : ts_DataObject
-    {
-        public int ContractTypeId { get; set; }
-        public string Name { get; set; }
-
-        public override string ToString() => Name;
-    }
-
     /// <summary>
     /// A day a person is away, e.g. a free day.
     /// </summary>

@@ -15,6 +15,22 @@ namespace Jalbeno.DataClasses.Personal
         public string MatchCode { get; set; }
         public bool IsCompany { get; set; }
         public int? OwnerGroupId { get; set; }
+        public string Street { get; set; }
+        public string PostCode { get; set; }
+        public string City { get; set; }
+        public string Phone { get; set; }
+        public string Email { get; set; }
+        public string PersonnelNo { get; set; }
+
+        /// <summary>
+        /// The last name under the name the contact forms use.
+        /// </summary>
+        [NotStored]
+        public string Name
+        {
+            get => LastName;
+            set => LastName = value;
+        }
 
         /// <summary>
         /// The first letter of the first name.
@@ -22,28 +38,14 @@ namespace Jalbeno.DataClasses.Personal
         public string FirstNameCode => string.IsNullOrEmpty(FirstName) ? string.Empty : FirstName.Substring(0, 1);
 
         public override string ToString() => string.IsNullOrEmpty(FirstName) ? LastName : LastName + ", " + FirstName;
-    }
-
-    public class PersonFilter
-    {
-        public enum CompanyPerson
-        {
-            Both,
-            Person,
-            Company
-        }
-
-        public string Lastname { get; set; }
-        public QueryStringComparer LastnameBy { get; set; }
-        public CompanyPerson CompanyOrPerson { get; set; }
-        public IEnumerable<ts_DataOwnerGroup> PermissionGroups { get; set; }
-        public IEnumerable<ts_DataContractType> ContractTypes { get; set; }
-        public IEnumerable<ts_DataDepartment> Departments { get; set; }
 
         /// <summary>
-        /// Persons with a contract in this period (of the contract types and departments, where given).
+        /// "SF": surname, first name; else first name and surname.
         /// </summary>
-        public Zeitraum Period { get; set; }
+        public string ToString(string format)
+        {
+            return format == "SF" ? ToString() : (FirstName + " " + LastName).Trim();
+        }
     }
 
     public class ts_DataPerson_C : List<ts_DataPerson>
@@ -91,8 +93,8 @@ namespace Jalbeno.DataClasses.Personal
                 if (filter.Period != null)
                 {
                     conditions.Add("startdate <= {" + values.Count + "} and (enddate is null or enddate >= {" + (values.Count + 1) + "})");
-                    values.Add(filter.Period.End.Date);
-                    values.Add(filter.Period.Start.Date);
+                    values.Add(filter.Period.Value.End.Date);
+                    values.Add(filter.Period.Value.Start.Date);
                 }
                 query.Add("personid in (select personid from ts_contract where " + string.Join(" and ", conditions) + ")", values.ToArray());
             }

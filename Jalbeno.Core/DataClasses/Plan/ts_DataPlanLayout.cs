@@ -19,6 +19,7 @@ namespace Jalbeno.DataClasses.Plan
     {
         public enum PlanLayoutType
         {
+            ActivityCast,
             Export_Order = 40,
             Export_OrderGroup = 41,
             // The export job's names for the same profiles.

@@ -1,16 +1,23 @@
 namespace Jalbeno.DataClasses.Security
 {
     /// <summary>
-    /// A group that persons, activities and basic casts belong to and that owns data such as export profiles; one
+    /// A group that owns data such as persons, activities, basic casts, contracts, plans and export profiles; one
     /// group is the public one.
     /// </summary>
     [Table("ts_ownergroup", "ownergroupid")]
     public class ts_DataOwnerGroup : ts_DataClass
     {
         public int OwnerGroupId { get; set; }
+
         public string Name { get; set; }
 
+        public ts_Module Modul { get; set; }
+
         public bool IsPublic { get; set; }
+
+        public override bool Equals(object obj) => obj is ts_DataOwnerGroup other && other.OwnerGroupId == OwnerGroupId;
+
+        public override int GetHashCode() => OwnerGroupId;
 
         public override string ToString() => Name;
     }

@@ -1,3 +1,7 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
 namespace Jalbeno.DataClasses.Security
 {
     public class ts_DataPermission
@@ -8,7 +12,9 @@ namespace Jalbeno.DataClasses.Security
         public enum ts_PermissionArea
         {
             Order = 1,
-            PlanLayoutArt = 2
+            PlanLayoutArt = 2,
+            Module = 3,
+            Produktion = 4
         }
     }
 }

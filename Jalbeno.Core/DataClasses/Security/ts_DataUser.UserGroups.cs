@@ -1,4 +1,6 @@
+using System;
 using System.Collections.Generic;
+using System.Linq;
 using Jalbeno.DataClasses.Global;
 
 namespace Jalbeno.DataClasses.Security

@@ -18,6 +18,10 @@ namespace Jalbeno.DataClasses.Security
 
         public bool HasWriteRight { get; set; }
 
-        public ts_DataOwnerGroup OwnerGroup => ts_DataOwnerGroup_C.Cached.FirstOrDefault(g => g.OwnerGroupId == OwnerGroupId);
+        /// <summary>
+        /// The owner group from the basic cache (the same instance as the cache's public group), else read.
+        /// </summary>
+        public ts_DataOwnerGroup OwnerGroup => ts_DataOwnerGroup_C.Cached.FirstOrDefault(g => g.OwnerGroupId == OwnerGroupId)
+                                               ?? ts_DataObject.Load<ts_DataOwnerGroup>(null, "ownergroupid = @p0", OwnerGroupId).FirstOrDefault();
     }
 }
