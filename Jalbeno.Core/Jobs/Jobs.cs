@@ -5,6 +5,7 @@ using Common.Logging;
 using Jalbeno.Core.License;
 using Jalbeno.DataClasses.Global;
 using Jalbeno.Framework.CommandLineParser.Arguments;
+using Jalbeno.Framework.Composite.Modularity;
 using Unity;
 
 namespace Jalbeno.Core.Jobs
@@ -30,7 +31,7 @@ namespace Jalbeno.Core.Jobs
 
     /// <summary>
     /// Runs, in console mode, every registered job whose required arguments the command line names. The modules of
-    /// the licensed products are loaded first, as the main window does; an argument that neither a job nor the
+    /// the licensed products are loaded first, unless already loaded; an argument that neither a job nor the
     /// program's start knows is logged.
     /// </summary>
     public class JobRunnerService : IJobRunnerService
@@ -50,7 +51,7 @@ namespace Jalbeno.Core.Jobs
 
         public void RunJobs(string[] args)
         {
-            if (ts_evt.LicensedProducts == null)
+            if (m_container.Resolve<IModuleCatalog>().Modules.All(m => m.State == ModuleState.NotStarted))
             {
                 ts_evt.InitializeModules(m_licenseManager.GetUserLicensedProducts());
             }

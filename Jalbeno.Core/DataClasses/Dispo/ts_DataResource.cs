@@ -24,10 +24,16 @@ namespace Jalbeno.DataClasses.Dispo
         private System.Collections.Generic.Dictionary<int, ts_DataResourceFieldData> m_fieldData;
         private System.Collections.Generic.List<ts_DataResourceObject> m_resourceObjects;
 
+        private ts_DataResourceType m_resourceType;
+
         public ts_DataResourceType ResourceType
         {
-            get => ResourceTypeId == null ? null : LoadData<ts_DataResourceType>("resourcetypeid = @p0", ResourceTypeId).FirstOrDefault();
-            set => ResourceTypeId = value?.ResourceTypeId;
+            get => m_resourceType ?? (ResourceTypeId == null ? null : m_resourceType = LoadData<ts_DataResourceType>("resourcetypeid = @p0", ResourceTypeId).FirstOrDefault());
+            set
+            {
+                m_resourceType = value;
+                ResourceTypeId = value?.ResourceTypeId;
+            }
         }
 
         /// <summary>

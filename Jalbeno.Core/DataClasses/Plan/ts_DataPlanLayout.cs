@@ -1,20 +1,30 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Xml.Serialization;
 using Jalbeno.DataClasses.Dispo;
 using Jalbeno.DataClasses.Global;
+using Jalbeno.DataClasses.Security;
 using Newtonsoft.Json;
 
 namespace Jalbeno.DataClasses.Plan
 {
     /// <summary>
-    /// A plan's layout and settings; Kind tells which plan it belongs to.
+    /// A plan's layout and settings; Kind tells which plan it belongs to. Export profiles have a plan type (PlanArt),
+    /// an owner group and columns (stored as XML).
     /// </summary>
     [Table("ts_planlayout", "planlayoutid")]
     public class ts_DataPlanLayout : ts_DataObject
     {
         public enum PlanLayoutType
         {
-            ActivityCast
+            ActivityCast,
+            Export_Order = 40,
+            Export_OrderGroup = 41,
+            // The export job's names for the same profiles.
+            OrderExportPlan = Export_Order,
+            InvoicingOrderExportPlan = Export_OrderGroup
         }
 
         public int PlanLayoutId { get; set; }
@@ -24,7 +34,44 @@ namespace Jalbeno.DataClasses.Plan
         /// <summary>
         /// The plan's settings as JSON.
         /// </summary>
-        public string Settings { get; set; }
+        public virtual string Settings { get; set; }
+
+        public string Note { get; set; }
+
+        public PlanLayoutType PlanArt { get; set; }
+
+        public int? OwnerGroupId { get; set; }
+
+        public string PlanArtName => PlanArt.ToString();
+
+        /// <summary>
+        /// The owner group by OwnerGroupId, from the basic cache.
+        /// </summary>
+        public ts_DataOwnerGroup Owner
+        {
+            get { return OwnerGroupId == null ? null : ts_DataOwnerGroup_C.Cached.FirstOrDefault(g => g.OwnerGroupId == OwnerGroupId); }
+            set { OwnerGroupId = value?.OwnerGroupId; }
+        }
+
+        public List<PlanColumn> PlanColumns { get; set; } = new List<PlanColumn>();
+
+        public string Columns
+        {
+            get { return ToXml(PlanColumns); }
+            set { PlanColumns = FromXml<List<PlanColumn>>(value) ?? new List<PlanColumn>(); }
+        }
+
+        protected static string ToXml<T>(T value)
+        {
+            var writer = new StringWriter();
+            new XmlSerializer(typeof(T)).Serialize(writer, value);
+            return writer.ToString();
+        }
+
+        protected static T FromXml<T>(string xml) where T : class
+        {
+            return string.IsNullOrEmpty(xml) ? null : (T)new XmlSerializer(typeof(T)).Deserialize(new StringReader(xml));
+        }
 
         public override string ToString() => Name;
     }
@@ -55,24 +102,5 @@ namespace Jalbeno.DataClasses.Plan
         public DateTime Date { get; set; }
         public int Days { get; set; }
         public ts_DataDailySchedule DailySchedule { get; set; }
-    }
-}
-
-namespace Jalbeno.DataClasses.Global
-{
-    /// <summary>
-    /// The kinds of master data that the basic cache holds.
-    /// </summary>
-    public enum ts_BasicData
-    {
-        DailySchedule = 1,
-        Season = 2,
-        Templates = 3,
-        TravelStepTemplate = 4,
-        PersAttachCategory_C,
-        NoteResource,
-        DamageCondition,
-        NoteResourceObjectConditions,
-        ResourceObjectCondition
     }
 }

@@ -1,10 +1,11 @@
 namespace Jalbeno.DataClasses.Security
 {
     /// <summary>
-    /// A group that owns data such as persons, activities, basic casts, contracts and plans.
+    /// A group that owns data such as persons, activities, basic casts, contracts, plans and export profiles; one
+    /// group is the public one.
     /// </summary>
     [Table("ts_ownergroup", "ownergroupid")]
-    public class ts_DataOwnerGroup : ts_DataObject
+    public class ts_DataOwnerGroup : ts_DataClass
     {
         public int OwnerGroupId { get; set; }
 
@@ -12,6 +13,7 @@ namespace Jalbeno.DataClasses.Security
         public ts_Module Modul { get; set; }
 
         public int Sort { get; set; }
+        public bool IsPublic { get; set; }
 
         public override bool Equals(object obj) => obj is ts_DataOwnerGroup other && other.OwnerGroupId == OwnerGroupId;
 

@@ -12,6 +12,11 @@ namespace Jalbeno.Core.Forms.Grid
 
         public string DisplayMember { get; set; }
 
+        /// <summary>
+        /// The property of the chosen item that the cell stores; without one the item itself.
+        /// </summary>
+        public string ValueMember { get; set; }
+
         public IEnumerable DataSource { get; set; }
 
         public Func<object, IEnumerable> DynamicDataSource { get; set; }

@@ -1,4 +1,5 @@
 using System.Collections;
+using System.Linq;
 using DevExpress.XtraEditors;
 
 namespace Jalbeno.Framework.Forms.Extensions
@@ -8,10 +9,16 @@ namespace Jalbeno.Framework.Forms.Extensions
         /// <summary>
         /// Lists the data, shown by the display member.
         /// </summary>
-        public static void SetData(this LookUpEdit edit, string displayMember, IEnumerable data)
+        public static void SetData(this LookUpEdit edit, string displayMember, object data)
         {
             edit.Properties.DisplayMember = displayMember;
+            edit.Properties.ValueMember = null;
             edit.Properties.DataSource = data;
+        }
+
+        public static void SelectFirstItem(this LookUpEdit edit)
+        {
+            edit.EditValue = (edit.Properties.DataSource as IEnumerable)?.Cast<object>().FirstOrDefault();
         }
 
         /// <summary>
