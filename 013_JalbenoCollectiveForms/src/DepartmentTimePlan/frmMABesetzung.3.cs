@@ -599,6 +599,24 @@ namespace Jalbeno.Collective.Forms.DepartmentTimePlan
             }
         }
 
+        /// <summary>
+        /// Column of one activity, or of a period without activity: the column carries the
+        /// ActivityOrPeriodCol, header row 0 the activity as user data and its time, type and title.
+        /// </summary>
+        void SetCol(int colIndex, ActivityOrPeriodCol col)
+        {
+            fg.Cols[colIndex].UserData = col;
+            if (col.Activity == null)
+            {
+                fg.SetCellStyle(0, colIndex, fg.Styles.Fixed);
+                return;
+            }
+
+            fg.SetData(0, colIndex, col.Activity.Start.ToString("HH:mm") + " " + col.Activity.ActivityType?.ShortPrintName + " " + col.Activity.Production?.Title);
+            fg.SetUserData(0, colIndex, col.Activity);
+            fg.SetCellStyle(0, colIndex, m_activityStyle);
+        }
+
         void SetCellStyle(int row, int col, FontStyleAndColor style, [CanBeNull] CellStyle baseStyle = null)
             => fg.SetCellStyle(row, col, GetCachedStyle(fg, baseStyle ?? fg.Styles.Normal, style));
 
@@ -607,7 +625,7 @@ namespace Jalbeno.Collective.Forms.DepartmentTimePlan
             // Department is set first, so productions are loaded for the new department, and only
             // in production mode.
             SetDepartment(e.ClickedItem);
-            if (m_productionOrWeeksValue == ProductionOrWeeks.Productions)
+            if (m_productionOrWeeksValue == ProductionOrWeeks.Production)
             {
                 LoadProductions();
             }
@@ -637,7 +655,7 @@ namespace Jalbeno.Collective.Forms.DepartmentTimePlan
             // The Tag holds the format string, and the work area name fills its placeholder.
             tsmiEnableProductionRoleFilter.Text = string.Format((string)tsmiEnableProductionRoleFilter.Tag, m_viewSetting.WorkAreaName);
             // Shown only in production mode and when the settings offer the filter.
-            tsmiEnableProductionRoleFilter.Visible = m_productionOrWeeksValue == ProductionOrWeeks.Productions && m_viewSetting.IsProductionRoleFilterAvailable;
+            tsmiEnableProductionRoleFilter.Visible = m_productionOrWeeksValue == ProductionOrWeeks.Production && m_viewSetting.IsProductionRoleFilterAvailable;
         }
     }
 }

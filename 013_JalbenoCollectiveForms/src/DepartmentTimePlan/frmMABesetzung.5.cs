@@ -500,6 +500,45 @@ namespace Jalbeno.Collective.Forms.DepartmentTimePlan
             AddStatus((ts_DataAZTypen)((ToolStripMenuItem)sender).Tag);
         }
 
+        /// <summary>
+        /// A status of the given type for the person of each selected contract row, over the periods
+        /// of the selected columns.
+        /// </summary>
+        private void AddStatus(ts_DataAZTypen type)
+        {
+            var saved = false;
+            foreach (CellRange selection in fg.GetSelections())
+            {
+                var cols = Enumerable.Range(selection.LeftCol, selection.RightCol - selection.LeftCol + 1)
+                    .Select(c => fg.Cols[c].UserData as ActivityOrPeriodCol).Where(c => c != null).ToList();
+                if (cols.Count == 0)
+                {
+                    continue;
+                }
+                var period = new Zeitraum(cols.Min(c => c.Period.Start), cols.Max(c => c.Period.End));
+                for (var row = selection.TopRow; row <= selection.BottomRow; row++)
+                {
+                    if (!(fg.Rows[row].UserData is ts_DataContractDepartment contract))
+                    {
+                        continue;
+                    }
+                    var status = ts_DataPersStatus_C.GetNew(period, contract.Contract.Person);
+                    status.StatusTyp = type;
+                    if (!status.Save(out var errMessage))
+                    {
+                        m_messageService.ShowWarning(errMessage);
+                        continue;
+                    }
+                    saved = true;
+                }
+            }
+
+            if (saved)
+            {
+                RefreshData();
+            }
+        }
+
         private void SetContract(object? sender, EventArgs e)
         {
             SetContract();

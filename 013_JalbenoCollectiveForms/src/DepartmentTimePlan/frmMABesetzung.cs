@@ -97,7 +97,7 @@ namespace Jalbeno.Collective.Forms.DepartmentTimePlan {
         private readonly Dictionary<string, CellStyle> m_cachedStyles = new Dictionary<string, CellStyle>();
         private readonly CellStyle m_productionNoteStyle;
         private bool m_suspendAfterCollapseEvent;
-        private ProductionOrWeeks m_productionOrWeeksValue = ProductionOrWeeks.ProductByCalendars;
+        private ProductionOrWeeks m_productionOrWeeksValue = ProductionOrWeeks.Week;
         private Image m_image = ImageResources.ScheduleWith3Person;
         private readonly IDictionary<ts_DataWorkArea, Row> m_workAreaRowDic = new Dictionary<ts_DataWorkArea, Row>();
 
@@ -215,16 +215,16 @@ namespace Jalbeno.Collective.Forms.DepartmentTimePlan {
 
             // The season combo belongs to both the season mode and the time-span mode. Showing or
             // hiding one mode's controls must take this shared item into account.
-            m_selectorControls.Add(ProductionOrWeeks.ProductionsBySeasons, new ToolStripItem[] {
+            m_selectorControls.Add(ProductionOrWeeks.Production, new ToolStripItem[] {
                                                                                                 tscboProductions, 
                                                                                                 tscboSeasons
                                                                                             });
-            m_selectorControls.Add(ProductionOrWeeks.ProductByCalendars, new ToolStripItem[] {
+            m_selectorControls.Add(ProductionOrWeeks.Week, new ToolStripItem[] {
                                                                                                btnGotoLastWeek, 
                                                                                                btnGotoNextWeek, 
                                                                                                datePicker
                                                                                            });
-            m_selectorControls.Add(ProductionOrWeeks.ProductByTimeSpans, new ToolStripItem[] {
+            m_selectorControls.Add(ProductionOrWeeks.Month, new ToolStripItem[] {
                                                                                                tscboSeasons, 
                                                                                                dtpStart, 
                                                                                                dtpEnd
@@ -344,8 +344,8 @@ namespace Jalbeno.Collective.Forms.DepartmentTimePlan {
                 // Only the season and time-span modes use the period picker. If it holds no
                 // period, or the view is in week mode, the view falls back to the week chosen in
                 // the week picker.
-                if (m_productionOrWeeksValue == ProductionOrWeeks.ProductionsBySeasons ||
-                    m_productionOrWeeksValue == ProductionOrWeeks.ProductByTimeSpans) {
+                if (m_productionOrWeeksValue == ProductionOrWeeks.Production ||
+                    m_productionOrWeeksValue == ProductionOrWeeks.Month) {
                     if (m_periodManager.Period.HasValue) {
                         return m_periodManager.Period.Value;
                     }
@@ -428,7 +428,7 @@ namespace Jalbeno.Collective.Forms.DepartmentTimePlan {
             fg.MouseDown += fg_MouseDown;
             fg.UseExtendedMultiSelection = true;
             // With no stored settings the view opens in week mode.
-            ShowControls(m_settings == null ? ProductionOrWeeks.ProductByCalendars : m_settings.Selector);
+            ShowControls(m_settings == null ? ProductionOrWeeks.Week : m_settings.Selector);
             m_loaded = true;
             RefreshData();
         }
@@ -444,7 +444,7 @@ namespace Jalbeno.Collective.Forms.DepartmentTimePlan {
                     Key = Department.DepartmentId.ToString("N0"),
                     Section = "CollectiveDispoViewSettings"
                 }, false)
-                ?? new CollectiveDispoViewSettings() { Selector = ProductionOrWeeks.ProductByCalendars };
+                ?? new CollectiveDispoViewSettings() { Selector = ProductionOrWeeks.Week };
 
             // A freshly created default has no activity-type flags set, so it ends in the "all"
             // category.
