@@ -12,8 +12,8 @@ namespace Jalbeno.Collective.Forms
     /// only contributes cast view settings.
     /// </summary>
     [JalbenoProduct(JalbenoProduct.Disposition)]
-    [ModuleDependency("Artistic")]
-    [ModuleDependency("Disposition")]
+    [ModuleDependency("ArtisticModule")]
+    [ModuleDependency("DispositionModule")]
     [Module(ModuleName = "DispoTemp")]
     [UsedImplicitly]
     public class DispoModuleTemp : IModule {

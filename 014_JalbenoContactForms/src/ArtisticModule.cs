@@ -188,7 +188,7 @@ namespace Jalbeno.Contact.Forms
                     new ViewConfiguration
                     {
                         Id = "jalbeno.artisitc.artisitccastview",
-                        ImplementingType = "Jalbeno.Chor.Forms.frmMABesetzung, TS_Chor"
+                        ImplementingType = "Jalbeno.Collective.Forms.DepartmentTimePlan.frmMABesetzung, TS_Collective.Forms"
                     })
                 .WithCommand(new ShowViewCommandConfiguration {Id = "jalbeno.artisitc.showartisitccastview"})
                 .AsAction(
