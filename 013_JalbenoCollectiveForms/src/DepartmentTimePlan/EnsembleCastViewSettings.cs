@@ -1,0 +1,94 @@
+using System.Collections.Generic;
+using System.Drawing;
+using C1.Win.C1FlexGrid;
+using Jalbeno.Collective.DepartmentTimePlan;
+using Jalbeno.Core.Interfaces;
+using Jalbeno.DataClasses;
+using Jalbeno.DataClasses.Dispo;
+using Jalbeno.DataClasses.Perso;
+using Jalbeno.DataClasses.Personal;
+
+namespace Jalbeno.Collective.Forms.DepartmentTimePlan
+{
+    // Registered by the ensemble modules of this part (not in the first commit). What each ensemble does on casting
+    // belongs to the part of the program that holds these classes; here each names its module and caption, so the
+    // department time plan picks the settings of the department's module.
+
+    public abstract class EnsembleCastViewSettings : IEnsembleCastViewSettings
+    {
+        public abstract ts_Module Modul { get; }
+        public abstract string Caption { get; }
+        public bool ShowOpenCast => false;
+        public bool ShowOpenCastDetails => false;
+        public Image Image => null;
+        public bool ShowCastStatusMenu => true;
+        public string WorkAreaName => Caption;
+        public string WorkAreaSelectorCaption => Caption;
+        public string WorkAreaSelectorDescription => Caption;
+        public bool IsProductionRoleFilterAvailable => false;
+
+        /// <summary>
+        /// Casts the contract of each selected row in each selected activity column.
+        /// </summary>
+        public void Cast(CellRange cr, C1FlexGrid fg, DepartmentTimePlanManager manager, int castOrUnderstudy, double? shiftCount = null, bool basicCastOnly = false)
+        {
+            for (var col = cr.LeftCol; col <= cr.RightCol; col++)
+            {
+                if (!(fg.Cols[col].UserData is ActivityOrPeriodCol periodCol) || periodCol.Activity == null)
+                {
+                    continue;
+                }
+                for (var row = cr.TopRow; row <= cr.BottomRow; row++)
+                {
+                    if (fg.Rows[row].UserData is ts_DataContractDepartment contract && manager.CastPerAuffManager.GetCast(periodCol.Activity, contract.Contract.Person).Count == 0)
+                    {
+                        var cast = manager.CastPerAuffManager.GetNew(periodCol.Activity, null, contract);
+                        cast.Understudy = castOrUnderstudy != 1;
+                        cast.ShiftCount = shiftCount;
+                        manager.CastPerAuffManager.AddCast(periodCol.Activity, contract.Contract.Person, cast);
+                    }
+                }
+            }
+        }
+
+        public void OpenCast(ts_DataActivity activity, ts_DataDepartment department, bool filterProductionContracts)
+        {
+        }
+
+        public void OpenCastDetails(ts_DataActivity activity, ts_DataPerson person, ICastViewService service)
+        {
+        }
+
+        public void OpenCastDetails(IList<ts_DataCast> casts, ICastViewService service)
+        {
+        }
+
+        public IEnumerable<ts_DataRole> FilterRoles(IEnumerable<ts_DataRole> roles, ts_DataPerson person) => roles;
+
+        public string GetRoleEntryText(ts_DataRole role, ts_DataContract contract, bool isMultiPart) => role?.ToString();
+    }
+
+    public class BallettCastViewSettings : EnsembleCastViewSettings
+    {
+        public override ts_Module Modul => ts_Module.Ensemble;
+        public override string Caption => Properties.Resources.BallettCastViewSettings_Caption;
+    }
+
+    public class ChorCastViewSettings : EnsembleCastViewSettings
+    {
+        public override ts_Module Modul => ts_Module.Collective;
+        public override string Caption => Properties.Resources.ChorCastViewSettings_Caption;
+    }
+
+    public class OrchestraCastViewSettings : EnsembleCastViewSettings
+    {
+        public override ts_Module Modul => ts_Module.Orchestra;
+        public override string Caption => Properties.Resources.OrchestraCastViewSettings_Caption;
+    }
+
+    public class DispoCastViewSettings : EnsembleCastViewSettings
+    {
+        public override ts_Module Modul => ts_Module.Dispo;
+        public override string Caption => Properties.Resources.DispoCastViewSettings_Caption;
+    }
+}
