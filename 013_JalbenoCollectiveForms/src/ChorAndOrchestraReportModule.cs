@@ -1,9 +1,7 @@
 using Jalbeno.Collective.Forms.CastCreditsReport;
-using Jalbeno.Collective.Forms.CastReport;
 using Jalbeno.Collective.Forms.DepartmentTimePlan;
 using Jalbeno.Collective.Forms.Forms;
 using Jalbeno.Collective.Forms.PerformanceListReport;
-using Jalbeno.Collective.Forms.WorkloadReport;
 using Jalbeno.Dispo.Forms.Cast.WorkloadReport;
 using Jalbeno.Core;
 using Jalbeno.Core.Forms;

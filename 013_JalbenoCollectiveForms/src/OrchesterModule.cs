@@ -20,6 +20,7 @@ using Jalbeno.Core.Configuration;
 using Jalbeno.Core.Forms.Interfaces;
 using Jalbeno.Core.Forms.Views;
 using Jalbeno.Core.Forms;
+using Jalbeno.Core.Forms.Warnings;
 using Jalbeno.Core.Interfaces;
 using Jalbeno.DataClasses;
 using Jalbeno.DataClasses.Plan;

@@ -5,6 +5,7 @@ namespace Jalbeno.Collective.Forms
     using System.Windows.Forms;
     using Jalbeno.Collective.Forms.Instruments;
     using Jalbeno.Core.Commands;
+    using Jalbeno.Core.Forms;
     using Jalbeno.Core.Interfaces;
     using Jalbeno.Collective.Instruments;
     using Jalbeno.DataClasses.Dispo;

@@ -1,5 +1,7 @@
 using System;
+using System.Collections.Generic;
 using System.ComponentModel;
+using Jalbeno.DataClasses;
 
 namespace Jalbeno.Core
 {
@@ -70,10 +72,24 @@ namespace Jalbeno.Core
     /// </summary>
     public interface IColorService
     {
+        System.Drawing.Color GetSystemColor(SystemColorType type);
     }
 
     public class ColorService : IColorService
     {
+        private static readonly Dictionary<SystemColorType, System.Drawing.Color> DefaultSystemColors = new Dictionary<SystemColorType, System.Drawing.Color>
+        {
+            { SystemColorType.MaTimeplanProduction, System.Drawing.Color.LightSteelBlue }
+        };
+
+        /// <summary>
+        /// The colour set in the global settings (section "SystemColors", the type's name, ARGB), else the type's default.
+        /// </summary>
+        public System.Drawing.Color GetSystemColor(SystemColorType type)
+        {
+            var argb = ts_DataSetting_C.GetGlobalSetting("SystemColors", type.ToString(), DefaultSystemColors[type].ToArgb());
+            return System.Drawing.Color.FromArgb(argb);
+        }
     }
 
     /// <summary>

@@ -98,3 +98,26 @@ CREATE TABLE qualification (
     name text NOT NULL,
     module bigint NOT NULL DEFAULT 0
 );
+
+-- issue 7
+CREATE TABLE ownergroup (ownergroupid serial PRIMARY KEY, name text, modul bigint NOT NULL DEFAULT 0);
+CREATE TABLE department (departmentid serial PRIMARY KEY, name text NOT NULL, ownergroupid integer NOT NULL, showemptypermanentposts boolean NOT NULL DEFAULT false);
+CREATE TABLE workarea (workareaid serial PRIMARY KEY, departmentid integer NOT NULL REFERENCES department (departmentid) ON DELETE CASCADE, name text, sort integer NOT NULL DEFAULT 0);
+CREATE TABLE contracttype (contracttypeid serial PRIMARY KEY, name text);
+CREATE TABLE contract (contractid serial PRIMARY KEY, personid integer NOT NULL REFERENCES persons (personid) ON DELETE CASCADE, contracttypeid integer,
+    startdate timestamp NOT NULL, enddate timestamp NOT NULL);
+CREATE TABLE contractdepartment (contractdepartmentid serial PRIMARY KEY, contractid integer NOT NULL REFERENCES contract (contractid) ON DELETE CASCADE,
+    workareaid integer NOT NULL, startdate timestamp NOT NULL, enddate timestamp NOT NULL, sort integer NOT NULL DEFAULT 0);
+CREATE TABLE production (productionid serial PRIMARY KEY, title text);
+CREATE TABLE season (seasonid serial PRIMARY KEY, name text, startdate timestamp NOT NULL, enddate timestamp NOT NULL);
+CREATE TABLE activitytype (activitytypeid serial PRIMARY KEY, name text, shortname text, shortprintname text);
+CREATE TABLE activity (activityid serial PRIMARY KEY, productionid integer, activitytypeid integer NOT NULL, start timestamp NOT NULL, endtime timestamp NOT NULL,
+    title text, iscanceled boolean NOT NULL DEFAULT false);
+CREATE TABLE role (roleid serial PRIMARY KEY, productionid integer NOT NULL, name text);
+CREATE TABLE activitycast (castid serial PRIMARY KEY, activityid integer NOT NULL REFERENCES activity (activityid) ON DELETE CASCADE, personid integer NOT NULL,
+    contractid integer, roleid integer, iscover boolean NOT NULL DEFAULT false, iscanceled boolean NOT NULL DEFAULT false, castorderindex integer NOT NULL DEFAULT 0, note text);
+CREATE TABLE basiccast (basiccastid serial PRIMARY KEY, roleid integer NOT NULL, personid integer NOT NULL, understudyposition integer NOT NULL DEFAULT 1);
+CREATE TABLE castcredittypes (castcredittypeid serial PRIMARY KEY, name text);
+CREATE TABLE castcredits (castcreditid serial PRIMARY KEY, contractid integer NOT NULL, castcredittypeid integer, acquiredondate timestamp NOT NULL,
+    servicecastid integer, replacementcastid integer, note text, isredeemed boolean NOT NULL DEFAULT false);
+CREATE TABLE instrument (instrumentid serial PRIMARY KEY, personid integer, name text, identificationcode text, note text);

@@ -61,7 +61,7 @@ namespace Jalbeno.Core.Forms
             }
             m_report = m_container.Resolve<ITSDocumentArtisticReport>(reportType);
             m_reportSettings.Controls.Clear();
-            var settings = (m_report as TSDocumentReportBase)?.SettingsControl;
+            var settings = (m_report as ITSDocumentReport)?.SettingsControl;
             if (settings != null)
             {
                 settings.Dock = DockStyle.Fill;

@@ -24,13 +24,30 @@ namespace Jalbeno.Framework.Document
 
         public List<TableColumn> Cols { get; } = new List<TableColumn>();
 
-        public List<TableRow> Rows { get; } = new List<TableRow>();
+        public List<RowElement> Rows { get; } = new List<RowElement>();
 
-        public TableRow AddRow()
+        /// <summary>
+        /// The format of the table's cells where a row or cell has none of its own.
+        /// </summary>
+        public TsFormat Format { get; set; } = new TsFormat();
+
+        public RowElement AddRow()
         {
-            var row = new TableRow(this);
+            var row = new RowElement(this);
             Rows.Add(row);
             return row;
+        }
+
+        public RowElement AddNewRow() => AddRow();
+
+        public RowElement[] AddNewRows(int count)
+        {
+            var rows = new RowElement[count];
+            for (var i = 0; i < count; i++)
+            {
+                rows[i] = AddRow();
+            }
+            return rows;
         }
     }
 
@@ -44,17 +61,21 @@ namespace Jalbeno.Framework.Document
         public string FormatString { get; set; }
     }
 
-    public class TableRow
+    public class RowElement
     {
         private readonly TableElement m_table;
 
-        public TableRow(TableElement table)
+        public RowElement(TableElement table)
         {
             m_table = table;
             Cells = table.Cols.Select((c, i) => new TableCell(table, i)).ToList();
         }
 
         public List<TableCell> Cells { get; }
+
+        public TsDocument Doc => m_table.Document;
+
+        public TsFormat Format { get; set; }
     }
 
     public class TableCell
@@ -74,13 +95,24 @@ namespace Jalbeno.Framework.Document
 
         public string FormatString { get; set; }
 
+        public int ColSpan { get; set; } = 1;
+
         /// <summary>
-        /// The text, else the value formatted with the cell's or the column's format string.
+        /// Texts written one after the other into the cell, after its own text.
+        /// </summary>
+        public List<TextElement> ChildElements { get; } = new List<TextElement>();
+
+        /// <summary>
+        /// The text, else the value formatted with the cell's or the column's format string; the child texts follow.
         /// </summary>
         public string DisplayText
         {
             get
             {
+                if (ChildElements.Count > 0)
+                {
+                    return Text + string.Concat(ChildElements.Select(e => e.Text));
+                }
                 if (Text != null || Value == null)
                 {
                     return Text ?? string.Empty;

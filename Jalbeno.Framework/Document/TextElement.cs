@@ -12,5 +12,12 @@ namespace Jalbeno.Framework.Document
         }
 
         public string Text { get; set; }
+
+        /// <summary>
+        /// False: the text runs on in the line of the text before it.
+        /// </summary>
+        public bool IsLine { get; set; } = true;
+
+        public TsFormat Format { get; set; } = new TsFormat();
     }
 }

@@ -11,7 +11,7 @@ namespace Jalbeno.Framework.Forms
     /// Base of the reports shown in the document preview: a settings control, the filter read from it and the
     /// document built from that.
     /// </summary>
-    public abstract class TSDocumentReportBase
+    public abstract class TSDocumentReportBase : ITSDocumentReport
     {
         public event EventHandler<StatusChangedEventArgs> ProgressChanged;
 

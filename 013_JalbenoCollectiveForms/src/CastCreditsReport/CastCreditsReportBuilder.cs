@@ -14,7 +14,7 @@ namespace Jalbeno.Collective.Forms.CastCreditsReport
 {
 	internal class CastCreditsReportBuilder
 	{
-		private readonly Core.Interfaces.IColorService m_colorService = Dependency.Resolve<Core.Interfaces.IColorService>();
+		private readonly IColorService m_colorService = Dependency.Resolve<IColorService>();
 		private readonly CastCreditsReportModel m_model = new();
 		/// <summary>
 		/// Column settings must exist before InitializeDocument, because the table's column count

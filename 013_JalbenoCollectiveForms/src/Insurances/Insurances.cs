@@ -1,5 +1,5 @@
 using System.Windows.Forms;
-using Jalbeno.Core.Forms.Interfaces;
+using Jalbeno.Core.Forms;
 
 namespace Jalbeno.Collective.Forms.Insurances
 {

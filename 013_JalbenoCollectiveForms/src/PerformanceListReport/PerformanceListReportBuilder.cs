@@ -15,6 +15,7 @@ using Jalbeno.DataClasses.Global;
 using Jalbeno.DataClasses.Perso;
 using Jalbeno.DataClasses.Personal;
 using Jalbeno.DataClasses.Security;
+using Jalbeno.Dispo;
 using Jalbeno.Framework.Annotations;
 using Jalbeno.Framework.Document;
 using Jalbeno.Framework.Tools;

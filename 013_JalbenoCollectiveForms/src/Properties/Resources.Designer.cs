@@ -37,10 +37,6 @@ namespace Jalbeno.Collective.Forms.Properties
 
         internal static string CastCreditsReportSettingsControl_CastCreditTypesSettings_NullText => ResourceManager.GetString("CastCreditsReportSettingsControl_CastCreditTypesSettings_NullText", resourceCulture);
 
-        internal static string PerformanceListReportBuilder_HeaderText => ResourceManager.GetString("PerformanceListReportBuilder_HeaderText", resourceCulture);
-
-        internal static string PerformanceListReportBuilder_NoDataText => ResourceManager.GetString("PerformanceListReportBuilder_NoDataText", resourceCulture);
-
         internal static string PerformanceListReport_Area => ResourceManager.GetString("PerformanceListReport_Area", resourceCulture);
 
         internal static string PerformanceListReport_Caption => ResourceManager.GetString("PerformanceListReport_Caption", resourceCulture);
@@ -106,5 +102,21 @@ namespace Jalbeno.Collective.Forms.Properties
         internal static string ProductionOrWeeks_Week => ResourceManager.GetString("ProductionOrWeeks_Week", resourceCulture);
 
         internal static string ProductionOrWeeks_Month => ResourceManager.GetString("ProductionOrWeeks_Month", resourceCulture);
+
+        internal static string PerformanceListReportSettingsControl_Landscape => ResourceManager.GetString("PerformanceListReportSettingsControl_Landscape", resourceCulture);
+
+        internal static string BallettCastViewSettings_Caption => ResourceManager.GetString("BallettCastViewSettings_Caption", resourceCulture);
+
+        internal static string ChorCastViewSettings_Caption => ResourceManager.GetString("ChorCastViewSettings_Caption", resourceCulture);
+
+        internal static string OrchestraCastViewSettings_Caption => ResourceManager.GetString("OrchestraCastViewSettings_Caption", resourceCulture);
+
+        internal static string DispoCastViewSettings_Caption => ResourceManager.GetString("DispoCastViewSettings_Caption", resourceCulture);
+
+        internal static string InstrumentsGridControl_Name => ResourceManager.GetString("InstrumentsGridControl_Name", resourceCulture);
+
+        internal static string InstrumentsGridControl_IdentificationCode => ResourceManager.GetString("InstrumentsGridControl_IdentificationCode", resourceCulture);
+
+        internal static string InstrumentsGridControl_Note => ResourceManager.GetString("InstrumentsGridControl_Note", resourceCulture);
     }
 }

@@ -31,6 +31,11 @@ namespace Jalbeno.DataClasses.Global
         public static string CurrencySymbol { get; private set; }
 
         /// <summary>
+        /// The font family documents are written in.
+        /// </summary>
+        public static string DefaultFontFamily { get; set; } = System.Drawing.FontFamily.GenericSansSerif.Name;
+
+        /// <summary>
         /// The products whose modules were loaded by InitializeModules; null before.
         /// </summary>
         public static IList<JalbenoProduct> LicensedProducts { get; private set; }

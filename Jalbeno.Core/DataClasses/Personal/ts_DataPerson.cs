@@ -14,5 +14,18 @@ namespace Jalbeno.DataClasses.Personal
         public string City { get; set; }
         public string Phone { get; set; }
         public string Email { get; set; }
+
+        public string LastName => Name;
+
+        /// <summary>
+        /// "NS": the name for searching, last name first.
+        /// </summary>
+        public string ToString(string format) => string.IsNullOrEmpty(FirstName) ? Name : Name + ", " + FirstName;
+
+        public override bool Equals(object obj) => obj is ts_DataPerson other && other.PersonId == PersonId && PersonId != 0 || ReferenceEquals(this, obj);
+
+        public override int GetHashCode() => PersonId;
+
+        public override string ToString() => string.IsNullOrEmpty(FirstName) ? Name : FirstName + " " + Name;
     }
 }

@@ -7,7 +7,8 @@ namespace Jalbeno.DataClasses.Plan
     {
         public enum PlanLayoutType
         {
-            ActivityCast
+            ActivityCast,
+            ActivityDepartmentPlanLayout
         }
     }
 }

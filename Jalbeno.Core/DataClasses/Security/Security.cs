@@ -10,7 +10,7 @@ namespace Jalbeno.DataClasses.Security
     /// A user of the program; Login is the database login.
     /// </summary>
     [Table("ts_user")]
-    public class ts_DataUser : ts_DataObject
+    public partial class ts_DataUser : ts_DataObject
     {
         public int Id { get; set; }
         public string Login { get; set; }

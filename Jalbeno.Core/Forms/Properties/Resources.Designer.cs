@@ -28,5 +28,9 @@ namespace Jalbeno.Core.Forms.Properties
         public static string MainShell_ReLoadMainWindow_UserInactiv_Caption => ResourceManager.GetString("MainShell_ReLoadMainWindow_UserInactiv_Caption", resourceCulture);
 
         public static string ContactSettingsPage_PageCaption => ResourceManager.GetString("ContactSettingsPage_PageCaption", resourceCulture);
+
+        public static string PerformanceListReportBuilder_HeaderText => ResourceManager.GetString("PerformanceListReportBuilder_HeaderText", resourceCulture);
+
+        public static string PerformanceListReportBuilder_NoDataText => ResourceManager.GetString("PerformanceListReportBuilder_NoDataText", resourceCulture);
     }
 }

@@ -1,3 +1,5 @@
+using Jalbeno.Core.Interfaces;
+
 namespace Jalbeno.Dispo.Forms.Cast
 {
     /// <summary>

@@ -2,17 +2,17 @@ using System.Collections.Generic;
 using System.Drawing;
 using C1.Win.C1FlexGrid;
 using Jalbeno.Collective.DepartmentTimePlan;
+using Jalbeno.Collective.Forms.DepartmentTimePlan;
 using Jalbeno.Core.Interfaces;
 using Jalbeno.DataClasses;
 using Jalbeno.DataClasses.Dispo;
 using Jalbeno.DataClasses.Perso;
 using Jalbeno.DataClasses.Personal;
 
-namespace Jalbeno.Collective.Forms.DepartmentTimePlan
+namespace Jalbeno.Collective.Forms.Forms
 {
     // Registered by the ensemble modules of this part (not in the first commit). What each ensemble does on casting
-    // belongs to the part of the program that holds these classes; here each names its module and caption, so the
-    // department time plan picks the settings of the department's module.
+    // belongs to the part of the program that holds these classes; here each names its module and caption.
 
     public abstract class EnsembleCastViewSettings : IEnsembleCastViewSettings
     {
@@ -27,28 +27,8 @@ namespace Jalbeno.Collective.Forms.DepartmentTimePlan
         public string WorkAreaSelectorDescription => Caption;
         public bool IsProductionRoleFilterAvailable => false;
 
-        /// <summary>
-        /// Casts the contract of each selected row in each selected activity column.
-        /// </summary>
         public void Cast(CellRange cr, C1FlexGrid fg, DepartmentTimePlanManager manager, int castOrUnderstudy, double? shiftCount = null, bool basicCastOnly = false)
         {
-            for (var col = cr.LeftCol; col <= cr.RightCol; col++)
-            {
-                if (!(fg.Cols[col].UserData is ActivityOrPeriodCol periodCol) || periodCol.Activity == null)
-                {
-                    continue;
-                }
-                for (var row = cr.TopRow; row <= cr.BottomRow; row++)
-                {
-                    if (fg.Rows[row].UserData is ts_DataContractDepartment contract && manager.CastPerAuffManager.GetCast(periodCol.Activity, contract.Contract.Person).Count == 0)
-                    {
-                        var cast = manager.CastPerAuffManager.GetNew(periodCol.Activity, null, contract);
-                        cast.Understudy = castOrUnderstudy != 1;
-                        cast.ShiftCount = shiftCount;
-                        manager.CastPerAuffManager.AddCast(periodCol.Activity, contract.Contract.Person, cast);
-                    }
-                }
-            }
         }
 
         public void OpenCast(ts_DataActivity activity, ts_DataDepartment department, bool filterProductionContracts)

@@ -1,0 +1,11 @@
+using Jalbeno.Core.Forms.Warnings;
+
+namespace Jalbeno.Collective.CastOverviewReport
+{
+    /// <summary>
+    /// Registered by the modules of TS_Collective.Forms; its own members come with the part of the program that holds it.
+    /// </summary>
+    public class PrintActivityDepartmentCastDocument : IPrintActivityCast
+    {
+    }
+}

@@ -1,0 +1,15 @@
+namespace Jalbeno.Collective.DepartmentTimePlan
+{
+    /// <summary>
+    /// What the department time plan shows in its cells.
+    /// </summary>
+    public class CollectivDispositionSettings
+    {
+        public bool DisplayBonus { get; set; }
+        public bool DisplayReplacements { get; set; }
+        public bool DisplayCastNotes { get; set; }
+        public bool DisplayRoleNotes { get; set; }
+        public bool DisplayCastStatus { get; set; }
+        public EnsembleCastDisplayStyle EnsembleCastDisplayStyle { get; set; }
+    }
+}

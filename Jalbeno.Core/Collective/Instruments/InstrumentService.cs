@@ -1,0 +1,9 @@
+namespace Jalbeno.Collective.Instruments
+{
+    /// <summary>
+    /// Registered by the modules of TS_Collective.Forms; its own members come with the part of the program that holds it.
+    /// </summary>
+    public class InstrumentService : IInstrumentService
+    {
+    }
+}

@@ -1,0 +1,19 @@
+namespace Jalbeno.DataClasses.Security
+{
+    /// <summary>
+    /// A group owning data of one area (module) of the program.
+    /// </summary>
+    [Table("ownergroup", "ownergroupid")]
+    public class ts_DataOwnerGroup : ts_DataObject
+    {
+        public int OwnerGroupId { get; set; }
+        public string Name { get; set; }
+        public ts_Module Modul { get; set; }
+
+        public override bool Equals(object obj) => obj is ts_DataOwnerGroup other && other.OwnerGroupId == OwnerGroupId;
+
+        public override int GetHashCode() => OwnerGroupId;
+
+        public override string ToString() => Name;
+    }
+}

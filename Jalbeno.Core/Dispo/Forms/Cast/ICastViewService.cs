@@ -1,9 +1,0 @@
-namespace Jalbeno.Dispo.Forms.Cast
-{
-    /// <summary>
-    /// Registered by the modules of TS_Contact.Forms; its own members come with the part of the program that holds it.
-    /// </summary>
-    public interface ICastViewService
-    {
-    }
-}
