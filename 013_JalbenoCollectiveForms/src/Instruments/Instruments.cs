@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.ComponentModel;
 using System.Linq;
 using System.Windows.Forms;
 using Jalbeno.Collective.Instruments;
@@ -34,16 +33,22 @@ namespace Jalbeno.Collective.Forms.Instruments
     /// </summary>
     public class InstrumentsGridControl : UserControl
     {
-        private readonly DataGridView m_grid = new DataGridView { Dock = DockStyle.Fill, AutoGenerateColumns = false, Name = "grid" };
+        private readonly DataGridView m_grid = new DataGridView { Dock = DockStyle.Fill, Name = "grid" };
         private readonly List<ts_DataInstrumentResourceObject> m_removed = new List<ts_DataInstrumentResourceObject>();
-        private BindingList<ts_DataInstrumentResourceObject> m_instruments;
+        private IList<ts_DataInstrumentResourceObject> m_instruments;
 
         public InstrumentsGridControl()
         {
-            m_grid.Columns.Add(new DataGridViewTextBoxColumn { DataPropertyName = nameof(ts_DataInstrumentResourceObject.Name), HeaderText = Properties.Resources.InstrumentsGridControl_Name, Width = 200 });
-            m_grid.Columns.Add(new DataGridViewTextBoxColumn { DataPropertyName = nameof(ts_DataInstrumentResourceObject.IdentificationCode), HeaderText = Properties.Resources.InstrumentsGridControl_IdentificationCode });
-            m_grid.Columns.Add(new DataGridViewTextBoxColumn { DataPropertyName = nameof(ts_DataInstrumentResourceObject.Note), HeaderText = Properties.Resources.InstrumentsGridControl_Note, AutoSizeMode = DataGridViewAutoSizeColumnMode.Fill });
-            m_grid.UserDeletingRow += (s, e) => m_removed.Add((ts_DataInstrumentResourceObject)e.Row.DataBoundItem);
+            m_grid.Columns.Add(new DataGridViewTextBoxColumn { Name = "colName", HeaderText = Properties.Resources.InstrumentsGridControl_Name, Width = 200 });
+            m_grid.Columns.Add(new DataGridViewTextBoxColumn { Name = "colCode", HeaderText = Properties.Resources.InstrumentsGridControl_IdentificationCode });
+            m_grid.Columns.Add(new DataGridViewTextBoxColumn { Name = "colNote", HeaderText = Properties.Resources.InstrumentsGridControl_Note, AutoSizeMode = DataGridViewAutoSizeColumnMode.Fill });
+            m_grid.UserDeletingRow += (s, e) =>
+            {
+                if (e.Row.Tag is ts_DataInstrumentResourceObject instrument)
+                {
+                    m_removed.Add(instrument);
+                }
+            };
             Controls.Add(m_grid);
         }
 
@@ -73,33 +78,53 @@ namespace Jalbeno.Collective.Forms.Instruments
 
         public ts_DataPerson Person { get; set; }
 
+        /// <summary>
+        /// The instruments shown; one row each.
+        /// </summary>
         public IList<ts_DataInstrumentResourceObject> Instruments
         {
             get => m_instruments;
             set
             {
                 m_removed.Clear();
-                m_instruments = value == null ? null : new BindingList<ts_DataInstrumentResourceObject>(value.ToList()) { AllowNew = true };
-                m_grid.DataSource = m_instruments;
+                m_instruments = value;
+                m_grid.Rows.Clear();
+                foreach (var instrument in value ?? new List<ts_DataInstrumentResourceObject>())
+                {
+                    m_grid.Rows[m_grid.Rows.Add(instrument.Name, instrument.IdentificationCode, instrument.Note)].Tag = instrument;
+                }
             }
         }
 
+        /// <summary>
+        /// Rows without a name are not stored.
+        /// </summary>
         public void Save()
         {
             m_grid.EndEdit();
-            foreach (var instrument in m_removed.Where(i => i != null && i.InstrumentId != 0))
+            foreach (var instrument in m_removed.Where(i => i.InstrumentId != 0))
             {
                 instrument.Delete();
             }
             m_removed.Clear();
-            if (m_instruments == null || Person == null)
+            if (Person == null)
             {
                 return;
             }
-            foreach (var instrument in m_instruments.Where(i => !string.IsNullOrEmpty(i.Name)))
+            foreach (DataGridViewRow row in m_grid.Rows)
             {
+                var name = row.Cells[0].Value as string;
+                if (row.IsNewRow || string.IsNullOrEmpty(name))
+                {
+                    continue;
+                }
+                var instrument = row.Tag as ts_DataInstrumentResourceObject ?? new ts_DataInstrumentResourceObject();
+                instrument.Name = name;
+                instrument.IdentificationCode = row.Cells[1].Value as string;
+                instrument.Note = row.Cells[2].Value as string;
                 instrument.PersonId = Person.PersonId;
                 instrument.Save();
+                row.Tag = instrument;
             }
         }
     }

@@ -1,0 +1,217 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.IO;
+using System.IO.Compression;
+using System.Linq;
+using System.Windows.Forms;
+using Jalbeno.Collective.Forms;
+using Jalbeno.Collective.Forms.DepartmentTimePlan;
+using Jalbeno.Collective.Forms.Forms;
+using Jalbeno.Core;
+using Jalbeno.Core.Commands;
+using Jalbeno.Core.Forms;
+using Jalbeno.Core.InversionOfControl;
+using Jalbeno.Core.Modularity;
+using Jalbeno.Core.Services;
+using Jalbeno.DataClasses;
+using Jalbeno.DataClasses.Dispo;
+using Jalbeno.DataClasses.Global;
+using Jalbeno.DataClasses.Orchester;
+using Jalbeno.DataClasses.Perso;
+using Jalbeno.DataClasses.Personal;
+using Jalbeno.DataClasses.Security;
+using Jalbeno.Framework.Document;
+using Jalbeno.Framework.Forms;
+using Jalbeno.Framework.Tools;
+using Unity;
+using PerformanceList = Jalbeno.Collective.Forms.PerformanceListReport;
+using Xunit;
+
+namespace Jalbeno.Tests
+{
+    /// <summary>
+    /// The modules, reports and person tab of TS_Collective.Forms behind the licence check.
+    /// </summary>
+    public class CollectiveFormsTests
+    {
+        private static readonly DateTime Monday = new DateTime(2026, 3, 2);
+
+        private static void Start()
+        {
+            BehindLicence.Start();
+            ts_evt.InitializeModules(new[] { JalbenoProduct.Contact, JalbenoProduct.Dispo, JalbenoProduct.Disposition, JalbenoProduct.Chor, JalbenoProduct.Orchestra, JalbenoProduct.Ballett });
+            ts_evt.aktConnection.ExecuteNonQuery("delete from castcredits; delete from castcredittypes; delete from basiccast; delete from role; delete from activitycast; delete from activity; " +
+                "delete from activitytype; delete from production; delete from contractdepartment; delete from contract; delete from contracttype; delete from workarea; " +
+                "delete from department; delete from ownergroup; delete from persstatus; delete from instrument; delete from persons");
+            ts_evt.DataCache.Clear();
+        }
+
+        private static T Saved<T>(T item) where T : ts_DataObject
+        {
+            item.Save();
+            return item;
+        }
+
+        /// <summary>
+        /// A choir department with one work area and a person with a contract in it.
+        /// </summary>
+        private static ts_DataContractDepartment Member(ts_DataWorkArea workArea, string name, int sort)
+        {
+            var person = Saved(new ts_DataPerson { Name = name, FirstName = "A" });
+            var contract = Saved(new ts_DataContract { PersonId = person.PersonId, StartDate = Monday.AddMonths(-1), EndDate = Monday.AddMonths(1) });
+            return Saved(new ts_DataContractDepartment { ContractId = contract.ContractId, WorkAreaId = workArea.WorkAreaId, StartDate = contract.StartDate, EndDate = contract.EndDate, Sort = sort });
+        }
+
+        private static TSDocumentReportBase Report(string name) => (TSDocumentReportBase)Dependency.Resolve<ITSDocumentArtisticReport>(name);
+
+        [Fact]
+        public void Modules_LoadForTheirProductsAndRegisterTheirEntries()
+        {
+            Start();
+            var failed = Dependency.Resolve<IModuleManager>().FailedModules;
+            Assert.DoesNotContain(failed.Keys, k => new[] { "Ballett", "Chor", "Orchestra", "DispoTemp", "ChorAndOrchestraReport" }.Contains(k));
+            var actions = Dependency.Resolve<IActionService>();
+            Assert.Contains(actions.GetChildren("mainmenu.output"), a => a.Id == "mainmenu.output.showpersonsreportsview");
+            Assert.Contains(actions.GetChildren("mainmenu.management"), a => a.Id == "mainmenu.management.showinstrumentmanagementview");
+            Assert.Equal("Instruments", Dependency.Resolve<IResourceService>().GetString("mainmenu_management_showinstrumentmanagementview"));
+            Assert.Equal(new[] { "Dispo", "Collective", "Ensemble", "Orchestra" },
+                Dependency.Resolve<IUnityContainer>().ResolveAll<IEnsembleCastViewSettings>().Select(s => s.Modul).OrderBy(m => m).Select(m => m.ToString()));
+            var selection = new TSDocumentArtisticReportSelection(Dependency.Resolve<IUnityContainer>());
+            Assert.Contains("CastCreditsReport", selection.ReportTypes);
+            Assert.Contains("PerformanceListReport", selection.ReportTypes);
+        }
+
+        [Fact]
+        public void PerformanceList_MarksCastsUnderstudiesAndAbsencesOfTheChosenActivityTypes()
+        {
+            Start();
+            var group = Saved(new ts_DataOwnerGroup { Name = "Chor", Modul = ts_Module.Collective });
+            var department = Saved(new ts_DataDepartment { Name = "Choir", OwnerGroupId = group.OwnerGroupId });
+            var sopran = Saved(new ts_DataWorkArea { DepartmentId = department.DepartmentId, Name = "Soprano", Sort = 1 });
+            var cast = Member(sopran, "Cast", 1);
+            var cover = Member(sopran, "Cover", 2);
+            var understudy = Member(sopran, "Understudy", 3);
+            var canceled = Member(sopran, "Canceled", 4);
+            var performance = Saved(new ts_DataActivityType { Name = "Performance", ShortPrintName = "Perf" });
+            var rehearsal = Saved(new ts_DataActivityType { Name = "Rehearsal", ShortPrintName = "Reh" });
+            var production = Saved(new ts_DataProduction { Title = "Nabucco" });
+            var role = Saved(new ts_DataRole { ProductionId = production.ProductionId, Name = "Chorus" });
+            var show = Saved(new ts_DataActivity { ProductionId = production.ProductionId, ActivityTypeId = performance.ActivityTypeId, Start = Monday.AddHours(19), EndTime = Monday.AddHours(22) });
+            Saved(new ts_DataActivity { ProductionId = production.ProductionId, ActivityTypeId = rehearsal.ActivityTypeId, Start = Monday.AddDays(1).AddHours(10), EndTime = Monday.AddDays(1).AddHours(13) });
+            Saved(new ts_DataCast { ActivityId = show.ActivityId, PersonId = cast.Contract.PersonId });
+            Saved(new ts_DataCast { ActivityId = show.ActivityId, PersonId = cover.Contract.PersonId, IsCover = true });
+            Saved(new ts_DataCast { ActivityId = show.ActivityId, PersonId = canceled.Contract.PersonId, IsCanceled = true });
+            Saved(new ts_DataBasicCast { RoleId = role.RoleId, PersonId = understudy.Contract.PersonId, UnderstudyPosition = 2 });
+            Saved(new ts_DataPersStatus { PersonId = cover.Contract.PersonId, Status = "ill", StartDate = Monday, EndDate = Monday.AddDays(1) });
+
+            var report = Report("PerformanceListReport");
+            var settings = (PerformanceList.PerformanceListReport)report;
+            settings.Period = new Zeitraum(Monday, Monday.AddDays(6));
+            var control = report.SettingsControl;
+            ((ComboBox)control.Controls.Find("cboDepartment", true).Single()).SelectedItem = ((ComboBox)control.Controls.Find("cboDepartment", true).Single()).Items.Cast<ts_DataDepartment>().Single(d => d.DepartmentId == department.DepartmentId);
+            var types = (CheckedListBox)control.Controls.Find("lstActivityTypes", true).Single();
+            types.SetItemChecked(types.Items.Cast<ts_DataActivityType>().ToList().FindIndex(t => t.Name == "Performance"), true);
+
+            var document = report.BuildDocument(out _);
+            Assert.Equal("Performance list Choir, " + settings.Period.PrettyPrint(string.Empty), ((TextElement)document.Elements[0]).Text);
+            var table = document.Elements.OfType<TableElement>().Single();
+            Assert.Equal(2, table.Cols.Count);
+            Assert.StartsWith("19:00 Perf Nabucco", table.Rows[1].Cells[0].Text);
+            var rows = table.Rows.Skip(3).Select(r => r.Cells[0].DisplayText + "|" + r.Cells[1].DisplayText).ToList();
+            Assert.Equal(new[] { "X|Cast, A", "X|Cover, A(ill)", "E|Understudy, A", "|Canceled, A" }, rows);
+            Assert.Equal(System.Drawing.FontStyle.Italic, table.Rows[4].Cells[0].ChildElements.Single().Format.Font.Style);
+        }
+
+        [Fact]
+        public void PerformanceList_WithoutWorkAreaTellsTheUserAndGivesAnEmptyDocument()
+        {
+            Start();
+            var group = Saved(new ts_DataOwnerGroup { Name = "Chor", Modul = ts_Module.Collective });
+            Saved(new ts_DataDepartment { Name = "Choir", OwnerGroupId = group.OwnerGroupId });
+            var messages = new List<string>();
+            var report = new PerformanceList.PerformanceListReport(
+                new Lazy<PerformanceList.PerformanceListReportSettingsControl>(() => new PerformanceList.PerformanceListReportSettingsControl()),
+                new Lazy<PerformanceList.PerformanceListReportBuilder>(() => new PerformanceList.PerformanceListReportBuilder()),
+                new RecordingMessages(messages)) { Period = new Zeitraum(Monday, Monday.AddDays(6)) };
+            Assert.Empty(report.BuildDocument(out _).Elements);
+            Assert.Equal(new[] { "Please choose at least one work area." }, messages);
+        }
+
+        [Fact]
+        public void CastCredits_ListsTheCreditsOfThePeriodPerContractAndSavesAFile()
+        {
+            Start();
+            var group = Saved(new ts_DataOwnerGroup { Name = "Orchestra", Modul = ts_Module.Orchestra });
+            var department = Saved(new ts_DataDepartment { Name = "Strings", OwnerGroupId = group.OwnerGroupId });
+            var violin = Saved(new ts_DataWorkArea { DepartmentId = department.DepartmentId, Name = "Violin" });
+            var anna = Member(violin, "Berger", 1);
+            var max = Member(violin, "Adler", 2);
+            var type = Saved(new ts_DataActivityType { Name = "Performance", ShortName = "P" });
+            var show = Saved(new ts_DataActivity { ActivityTypeId = type.ActivityTypeId, Title = "Aida", Start = Monday.AddHours(19), EndTime = Monday.AddHours(22) });
+            var service = Saved(new ts_DataCast { ActivityId = show.ActivityId, PersonId = anna.Contract.PersonId });
+            Saved(new ts_DataCastCredits { ContractId = anna.ContractId, AcquiredOnDate = Monday, ServiceCastId = service.CastId, Note = "extra" });
+            Saved(new ts_DataCastCredits { ContractId = max.ContractId, AcquiredOnDate = Monday.AddDays(2), Note = "redeemed", IsRedeemed = true });
+            Saved(new ts_DataCastCredits { ContractId = max.ContractId, AcquiredOnDate = Monday.AddMonths(2), Note = "later" });
+
+            var report = Report("CastCreditsReport");
+            report.GetType().GetProperty("Period").SetValue(report, new Zeitraum(Monday, Monday.AddDays(6)));
+            var control = ((ITSDocumentReport)report).SettingsControl;
+            var form = new Form();
+            form.Controls.Add(control);
+            form.Show();
+            var document = report.BuildDocument(out _);
+            form.Close();
+            var table = document.Elements.OfType<TableElement>().Single();
+            var texts = table.Rows.Select(r => string.Join("|", r.Cells.Select(c => c.DisplayText))).ToList();
+            Assert.Equal("Acquired on|Service cast|Replacement cast|Note", texts[0]);
+            Assert.Equal(4, table.Rows[1].Cells[0].ColSpan);
+            Assert.StartsWith("A Berger, Strings", texts[1]);
+            Assert.Equal(Monday.ToShortDateString() + "|" + Monday.ToShortDateString() + " " + Monday.AddHours(19).ToShortTimeString() + " P Aida||extra", texts[2]);
+            Assert.StartsWith("A Adler, Strings", texts[3]);
+            Assert.EndsWith("||redeemed", texts[4]);
+            Assert.Equal(5, texts.Count);
+
+            var dir = Path.Combine(Path.GetTempPath(), "jalbeno-castcredits");
+            Directory.CreateDirectory(dir);
+            var xlsx = Dependency.Resolve<Core.Documents.IDocumentOutputService>().Save(document, Path.Combine(dir, "credits"), ts_FileTools.FileFormat.Xlsx);
+            using (var zip = ZipFile.OpenRead(xlsx))
+            using (var reader = new StreamReader(zip.GetEntry("xl/sharedStrings.xml")?.Open() ?? zip.GetEntry("xl/worksheets/sheet1.xml").Open()))
+            {
+                Assert.Contains("redeemed", reader.ReadToEnd());
+            }
+        }
+
+        [Fact]
+        public void PersonResources_SavesThePersonsInstruments()
+        {
+            Start();
+            var person = Saved(new ts_DataPerson { Name = "Adler" });
+            var tab = new ctrlPersonResources(null, null) { Person = person };
+            Assert.Equal("Instruments", tab.Caption);
+            var grid = tab.Controls.OfType<Collective.Forms.Instruments.InstrumentsGridControl>().Single();
+            ((DataGridView)grid.Controls["grid"]).Rows.Add("Viola", "V-1", null);
+            tab.Save();
+            Assert.Equal(new[] { "Viola" }, new ts_DataInstrumentResourceObject_C(ts_evt.aktConnection, person).Select(i => i.Name));
+            Assert.Equal(new[] { "Viola" }, new ctrlPersonResources(null, null) { Person = person }.Controls.OfType<Collective.Forms.Instruments.InstrumentsGridControl>().Single().Instruments.Select(i => i.Name));
+        }
+
+        [Fact]
+        public void ProductionOrWeeks_ShowsItsModesByTheResources()
+        {
+            Assert.Equal(new[] { "Production", "Week", "Period" },
+                Enum.GetValues(typeof(ProductionOrWeeks)).Cast<object>().Select(v => TypeDescriptor.GetConverter(typeof(ProductionOrWeeks)).ConvertToString(v)));
+        }
+
+        private class RecordingMessages : IMessageService
+        {
+            private readonly List<string> m_messages;
+            public RecordingMessages(List<string> messages) => m_messages = messages;
+            public void ShowInformation(string message) => m_messages.Add(message);
+            public void ShowWarning(string message) => m_messages.Add(message);
+            public void ShowError(string message) => m_messages.Add(message);
+            public void ShowError(string message, string caption) => m_messages.Add(message);
+            public MessageServiceResult AskYesNoQuestion(string question) => MessageServiceResult.No;
+        }
+    }
+}
