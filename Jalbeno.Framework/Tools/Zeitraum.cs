@@ -35,9 +35,13 @@ namespace Jalbeno.Framework.Tools
 
         public bool OverlapsWith(Zeitraum other) => Start <= other.End && other.Start <= End;
 
-        public string PrettyPrint(string separator = " - ")
+        /// <summary>
+        /// The dates in the date format (empty: the short date), one date for a single day.
+        /// </summary>
+        public string PrettyPrint(string dateFormat = null)
         {
-            return Start.Date == End.Date ? Start.ToShortDateString() : Start.ToShortDateString() + separator + End.ToShortDateString();
+            var format = string.IsNullOrEmpty(dateFormat) ? "d" : dateFormat;
+            return Start.Date == End.Date ? Start.ToString(format) : Start.ToString(format) + " - " + End.ToString(format);
         }
 
         public static bool operator ==(Zeitraum a, Zeitraum b) => a.Start == b.Start && a.End == b.End;

@@ -153,6 +153,7 @@ namespace Jalbeno.Tests
             Saved(new ts_DataCastCredits { ContractId = anna.ContractId, AcquiredOnDate = Monday, ServiceCastId = service.CastId, Note = "extra" });
             Saved(new ts_DataCastCredits { ContractId = max.ContractId, AcquiredOnDate = Monday.AddDays(2), Note = "redeemed", IsRedeemed = true });
             Saved(new ts_DataCastCredits { ContractId = max.ContractId, AcquiredOnDate = Monday.AddMonths(2), Note = "later" });
+            Saved(new ts_DataCastCredits { ContractId = anna.ContractId, AcquiredOnDate = Monday.AddDays(3) });
 
             var report = Report("CastCreditsReport");
             report.GetType().GetProperty("Period").SetValue(report, new Zeitraum(Monday, Monday.AddDays(6)));
@@ -168,9 +169,10 @@ namespace Jalbeno.Tests
             Assert.Equal(4, table.Rows[1].Cells[0].ColSpan);
             Assert.StartsWith("A Berger, Strings", texts[1]);
             Assert.Equal(Monday.ToShortDateString() + "|" + Monday.ToShortDateString() + " " + Monday.AddHours(19).ToShortTimeString() + " P Aida||extra", texts[2]);
-            Assert.StartsWith("A Adler, Strings", texts[3]);
-            Assert.EndsWith("||redeemed", texts[4]);
-            Assert.Equal(5, texts.Count);
+            Assert.Equal(Monday.AddDays(3).ToShortDateString() + "|||", texts[3]);
+            Assert.StartsWith("A Adler, Strings", texts[4]);
+            Assert.EndsWith("||redeemed", texts[5]);
+            Assert.Equal(6, texts.Count);
 
             var dir = Path.Combine(Path.GetTempPath(), "jalbeno-castcredits");
             Directory.CreateDirectory(dir);

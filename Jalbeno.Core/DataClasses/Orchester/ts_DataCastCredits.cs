@@ -17,7 +17,16 @@ namespace Jalbeno.DataClasses.Orchester
         public DateTime AcquiredOnDate { get; set; }
         public int? ServiceCastId { get; set; }
         public int? ReplacementCastId { get; set; }
-        public string Note { get; set; }
+        private string m_note;
+
+        /// <summary>
+        /// Empty, never null, when there is none.
+        /// </summary>
+        public string Note
+        {
+            get => m_note ?? string.Empty;
+            set => m_note = value;
+        }
         public bool IsRedeemed { get; set; }
 
         [NotStored]
