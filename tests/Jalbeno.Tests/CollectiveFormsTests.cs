@@ -11,6 +11,9 @@ using Jalbeno.Collective.Forms.Forms;
 using Jalbeno.Core;
 using Jalbeno.Core.Commands;
 using Jalbeno.Core.Forms;
+using Jalbeno.Core.Forms.Views;
+using Jalbeno.Core.Regions;
+using Jalbeno.Framework.Composite.Regions;
 using Jalbeno.Core.InversionOfControl;
 using Jalbeno.Core.Modularity;
 using Jalbeno.Core.Services;
@@ -63,6 +66,34 @@ namespace Jalbeno.Tests
             return Saved(new ts_DataContractDepartment { ContractId = contract.ContractId, WorkAreaId = workArea.WorkAreaId, StartDate = contract.StartDate, EndDate = contract.EndDate, Sort = sort });
         }
 
+        /// <summary>
+        /// Shows the main window, opens Output > Artistic report with the report type and hands the preview to check.
+        /// </summary>
+        private static void ChooseArtisticReport(string reportType, Action<TsDocumentPreviewView> check)
+        {
+            var shell = Dependency.Resolve<IShell>();
+            Exception failure = null;
+            shell.MainWindowShown += (sender, e) =>
+            {
+                try
+                {
+                    var container = (ToolStripContainer)shell.MainWindow.GetType().GetField("toolStripContainer", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(shell.MainWindow);
+                    var output = (ToolStripMenuItem)container.TopToolStripPanel.Controls.OfType<MenuStrip>().Single().Items["mainmenu.output"];
+                    output.DropDownItems["mainmenu.output.showartisticreportview"].PerformClick();
+                    var view = (TsDocumentPreviewView)Dependency.Resolve<IRegionManager>().Regions[MainRegionNames.DocumentRegion].Views.Last();
+                    view.Configure(new Dictionary<string, object> { { "reporttype", reportType } });
+                    check(view);
+                }
+                catch (Exception exception)
+                {
+                    failure = exception;
+                }
+                shell.CloseMainWindow();
+            };
+            shell.ShowMainWindow();
+            Assert.Null(failure);
+        }
+
         private static TSDocumentReportBase Report(string name) => (TSDocumentReportBase)Dependency.Resolve<ITSDocumentArtisticReport>(name);
 
         [Fact]
@@ -105,16 +136,19 @@ namespace Jalbeno.Tests
             Saved(new ts_DataBasicCast { RoleId = role.RoleId, PersonId = understudy.Contract.PersonId, UnderstudyPosition = 2 });
             Saved(new ts_DataPersStatus { PersonId = cover.Contract.PersonId, Status = "ill", StartDate = Monday, EndDate = Monday.AddDays(1) });
 
-            var report = Report("PerformanceListReport");
-            var settings = (PerformanceList.PerformanceListReport)report;
-            settings.Period = new Zeitraum(Monday, Monday.AddDays(6));
-            var control = report.SettingsControl;
-            ((ComboBox)control.Controls.Find("cboDepartment", true).Single()).SelectedItem = ((ComboBox)control.Controls.Find("cboDepartment", true).Single()).Items.Cast<ts_DataDepartment>().Single(d => d.DepartmentId == department.DepartmentId);
-            var types = (CheckedListBox)control.Controls.Find("lstActivityTypes", true).Single();
-            types.SetItemChecked(types.Items.Cast<ts_DataActivityType>().ToList().FindIndex(t => t.Name == "Performance"), true);
-
-            var document = report.BuildDocument(out _);
-            Assert.Equal("Performance list Choir, " + settings.Period.PrettyPrint(string.Empty), ((TextElement)document.Elements[0]).Text);
+            var period = new Zeitraum(Monday, Monday.AddDays(6));
+            TsDocument document = null;
+            ChooseArtisticReport("PerformanceListReport", view =>
+            {
+                var report = (PerformanceList.PerformanceListReport)((TSDocumentArtisticReportSelection)view.Report).SelectedReport;
+                report.Period = period;
+                var departments = (ComboBox)view.Controls.Find("cboDepartment", true).Single();
+                departments.SelectedItem = departments.Items.Cast<ts_DataDepartment>().Single(d => d.DepartmentId == department.DepartmentId);
+                var types = (CheckedListBox)view.Controls.Find("lstActivityTypes", true).Single();
+                types.SetItemChecked(types.Items.Cast<ts_DataActivityType>().ToList().FindIndex(t => t.Name == "Performance"), true);
+                document = view.CreateDocument();
+            });
+            Assert.Equal("Performance list Choir, " + period.PrettyPrint(string.Empty), ((TextElement)document.Elements[0]).Text);
             var table = document.Elements.OfType<TableElement>().Single();
             Assert.Equal(2, table.Cols.Count);
             Assert.StartsWith("19:00 Perf Nabucco", table.Rows[1].Cells[0].Text);
