@@ -49,17 +49,141 @@ CREATE TABLE ts_lastlogin (
 
 INSERT INTO ts_setting (section, key, value) VALUES ('DBSetting', 'MainTitel', NULL), ('DBSetting', 'MainBackColorARGB', '0');
 
--- issue 6
-CREATE TABLE persons (
-    personid serial PRIMARY KEY,
-    name text NOT NULL,
-    firstname text,
-    street text,
-    postcode text,
-    city text,
-    phone text,
-    email text
+-- The remote daily schedule (005): persons, productions, activities, casts, plans and free days.
+CREATE TABLE ts_ownergroup (
+    ownergroupid serial PRIMARY KEY,
+    name text NOT NULL
 );
+
+CREATE TABLE ts_department (
+    departmentid serial PRIMARY KEY,
+    name text NOT NULL
+);
+
+CREATE TABLE ts_contracttype (
+    contracttypeid serial PRIMARY KEY,
+    name text NOT NULL
+);
+
+CREATE TABLE ts_person (
+    personid serial PRIMARY KEY,
+    lastname text NOT NULL DEFAULT '',
+    firstname text,
+    matchcode text,
+    iscompany boolean NOT NULL DEFAULT false,
+    ownergroupid integer REFERENCES ts_ownergroup (ownergroupid)
+);
+
+CREATE TABLE ts_contract (
+    contractid serial PRIMARY KEY,
+    personid integer NOT NULL REFERENCES ts_person (personid) ON DELETE CASCADE,
+    contracttypeid integer REFERENCES ts_contracttype (contracttypeid),
+    departmentid integer REFERENCES ts_department (departmentid),
+    startdate date NOT NULL,
+    enddate date
+);
+
+CREATE TABLE ts_season (
+    seasonid serial PRIMARY KEY,
+    name text,
+    startdate date,
+    enddate date
+);
+
+CREATE TABLE ts_production (
+    productionid serial PRIMARY KEY,
+    name text NOT NULL,
+    parentproductionid integer REFERENCES ts_production (productionid),
+    issolirehearsal boolean NOT NULL DEFAULT false
+);
+
+-- role 0 is "no role"
+CREATE TABLE ts_role (
+    roleid serial PRIMARY KEY,
+    productionid integer REFERENCES ts_production (productionid),
+    name text NOT NULL DEFAULT ''
+);
+
+INSERT INTO ts_role (roleid, name) VALUES (0, '');
+
+CREATE TABLE ts_activitytype (
+    activitytypeid serial PRIMARY KEY,
+    name text NOT NULL,
+    basecategory integer NOT NULL DEFAULT 0
+);
+
+-- the empty stage new activities start on
+CREATE TABLE ts_location (
+    locationid serial PRIMARY KEY,
+    name text NOT NULL,
+    isemptystage boolean NOT NULL DEFAULT false
+);
+
+INSERT INTO ts_location (name, isemptystage) VALUES ('-', true);
+
+CREATE TABLE ts_activity (
+    activityid serial PRIMARY KEY,
+    activitytypeid integer REFERENCES ts_activitytype (activitytypeid),
+    productionid integer REFERENCES ts_production (productionid),
+    seasonid integer REFERENCES ts_season (seasonid),
+    locationid integer REFERENCES ts_location (locationid),
+    ownergroupid integer REFERENCES ts_ownergroup (ownergroupid),
+    starttime timestamp NOT NULL,
+    endtime timestamp NOT NULL
+);
+
+CREATE TABLE ts_cast (
+    castid serial PRIMARY KEY,
+    activityid integer NOT NULL REFERENCES ts_activity (activityid) ON DELETE CASCADE,
+    personid integer NOT NULL REFERENCES ts_person (personid),
+    roleid integer NOT NULL DEFAULT 0 REFERENCES ts_role (roleid),
+    ypos integer NOT NULL DEFAULT 0,
+    castorderindex integer NOT NULL DEFAULT 0,
+    needstart timestamp,
+    needend timestamp,
+    canceled boolean NOT NULL DEFAULT false
+);
+
+CREATE TABLE ts_basiccast (
+    basiccastid serial PRIMARY KEY,
+    productionid integer REFERENCES ts_production (productionid),
+    seasonid integer REFERENCES ts_season (seasonid),
+    roleid integer NOT NULL DEFAULT 0 REFERENCES ts_role (roleid),
+    personid integer NOT NULL REFERENCES ts_person (personid),
+    groupposition integer NOT NULL DEFAULT 0,
+    ownergroupid integer REFERENCES ts_ownergroup (ownergroupid)
+);
+
+CREATE TABLE ts_castrepertoire (
+    castrepertoireid serial PRIMARY KEY,
+    productionid integer REFERENCES ts_production (productionid),
+    personid integer NOT NULL REFERENCES ts_person (personid),
+    roleid integer NOT NULL REFERENCES ts_role (roleid)
+);
+
+-- kind: the plan (1 = daily schedule); settings as JSON
+CREATE TABLE ts_planlayout (
+    planlayoutid serial PRIMARY KEY,
+    kind integer NOT NULL,
+    name text,
+    settings text
+);
+
+CREATE TABLE ts_absence (
+    absenceid serial PRIMARY KEY,
+    personid integer NOT NULL REFERENCES ts_person (personid) ON DELETE CASCADE,
+    absencedate date NOT NULL,
+    kind text
+);
+
+-- issue 6
+-- the address of a person
+ALTER TABLE ts_person
+    ADD COLUMN street text,
+    ADD COLUMN postcode text,
+    ADD COLUMN city text,
+    ADD COLUMN phone text,
+    ADD COLUMN email text;
 
 CREATE TABLE personadditionaldatatype (
     personadditionaldatatypeid serial PRIMARY KEY,
@@ -71,7 +195,7 @@ CREATE TABLE personadditionaldatatype (
 
 CREATE TABLE personadditionaldata (
     personadditionaldataid serial PRIMARY KEY,
-    personid integer NOT NULL REFERENCES persons (personid) ON DELETE CASCADE,
+    personid integer NOT NULL REFERENCES ts_person (personid) ON DELETE CASCADE,
     personadditionaldatatypeid integer NOT NULL REFERENCES personadditionaldatatype (personadditionaldatatypeid) ON DELETE CASCADE,
     zdint integer,
     zddate timestamp,
@@ -87,7 +211,7 @@ CREATE TABLE addressplan (
 
 CREATE TABLE persstatus (
     persstatusid serial PRIMARY KEY,
-    personid integer NOT NULL REFERENCES persons (personid) ON DELETE CASCADE,
+    personid integer NOT NULL REFERENCES ts_person (personid) ON DELETE CASCADE,
     status text,
     startdate timestamp,
     enddate timestamp
@@ -100,24 +224,15 @@ CREATE TABLE qualification (
 );
 
 -- issue 7
-CREATE TABLE ownergroup (ownergroupid serial PRIMARY KEY, name text, modul bigint NOT NULL DEFAULT 0);
-CREATE TABLE department (departmentid serial PRIMARY KEY, name text NOT NULL, ownergroupid integer NOT NULL, showemptypermanentposts boolean NOT NULL DEFAULT false);
-CREATE TABLE workarea (workareaid serial PRIMARY KEY, departmentid integer NOT NULL REFERENCES department (departmentid) ON DELETE CASCADE, name text, sort integer NOT NULL DEFAULT 0);
-CREATE TABLE contracttype (contracttypeid serial PRIMARY KEY, name text);
-CREATE TABLE contract (contractid serial PRIMARY KEY, personid integer NOT NULL REFERENCES persons (personid) ON DELETE CASCADE, contracttypeid integer,
-    startdate timestamp NOT NULL, enddate timestamp NOT NULL);
-CREATE TABLE contractdepartment (contractdepartmentid serial PRIMARY KEY, contractid integer NOT NULL REFERENCES contract (contractid) ON DELETE CASCADE,
-    workareaid integer NOT NULL, startdate timestamp NOT NULL, enddate timestamp NOT NULL, sort integer NOT NULL DEFAULT 0);
-CREATE TABLE production (productionid serial PRIMARY KEY, title text);
-CREATE TABLE season (seasonid serial PRIMARY KEY, name text, startdate timestamp NOT NULL, enddate timestamp NOT NULL);
-CREATE TABLE activitytype (activitytypeid serial PRIMARY KEY, name text, shortname text, shortprintname text);
-CREATE TABLE activity (activityid serial PRIMARY KEY, productionid integer, activitytypeid integer NOT NULL, start timestamp NOT NULL, endtime timestamp NOT NULL,
-    title text, iscanceled boolean NOT NULL DEFAULT false);
-CREATE TABLE role (roleid serial PRIMARY KEY, productionid integer NOT NULL, name text);
-CREATE TABLE activitycast (castid serial PRIMARY KEY, activityid integer NOT NULL REFERENCES activity (activityid) ON DELETE CASCADE, personid integer NOT NULL,
-    contractid integer, roleid integer, iscover boolean NOT NULL DEFAULT false, iscanceled boolean NOT NULL DEFAULT false, castorderindex integer NOT NULL DEFAULT 0, note text);
-CREATE TABLE basiccast (basiccastid serial PRIMARY KEY, roleid integer NOT NULL, personid integer NOT NULL, understudyposition integer NOT NULL DEFAULT 1);
+ALTER TABLE ts_ownergroup ADD COLUMN modul bigint NOT NULL DEFAULT 0;
+ALTER TABLE ts_department ADD COLUMN ownergroupid integer REFERENCES ts_ownergroup (ownergroupid), ADD COLUMN showemptypermanentposts boolean NOT NULL DEFAULT false;
+ALTER TABLE ts_activitytype ADD COLUMN shortname text, ADD COLUMN shortprintname text;
+ALTER TABLE ts_activity ADD COLUMN title text, ADD COLUMN iscanceled boolean NOT NULL DEFAULT false;
+ALTER TABLE ts_cast ADD COLUMN contractid integer, ADD COLUMN iscover boolean NOT NULL DEFAULT false, ADD COLUMN note text;
+CREATE TABLE workarea (workareaid serial PRIMARY KEY, departmentid integer NOT NULL REFERENCES ts_department (departmentid) ON DELETE CASCADE, name text, sort integer NOT NULL DEFAULT 0);
+CREATE TABLE contractdepartment (contractdepartmentid serial PRIMARY KEY, contractid integer NOT NULL REFERENCES ts_contract (contractid) ON DELETE CASCADE,
+    workareaid integer NOT NULL REFERENCES workarea (workareaid) ON DELETE CASCADE, startdate timestamp NOT NULL, enddate timestamp NOT NULL, sort integer NOT NULL DEFAULT 0);
 CREATE TABLE castcredittypes (castcredittypeid serial PRIMARY KEY, name text);
-CREATE TABLE castcredits (castcreditid serial PRIMARY KEY, contractid integer NOT NULL, castcredittypeid integer, acquiredondate timestamp NOT NULL,
-    servicecastid integer, replacementcastid integer, note text, isredeemed boolean NOT NULL DEFAULT false);
-CREATE TABLE instrument (instrumentid serial PRIMARY KEY, personid integer, name text, identificationcode text, note text);
+CREATE TABLE castcredits (castcreditid serial PRIMARY KEY, contractid integer NOT NULL REFERENCES ts_contract (contractid) ON DELETE CASCADE, castcredittypeid integer,
+    acquiredondate timestamp NOT NULL, servicecastid integer, replacementcastid integer, note text, isredeemed boolean NOT NULL DEFAULT false);
+CREATE TABLE instrument (instrumentid serial PRIMARY KEY, personid integer REFERENCES ts_person (personid) ON DELETE CASCADE, name text, identificationcode text, note text);

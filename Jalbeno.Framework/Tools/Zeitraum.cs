@@ -1,13 +1,12 @@
 using System;
-using System.Collections.Generic;
-using System.Linq;
+using System.Text.RegularExpressions;
 
 namespace Jalbeno.Framework.Tools
 {
     /// <summary>
-    /// A period of date-times from Start to End.
+    /// A period from a start to an end.
     /// </summary>
-    public struct Zeitraum
+    public class Zeitraum
     {
         public Zeitraum(DateTime start, DateTime end)
         {
@@ -15,25 +14,36 @@ namespace Jalbeno.Framework.Tools
             End = end;
         }
 
-        public DateTime Start { get; set; }
+        /// <summary>
+        /// The whole day.
+        /// </summary>
+        public Zeitraum(DateTime day)
+            : this(day.Date, day.Date.AddDays(1).AddTicks(-1))
+        {
+        }
 
-        public DateTime End { get; set; }
+        public DateTime Start { get; }
+
+        public DateTime End { get; }
+
+        /// <summary>
+        /// The number of calendar days the period touches.
+        /// </summary>
+        public int NumDays => (End.Date - Start.Date).Days + 1;
 
         /// <summary>
         /// The calendar days touched, both ends counted.
         /// </summary>
-        public IEnumerable<DateTime> Days
+        public System.Collections.Generic.IEnumerable<DateTime> Days
         {
             get
             {
-                var start = Start.Date;
-                return Enumerable.Range(0, Math.Max(0, (End.Date - start).Days + 1)).Select(i => start.AddDays(i));
+                for (var day = Start.Date; day <= End.Date; day = day.AddDays(1))
+                {
+                    yield return day;
+                }
             }
         }
-
-        public bool ContainsPeriod(Zeitraum other) => other.Start >= Start && other.End <= End;
-
-        public bool OverlapsWith(Zeitraum other) => Start <= other.End && other.Start <= End;
 
         /// <summary>
         /// The dates in the date format (empty: the short date), one date for a single day.
@@ -44,14 +54,46 @@ namespace Jalbeno.Framework.Tools
             return Start.Date == End.Date ? Start.ToString(format) : Start.ToString(format) + " - " + End.ToString(format);
         }
 
-        public static bool operator ==(Zeitraum a, Zeitraum b) => a.Start == b.Start && a.End == b.End;
+        public override string ToString() => Start.ToString("g") + " - " + End.ToString("g");
+    }
 
-        public static bool operator !=(Zeitraum a, Zeitraum b) => !(a == b);
+    public static class ts_DateTime
+    {
+        private static readonly Regex TimeRange = new Regex(@"(?<start>\d{1,2}[:.]\d{2})?\s*-\s*(?<end>\d{1,2}[:.]\d{2})|(?<start>\d{1,2}[:.]\d{2})");
 
-        public override bool Equals(object obj) => obj is Zeitraum other && this == other;
+        /// <summary>
+        /// The day the program works on; times read from text fall on it.
+        /// </summary>
+        public static DateTime BaseDate { get; set; } = DateTime.Today;
 
-        public override int GetHashCode() => Start.GetHashCode() ^ End.GetHashCode();
+        /// <summary>
+        /// The period the program works in: one year from the base date.
+        /// </summary>
+        public static Zeitraum BaseDatePeriod => new Zeitraum(BaseDate, BaseDate.AddYears(1).AddTicks(-1));
 
-        public override string ToString() => PrettyPrint();
+        /// <summary>
+        /// Reads the last time range ("10:00-12:00", "10:00", "-12:00") from a text, as times on the base date; a
+        /// part that is not given is null.
+        /// </summary>
+        public static OperationResult<Tuple<DateTime?, DateTime?>> GetLastStartAndEnd(string text)
+        {
+            var matches = TimeRange.Matches(text ?? string.Empty);
+            if (matches.Count == 0)
+            {
+                return OperationResult.Succeeded(Tuple.Create<DateTime?, DateTime?>(null, null));
+            }
+            var last = matches[matches.Count - 1];
+            return OperationResult.Succeeded(Tuple.Create(ToTime(last.Groups["start"]), ToTime(last.Groups["end"])));
+        }
+
+        private static DateTime? ToTime(Group group)
+        {
+            if (!group.Success)
+            {
+                return null;
+            }
+            var parts = group.Value.Split(':', '.');
+            return BaseDate.Date.AddHours(int.Parse(parts[0])).AddMinutes(int.Parse(parts[1]));
+        }
     }
 }

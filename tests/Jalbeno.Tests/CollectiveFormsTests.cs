@@ -44,9 +44,9 @@ namespace Jalbeno.Tests
         {
             BehindLicence.Start();
             ts_evt.InitializeModules(new[] { JalbenoProduct.Contact, JalbenoProduct.Dispo, JalbenoProduct.Disposition, JalbenoProduct.Chor, JalbenoProduct.Orchestra, JalbenoProduct.Ballett });
-            ts_evt.aktConnection.ExecuteNonQuery("delete from castcredits; delete from castcredittypes; delete from basiccast; delete from role; delete from activitycast; delete from activity; " +
-                "delete from activitytype; delete from production; delete from contractdepartment; delete from contract; delete from contracttype; delete from workarea; " +
-                "delete from department; delete from ownergroup; delete from persstatus; delete from instrument; delete from persons");
+            ts_evt.aktConnection.ExecuteNonQuery("delete from castcredits; delete from castcredittypes; delete from ts_basiccast; delete from ts_cast; delete from ts_activity; " +
+                "delete from ts_role where roleid <> 0; delete from ts_activitytype; delete from contractdepartment; delete from ts_contract; delete from workarea; delete from persstatus; " +
+                "delete from instrument; delete from ts_castrepertoire; delete from ts_person; delete from ts_production; delete from ts_department; delete from ts_ownergroup");
             ts_evt.DataCache.Clear();
         }
 
@@ -61,9 +61,9 @@ namespace Jalbeno.Tests
         /// </summary>
         private static ts_DataContractDepartment Member(ts_DataWorkArea workArea, string name, int sort)
         {
-            var person = Saved(new ts_DataPerson { Name = name, FirstName = "A" });
+            var person = Saved(new ts_DataPerson { LastName = name, FirstName = "A" });
             var contract = Saved(new ts_DataContract { PersonId = person.PersonId, StartDate = Monday.AddMonths(-1), EndDate = Monday.AddMonths(1) });
-            return Saved(new ts_DataContractDepartment { ContractId = contract.ContractId, WorkAreaId = workArea.WorkAreaId, StartDate = contract.StartDate, EndDate = contract.EndDate, Sort = sort });
+            return Saved(new ts_DataContractDepartment { ContractId = contract.ContractId, WorkAreaId = workArea.WorkAreaId, StartDate = contract.StartDate, EndDate = contract.EndDate.Value, Sort = sort });
         }
 
         /// <summary>
@@ -126,14 +126,14 @@ namespace Jalbeno.Tests
             var canceled = Member(sopran, "Canceled", 4);
             var performance = Saved(new ts_DataActivityType { Name = "Performance", ShortPrintName = "Perf" });
             var rehearsal = Saved(new ts_DataActivityType { Name = "Rehearsal", ShortPrintName = "Reh" });
-            var production = Saved(new ts_DataProduction { Title = "Nabucco" });
+            var production = Saved(new ts_DataProduction { Name = "Nabucco" });
             var role = Saved(new ts_DataRole { ProductionId = production.ProductionId, Name = "Chorus" });
             var show = Saved(new ts_DataActivity { ProductionId = production.ProductionId, ActivityTypeId = performance.ActivityTypeId, Start = Monday.AddHours(19), EndTime = Monday.AddHours(22) });
             Saved(new ts_DataActivity { ProductionId = production.ProductionId, ActivityTypeId = rehearsal.ActivityTypeId, Start = Monday.AddDays(1).AddHours(10), EndTime = Monday.AddDays(1).AddHours(13) });
             Saved(new ts_DataCast { ActivityId = show.ActivityId, PersonId = cast.Contract.PersonId });
             Saved(new ts_DataCast { ActivityId = show.ActivityId, PersonId = cover.Contract.PersonId, IsCover = true });
             Saved(new ts_DataCast { ActivityId = show.ActivityId, PersonId = canceled.Contract.PersonId, IsCanceled = true });
-            Saved(new ts_DataBasicCast { RoleId = role.RoleId, PersonId = understudy.Contract.PersonId, UnderstudyPosition = 2 });
+            Saved(new ts_DataBasicCast { ProductionId = production.ProductionId, OwnerGroupId = group.OwnerGroupId, RoleId = role.RoleId, PersonId = understudy.Contract.PersonId, UnderstudyPosition = 2 });
             Saved(new ts_DataPersStatus { PersonId = cover.Contract.PersonId, Status = "ill", StartDate = Monday, EndDate = Monday.AddDays(1) });
 
             var period = new Zeitraum(Monday, Monday.AddDays(6));
@@ -201,10 +201,10 @@ namespace Jalbeno.Tests
             var texts = table.Rows.Select(r => string.Join("|", r.Cells.Select(c => c.DisplayText))).ToList();
             Assert.Equal("Acquired on|Service cast|Replacement cast|Note", texts[0]);
             Assert.Equal(4, table.Rows[1].Cells[0].ColSpan);
-            Assert.StartsWith("A Berger, Strings", texts[1]);
+            Assert.StartsWith("Berger, A, Strings", texts[1]);
             Assert.Equal(Monday.ToShortDateString() + "|" + Monday.ToShortDateString() + " " + Monday.AddHours(19).ToShortTimeString() + " P Aida||extra", texts[2]);
             Assert.Equal(Monday.AddDays(3).ToShortDateString() + "|||", texts[3]);
-            Assert.StartsWith("A Adler, Strings", texts[4]);
+            Assert.StartsWith("Adler, A, Strings", texts[4]);
             Assert.EndsWith("||redeemed", texts[5]);
             Assert.Equal(6, texts.Count);
 
@@ -222,7 +222,7 @@ namespace Jalbeno.Tests
         public void PersonResources_SavesThePersonsInstruments()
         {
             Start();
-            var person = Saved(new ts_DataPerson { Name = "Adler" });
+            var person = Saved(new ts_DataPerson { LastName = "Adler" });
             var tab = new ctrlPersonResources(null, null) { Person = person };
             Assert.Equal("Instruments", tab.Caption);
             var grid = tab.Controls.OfType<Collective.Forms.Instruments.InstrumentsGridControl>().Single();
@@ -248,6 +248,9 @@ namespace Jalbeno.Tests
             public void ShowError(string message) => m_messages.Add(message);
             public void ShowError(string message, string caption) => m_messages.Add(message);
             public MessageServiceResult AskYesNoQuestion(string question) => MessageServiceResult.No;
+            public MessageServiceResult AskYesNoQuestionTopMost(string question, string caption) => MessageServiceResult.No;
+            public MessageServiceResult AskYesNoWarning(string question) => MessageServiceResult.No;
+            public void ShowWarningTopMost(string message) => m_messages.Add(message);
         }
     }
 }

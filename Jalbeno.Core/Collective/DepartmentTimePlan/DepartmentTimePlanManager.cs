@@ -38,7 +38,7 @@ namespace Jalbeno.Collective.DepartmentTimePlan
             contracts = contracts ?? ts_DataObject.Load<ts_DataContractDepartment>(null, "workareaid = any(@p0) and startdate <= @p1 and enddate >= @p2",
                 workAreaIds, period.End, period.Start);
 
-            var activities = ts_DataObject.Load<ts_DataActivity>(null, "start >= @p0 and start <= @p1", period.Start, period.End)
+            var activities = ts_DataObject.Load<ts_DataActivity>(null, "starttime >= @p0 and starttime <= @p1", period.Start, period.End)
                                           .Where(a => production == null || a.ProductionId == production.ProductionId)
                                           .Where(a => loadCanceledActivities || !a.IsCanceled)
                                           .Where(a => activityTypes == null || activityTypes.Any(t => t.ActivityTypeId == a.ActivityTypeId))

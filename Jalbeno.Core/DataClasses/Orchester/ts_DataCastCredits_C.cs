@@ -15,7 +15,7 @@ namespace Jalbeno.DataClasses.Orchester
             var parameters = new List<object> { filter.Period.Start, filter.Period.End };
             if (filter.ContractTypes != null)
             {
-                where += " and contractid in (select contractid from contract where contracttypeid = any(@p" + parameters.Count + "))";
+                where += " and contractid in (select contractid from ts_contract where contracttypeid = any(@p" + parameters.Count + "))";
                 parameters.Add(filter.ContractTypes.Select(t => t.ContractTypeId).ToArray());
             }
             if (filter.CastCreditTypes != null)

@@ -1,29 +1,45 @@
 using System.Collections.Generic;
 using System.Linq;
-using Jalbeno.DataClasses.Dispo;
-using Jalbeno.DataClasses.Security;
 
 namespace Jalbeno.DataClasses.Perso
 {
-    /// <summary>
-    /// A department of an owner group (ensemble, orchestra, ...) with its work areas.
-    /// </summary>
-    [Table("department", "departmentid")]
+    [Table("ts_department", "departmentid")]
     public class ts_DataDepartment : ts_DataObject
     {
         public int DepartmentId { get; set; }
         public string Name { get; set; }
-        public int OwnerGroupId { get; set; }
+        public int? OwnerGroupId { get; set; }
         public bool ShowEmptyPermanentPosts { get; set; }
 
-        public ts_DataOwnerGroup OwnerGroup => Load<ts_DataOwnerGroup>(null, "ownergroupid = @p0", OwnerGroupId).FirstOrDefault();
+        public Security.ts_DataOwnerGroup OwnerGroup => OwnerGroupId.HasValue ? Load<Security.ts_DataOwnerGroup>(null, "ownergroupid = @p0", OwnerGroupId.Value).FirstOrDefault() : null;
 
-        public List<ts_DataWorkArea> WorkAreas => Load<ts_DataWorkArea>(null, "departmentid = @p0", DepartmentId);
+        public List<Dispo.ts_DataWorkArea> WorkAreas => Load<Dispo.ts_DataWorkArea>(null, "departmentid = @p0", DepartmentId);
 
         public override bool Equals(object obj) => obj is ts_DataDepartment other && other.DepartmentId == DepartmentId;
 
         public override int GetHashCode() => DepartmentId;
 
         public override string ToString() => Name;
+    }
+
+    [Table("ts_contracttype", "contracttypeid")]
+    public class ts_DataContractType : ts_DataObject
+    {
+        public int ContractTypeId { get; set; }
+        public string Name { get; set; }
+
+        public override string ToString() => Name;
+    }
+
+    /// <summary>
+    /// A day a person is away, e.g. a free day.
+    /// </summary>
+    [Table("ts_absence", "absenceid")]
+    public class ts_DataAbsence : ts_DataObject
+    {
+        public int AbsenceId { get; set; }
+        public int PersonId { get; set; }
+        public System.DateTime AbsenceDate { get; set; }
+        public string Kind { get; set; }
     }
 }

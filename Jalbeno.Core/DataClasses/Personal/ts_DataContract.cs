@@ -7,16 +7,16 @@ namespace Jalbeno.DataClasses.Personal
     /// <summary>
     /// A contract of a person for a period.
     /// </summary>
-    [Table("contract", "contractid")]
+    [Table("ts_contract", "contractid")]
     public class ts_DataContract : ts_DataObject
     {
         public int ContractId { get; set; }
         public int PersonId { get; set; }
         public int? ContractTypeId { get; set; }
         public DateTime StartDate { get; set; }
-        public DateTime EndDate { get; set; }
+        public DateTime? EndDate { get; set; }
 
-        public Zeitraum Period => new Zeitraum(StartDate, EndDate);
+        public Zeitraum Period => new Zeitraum(StartDate, EndDate ?? DateTime.MaxValue);
 
         public ts_DataPerson Person => Load<ts_DataPerson>(null, "personid = @p0", PersonId).FirstOrDefault();
 

@@ -1,9 +1,9 @@
 namespace Jalbeno.DataClasses.Security
 {
     /// <summary>
-    /// A group owning data of one area (module) of the program.
+    /// A group that persons, activities and basic casts belong to.
     /// </summary>
-    [Table("ownergroup", "ownergroupid")]
+    [Table("ts_ownergroup", "ownergroupid")]
     public class ts_DataOwnerGroup : ts_DataObject
     {
         public int OwnerGroupId { get; set; }

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
 using Jalbeno.DataClasses;
-using Jalbeno.DataClasses.Personal;
+using Jalbeno.DataClasses.Perso;
 
 namespace Jalbeno.Core.Forms.FilterControls
 {

@@ -1,4 +1,4 @@
-namespace Jalbeno.Core.Forms
+namespace Jalbeno.Kontakt.Commands
 {
     /// <summary>
     /// Registered by the modules of TS_Contact.Forms; its own members come with the part of the program that holds it.
