@@ -3,7 +3,7 @@ using System.Linq;
 
 namespace Jalbeno.Framework.Document
 {
-    public class RowElement
+    public partial class RowElement
     {
         private readonly TableElement m_table;
 
@@ -16,7 +16,5 @@ namespace Jalbeno.Framework.Document
         public List<TableCell> Cells { get; }
 
         public TsDocument Doc => m_table.Document;
-
-        public TsFormat Format { get; set; }
     }
 }

@@ -4,7 +4,7 @@ using System.Linq;
 
 namespace Jalbeno.Framework.Document
 {
-    public class TableCell
+    public partial class TableCell
     {
         private readonly TableElement m_table;
         private readonly int m_col;
@@ -21,15 +21,13 @@ namespace Jalbeno.Framework.Document
 
         public string FormatString { get; set; }
 
-        public int ColSpan { get; set; } = 1;
-
         /// <summary>
         /// Texts written one after the other into the cell, after its own text.
         /// </summary>
         public List<TextElement> ChildElements { get; } = new List<TextElement>();
 
         /// <summary>
-        /// The text, else the value formatted with the cell's or the column's format string; the child texts follow.
+        /// The text, else the value formatted with the cell's or the column's format string.
         /// </summary>
         public string DisplayText
         {

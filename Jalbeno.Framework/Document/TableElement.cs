@@ -5,7 +5,7 @@ namespace Jalbeno.Framework.Document
     /// <summary>
     /// A table of cols columns; rows are given at the start or added with AddRow.
     /// </summary>
-    public class TableElement : DocumentElement
+    public partial class TableElement : DocumentElement
     {
         public TableElement(TsDocument document, int cols, int rows = 0)
             : base(document)
@@ -24,19 +24,12 @@ namespace Jalbeno.Framework.Document
 
         public List<RowElement> Rows { get; } = new List<RowElement>();
 
-        /// <summary>
-        /// The format of the table's cells where a row or cell has none of its own.
-        /// </summary>
-        public TsFormat Format { get; set; } = new TsFormat();
-
         public RowElement AddRow()
         {
             var row = new RowElement(this);
             Rows.Add(row);
             return row;
         }
-
-        public RowElement AddNewRow() => AddRow();
 
         public RowElement[] AddNewRows(int count)
         {

@@ -3,7 +3,7 @@ namespace Jalbeno.Framework.Document
     /// <summary>
     /// A paragraph of text.
     /// </summary>
-    public class TextElement : DocumentElement
+    public partial class TextElement : DocumentElement
     {
         public TextElement(TsDocument document, string text = null)
             : base(document)
@@ -17,7 +17,5 @@ namespace Jalbeno.Framework.Document
         /// False: the text runs on in the line of the text before it.
         /// </summary>
         public bool IsLine { get; set; } = true;
-
-        public TsFormat Format { get; set; } = new TsFormat();
     }
 }

@@ -4,14 +4,17 @@ using System.Drawing;
 namespace Jalbeno.Framework.Document
 {
     /// <summary>
-    /// How a cell or text looks: font, colours and borders.
+    /// Font and border of a document element, a row or a cell.
     /// </summary>
     public class TsFormat : ICloneable
     {
-        public Font Font { get; set; } = new Font(FontFamily.GenericSansSerif, 9);
+        public Font Font { get; set; } = new Font(FontFamily.GenericSansSerif, 10);
+
+        public TsBorder Border { get; set; } = new TsBorder();
+
         public Color BackColor { get; set; }
+
         public Color ForeColor { get; set; } = Color.Black;
-        public TsBorders Border { get; private set; } = new TsBorders();
 
         /// <summary>
         /// Table cells: the normal font with thin borders.
@@ -33,11 +36,6 @@ namespace Jalbeno.Framework.Document
             return format;
         }
 
-        public object Clone()
-        {
-            var clone = (TsFormat)MemberwiseClone();
-            clone.Border = Border.Clone();
-            return clone;
-        }
+        public object Clone() => new TsFormat { Font = Font, Border = Border.Clone(), BackColor = BackColor, ForeColor = ForeColor };
     }
 }

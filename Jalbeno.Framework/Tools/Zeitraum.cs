@@ -6,9 +6,10 @@ namespace Jalbeno.Framework.Tools
     /// <summary>
     /// A period from a start to an end.
     /// </summary>
-    public class Zeitraum
+    public struct Zeitraum
     {
         public Zeitraum(DateTime start, DateTime end)
+            : this()
         {
             Start = start;
             End = end;
@@ -22,9 +23,17 @@ namespace Jalbeno.Framework.Tools
         {
         }
 
-        public DateTime Start { get; }
+        /// <summary>
+        /// The time range on the given day; a range ending at or before its start ends on the next day.
+        /// </summary>
+        public Zeitraum(DateTime date, TimeRange range)
+            : this(date.Date + range.Start, date.Date + range.End + (range.End <= range.Start ? TimeSpan.FromDays(1) : TimeSpan.Zero))
+        {
+        }
 
-        public DateTime End { get; }
+        public DateTime Start { get; set; }
+
+        public DateTime End { get; set; }
 
         /// <summary>
         /// The number of calendar days the period touches.
@@ -52,6 +61,18 @@ namespace Jalbeno.Framework.Tools
         {
             var format = string.IsNullOrEmpty(dateFormat) ? "d" : dateFormat;
             return Start.Date == End.Date ? Start.ToString(format) : Start.ToString(format) + " - " + End.ToString(format);
+        }
+
+        public bool ContainsDate(DateTime date) => date >= Start && date <= End;
+
+        /// <summary>
+        /// The whole minutes both periods share, 0 when they do not overlap.
+        /// </summary>
+        public int OverlapsMinutesWith(Zeitraum other)
+        {
+            var start = Start > other.Start ? Start : other.Start;
+            var end = End < other.End ? End : other.End;
+            return end > start ? (int)(end - start).TotalMinutes : 0;
         }
 
         public override string ToString() => Start.ToString("g") + " - " + End.ToString("g");

@@ -63,7 +63,7 @@ namespace Jalbeno.Tests
         {
             var person = Saved(new ts_DataPerson { LastName = name, FirstName = "A" });
             var contract = Saved(new ts_DataContract { PersonId = person.PersonId, StartDate = Monday.AddMonths(-1), EndDate = Monday.AddMonths(1) });
-            return Saved(new ts_DataContractDepartment { ContractId = contract.ContractId, WorkAreaId = workArea.WorkAreaId, StartDate = contract.StartDate, EndDate = contract.EndDate.Value, Sort = sort });
+            return Saved(new ts_DataContractDepartment { ContractId = contract.ContractId, WorkAreaId = workArea.WorkAreaId, StartDate = contract.StartDate, EndDate = contract.EndDate, Sort = sort });
         }
 
         /// <summary>
@@ -124,8 +124,8 @@ namespace Jalbeno.Tests
             var cover = Member(sopran, "Cover", 2);
             var understudy = Member(sopran, "Understudy", 3);
             var canceled = Member(sopran, "Canceled", 4);
-            var performance = Saved(new ts_DataActivityType { Name = "Performance", ShortPrintName = "Perf" });
-            var rehearsal = Saved(new ts_DataActivityType { Name = "Rehearsal", ShortPrintName = "Reh" });
+            var performance = Saved(new ts_DataActivityType { Name = "Performance", ShortName = "Perf" });
+            var rehearsal = Saved(new ts_DataActivityType { Name = "Rehearsal", ShortName = "Reh" });
             var production = Saved(new ts_DataProduction { Name = "Nabucco" });
             var role = Saved(new ts_DataRole { ProductionId = production.ProductionId, Name = "Chorus" });
             var show = Saved(new ts_DataActivity { ProductionId = production.ProductionId, ActivityTypeId = performance.ActivityTypeId, Start = Monday.AddHours(19), EndTime = Monday.AddHours(22) });
@@ -153,7 +153,7 @@ namespace Jalbeno.Tests
             Assert.Equal(2, table.Cols.Count);
             Assert.StartsWith("19:00 Perf Nabucco", table.Rows[1].Cells[0].Text);
             var rows = table.Rows.Skip(3).Select(r => r.Cells[0].DisplayText + "|" + r.Cells[1].DisplayText).ToList();
-            Assert.Equal(new[] { "X|Cast, A", "X|Cover, A(ill)", "E|Understudy, A", "|Canceled, A" }, rows);
+            Assert.Equal(new[] { "X|A Cast", "X|A Cover(ill)", "E|A Understudy", "|A Canceled" }, rows);
             Assert.Equal(System.Drawing.FontStyle.Italic, table.Rows[4].Cells[0].ChildElements.Single().Format.Font.Style);
         }
 

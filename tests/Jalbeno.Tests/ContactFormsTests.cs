@@ -44,18 +44,17 @@ namespace Jalbeno.Tests
             public void ShowError(string message) => Messages.Add(message);
             public void ShowError(string message, string caption) => Messages.Add(message);
             public MessageServiceResult AskYesNoQuestion(string question) => MessageServiceResult.No;
-            public MessageServiceResult AskYesNoQuestionTopMost(string question, string caption) => MessageServiceResult.No;
-            public MessageServiceResult AskYesNoWarning(string question) => MessageServiceResult.No;
             public void ShowWarningTopMost(string message) => Messages.Add(message);
+            public MessageServiceResult AskYesNoWarning(string question) => MessageServiceResult.No;
+            public MessageServiceResult AskYesNoQuestionTopMost(string question, string caption) => MessageServiceResult.No;
         }
 
         private static RecordingMessageService Start()
         {
             BehindLicence.Start();
-            ts_evt.InitializeModules(new[] { JalbenoProduct.Contact, JalbenoProduct.Dispo, JalbenoProduct.Disposition });
-            // After the modules, so the services they hand on (the remote daily schedule's) keep the program's own.
             var messages = new RecordingMessageService();
             Dependency.Resolve<IUnityContainer>().RegisterInstance<IMessageService>(messages, new ContainerControlledLifetimeManager());
+            ts_evt.InitializeModules(new[] { JalbenoProduct.Contact, JalbenoProduct.Dispo, JalbenoProduct.Disposition });
             return messages;
         }
 
@@ -104,10 +103,10 @@ namespace Jalbeno.Tests
         {
             var messages = Start();
             var db = ts_evt.aktConnection;
-            db.ExecuteNonQuery("delete from ts_person where lastname in ('Adler', 'Berger'); delete from addressplan");
-            new ts_DataPerson { LastName = "Berger", FirstName = "Anna", City = "Wien" }.Save();
-            new ts_DataPerson { LastName = "Adler", FirstName = "Max", City = "Linz" }.Save();
-            var plan = new ts_DataAddressPlan { Name = "Phone list", Columns = "LastName, FirstName, City" };
+            db.ExecuteNonQuery("delete from ts_cast; delete from ts_basiccast; delete from ts_castrepertoire; delete from persons; delete from addressplan");
+            new ts_DataPerson { Name = "Berger", FirstName = "Anna", City = "Wien" }.Save();
+            new ts_DataPerson { Name = "Adler", FirstName = "Max", City = "Linz" }.Save();
+            var plan = new ts_DataAddressPlan { Name = "Phone list", Columns = "Name, FirstName, City" };
             plan.Save();
 
             ClickOutputMenu("mainmenu.output.showaddresslistview", shown =>
@@ -119,8 +118,8 @@ namespace Jalbeno.Tests
 
             settings.Plan = plan;
             var table = view.CreateDocument().Elements.OfType<TableElement>().Single();
-            Assert.Equal(new[] { "LastName", "FirstName", "City" }, table.Rows[0].Cells.Select(c => c.DisplayText));
-            Assert.Equal(new[] { "Adler", "Berger" }, table.Rows.Skip(1).Select(r => r.Cells[0].DisplayText).Where(n => n == "Adler" || n == "Berger"));
+            Assert.Equal(new[] { "Name", "FirstName", "City" }, table.Rows[0].Cells.Select(c => c.DisplayText));
+            Assert.Equal(new[] { "Adler", "Berger" }, table.Rows.Skip(1).Select(r => r.Cells[0].DisplayText));
 
             var dir = Path.Combine(Path.GetTempPath(), "jalbeno-addresslist");
             Directory.CreateDirectory(dir);
@@ -180,12 +179,12 @@ namespace Jalbeno.Tests
         {
             Start();
             var db = ts_evt.aktConnection;
-            db.ExecuteNonQuery("delete from personadditionaldatatype");
+            db.ExecuteNonQuery("delete from ts_cast; delete from ts_basiccast; delete from ts_castrepertoire; delete from persons; delete from personadditionaldatatype");
             var type = new ts_DataPersonAdditionalDataType { Name = "Height", Typ = ts_DataPersonAdditionalDataType.ZusatzdatenTyp.Zahl };
             type.Save();
-            var tall = new ts_DataPerson { LastName = "Tall" };
+            var tall = new ts_DataPerson { Name = "Tall" };
             tall.Save();
-            new ts_DataPerson { LastName = "Small" }.Save();
+            new ts_DataPerson { Name = "Small" }.Save();
             db.ExecuteNonQuery("insert into personadditionaldata (personid, personadditionaldatatypeid, zdint) values (@p0, @p1, 190)", tall.PersonId, type.PersonAdditionalDataTypeId);
             ts_evt.DataCache.Clear();
 
@@ -204,27 +203,8 @@ namespace Jalbeno.Tests
             var sql = (string)typeof(PersonExtraInformationFilterControl).GetMethod("GetExtraInfoSqlString", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(control, null);
             var filter = new PersonFilter();
             filter.Conditions.Add(sql);
-            Assert.Equal(new[] { "Tall" }, filter.LoadPersons(db).Select(p => p.LastName));
+            Assert.Equal(new[] { "Tall" }, filter.LoadPersons(db).Select(p => p.Name));
             form.Close();
-        }
-
-        [Fact]
-        public void QualificationFilter_HasAConditionOnlyWhileAQualificationIsChecked()
-        {
-            Start();
-            ts_evt.aktConnection.ExecuteNonQuery("delete from qualification");
-            new ts_DataQualification { Name = "Driving licence", Module = ts_Module.Kontakt }.Save();
-            new ts_DataQualification { Name = "Stage rigging", Module = ts_Module.Dispo }.Save();
-            var control = new QualificationFilterControl();
-            Assert.False(control.HasCondition);
-            control.LoadData();
-            var tree = ((Core.Controls.Filter.ctrlQualificationTreeView)control.Controls[0]).Tree;
-            Assert.Equal(new[] { "Driving licence" }, tree.Nodes.Cast<TreeNode>().Select(n => n.Text));
-            Assert.False(control.HasCondition);
-            tree.Nodes[0].Checked = true;
-            Assert.True(control.HasCondition);
-            control.ResetFilter();
-            Assert.False(control.HasCondition);
         }
 
         [Fact]

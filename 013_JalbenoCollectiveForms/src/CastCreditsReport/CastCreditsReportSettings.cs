@@ -11,7 +11,7 @@ namespace Jalbeno.Collective.Forms.CastCreditsReport
 	internal class CastCreditsReportSettings
 	{
 		[CanBeNull]
-		public IList<Jalbeno.DataClasses.Perso.ts_DataContractType> ContractTypes { get; set; }
+		public IList<Jalbeno.DataClasses.Personal.ts_DataContractType> ContractTypes { get; set; }
 		[CanBeNull]
 		public IList<ts_DataCastCreditTypes> CastCreditTypes { get; set; }
 		public bool? IsRedeemed { get; set; }

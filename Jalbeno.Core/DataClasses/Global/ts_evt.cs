@@ -30,10 +30,7 @@ namespace Jalbeno.DataClasses.Global
 
         public static string CurrencySymbol { get; private set; }
 
-        /// <summary>
-        /// The font family documents are written in.
-        /// </summary>
-        public static string DefaultFontFamily { get; set; } = System.Drawing.FontFamily.GenericSansSerif.Name;
+        public static System.Drawing.FontFamily DefaultFontFamily => System.Drawing.FontFamily.GenericSansSerif;
 
         /// <summary>
         /// The products whose modules were loaded by InitializeModules; null before.

@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using Jalbeno.DataClasses.Perso;
+using Jalbeno.DataClasses.Personal;
 using Jalbeno.Framework.Tools;
 
 namespace Jalbeno.DataClasses.Orchester

@@ -20,6 +20,17 @@ namespace Jalbeno.DataClasses.Personal
         public string City { get; set; }
         public string Phone { get; set; }
         public string Email { get; set; }
+        public string PersonnelNo { get; set; }
+
+        /// <summary>
+        /// The last name under the name the contact forms use.
+        /// </summary>
+        [NotStored]
+        public string Name
+        {
+            get => LastName;
+            set => LastName = value;
+        }
 
         /// <summary>
         /// The first letter of the first name.
@@ -29,48 +40,11 @@ namespace Jalbeno.DataClasses.Personal
         public override string ToString() => string.IsNullOrEmpty(FirstName) ? LastName : LastName + ", " + FirstName;
 
         /// <summary>
-        /// "NS": the name for searching, last name first.
+        /// "SF": surname, first name; else first name and surname.
         /// </summary>
-        public string ToString(string format) => ToString();
-
-        public override bool Equals(object obj) => obj is ts_DataPerson other && other.PersonId == PersonId && PersonId != 0 || ReferenceEquals(this, obj);
-
-        public override int GetHashCode() => PersonId;
-    }
-
-    public class PersonFilter
-    {
-        public enum CompanyPerson
+        public string ToString(string format)
         {
-            Both,
-            Person,
-            Company
-        }
-
-        public string Lastname { get; set; }
-        public QueryStringComparer LastnameBy { get; set; }
-        public CompanyPerson CompanyOrPerson { get; set; }
-        public IEnumerable<ts_DataOwnerGroup> PermissionGroups { get; set; }
-        public IEnumerable<ts_DataContractType> ContractTypes { get; set; }
-        public IEnumerable<ts_DataDepartment> Departments { get; set; }
-
-        /// <summary>
-        /// Persons with a contract in this period (of the contract types and departments, where given).
-        /// </summary>
-        public Zeitraum Period { get; set; }
-
-        /// <summary>
-        /// SQL conditions on "Persons", joined with AND.
-        /// </summary>
-        public List<string> Conditions { get; } = new List<string>();
-
-        /// <summary>
-        /// The persons that meet the Conditions, by name.
-        /// </summary>
-        public List<ts_DataPerson> LoadPersons(TsDBA db)
-        {
-            var where = Conditions.Count == 0 ? null : "personid in (select Persons.PersonId from ts_person Persons where " + string.Join(" AND ", Conditions) + ")";
-            return ts_DataObject.Load<ts_DataPerson>(db, where).OrderBy(p => p.LastName).ThenBy(p => p.FirstName).ToList();
+            return format == "SF" ? ToString() : (FirstName + " " + LastName).Trim();
         }
     }
 
@@ -119,8 +93,8 @@ namespace Jalbeno.DataClasses.Personal
                 if (filter.Period != null)
                 {
                     conditions.Add("startdate <= {" + values.Count + "} and (enddate is null or enddate >= {" + (values.Count + 1) + "})");
-                    values.Add(filter.Period.End.Date);
-                    values.Add(filter.Period.Start.Date);
+                    values.Add(filter.Period.Value.End.Date);
+                    values.Add(filter.Period.Value.Start.Date);
                 }
                 query.Add("personid in (select personid from ts_contract where " + string.Join(" and ", conditions) + ")", values.ToArray());
             }

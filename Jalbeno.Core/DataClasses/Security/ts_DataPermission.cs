@@ -1,15 +1,20 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
 namespace Jalbeno.DataClasses.Security
 {
-    public static class ts_DataPermission
+    public class ts_DataPermission
     {
         /// <summary>
-        /// The areas rights on owner groups are given for.
+        /// The areas a user group grants rights in.
         /// </summary>
         public enum ts_PermissionArea
         {
-            Personal,
-            Privileged,
-            AditDispoBeigabe
+            Order = 1,
+            PlanLayoutArt = 2,
+            Module = 3,
+            Produktion = 4
         }
     }
 }

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
 using Jalbeno.DataClasses;
-using Jalbeno.DataClasses.Perso;
+using Jalbeno.DataClasses.Personal;
 
 namespace Jalbeno.Core.Forms.FilterControls
 {

@@ -1,0 +1,9 @@
+namespace Jalbeno.Framework.Extensions
+{
+    public static class StringJoinExtensions
+    {
+        public static string AddWithSpace(this string value, string addition) => value.Add(addition, " ");
+
+        public static string AddLine(this string value, string addition) => value.Add(addition, "\n");
+    }
+}
