@@ -35,6 +35,11 @@ namespace Jalbeno.Core.Properties
 
         public static string mainmenu_tools => ResourceManager.GetString("mainmenu_tools", resourceCulture);
 
+        public static string ViewService_SaveViewSaveChangesQuestion => ResourceManager.GetString("ViewService_SaveViewSaveChangesQuestion", resourceCulture);
+
+        public static string ViewService_SaveViewNotPossible => ResourceManager.GetString("ViewService_SaveViewNotPossible", resourceCulture);
+
+        public static string ViewService_SaveViewFailed => ResourceManager.GetString("ViewService_SaveViewFailed", resourceCulture);
         public static string RemoteDailyScheduleService_EditActivity_Question => ResourceManager.GetString("RemoteDailyScheduleService_EditActivity_Question", resourceCulture);
 
         public static string CastService_SetCast_AlreadyCast => ResourceManager.GetString("CastService_SetCast_AlreadyCast", resourceCulture);

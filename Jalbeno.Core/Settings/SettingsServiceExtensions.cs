@@ -1,3 +1,5 @@
+using Jalbeno.DataClasses;
+
 namespace Jalbeno.Core.Settings
 {
     /// <summary>
@@ -19,5 +21,34 @@ namespace Jalbeno.Core.Settings
         {
             return settingsService.GetUserSettings<T>(typeof(T).FullName);
         }
+
+        public static void SetUserSetting<T>(this ISettingsService settingsService, T value)
+        {
+            settingsService.SetUserSettings(typeof(T).FullName, value);
+        }
+
+        /// <summary>
+        /// The stored value, else the default; the flag asks for a copy kept per machine, which these settings are not.
+        /// </summary>
+        public static T GetUserSetting<T>(this ISettingsService service, SettingsInfo info, T defaultValue, bool perMachine)
+        {
+            return ts_DataSetting_C.GetUserSetting(info.Section, info.Key, defaultValue);
+        }
+
+        public static T GetUserSetting<T>(this ISettingsService service, SettingsInfo info, T defaultValue)
+        {
+            return ts_DataSetting_C.GetUserSetting(info.Section, info.Key, defaultValue);
+        }
+
+        public static T GetUserSetting<T>(this ISettingsService service, SettingsInfo info, bool perMachine)
+        {
+            return ts_DataSetting_C.GetUserSetting(info.Section, info.Key, default(T));
+        }
+
+        public static void SetUserSetting<T>(this ISettingsService service, SettingsInfo info, T value)
+        {
+            ts_DataSetting_C.SetUserSetting(info.Section, info.Key, value);
+        }
+
     }
 }

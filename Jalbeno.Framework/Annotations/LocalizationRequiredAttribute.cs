@@ -3,7 +3,7 @@ using System;
 namespace Jalbeno.Framework.Annotations
 {
     /// <summary>
-    /// Marks a member whose text is shown to users and so comes from translated resources.
+    /// The text of the member is shown to users and is to be translated.
     /// </summary>
     [AttributeUsage(AttributeTargets.All)]
     public sealed class LocalizationRequiredAttribute : Attribute

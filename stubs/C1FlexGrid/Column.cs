@@ -14,6 +14,10 @@ namespace C1.Win.C1FlexGrid
         /// </summary>
         public int Width { get; set; } = -1;
 
-        public int WidthDisplay => Width < 0 ? Grid.Cols.DefaultSize : Width;
+        public int WidthDisplay
+        {
+            get => Width < 0 ? Grid.Cols.DefaultSize : Width;
+            set => Width = value;
+        }
     }
 }

@@ -13,5 +13,7 @@ namespace C1.Win.C1FlexGrid
 
         public CellRange OldRange { get; }
         public CellRange NewRange { get; }
+
+        public bool Cancel { get; set; }
     }
 }

@@ -44,9 +44,7 @@ namespace Jalbeno.Tests
         {
             BehindLicence.Start();
             ts_evt.InitializeModules(new[] { JalbenoProduct.Contact, JalbenoProduct.Dispo, JalbenoProduct.Disposition, JalbenoProduct.Chor, JalbenoProduct.Orchestra, JalbenoProduct.Ballett });
-            ts_evt.aktConnection.ExecuteNonQuery("delete from castcredits; delete from castcredittypes; delete from ts_basiccast; delete from ts_cast; delete from ts_activity; " +
-                "delete from ts_role where roleid <> 0; delete from ts_activitytype; delete from contractdepartment; delete from ts_contract; delete from workarea; delete from persstatus; " +
-                "delete from instrument; delete from ts_castrepertoire; delete from ts_person; delete from ts_production; delete from ts_department; delete from ts_ownergroup");
+            ts_evt.aktConnection.ExecuteNonQuery("delete from castcredits; delete from castcredittypes");
             ts_evt.DataCache.Clear();
         }
 
@@ -62,7 +60,8 @@ namespace Jalbeno.Tests
         private static ts_DataContractDepartment Member(ts_DataWorkArea workArea, string name, int sort)
         {
             var person = Saved(new ts_DataPerson { LastName = name, FirstName = "A" });
-            var contract = Saved(new ts_DataContract { PersonId = person.PersonId, StartDate = Monday.AddMonths(-1), EndDate = Monday.AddMonths(1) });
+            var type = ts_DataObject.Load<ts_DataContractType>(null).FirstOrDefault() ?? Saved(new ts_DataContractType { Name = "Permanent" });
+            var contract = Saved(new ts_DataContract { PersonId = person.PersonId, ContractTypeId = type.ContractTypeId, StartDate = Monday.AddMonths(-1), EndDate = Monday.AddMonths(1) });
             return Saved(new ts_DataContractDepartment { ContractId = contract.ContractId, WorkAreaId = workArea.WorkAreaId, StartDate = contract.StartDate, EndDate = contract.EndDate, Sort = sort });
         }
 
@@ -145,7 +144,7 @@ namespace Jalbeno.Tests
                 var departments = (ComboBox)view.Controls.Find("cboDepartment", true).Single();
                 departments.SelectedItem = departments.Items.Cast<ts_DataDepartment>().Single(d => d.DepartmentId == department.DepartmentId);
                 var types = (CheckedListBox)view.Controls.Find("lstActivityTypes", true).Single();
-                types.SetItemChecked(types.Items.Cast<ts_DataActivityType>().ToList().FindIndex(t => t.Name == "Performance"), true);
+                types.SetItemChecked(types.Items.Cast<ts_DataActivityType>().ToList().FindIndex(t => t.ActivityTypeId == performance.ActivityTypeId), true);
                 document = view.CreateDocument();
             });
             Assert.Equal("Performance list Choir, " + period.PrettyPrint(string.Empty), ((TextElement)document.Elements[0]).Text);
@@ -244,13 +243,18 @@ namespace Jalbeno.Tests
             private readonly List<string> m_messages;
             public RecordingMessages(List<string> messages) => m_messages = messages;
             public void ShowInformation(string message) => m_messages.Add(message);
+            public void ShowInformation(string message, string caption) => m_messages.Add(message);
             public void ShowWarning(string message) => m_messages.Add(message);
+            public void ShowWarningTopMost(string message) => m_messages.Add(message);
             public void ShowError(string message) => m_messages.Add(message);
             public void ShowError(string message, string caption) => m_messages.Add(message);
+            public void ShowError(string message, Exception error) => m_messages.Add(message);
             public MessageServiceResult AskYesNoQuestion(string question) => MessageServiceResult.No;
+            public MessageServiceResult AskYesNoQuestion(string question, string caption) => MessageServiceResult.No;
+            public MessageServiceResult AskYesNoCancelQuestion(string question) => MessageServiceResult.Cancel;
+            public bool AskConfirmationQuestion(string question, string caption, string confirmation) => false;
             public MessageServiceResult AskYesNoQuestionTopMost(string question, string caption) => MessageServiceResult.No;
             public MessageServiceResult AskYesNoWarning(string question) => MessageServiceResult.No;
-            public void ShowWarningTopMost(string message) => m_messages.Add(message);
         }
     }
 }

@@ -102,7 +102,7 @@ namespace Jalbeno.Collective.Forms.Instruments
         public void Save()
         {
             m_grid.EndEdit();
-            foreach (var instrument in m_removed.Where(i => i.InstrumentId != 0))
+            foreach (var instrument in m_removed.Where(i => i.ResourceObjectId != 0))
             {
                 instrument.Delete();
             }

@@ -1,17 +1,13 @@
 namespace Jalbeno.DataClasses.Dispo
 {
     /// <summary>
-    /// An instrument, kept by the person it is given to.
+    /// An instrument of the instrument store.
     /// </summary>
-    [Table("instrument", "instrumentid")]
-    public class ts_DataInstrumentResourceObject : ts_DataObject
+    public class ts_DataInstrumentResourceObject : ts_DataResourceObject
     {
-        public int InstrumentId { get; set; }
+        /// <summary>
+        /// The person who keeps the instrument.
+        /// </summary>
         public int? PersonId { get; set; }
-        public string Name { get; set; }
-        public string IdentificationCode { get; set; }
-        public string Note { get; set; }
-
-        public override string ToString() => Name;
     }
 }

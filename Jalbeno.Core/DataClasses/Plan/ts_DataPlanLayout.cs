@@ -66,6 +66,11 @@ namespace Jalbeno.DataClasses.Global
     /// </summary>
     public enum ts_BasicData
     {
-        DailySchedule = 1
+        DailySchedule = 1,
+        PersAttachCategory_C,
+        NoteResource,
+        DamageCondition,
+        NoteResourceObjectConditions,
+        ResourceObjectCondition
     }
 }

@@ -1,15 +1,10 @@
-using Jalbeno.DataClasses.Global;
-
 namespace Jalbeno.DataClasses.Security
 {
     public partial class ts_DataUser
     {
         /// <summary>
-        /// Resources (instruments, scores, costumes) may be changed by the members of the database role SecurityAdmin.
+        /// The user may write to a resource group of the orchestra, whose instruments the person tab shows.
         /// </summary>
-        public bool CanWriteResources(ts_Module module = ts_Module.Orchestra)
-        {
-            return ts_evt.Security != null && ts_evt.Security.User == this && ts_evt.Security.IsMemberInDatabaseRole("SecurityAdmin");
-        }
+        public bool CanWriteResources() => CanWriteResources(ts_Module.Orchestra);
     }
 }
