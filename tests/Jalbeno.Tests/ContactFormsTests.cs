@@ -57,9 +57,10 @@ namespace Jalbeno.Tests
         private static RecordingMessageService Start()
         {
             BehindLicence.Start();
+            ts_evt.InitializeModules(new[] { JalbenoProduct.Contact, JalbenoProduct.Dispo, JalbenoProduct.Disposition });
+            // After the modules, so the services they hand on (the remote daily schedule's) keep the program's own.
             var messages = new RecordingMessageService();
             Dependency.Resolve<IUnityContainer>().RegisterInstance<IMessageService>(messages, new ContainerControlledLifetimeManager());
-            ts_evt.InitializeModules(new[] { JalbenoProduct.Contact, JalbenoProduct.Dispo, JalbenoProduct.Disposition });
             return messages;
         }
 
@@ -210,6 +211,25 @@ namespace Jalbeno.Tests
             filter.Conditions.Add(sql);
             Assert.Equal(new[] { "Tall" }, filter.LoadPersons(db).Select(p => p.Name));
             form.Close();
+        }
+
+        [Fact]
+        public void QualificationFilter_HasAConditionOnlyWhileAQualificationIsChecked()
+        {
+            Start();
+            ts_evt.aktConnection.ExecuteNonQuery("delete from qualification");
+            new ts_DataQualification { Name = "Driving licence", Module = ts_Module.Kontakt }.Save();
+            new ts_DataQualification { Name = "Stage rigging", Module = ts_Module.Dispo }.Save();
+            var control = new QualificationFilterControl();
+            Assert.False(control.HasCondition);
+            control.LoadData();
+            var tree = ((Core.Controls.Filter.ctrlQualificationTreeView)control.Controls[0]).Tree;
+            Assert.Equal(new[] { "Driving licence" }, tree.Nodes.Cast<TreeNode>().Select(n => n.Text));
+            Assert.False(control.HasCondition);
+            tree.Nodes[0].Checked = true;
+            Assert.True(control.HasCondition);
+            control.ResetFilter();
+            Assert.False(control.HasCondition);
         }
 
         [Fact]

@@ -9,6 +9,7 @@ namespace Jalbeno.DataClasses.Security
         public int OwnerGroupId { get; set; }
 
         public string Name { get; set; }
+
         public ts_Module Modul { get; set; }
 
         public int Sort { get; set; }
