@@ -1,7 +1,5 @@
 using System;
-using System.Collections.Generic;
 using System.ComponentModel;
-using Jalbeno.DataClasses;
 
 namespace Jalbeno.Core
 {
@@ -38,6 +36,9 @@ namespace Jalbeno.Core
         /// Asks before something that cannot be undone; true only when the user confirms.
         /// </summary>
         bool AskConfirmationQuestion(string question, string caption, string confirmation);
+
+        MessageServiceResult AskYesNoCancelQuestion(string question, string caption);
+
         void ShowWarningTopMost(string message);
 
         MessageServiceResult AskYesNoWarning(string question);
@@ -90,12 +91,26 @@ namespace Jalbeno.Core
     /// </summary>
     public interface IColorService
     {
+        /// <summary>
+        /// The back colour of a day: weekends and holidays stand out.
+        /// </summary>
+        System.Drawing.Color GetColorForDate(DateTime date);
+
         System.Drawing.Color GetSystemColor(SystemColorType type);
     }
 
     public class ColorService : IColorService
     {
-        private static readonly Dictionary<SystemColorType, System.Drawing.Color> DefaultSystemColors = new Dictionary<SystemColorType, System.Drawing.Color>
+        public System.Drawing.Color GetColorForDate(DateTime date)
+        {
+            if (DataClasses.Global.ts_evt.BasicCache.Holidays.ContainsKey(date.Date))
+            {
+                return System.Drawing.Color.LightSalmon;
+            }
+            return date.DayOfWeek == DayOfWeek.Saturday || date.DayOfWeek == DayOfWeek.Sunday ? System.Drawing.Color.LightGray : System.Drawing.Color.White;
+        }
+
+        private static readonly System.Collections.Generic.Dictionary<SystemColorType, System.Drawing.Color> DefaultSystemColors = new System.Collections.Generic.Dictionary<SystemColorType, System.Drawing.Color>
         {
             { SystemColorType.MaTimeplanProduction, System.Drawing.Color.LightSteelBlue }
         };
@@ -105,7 +120,7 @@ namespace Jalbeno.Core
         /// </summary>
         public System.Drawing.Color GetSystemColor(SystemColorType type)
         {
-            var argb = ts_DataSetting_C.GetGlobalSetting("SystemColors", type.ToString(), DefaultSystemColors[type].ToArgb());
+            var argb = DataClasses.ts_DataSetting_C.GetGlobalSetting("SystemColors", type.ToString(), DefaultSystemColors[type].ToArgb());
             return System.Drawing.Color.FromArgb(argb);
         }
     }

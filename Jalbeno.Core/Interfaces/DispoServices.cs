@@ -55,6 +55,7 @@ namespace Jalbeno.Core.Interfaces
 
         /// <summary>
         /// Shows the details view of the person.
+        /// Opens the person's contact details (the contact part's form).
         /// </summary>
         void OpenContactDetailsView(ts_DataPerson person);
     }

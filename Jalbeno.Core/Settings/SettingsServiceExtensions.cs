@@ -3,10 +3,31 @@ using Jalbeno.DataClasses;
 namespace Jalbeno.Core.Settings
 {
     /// <summary>
-    /// Settings objects stored under their type's full name.
+    /// Settings named by a SettingsInfo, global or for the logged-in user; settings objects stored under their type's
+    /// full name.
     /// </summary>
     public static class SettingsServiceExtensions
     {
+        public static T GetGlobalSetting<T>(this ISettingsService service, SettingsInfo info, T defaultValue = default(T))
+        {
+            return ts_DataSetting_C.GetGlobalSetting(info.Section, info.FullKey, defaultValue);
+        }
+
+        public static void SetGlobalSetting<T>(this ISettingsService service, SettingsInfo info, T value)
+        {
+            ts_DataSetting_C.SetGlobalSetting(info.Section, info.FullKey, value);
+        }
+
+        public static T GetUserSetting<T>(this ISettingsService service, SettingsInfo info, T defaultValue = default(T))
+        {
+            return ts_DataSetting_C.GetUserSetting(info.Section, info.FullKey, defaultValue);
+        }
+
+        public static void SetUserSetting<T>(this ISettingsService service, SettingsInfo info, T value)
+        {
+            ts_DataSetting_C.SetUserSetting(info.Section, info.FullKey, value);
+        }
+
         public static T GetGlobalSettingOrNew<T>(this ISettingsService settingsService) where T : class, new()
         {
             return settingsService.GetGlobalSettings<T>(typeof(T).FullName) ?? new T();
@@ -32,22 +53,12 @@ namespace Jalbeno.Core.Settings
         /// </summary>
         public static T GetUserSetting<T>(this ISettingsService service, SettingsInfo info, T defaultValue, bool perMachine)
         {
-            return ts_DataSetting_C.GetUserSetting(info.Section, info.Key, defaultValue);
-        }
-
-        public static T GetUserSetting<T>(this ISettingsService service, SettingsInfo info, T defaultValue)
-        {
-            return ts_DataSetting_C.GetUserSetting(info.Section, info.Key, defaultValue);
+            return ts_DataSetting_C.GetUserSetting(info.Section, info.FullKey, defaultValue);
         }
 
         public static T GetUserSetting<T>(this ISettingsService service, SettingsInfo info, bool perMachine)
         {
-            return ts_DataSetting_C.GetUserSetting(info.Section, info.Key, default(T));
-        }
-
-        public static void SetUserSetting<T>(this ISettingsService service, SettingsInfo info, T value)
-        {
-            ts_DataSetting_C.SetUserSetting(info.Section, info.Key, value);
+            return ts_DataSetting_C.GetUserSetting(info.Section, info.FullKey, default(T));
         }
 
     }

@@ -3,6 +3,9 @@ using System.Linq;
 
 namespace Jalbeno.Framework.Document
 {
+    /// <summary>
+    /// A row of a table with its cells by column.
+    /// </summary>
     public partial class RowElement
     {
         private readonly TableElement m_table;
@@ -10,10 +13,10 @@ namespace Jalbeno.Framework.Document
         public RowElement(TableElement table)
         {
             m_table = table;
-            Cells = table.Cols.Select((c, i) => new TableCell(table, i)).ToList();
+            Cells = table.Cols.Select((c, i) => new CellElement(table, i) { Row = this }).ToList();
         }
 
-        public List<TableCell> Cells { get; }
+        public List<CellElement> Cells { get; }
 
         public TsDocument Doc => m_table.Document;
     }

@@ -28,7 +28,7 @@ namespace Jalbeno.Framework.Document
         public TsFormat Format { get; set; } = new TsFormat();
     }
 
-    public partial class TableCell
+    public partial class CellElement
     {
         public TsFormat Format { get; set; } = new TsFormat();
 

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 namespace Jalbeno.Framework.Document
 {
     /// <summary>
-    /// A table of cols columns; rows are given at the start or added with AddRow.
+    /// A table of cols columns; rows are given at the start or added with AddRow. A cell is reached by row or by column.
     /// </summary>
     public partial class TableElement : DocumentElement
     {
@@ -12,7 +12,7 @@ namespace Jalbeno.Framework.Document
         {
             for (int i = 0; i < cols; i++)
             {
-                Cols.Add(new TableColumn());
+                Cols.Add(new ColElement());
             }
             for (int i = 0; i < rows; i++)
             {
@@ -20,7 +20,7 @@ namespace Jalbeno.Framework.Document
             }
         }
 
-        public List<TableColumn> Cols { get; } = new List<TableColumn>();
+        public List<ColElement> Cols { get; } = new List<ColElement>();
 
         public List<RowElement> Rows { get; } = new List<RowElement>();
 
@@ -28,6 +28,10 @@ namespace Jalbeno.Framework.Document
         {
             var row = new RowElement(this);
             Rows.Add(row);
+            for (int i = 0; i < Cols.Count; i++)
+            {
+                Cols[i].Cells.Add(row.Cells[i]);
+            }
             return row;
         }
 

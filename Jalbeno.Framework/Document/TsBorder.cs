@@ -13,6 +13,7 @@ namespace Jalbeno.Framework.Document
             single,
             dotted,
             doubled,
+            Dashed,
             None = none,
             Single = single
         }
@@ -53,9 +54,22 @@ namespace Jalbeno.Framework.Document
         }
 
         /// <summary>
-        /// Thin single black lines.
+        /// Thin black single lines.
         /// </summary>
-        public void SetForAllDefault() => SetForAll(TsBorderStyle.single, Color.Black, 0.2);
+        public void SetForAllDefault()
+        {
+            SetForAll(TsBorderStyle.single, Color.Black, 0.1);
+        }
+
+        public void SetColorForAll(Color color)
+        {
+            Top.Color = Bottom.Color = Left.Color = Right.Color = color;
+        }
+
+        public void SetStyleForAll(TsBorderStyle style)
+        {
+            Top.BorderStyle = Bottom.BorderStyle = Left.BorderStyle = Right.BorderStyle = style;
+        }
 
         public TsBorder Clone() => new TsBorder { Top = Top.Clone(), Bottom = Bottom.Clone(), Left = Left.Clone(), Right = Right.Clone() };
     }

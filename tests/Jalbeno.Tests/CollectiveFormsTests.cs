@@ -252,6 +252,8 @@ namespace Jalbeno.Tests
             public MessageServiceResult AskYesNoQuestion(string question) => MessageServiceResult.No;
             public MessageServiceResult AskYesNoQuestion(string question, string caption) => MessageServiceResult.No;
             public MessageServiceResult AskYesNoCancelQuestion(string question) => MessageServiceResult.Cancel;
+            public MessageServiceResult AskYesNoCancelQuestion(string question, string caption) => MessageServiceResult.Cancel;
+            public string Title { get; set; }
             public bool AskConfirmationQuestion(string question, string caption, string confirmation) => false;
             public MessageServiceResult AskYesNoQuestionTopMost(string question, string caption) => MessageServiceResult.No;
             public MessageServiceResult AskYesNoWarning(string question) => MessageServiceResult.No;

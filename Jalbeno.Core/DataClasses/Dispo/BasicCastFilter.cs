@@ -23,7 +23,7 @@ namespace Jalbeno.DataClasses.Dispo
         /// <summary>
         /// Only basic casts of no season or of a season overlapping the period.
         /// </summary>
-        public DatePeriod Period { get; set; }
+        public DatePeriod? Period { get; set; }
 
         /// <summary>
         /// Only positions up to this one; 0: all.

@@ -50,7 +50,7 @@ namespace Jalbeno.DataClasses.Dispo
             }
             if (filter.Period != null)
             {
-                query.Add("(seasonid is null or seasonid in (select seasonid from ts_season where startdate <= {0} and enddate >= {1}))", filter.Period.End, filter.Period.Start);
+                query.Add("(seasonid is null or seasonid in (select seasonid from ts_season where startdate <= {0} and enddate >= {1}))", filter.Period.Value.End.Value, filter.Period.Value.Start.Value);
             }
             if (filter.UpToUnderstudyPosition > 0)
             {

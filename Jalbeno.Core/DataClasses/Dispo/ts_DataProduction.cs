@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Drawing;
 using System.Linq;
 using Jalbeno.DataClasses.Global;
 using Jalbeno.DataClasses.Personal;
@@ -14,11 +15,48 @@ namespace Jalbeno.DataClasses.Dispo
     [Table("ts_production", "productionid")]
     public class ts_DataProduction : ts_DataObject
     {
+        public class ProductionFormatSettings
+        {
+            public Color PerformanceBackColor { get; set; }
+        }
+
+        public class PremiereActivityType
+        {
+            public string ShortName { get; set; }
+        }
+
+        public class ProductionPremiere
+        {
+            public DateTime Date { get; set; }
+
+            public PremiereActivityType ActivityType { get; set; }
+        }
+
+        public class ProductionCostUnit
+        {
+            public ts_DataCostUnit CostUnit { get; set; }
+        }
+
         public int ProductionId { get; set; }
         public string Name { get; set; }
         public int? ParentProductionId { get; set; }
         public bool IsSoliRehearsal { get; set; }
         public int? GenreId { get; set; }
+        public int PerformanceBackColorArgb { get; set; }
+        public DateTime? PremiereDate { get; set; }
+        public string PremiereActivityShortName { get; set; }
+
+        public ProductionFormatSettings FormatSettings => new ProductionFormatSettings { PerformanceBackColor = PerformanceBackColorArgb == 0 ? Color.Empty : Color.FromArgb(PerformanceBackColorArgb) };
+
+        /// <summary>
+        /// The first performance; null when none is set.
+        /// </summary>
+        public ProductionPremiere Premiere => PremiereDate.HasValue ? new ProductionPremiere { Date = PremiereDate.Value, ActivityType = new PremiereActivityType { ShortName = PremiereActivityShortName } } : null;
+
+        /// <summary>
+        /// The cost units booked for the production.
+        /// </summary>
+        public List<ProductionCostUnit> CostUnits => Load<ts_DataCostUnit>(null, "productionid = @p0", ProductionId).Select(c => new ProductionCostUnit { CostUnit = c }).ToList();
 
         /// <summary>
         /// The name under the name reports use.

@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Linq;
@@ -9,8 +10,22 @@ namespace Jalbeno.DataClasses.Global
     /// <summary>
     /// Master data read once per session: the modules assigned to the user.
     /// </summary>
-    public class BasicCache : IBasicCache
+    public partial class BasicCache : IBasicCache
     {
+        private readonly ConcurrentDictionary<ts_BasicData, object> m_lists = new ConcurrentDictionary<ts_BasicData, object>();
+
+        public T GetData_C<T>(ts_BasicData data)
+        {
+            return (T)m_lists.GetOrAdd(data, d => typeof(T).GetConstructor(new[] { typeof(TsDBA) }) != null
+                ? Activator.CreateInstance(typeof(T), ts_evt.aktConnection)
+                : Activator.CreateInstance(typeof(T)));
+        }
+
+        public void Remove(ts_BasicData data)
+        {
+            m_lists.TryRemove(data, out _);
+        }
+
         private readonly ConcurrentDictionary<ts_BasicData, IList<ts_DataObject>> m_data = new ConcurrentDictionary<ts_BasicData, IList<ts_DataObject>>();
 
         public ts_Module AssignedModules { get; private set; }
@@ -42,16 +57,17 @@ namespace Jalbeno.DataClasses.Global
         {
             AssignedModules = ts_Module.None;
             m_data.Clear();
+            m_lists.Clear();
             m_holidays = null;
         }
 
-        private System.Collections.Generic.IDictionary<System.DateTime, Plan.ts_DataHoliday> m_holidays;
+        private System.Collections.Generic.IDictionary<System.DateTime, Dispo.ts_DataHoliday> m_holidays;
 
         /// <summary>
         /// The public holidays by date, read on first use.
         /// </summary>
-        public System.Collections.Generic.IDictionary<System.DateTime, Plan.ts_DataHoliday> Holidays =>
-            m_holidays ?? (m_holidays = System.Linq.Enumerable.ToDictionary(ts_DataObject.Load<Plan.ts_DataHoliday>(null), h => h.Date.Date));
+        public System.Collections.Generic.IDictionary<System.DateTime, Dispo.ts_DataHoliday> Holidays =>
+            m_holidays ?? (m_holidays = System.Linq.Enumerable.ToDictionary(ts_DataObject.Load<Dispo.ts_DataHoliday>(null), h => h.Date.Date));
 
         /// <summary>
         /// The calendar day of the date with its calendar row, if there is one.

@@ -22,6 +22,7 @@ namespace Jalbeno.DataClasses.Personal
         public string Lastname { get; set; }
         public QueryStringComparer LastnameBy { get; set; }
         public CompanyPerson CompanyOrPerson { get; set; }
+        public EmployeeOrExtern EmployeeOrExtern { get; set; }
         public IEnumerable<ts_DataOwnerGroup> PermissionGroups { get; set; }
         public IEnumerable<ts_DataContractType> ContractTypes { get; set; }
         public IEnumerable<ts_DataDepartment> Departments { get; set; }

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Jalbeno.DataClasses.Dispo;
+using Jalbeno.Framework.Tools;
 
 namespace Jalbeno.DataClasses.Personal
 {
@@ -26,6 +27,22 @@ namespace Jalbeno.DataClasses.Personal
         public double RehearsalFee { get; set; }
         public double FlatFee { get; set; }
         public DateTime? FlatFeeDate { get; set; }
+        public int? ProductionId { get; set; }
+        public int? CostUnitId { get; set; }
+        public DateTime StartDate { get; set; }
+        public DateTime EndDate { get; set; }
+
+        public Zeitraum Period => new Zeitraum(StartDate, EndDate);
+
+        public ts_DataProduction Production => ProductionId.HasValue ? Load<ts_DataProduction>(null, "productionid = @p0", ProductionId.Value).FirstOrDefault() : null;
+
+        /// <summary>
+        /// The engagement's cost unit when it runs during the period, else null.
+        /// </summary>
+        public ts_DataCostUnit GetEffectivCostUnit(Zeitraum period)
+        {
+            return CostUnitId.HasValue && Period.OverlapsWith(period) ? Load<ts_DataCostUnit>(null, "costunitid = @p0", CostUnitId.Value).FirstOrDefault() : null;
+        }
 
         public ts_DataContract Contract { get; set; }
         public ts_DataRole Role { get; set; }

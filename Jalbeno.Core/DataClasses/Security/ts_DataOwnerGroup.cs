@@ -9,7 +9,6 @@ namespace Jalbeno.DataClasses.Security
         public int OwnerGroupId { get; set; }
 
         public string Name { get; set; }
-
         public ts_Module Modul { get; set; }
 
         public int Sort { get; set; }
@@ -17,6 +16,10 @@ namespace Jalbeno.DataClasses.Security
         public override bool Equals(object obj) => obj is ts_DataOwnerGroup other && other.OwnerGroupId == OwnerGroupId;
 
         public override int GetHashCode() => OwnerGroupId;
+
+        public static bool operator ==(ts_DataOwnerGroup a, ts_DataOwnerGroup b) => ReferenceEquals(a, b) || !ReferenceEquals(a, null) && a.Equals(b);
+
+        public static bool operator !=(ts_DataOwnerGroup a, ts_DataOwnerGroup b) => !(a == b);
 
         public override string ToString() => Name;
     }

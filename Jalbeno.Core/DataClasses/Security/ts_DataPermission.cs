@@ -17,7 +17,9 @@ namespace Jalbeno.DataClasses.Security
             Module = 3,
             Produktion = 4,
             Person = 5,
-            Resource = 6
+            Resource = 6,
+            Travel = 7,
+            Invoice = 8
         }
 
         public int OwnerGroupId { get; set; }
