@@ -95,6 +95,8 @@ namespace Jalbeno.Core
         /// The back colour of a day: weekends and holidays stand out.
         /// </summary>
         System.Drawing.Color GetColorForDate(DateTime date);
+
+        System.Drawing.Color GetSystemColor(SystemColorType type);
     }
 
     public class ColorService : IColorService
@@ -106,6 +108,20 @@ namespace Jalbeno.Core
                 return System.Drawing.Color.LightSalmon;
             }
             return date.DayOfWeek == DayOfWeek.Saturday || date.DayOfWeek == DayOfWeek.Sunday ? System.Drawing.Color.LightGray : System.Drawing.Color.White;
+        }
+
+        private static readonly System.Collections.Generic.Dictionary<SystemColorType, System.Drawing.Color> DefaultSystemColors = new System.Collections.Generic.Dictionary<SystemColorType, System.Drawing.Color>
+        {
+            { SystemColorType.MaTimeplanProduction, System.Drawing.Color.LightSteelBlue }
+        };
+
+        /// <summary>
+        /// The colour set in the global settings (section "SystemColors", the type's name, ARGB), else the type's default.
+        /// </summary>
+        public System.Drawing.Color GetSystemColor(SystemColorType type)
+        {
+            var argb = DataClasses.ts_DataSetting_C.GetGlobalSetting("SystemColors", type.ToString(), DefaultSystemColors[type].ToArgb());
+            return System.Drawing.Color.FromArgb(argb);
         }
     }
 

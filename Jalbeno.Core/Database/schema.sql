@@ -713,3 +713,16 @@ ALTER TABLE ts_planlayout ADD COLUMN IF NOT EXISTS note text, ADD COLUMN IF NOT 
 
 ALTER TABLE ts_ownergroup ADD COLUMN IF NOT EXISTS ispublic boolean NOT NULL DEFAULT false;
 -- ts_usergroup: see issue 6 above
+-- issue 7
+ALTER TABLE ts_ownergroup ADD COLUMN IF NOT EXISTS modul bigint NOT NULL DEFAULT 0;
+ALTER TABLE ts_department ADD COLUMN IF NOT EXISTS ownergroupid integer, ADD COLUMN IF NOT EXISTS showemptypermanentposts boolean NOT NULL DEFAULT false;
+ALTER TABLE ts_activitytype ADD COLUMN IF NOT EXISTS shortname text;
+ALTER TABLE ts_activity ADD COLUMN IF NOT EXISTS title text, ADD COLUMN IF NOT EXISTS iscanceled boolean NOT NULL DEFAULT false;
+ALTER TABLE ts_cast ADD COLUMN IF NOT EXISTS contractid integer, ADD COLUMN IF NOT EXISTS iscover boolean NOT NULL DEFAULT false, ADD COLUMN IF NOT EXISTS note text;
+CREATE TABLE workarea (workareaid serial PRIMARY KEY, departmentid integer NOT NULL REFERENCES ts_department (departmentid) ON DELETE CASCADE, name text, sort integer NOT NULL DEFAULT 0);
+CREATE TABLE contractdepartment (contractdepartmentid serial PRIMARY KEY, contractid integer NOT NULL REFERENCES ts_contract (contractid) ON DELETE CASCADE,
+    workareaid integer NOT NULL REFERENCES workarea (workareaid) ON DELETE CASCADE, startdate timestamp NOT NULL, enddate timestamp NOT NULL, sort integer NOT NULL DEFAULT 0);
+CREATE TABLE castcredittypes (castcredittypeid serial PRIMARY KEY, name text);
+CREATE TABLE castcredits (castcreditid serial PRIMARY KEY, contractid integer NOT NULL REFERENCES ts_contract (contractid) ON DELETE CASCADE, castcredittypeid integer,
+    acquiredondate timestamp NOT NULL, servicecastid integer, replacementcastid integer, note text, isredeemed boolean NOT NULL DEFAULT false);
+ALTER TABLE ts_resourceobject ADD COLUMN IF NOT EXISTS personid integer;

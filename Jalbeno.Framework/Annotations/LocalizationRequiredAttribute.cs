@@ -8,5 +8,11 @@ namespace Jalbeno.Framework.Annotations
     [AttributeUsage(AttributeTargets.All)]
     public sealed class LocalizationRequiredAttribute : Attribute
     {
+        public LocalizationRequiredAttribute(bool required = true)
+        {
+            Required = required;
+        }
+
+        public bool Required { get; }
     }
 }

@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.Linq;
 
 namespace Jalbeno.Framework.Document
 {
@@ -34,12 +36,21 @@ namespace Jalbeno.Framework.Document
         public bool IsTextWrapped { get; set; }
 
         /// <summary>
+        /// Texts written one after the other into the cell, after its own text.
+        /// </summary>
+        public List<TextElement> ChildElements { get; } = new List<TextElement>();
+
+        /// <summary>
         /// The text, else the value in the cell's (else the column's) format.
         /// </summary>
         public string DisplayText
         {
             get
             {
+                if (ChildElements.Count > 0)
+                {
+                    return Text + string.Concat(ChildElements.Select(e => e.Text));
+                }
                 if (Text != null || Value == null)
                 {
                     return Text ?? string.Empty;

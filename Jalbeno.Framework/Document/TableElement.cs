@@ -34,5 +34,15 @@ namespace Jalbeno.Framework.Document
             }
             return row;
         }
+
+        public RowElement[] AddNewRows(int count)
+        {
+            var rows = new RowElement[count];
+            for (var i = 0; i < count; i++)
+            {
+                rows[i] = AddRow();
+            }
+            return rows;
+        }
     }
 }

@@ -21,6 +21,26 @@ namespace Jalbeno.Framework.Document
 
         public Color ForeColor { get; set; }
 
+        /// <summary>
+        /// Table cells: the normal font with thin borders.
+        /// </summary>
+        public static TsFormat DefaultTableFormat()
+        {
+            var format = new TsFormat();
+            format.Border.SetForAllDefault();
+            return format;
+        }
+
+        /// <summary>
+        /// Headings: the bold font.
+        /// </summary>
+        public static TsFormat DefaultHeaderFormat()
+        {
+            var format = new TsFormat();
+            format.Font = new Font(format.Font, FontStyle.Bold);
+            return format;
+        }
+
         public object Clone()
         {
             var clone = (TsFormat)MemberwiseClone();

@@ -116,6 +116,15 @@ namespace Jalbeno.Framework.Tools
 
         public string PrettyPrint() => ToString();
 
+        /// <summary>
+        /// The dates in the date format (empty: the short date), one date for a single day.
+        /// </summary>
+        public string PrettyPrint(string dateFormat)
+        {
+            var format = string.IsNullOrEmpty(dateFormat) ? "d" : dateFormat;
+            return Start.Date == End.Date ? Start.ToString(format) : Start.ToString(format) + " - " + End.ToString(format);
+        }
+
         public int CompareTo(Zeitraum other)
         {
             var result = Start.CompareTo(other.Start);

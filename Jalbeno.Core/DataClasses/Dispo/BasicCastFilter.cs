@@ -18,5 +18,16 @@ namespace Jalbeno.DataClasses.Dispo
         public IEnumerable<ts_DataOwnerGroup> OwnerGroups { get; set; }
         public IEnumerable<ts_DataRole> Roles { get; set; }
         public BasicCastSelection BasicCasts { get; set; }
+        public ts_DataOwnerGroup OwnerGroup { get; set; }
+
+        /// <summary>
+        /// Only basic casts of no season or of a season overlapping the period.
+        /// </summary>
+        public DatePeriod? Period { get; set; }
+
+        /// <summary>
+        /// Only positions up to this one; 0: all.
+        /// </summary>
+        public int UpToUnderstudyPosition { get; set; }
     }
 }

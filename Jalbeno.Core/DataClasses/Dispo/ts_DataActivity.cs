@@ -31,6 +31,7 @@ namespace Jalbeno.DataClasses.Dispo
         public DateTime StartTime { get; set; }
         public DateTime EndTime { get; set; }
         public string Title { get; set; }
+        public bool IsCanceled { get; set; }
         public int? PriceCategoryId { get; set; }
         public int? CostUnitId { get; set; }
 

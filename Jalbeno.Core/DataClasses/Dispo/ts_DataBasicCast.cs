@@ -22,6 +22,16 @@ namespace Jalbeno.DataClasses.Dispo
         public int GroupPosition { get; set; }
         public int? OwnerGroupId { get; set; }
 
+        /// <summary>
+        /// The position in the role's cast: 1 plays it, higher positions are its understudies.
+        /// </summary>
+        [NotStored]
+        public int UnderstudyPosition
+        {
+            get => GroupPosition;
+            set => GroupPosition = value;
+        }
+
         public ts_DataPerson Person => ts_evt.DataCache.GetDataByPK<ts_DataPerson_C, ts_DataPerson>(PersonId);
 
         public ts_DataRole Role => ts_evt.DataCache.GetDataByPK<ts_DataRole_C, ts_DataRole>(RoleId);

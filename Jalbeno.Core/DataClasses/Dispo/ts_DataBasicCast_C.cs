@@ -44,12 +44,35 @@ namespace Jalbeno.DataClasses.Dispo
             {
                 query.Add("ownergroupid = ANY({0})", (object)ts_DataQuery.Ids(filter.OwnerGroups, g => g.OwnerGroupId));
             }
+            if (filter.OwnerGroup != null)
+            {
+                query.Add("ownergroupid = {0}", filter.OwnerGroup.OwnerGroupId);
+            }
+            if (filter.Period != null)
+            {
+                query.Add("(seasonid is null or seasonid in (select seasonid from ts_season where startdate <= {0} and enddate >= {1}))", filter.Period.Value.End.Value, filter.Period.Value.Start.Value);
+            }
+            if (filter.UpToUnderstudyPosition > 0)
+            {
+                query.Add("groupposition <= {0}", filter.UpToUnderstudyPosition);
+            }
             AddRange(query.Load<ts_DataBasicCast>(connection).OrderBy(b => b.GroupPosition));
         }
 
         /// <summary>
         /// Reads the persons of all basic casts at once.
         /// </summary>
+        /// <summary>
+        /// Reads the roles of the entries.
+        /// </summary>
+        public void LoadRoles()
+        {
+            foreach (var basicCast in this)
+            {
+                _ = basicCast.Role;
+            }
+        }
+
         public void LoadPersons()
         {
             new ts_DataQuery().Add("personid = ANY({0})", (object)this.Select(b => b.PersonId).Distinct().ToArray()).Load<ts_DataPerson>(m_connection);

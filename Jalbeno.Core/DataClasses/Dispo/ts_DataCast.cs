@@ -33,6 +33,15 @@ namespace Jalbeno.DataClasses.Dispo
         public DateTime? NeedStart { get; set; }
         public DateTime? NeedEnd { get; set; }
         public bool Canceled { get; set; }
+        public bool IsCover { get; set; }
+        public string Note { get; set; }
+
+        [NotStored]
+        public bool IsCanceled
+        {
+            get => Canceled;
+            set => Canceled = value;
+        }
 
         /// <summary>
         /// Set once the cast has been deleted from the database.
@@ -57,6 +66,20 @@ namespace Jalbeno.DataClasses.Dispo
         public ts_DataContract Contract { get; set; }
         public ts_DataCastStatus CastStatus { get; set; }
         public ts_DataPersContractDateStatus PersContractDateStatus { get; set; }
+
+        /// <summary>
+        /// The format's [Name] parts replaced by the values: [Date], [StartTime], [Title], [ActivityType.ShortName],
+        /// [Person.SearchName].
+        /// </summary>
+        public string ToString(string format)
+        {
+            var activity = Activity;
+            return format.Replace("[Date]", activity?.Date.ToShortDateString())
+                         .Replace("[StartTime]", activity?.Start.ToShortTimeString())
+                         .Replace("[Title]", activity?.Title)
+                         .Replace("[ActivityType.ShortName]", activity?.ActivityType?.ShortName)
+                         .Replace("[Person.SearchName]", Person?.ToString("NS"));
+        }
 
         public override bool Equals(object obj) => obj is ts_DataCast other && other.CastId == CastId;
 

@@ -5,5 +5,9 @@ namespace Jalbeno.DataClasses.Dispo
     /// </summary>
     public class ts_DataInstrumentResourceObject : ts_DataResourceObject
     {
+        /// <summary>
+        /// The person who keeps the instrument.
+        /// </summary>
+        public int? PersonId { get; set; }
     }
 }

@@ -1,3 +1,6 @@
+using System.Collections.Generic;
+using System.Linq;
+
 namespace Jalbeno.DataClasses.Perso
 {
     [Table("ts_department", "departmentid")]
@@ -5,6 +8,16 @@ namespace Jalbeno.DataClasses.Perso
     {
         public int DepartmentId { get; set; }
         public string Name { get; set; }
+        public int? OwnerGroupId { get; set; }
+        public bool ShowEmptyPermanentPosts { get; set; }
+
+        public Security.ts_DataOwnerGroup OwnerGroup => OwnerGroupId.HasValue ? Load<Security.ts_DataOwnerGroup>(null, "ownergroupid = @p0", OwnerGroupId.Value).FirstOrDefault() : null;
+
+        public List<Dispo.ts_DataWorkArea> WorkAreas => Load<Dispo.ts_DataWorkArea>(null, "departmentid = @p0", DepartmentId);
+
+        public override bool Equals(object obj) => obj is ts_DataDepartment other && other.DepartmentId == DepartmentId;
+
+        public override int GetHashCode() => DepartmentId;
 
         public override string ToString() => Name;
     }

@@ -33,7 +33,13 @@ namespace Jalbeno.DataClasses.Personal
 
         public Zeitraum Period => new Zeitraum(StartDate, EndDate);
 
-        public ts_DataPerson Person { get; set; }
+        private ts_DataPerson m_person;
+
+        public ts_DataPerson Person
+        {
+            get => m_person ?? (m_person = Global.ts_evt.DataCache.GetDataByPK<ts_DataPerson_C, ts_DataPerson>(PersonId));
+            set => m_person = value;
+        }
         public ts_DataContractType ContractType { get; set; }
         public ts_DataContractApprovalStatus ApprovalStatus { get; set; }
         public ts_DataCostCenter EffectiveCostCenter { get; set; }
@@ -74,6 +80,24 @@ namespace Jalbeno.DataClasses.Personal
         }
 
         public string PersonName => Person?.ToString("SF");
+
+        /// <summary>
+        /// The contract's place in a work area that overlaps the period, the first by start; null if none.
+        /// </summary>
+        public ts_DataContractDepartment GetContractDepartment(Zeitraum period)
+        {
+            return Load<ts_DataContractDepartment>(null, "contractid = @p0 and startdate <= @p1 and enddate >= @p2", ContractId, period.End, period.Start)
+                .OrderBy(c => c.StartDate).FirstOrDefault();
+        }
+
+        /// <summary>
+        /// "FullNameAndDepartmentAndPeriod": the person, the department of its work area and the contract's period.
+        /// </summary>
+        public string ToString(string format)
+        {
+            var department = GetContractDepartment(Period)?.WorkArea?.Department;
+            return string.Join(", ", new[] { Person?.ToString(), department?.Name, Period.PrettyPrint() }.Where(s => !string.IsNullOrEmpty(s)));
+        }
 
         public override bool Equals(object obj) => obj is ts_DataContract other && other.ContractId == ContractId;
 

@@ -24,7 +24,8 @@ namespace Jalbeno.DataClasses.Plan
             Export_OrderGroup = 41,
             // The export job's names for the same profiles.
             OrderExportPlan = Export_Order,
-            InvoicingOrderExportPlan = Export_OrderGroup
+            InvoicingOrderExportPlan = Export_OrderGroup,
+            ActivityDepartmentPlanLayout = 50
         }
 
         public int PlanLayoutId { get; set; }

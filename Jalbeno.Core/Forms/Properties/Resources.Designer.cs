@@ -74,5 +74,9 @@ namespace Jalbeno.Core.Forms.Properties
         public static string ApartmentExcelExport_Total => ResourceManager.GetString("ApartmentExcelExport_Total", resourceCulture);
 
         public static string ContactSettingsPage_PageCaption => ResourceManager.GetString("ContactSettingsPage_PageCaption", resourceCulture);
+
+        public static string PerformanceListReportBuilder_HeaderText => ResourceManager.GetString("PerformanceListReportBuilder_HeaderText", resourceCulture);
+
+        public static string PerformanceListReportBuilder_NoDataText => ResourceManager.GetString("PerformanceListReportBuilder_NoDataText", resourceCulture);
     }
 }
