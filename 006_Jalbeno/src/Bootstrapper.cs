@@ -127,6 +127,7 @@ namespace Jalbeno
             RegisterTypeIfMissing<IConverterConditionSerializerService, ConverterConditionSerializerService>(true);
             RegisterTypeIfMissing<IPointInTimeSerializerService, PointInTimeSerializerService>(true);
             RegisterTypeIfMissing<IConverterContext, ConverterContext>(true);
+            RegisterTypeIfMissing<Framework.Document.IDocumentBuilder, Framework.Document.DocumentBuilder>(true);
             
             //AccessControl
             RegisterTypeIfMissing<IPlanPermissionsSettingsService, PlanPermissionsSettingsService>(true);

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using DevExpress.XtraGrid.Views.Grid.ViewInfo;
 using Jalbeno.Budget.Forms;
 using Jalbeno.Core;
 using Jalbeno.Core.ActionConfigurations;
@@ -7,8 +6,6 @@ using Jalbeno.Core.Actions;
 using Jalbeno.Core.Commands;
 using Jalbeno.Core.Forms;
 using Jalbeno.DataClasses.Security;
-using Jalbeno.Dispo.Forms.DispositionMasks;
-using Jalbeno.Forms;
 using Jalbeno.Framework.Annotations;
 using Jalbeno.Framework.Composite.Ioc;
 using Jalbeno.Framework.Composite.Modularity;

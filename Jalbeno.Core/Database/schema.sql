@@ -726,3 +726,7 @@ CREATE TABLE castcredittypes (castcredittypeid serial PRIMARY KEY, name text);
 CREATE TABLE castcredits (castcreditid serial PRIMARY KEY, contractid integer NOT NULL REFERENCES ts_contract (contractid) ON DELETE CASCADE, castcredittypeid integer,
     acquiredondate timestamp NOT NULL, servicecastid integer, replacementcastid integer, note text, isredeemed boolean NOT NULL DEFAULT false);
 ALTER TABLE ts_resourceobject ADD COLUMN IF NOT EXISTS personid integer;
+-- issue 9 (performance budget report: genre sort for the grouping by genre)
+ALTER TABLE ts_genre ADD COLUMN IF NOT EXISTS sort integer NOT NULL DEFAULT 0;
+ALTER TABLE ts_ownergroup ADD COLUMN IF NOT EXISTS vacantcastcalculationby integer NOT NULL DEFAULT 0;
+ALTER TABLE ts_role ADD COLUMN IF NOT EXISTS isproductionteam boolean NOT NULL DEFAULT false;

@@ -61,6 +61,14 @@ namespace Jalbeno.Framework.Document
             SetForAll(TsBorderStyle.single, Color.Black, 0.1);
         }
 
+        /// <summary>
+        /// Thick black single lines.
+        /// </summary>
+        public void SetForAllBold()
+        {
+            SetForAll(TsBorderStyle.single, Color.Black, 1);
+        }
+
         public void SetColorForAll(Color color)
         {
             Top.Color = Bottom.Color = Left.Color = Right.Color = color;

@@ -31,9 +31,9 @@ namespace Jalbeno.Budget.PerformanceBudgetRapport
                 // stays empty.
                 if (parameter is PerformanceBudgetRapportFeeColumnSettings settingsParameter)
                 {
-                    return budget.GetFee(settingsParameter.XmlSetting.Output, settingsParameter.XmlSetting.RoleTypeCategoryGroups,
+                    return ((double)budget.GetFee(settingsParameter.XmlSetting.Output, settingsParameter.XmlSetting.RoleTypeCategoryGroups,
                         settingsParameter.XmlSetting.CostTypes, settingsParameter.XmlSetting.OwnerGroups, 
-                        settingsParameter.XmlSetting.FeeValuePart).ToString("N2");
+                        settingsParameter.XmlSetting.FeeValuePart)).ToString("N2");
                 }
             }
 

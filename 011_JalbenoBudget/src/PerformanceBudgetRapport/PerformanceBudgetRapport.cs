@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Jalbeno.Budget.Properties;
 using Jalbeno.Core.Artistic.PersonPayOffReport;
+using Jalbeno.Core.Forms;
 using Jalbeno.Core.Forms.Plan;
 using Jalbeno.Core.InversionOfControl;
 using Jalbeno.Dispo.Cast;

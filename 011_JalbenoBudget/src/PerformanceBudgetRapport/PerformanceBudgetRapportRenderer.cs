@@ -10,14 +10,13 @@ using Jalbeno.Core;
 using Jalbeno.Core.FieldConverter.ConverterFields;
 using Jalbeno.Core.FieldConverter.ConverterFields.Base;
 using Jalbeno.Core.FieldConverter.ConverterFieldSettings.Base;
-using Jalbeno.Core.FieldConverter.ConverterFieldSettings.Interface;
 using Jalbeno.Core.Forms.Plan;
+using Jalbeno.Dispo.Cast;
 using Jalbeno.DataClasses;
 using Jalbeno.DataClasses.Dispo;
 using Jalbeno.DataClasses.Global;
 using Jalbeno.DataClasses.Personal;
 using Jalbeno.DataClasses.Plan;
-using Jalbeno.DataClasses.Production;
 using Jalbeno.DataClasses.Security;
 using Jalbeno.Framework;
 using Jalbeno.Framework.Annotations;
@@ -27,8 +26,6 @@ using Jalbeno.Framework.Dynamic.ConvertibleProperties;
 using Jalbeno.Framework.Enums;
 using Jalbeno.Framework.Forms;
 using Jalbeno.Framework.Guard;
-using Jalbeno.Framework.IO;
-using Jalbeno.Framework.Properties;
 using Jalbeno.Framework.Utility;
 using Jalbeno.Framework.Extensions;
 
@@ -57,7 +54,7 @@ namespace Jalbeno.Budget.PerformanceBudgetRapport
 			doc.Elements.Add(new TextElement(doc, m_settings.Plan.Field1) { Format = { Font = DefaultReportFonts.DefaultHeaderFont } });
 			doc.Elements.Add(new TextElement(doc, m_settings.Header) { Format = { Font = DefaultReportFonts.DefaultHeaderFont } });
 			doc.Landscape = m_settings.Plan.PerformanceBudgetPlanSettings.PageSettings.LandScape;
-			IDocumentBuilder builder = InversionOfControl.Dependency.Resolve<IDocumentBuilder>();
+			IDocumentBuilder builder = Core.InversionOfControl.Dependency.Resolve<IDocumentBuilder>();
 			builder.SetFooterDefault(doc);
 
 			TsFormat fCell = new TsFormat { Font = new Font(ts_evt.DefaultFontFamily, 7) };

@@ -8,6 +8,8 @@ using Jalbeno.DataClasses.Dispo;
 using Jalbeno.DataClasses.Personal;
 using Jalbeno.DataClasses.Security;
 using Jalbeno.Dispo.Cast;
+using Jalbeno.Dispo.Productions.Models;
+using Jalbeno.Framework.Extensions;
 
 namespace Jalbeno.Budget.PerformanceBudgetRapport
 {

@@ -11,7 +11,9 @@ namespace Jalbeno.Budget.PerformanceBudgetRapport
     using DataClasses.Global;
     using DataClasses.Personal;
     using DataClasses.Plan;
+    using Dispo.Cast;
     using Framework.Annotations;
+    using Framework.Extensions;
     using Framework.Converter.Interfaces;
 
     /// <summary>

@@ -18,7 +18,8 @@ namespace Jalbeno.DataClasses.Dispo
             ActivityDetails = 2,
             Subscriptions = 4,
             EventCosts = 8,
-            ProductionFields = 16
+            ProductionFields = 16,
+            Persons = 32
         }
 
         public ActivityFilter()

@@ -7,6 +7,8 @@ namespace Jalbeno.DataClasses.Dispo
     public enum CostIncome
     {
         Ausgaben,
-        Einnahmen
+        Einnahmen,
+        // production (creation) costs
+        Cost3
     }
 }

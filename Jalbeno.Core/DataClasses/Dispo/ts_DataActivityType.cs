@@ -17,6 +17,8 @@ namespace Jalbeno.DataClasses.Dispo
         public ts_DataActivityType_C.ts_BaseCategorys BaseCategory { get; set; }
         public bool IsInternal { get; set; }
 
+        public string PrintName => Name;
+
         public string ShortPrintName => string.IsNullOrEmpty(ShortName) ? Name : ShortName;
 
         public bool IsPerformance => BaseCategory.HasFlag(ts_DataActivityType_C.ts_BaseCategorys.Performance);

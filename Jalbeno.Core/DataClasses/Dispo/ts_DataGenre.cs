@@ -9,6 +9,17 @@ namespace Jalbeno.DataClasses.Dispo
     {
         public int GenreId { get; set; }
         public string Name { get; set; }
+        public int Sort { get; set; }
+
+        /// <summary>
+        /// The genre this one belongs to; a genre without one is its own main genre.
+        /// </summary>
+        public ts_DataGenre MainGenre
+        {
+            get => m_mainGenre ?? this;
+            set => m_mainGenre = value;
+        }
+        private ts_DataGenre m_mainGenre;
 
         public override bool Equals(object obj) => obj is ts_DataGenre other && other.GenreId == GenreId;
 

@@ -22,6 +22,7 @@ namespace Jalbeno.DataClasses.Dispo
         public int? OwnerGroupId { get; set; }
         public string Name { get; set; }
         public string ShortName { get; set; }
+        public bool IsProductionTeam { get; set; }
 
         public ts_DataProduction Production
         {

@@ -20,6 +20,8 @@ namespace Jalbeno.DataClasses.Global
         OrderStatus = OrderApprovalStatus,
         CashFundOwnerFields = 102,
         PersonAdditionalDataType = 103,
-        OwnerGroup = 104
+        OwnerGroup = 104,
+        ProductionCost = 105,
+        MediaOwnerGroup = 106
     }
 }

@@ -25,7 +25,9 @@ namespace Jalbeno.DataClasses.Plan
             // The export job's names for the same profiles.
             OrderExportPlan = Export_Order,
             InvoicingOrderExportPlan = Export_OrderGroup,
-            ActivityDepartmentPlanLayout = 50
+            ActivityDepartmentPlanLayout = 50,
+            PerformanceBudgetPlan = 60,
+            WorkforceCostCalculation = 61
         }
 
         public int PlanLayoutId { get; set; }

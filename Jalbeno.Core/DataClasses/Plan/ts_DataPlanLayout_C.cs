@@ -20,6 +20,12 @@ namespace Jalbeno.DataClasses.Plan
                     case ts_DataPlanLayout.PlanLayoutType.Export_OrderGroup:
                         AddRange(ts_DataObject.Load<ts_DataOrderPositionsExportPlan>(db, "planart = @p0", (int)type));
                         break;
+                    case ts_DataPlanLayout.PlanLayoutType.PerformanceBudgetPlan:
+                        AddRange(ts_DataObject.Load<ts_DataPerformanceBudgetPlan>(db, "planart = @p0", (int)type));
+                        break;
+                    case ts_DataPlanLayout.PlanLayoutType.WorkforceCostCalculation:
+                        AddRange(ts_DataObject.Load<ts_DataWorkforceCostCalculationPlan>(db, "planart = @p0", (int)type));
+                        break;
                     default:
                         AddRange(ts_DataObject.Load<ts_DataPlanLayout>(db, "planart = @p0", (int)type));
                         break;

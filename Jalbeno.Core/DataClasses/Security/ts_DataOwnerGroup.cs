@@ -15,6 +15,19 @@ namespace Jalbeno.DataClasses.Security
         public int Sort { get; set; }
         public bool IsPublic { get; set; }
 
+        /// <summary>
+        /// How the fees of the group's roles not yet cast are estimated.
+        /// </summary>
+        public enum VacantCastCalculation
+        {
+            None,
+            PlaceholderRoles,
+            BasicCast,
+            PositionCostCenter
+        }
+
+        public VacantCastCalculation VacantCastCalculationBy { get; set; }
+
         public override bool Equals(object obj) => obj is ts_DataOwnerGroup other && other.OwnerGroupId == OwnerGroupId;
 
         public override int GetHashCode() => OwnerGroupId;

@@ -1,0 +1,21 @@
+using System.Collections.Generic;
+using Jalbeno.Framework.Converter.Interfaces;
+
+namespace Jalbeno.Core.FieldConverter
+{
+    /// <summary>
+    /// A converter without records or fields: every field is empty.
+    /// </summary>
+    public class EmptyConverter : IConverter
+    {
+        public bool MoveNext() => false;
+
+        public IList<string> FieldNames { get; } = new List<string>();
+
+        public object GetValue(string fieldName) => null;
+
+        public IDictionary<string, IConverter> Regions { get; } = new Dictionary<string, IConverter>();
+
+        public string EvaluateString(string text) => text;
+    }
+}

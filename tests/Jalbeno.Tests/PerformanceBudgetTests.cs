@@ -1,0 +1,143 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows.Forms;
+using Jalbeno.Budget;
+using Jalbeno.Budget.Forms;
+using Jalbeno.Budget.PerformanceBudgetRapport;
+using Jalbeno.Core;
+using Jalbeno.Core.Forms;
+using Jalbeno.Core.Forms.Views;
+using Jalbeno.Core.InversionOfControl;
+using Jalbeno.Core.Modularity;
+using Jalbeno.Core.Regions;
+using Jalbeno.DataClasses;
+using Jalbeno.DataClasses.Dispo;
+using Jalbeno.DataClasses.Global;
+using Jalbeno.DataClasses.Plan;
+using Jalbeno.DataClasses.Security;
+using Jalbeno.Framework.Composite.Modularity;
+using Jalbeno.Framework.Composite.Regions;
+using Jalbeno.Framework.Document;
+using Jalbeno.Framework.Tools;
+using Xunit;
+
+namespace Jalbeno.Tests
+{
+    /// <summary>
+    /// 011 budget module (Output > Budget) and the performance budget report.
+    /// </summary>
+    public class PerformanceBudgetTests
+    {
+        private static readonly Zeitraum March = new Zeitraum(new DateTime(2031, 3, 1), new DateTime(2031, 3, 31, 23, 59, 0));
+
+        [Fact]
+        public void BudgetModule_OutputBudgetEntriesHaveCaptionsAndPrintContractsOpensPrintContract()
+        {
+            BehindLicence.Start();
+            ts_evt.InitializeModules(new[] { JalbenoProduct.Framework, JalbenoProduct.Disposition, JalbenoProduct.Dispo });
+            Assert.Equal(ModuleState.Initialized, Dependency.Resolve<IModuleManager>().KnownModules.Single(m => m.ModuleName == nameof(BudgetModule)).State);
+
+            var shell = Dependency.Resolve<IShell>();
+            Exception failure = null;
+            shell.MainWindowShown += (sender, e) =>
+            {
+                try
+                {
+                    var container = (ToolStripContainer)shell.MainWindow.GetType().GetField("toolStripContainer", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(shell.MainWindow);
+                    var output = (ToolStripMenuItem)container.TopToolStripPanel.Controls.OfType<MenuStrip>().Single().Items["mainmenu.output"];
+                    var budget = (ToolStripMenuItem)output.DropDownItems["mainmenu.output.budget"];
+                    Assert.Equal("Budget", budget.Text);
+                    Assert.Equal(new[] { "Print contracts", "Performance costs and income" }, budget.DropDownItems.Cast<ToolStripItem>().Select(i => i.Text));
+                    budget.DropDownItems["mainmenu.output.budget.printdispocontracts"].PerformClick();
+                    var view = (TsDocumentPreviewView)Dependency.Resolve<IRegionManager>().Regions[MainRegionNames.DocumentRegion].Views.Last();
+                    Assert.IsType<PrintContract>(((TSDocumentArtisticReportSelection)view.Report).SelectedReport);
+                }
+                catch (Exception exception)
+                {
+                    failure = exception;
+                }
+                shell.CloseMainWindow();
+            };
+            shell.ShowMainWindow();
+            Assert.Null(failure);
+        }
+
+        private static ts_DataActivity Show(ts_DataProduction production, ts_DataLocation stage, ts_DataActivityType type, int day, int hours)
+        {
+            var activity = new ts_DataActivity { Title = production.Title, Start = new DateTime(2031, 3, day, 19, 0, 0), End = new DateTime(2031, 3, day, 19 + hours, 0, 0), LocationId = stage.LocationId, ActivityTypeId = type.ActivityTypeId, ProductionId = production.ProductionId };
+            activity.Save();
+            return activity;
+        }
+
+        private static ts_DataPlanColumn Column(string path, string caption) =>
+            new ts_DataPlanColumn { ColumnCaption = caption, ColumnWidth = 20, Layout = { new ts_DataPlanColumnContent { ContentPath = path } } };
+
+        /// <summary>
+        /// Performances of two productions on one stage with three stage hands (20 an hour, from an hour before to half
+        /// an hour after): each row gets its workforce costs, each production a subtotal, the report the grand total.
+        /// </summary>
+        [Fact]
+        public void PerformanceBudget_GroupsAsThePlanSaysWithWorkforceCostsSubtotalsAndGrandTotal()
+        {
+            BehindLicence.Start();
+            var stage = new ts_DataLocation { Name = "Kleines Haus", ShortName = "KH" };
+            stage.Save();
+            var type = new ts_DataActivityType { Name = "Vorstellung", ShortName = "V", BaseCategory = ts_DataActivityType_C.ts_BaseCategorys.Vorstellung };
+            type.Save();
+            var faust = new ts_DataProduction { Title = "Faust" };
+            faust.Save();
+            var tosca = new ts_DataProduction { Title = "Tosca" };
+            tosca.Save();
+            // Faust 2 h twice (3.5 h x 20 x 3 = 210 each), Tosca 1 h (2.5 h x 20 x 3 = 150).
+            Show(faust, stage, type, 4, 2);
+            Show(tosca, stage, type, 5, 1);
+            Show(faust, stage, type, 6, 2);
+
+            var hands = new WorkforceSettings
+            {
+                WorkforceTypeName = "Bühne",
+                GeneralWorkforce = new GeneralWorkforce { Name = "Bühnentechnik", Amounts = { new GeneralWorkforceAmount { ValidFrom = new DateTime(2020, 1, 1), BasicAmount = 20 } } },
+                Count = 3,
+                PrePerformanceOffsetMinutes = 60,
+                PastPerformanceOffsetMinutes = 30
+            };
+            var plan = new ts_DataPerformanceBudgetPlan
+            {
+                Field1 = "Budget",
+                PlanCols = { Column("date", "Date"), Column("production.title", "Production"), Column(PerformanceBudgetRowConverter.WorkforceCosts, "Workforces"), Column(PerformanceBudgetRapport.CostsSumFromColumns, "Sum") },
+                PerformanceBudgetPlanSettings =
+                {
+                    BudgetGroupBy = BudgetGroupBy.Production,
+                    WithWorkforces = true,
+                    WorkforcePlan = new ts_DataWorkforceCostCalculationPlan { PlanSettings = new WorkforceCostCalculationPlanSettings { StageCalculationSettings = new[] { new StageCalculationSettings { Stage = stage, Workforces = new[] { hands } } } } }
+                }
+            };
+
+            TsDocument Build()
+            {
+                var report = new PerformanceBudgetRapport(null) { Period = March };
+                ((PerformanceBudgetRapportSettingControl)report.SettingsControl).Settings = new PerformanceBudgetRapportRuntimeSettings { Plan = plan, Filter = new ActivityFilter() };
+                var document = report.BuildDocument(out var message);
+                Assert.True(document != null, message);
+                return document;
+            }
+
+            var tables = Build().Elements.OfType<TableElement>().ToList();
+            // One table per production (captions, group title, rows, subtotal) and the grand total table.
+            Assert.Equal(3, tables.Count);
+            Assert.Equal("Faust", tables[0].Rows[1].Cells[0].Text);
+            Assert.Equal(new object[] { "Faust", "Faust" }, tables[0].Rows.Skip(2).Take(2).Select(r => r.Cells[1].Value));
+            Assert.Equal(210.ToString("N2"), tables[0].Rows[2].Cells[2].Value);
+            Assert.Equal(new object[] { 420.ToString("N2"), 420.ToString("N2") }, tables[0].Rows[4].Cells.Skip(2).Select(c => c.Value));
+            Assert.Equal(150.ToString("N2"), tables[1].Rows.Last().Cells[3].Value);
+            Assert.Equal(570.ToString("N2"), tables[2].Rows.Last().Cells[2].Value);
+
+            // Only the sums: one table with a line per group and the grand total.
+            plan.PerformanceBudgetPlanSettings.OnlySum = true;
+            var sums = Build().Elements.OfType<TableElement>().Single();
+            Assert.Equal(new[] { "Faust (2 / 0)", "Tosca (1 / 0)" }, sums.Rows.Skip(1).Take(2).Select(r => (string)r.Cells[0].Value));
+            Assert.Equal(570.ToString("N2"), sums.Rows[3].Cells[3].Value);
+        }
+    }
+}
