@@ -224,6 +224,8 @@ namespace Jalbeno.Core.Forms.Grid
             else if (column is UnboundImageGridColumn)
             {
                 gridColumn = new DataGridViewImageColumn { ImageLayout = DataGridViewImageCellLayout.Zoom };
+                // A row without an image shows nothing rather than the grid's "no image" glyph.
+                gridColumn.DefaultCellStyle.NullValue = null;
             }
             else if (column.DataType == typeof(bool))
             {
