@@ -15,6 +15,8 @@ namespace Jalbeno.Framework
 
         public Exception Error { get; protected set; }
 
+        public Exception Exception => Error;
+
         public static OperationResult Succeeded()
         {
             return new OperationResult { Success = true };

@@ -36,6 +36,9 @@ namespace Jalbeno.Core
         /// Asks before something that cannot be undone; true only when the user confirms.
         /// </summary>
         bool AskConfirmationQuestion(string question, string caption, string confirmation);
+
+        MessageServiceResult AskYesNoCancelQuestion(string question, string caption);
+
         void ShowWarningTopMost(string message);
 
         MessageServiceResult AskYesNoWarning(string question);
@@ -88,10 +91,22 @@ namespace Jalbeno.Core
     /// </summary>
     public interface IColorService
     {
+        /// <summary>
+        /// The back colour of a day: weekends and holidays stand out.
+        /// </summary>
+        System.Drawing.Color GetColorForDate(DateTime date);
     }
 
     public class ColorService : IColorService
     {
+        public System.Drawing.Color GetColorForDate(DateTime date)
+        {
+            if (DataClasses.Global.ts_evt.BasicCache.Holidays.ContainsKey(date.Date))
+            {
+                return System.Drawing.Color.LightSalmon;
+            }
+            return date.DayOfWeek == DayOfWeek.Saturday || date.DayOfWeek == DayOfWeek.Sunday ? System.Drawing.Color.LightGray : System.Drawing.Color.White;
+        }
     }
 
     /// <summary>

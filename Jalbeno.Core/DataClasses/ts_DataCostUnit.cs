@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Jalbeno.Framework.Tools;
 
 namespace Jalbeno.DataClasses
 {
@@ -13,6 +14,12 @@ namespace Jalbeno.DataClasses
         public int CostUnitId { get; set; }
         public string Number { get; set; }
         public string Description { get; set; }
+        public string Name { get; set; }
+        public int? ProductionId { get; set; }
+        public DateTime BookableFrom { get; set; }
+        public DateTime BookableTo { get; set; }
+
+        public Zeitraum BookablePeriod => new Zeitraum(BookableFrom, BookableTo);
 
         public override bool Equals(object obj) => obj is ts_DataCostUnit other && other.CostUnitId == CostUnitId;
 

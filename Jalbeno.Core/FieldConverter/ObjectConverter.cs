@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using System.Text.RegularExpressions;
 using Jalbeno.Framework.Converter.Interfaces;
 
@@ -20,6 +21,12 @@ namespace Jalbeno.Core.FieldConverter
         }
 
         public T Current => m_index >= 0 && m_index < m_records.Count ? m_records[m_index] : default(T);
+
+        public IList<string> FieldNames { get; } = typeof(T).GetProperties().Select(p => p.Name).ToList();
+
+        public object GetValue(string fieldName) => FindProperty(typeof(T), fieldName)?.GetValue(Current);
+
+        public IDictionary<string, IConverter> Regions { get; } = new Dictionary<string, IConverter>();
 
         public bool MoveNext()
         {

@@ -28,7 +28,25 @@ namespace Jalbeno.Core.Forms
 
         public MessageServiceResult AskYesNoQuestion(string question)
         {
-            return MessageBox.Show(question, Caption, MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes
+            return AskYesNoQuestion(question, Caption);
+        }
+
+        public MessageServiceResult AskYesNoCancelQuestion(string question, string caption)
+        {
+            switch (MessageBox.Show(question, caption, MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question))
+            {
+                case DialogResult.Yes:
+                    return MessageServiceResult.Yes;
+                case DialogResult.No:
+                    return MessageServiceResult.No;
+                default:
+                    return MessageServiceResult.Cancel;
+            }
+        }
+
+        public MessageServiceResult AskYesNoQuestion(string question, string caption)
+        {
+            return MessageBox.Show(question, caption, MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes
                 ? MessageServiceResult.Yes
                 : MessageServiceResult.No;
         }
@@ -60,13 +78,6 @@ namespace Jalbeno.Core.Forms
         public void ShowInformation(string message, string caption)
         {
             MessageBox.Show(message, caption, MessageBoxButtons.OK, MessageBoxIcon.Information);
-        }
-
-        public MessageServiceResult AskYesNoQuestion(string question, string caption)
-        {
-            return MessageBox.Show(question, caption, MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes
-                ? MessageServiceResult.Yes
-                : MessageServiceResult.No;
         }
 
         public MessageServiceResult AskYesNoCancelQuestion(string question)

@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+
 namespace Jalbeno.Framework.Extensions
 {
     public static class StringJoinExtensions
@@ -5,5 +7,7 @@ namespace Jalbeno.Framework.Extensions
         public static string AddWithSpace(this string value, string addition) => value.Add(addition, " ");
 
         public static string AddLine(this string value, string addition) => value.Add(addition, "\n");
+
+        public static string JoinToString<T>(this IEnumerable<T> items, string separator) => string.Join(separator, items);
     }
 }

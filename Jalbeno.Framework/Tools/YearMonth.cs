@@ -23,6 +23,21 @@ namespace Jalbeno.Framework.Tools
 
         public int Month { get; }
 
+        public DateTime FirstDay => new DateTime(Year, Month, 1);
+
+        public DateTime LastDay => FirstDay.AddMonths(1).AddDays(-1);
+
+        /// <summary>
+        /// The month's days, from the first to the last (without end time).
+        /// </summary>
+        public Zeitraum GetZeitraum() => GetZeitraum(false);
+
+        public string GetMonthName() => System.Globalization.CultureInfo.CurrentCulture.DateTimeFormat.GetMonthName(Month);
+
+        public static bool operator <=(YearMonth a, YearMonth b) => a.FirstDay <= b.FirstDay;
+
+        public static bool operator >=(YearMonth a, YearMonth b) => a.FirstDay >= b.FirstDay;
+
         public YearMonth AddMonths(int months) => new YearMonth(new DateTime(Year, Month, 1).AddMonths(months));
 
         /// <summary>

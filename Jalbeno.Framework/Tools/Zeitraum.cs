@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.Linq;
 using System.Text.RegularExpressions;
 
 namespace Jalbeno.Framework.Tools
@@ -6,7 +8,7 @@ namespace Jalbeno.Framework.Tools
     /// <summary>
     /// A period from a start to an end.
     /// </summary>
-    public struct Zeitraum
+    public struct Zeitraum : IComparable<Zeitraum>, IComparable
     {
         public Zeitraum(DateTime start, DateTime end)
             : this()
@@ -36,9 +38,42 @@ namespace Jalbeno.Framework.Tools
         public DateTime End { get; set; }
 
         /// <summary>
-        /// The number of calendar days the period touches.
+        /// Shown by ToString instead of the dates when set.
+        /// </summary>
+        public string Caption { get; set; }
+
+        /// <summary>
+        /// The calendar days touched, both ends counted: the 3rd to the 5th gives 3.
         /// </summary>
         public int NumDays => (End.Date - Start.Date).Days + 1;
+
+        public IEnumerable<DateTime> Days
+        {
+            get
+            {
+                var start = Start.Date;
+                return Enumerable.Range(0, Math.Max(0, NumDays)).Select(i => start.AddDays(i));
+            }
+        }
+
+        /// <summary>
+        /// The calendar months touched, in order.
+        /// </summary>
+        public IEnumerable<YearMonth> Month
+        {
+            get
+            {
+                var end = new YearMonth(End);
+                for (var month = new YearMonth(Start); month <= end; month = month.AddMonths(1))
+                {
+                    yield return month;
+                }
+            }
+        }
+
+        /// <summary>
+        /// The number of calendar days the period touches.
+        /// </summary>
 
         public bool ContainsDate(DateTime date) => date >= Start && date <= End;
 
@@ -52,7 +87,44 @@ namespace Jalbeno.Framework.Tools
             return end > start ? (int)(end - start).TotalMinutes : 0;
         }
 
-        public override string ToString() => Start.ToString("g") + " - " + End.ToString("g");
+        public bool ContainsPeriod(Zeitraum other) => other.Start >= Start && other.End <= End;
+
+        public bool OverlapsWith(Zeitraum other) => OverlapsWith(other, PeriodComparisonType.OverlapsInclusiveBorder);
+
+        public bool OverlapsWith(Zeitraum other, PeriodComparisonType comparisonType)
+        {
+            return comparisonType == PeriodComparisonType.OverlapsExclusiveBorder
+                ? Start < other.End && other.Start < End
+                : Start <= other.End && other.Start <= End;
+        }
+
+        public Zeitraum? GetOverlappingPeriod(Zeitraum other) => GetOverlappingPeriod(other, PeriodComparisonType.OverlapsInclusiveBorder);
+
+        public Zeitraum? GetOverlappingPeriod(Zeitraum other, PeriodComparisonType comparisonType)
+        {
+            if (!OverlapsWith(other, comparisonType))
+            {
+                return null;
+            }
+            return new Zeitraum(Start > other.Start ? Start : other.Start, End < other.End ? End : other.End);
+        }
+
+        /// <summary>
+        /// The dates of this period as a date period.
+        /// </summary>
+        public DatePeriod GetDatePeriodFromDateTimePeriod() => new DatePeriod(Start, End);
+
+        public string PrettyPrint() => ToString();
+
+        public int CompareTo(Zeitraum other)
+        {
+            var result = Start.CompareTo(other.Start);
+            return result != 0 ? result : End.CompareTo(other.End);
+        }
+
+        public int CompareTo(object obj) => CompareTo((Zeitraum)obj);
+
+        public override string ToString() => Caption ?? Start.ToString("g") + " - " + End.ToString("g");
     }
 
     public static class ts_DateTime

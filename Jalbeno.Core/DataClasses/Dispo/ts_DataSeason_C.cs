@@ -7,6 +7,29 @@ namespace Jalbeno.DataClasses.Dispo
 {
     public class ts_DataSeason_C : List<ts_DataSeason>
     {
+        public ts_DataSeason_C()
+        {
+        }
+
+        /// <summary>
+        /// All seasons, in order (the basic cache's list).
+        /// </summary>
+        public ts_DataSeason_C(TsDBA connection)
+        {
+            AddRange(ts_DataObject.Load<ts_DataSeason>(connection).OrderBy(s => s.StartDate));
+        }
+
+        /// <summary>
+        /// The season of today, else the next one to come, else the last one.
+        /// </summary>
+        public static ts_DataSeason GetCurrentOrBestFittingSeason()
+        {
+            var seasons = new ts_DataSeason_C(Global.ts_evt.aktConnection);
+            return seasons.FirstOrDefault(s => s.Period.ContainsDate(DateTime.Today))
+                   ?? seasons.FirstOrDefault(s => s.StartDate > DateTime.Today)
+                   ?? seasons.LastOrDefault();
+        }
+
         /// <summary>
         /// The seasons that overlap the period, in order.
         /// </summary>

@@ -10,5 +10,9 @@ namespace Jalbeno.DataClasses.Personal
     public class ts_DataContractDetail
     {
         public double AgencyPercentThaeater { get; set; }
+
+        public bool? JourneyIsOrganizedByUs { get; set; }
+
+        public bool? AccommodationIsOrganizedByUs { get; set; }
     }
 }

@@ -14,6 +14,7 @@ namespace Jalbeno.DataClasses.Personal
         public string Name { get; set; }
         public double Dues { get; set; }
         public bool WithSalesTax { get; set; }
+        public bool CanHaveTravels { get; set; }
 
         public override bool Equals(object obj) => obj is ts_DataContractType other && other.ContractTypeId == ContractTypeId;
 

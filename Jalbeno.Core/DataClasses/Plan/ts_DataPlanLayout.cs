@@ -66,6 +66,9 @@ namespace Jalbeno.DataClasses.Global
     public enum ts_BasicData
     {
         DailySchedule = 1,
+        Season = 2,
+        Templates = 3,
+        TravelStepTemplate = 4,
         PersAttachCategory_C,
         NoteResource,
         DamageCondition,

@@ -1,0 +1,9 @@
+namespace Jalbeno.DataClasses.Security
+{
+    public enum GroupRight
+    {
+        None,
+        Read,
+        Write
+    }
+}
