@@ -11,5 +11,13 @@ namespace Jalbeno.Core
         {
             messageService.ShowError(message + Environment.NewLine + exception.Message);
         }
+
+        /// <summary>
+        /// Asks the question; true when the user answers yes.
+        /// </summary>
+        public static bool AskConfirmationQuestion(this IMessageService messageService, string question, string caption)
+        {
+            return messageService.AskYesNoQuestion(question) == MessageServiceResult.Yes;
+        }
     }
 }

@@ -677,3 +677,39 @@ ALTER TABLE ts_travelstepstemplatestep ADD COLUMN IF NOT EXISTS fromlocation tex
 ALTER TABLE ts_travelstepstemplatestep ADD COLUMN IF NOT EXISTS destination text;
 ALTER TABLE ts_travelstepstemplatestep ADD COLUMN IF NOT EXISTS notes text;
 ALTER TABLE ts_travelstepstemplatestep ADD COLUMN IF NOT EXISTS duration integer NOT NULL DEFAULT 0;
+-- issue 8
+CREATE TABLE ts_budget (
+    budgetid serial PRIMARY KEY,
+    name text,
+    closed boolean NOT NULL DEFAULT false
+);
+
+CREATE TABLE ts_orderapprovalstatus (
+    orderapprovalstatusid serial PRIMARY KEY,
+    name text
+);
+
+CREATE TABLE ts_orderpaymentstatustype (
+    orderpaymentstatustypeid serial PRIMARY KEY,
+    name text,
+    exportcode text
+);
+
+CREATE TABLE ts_order (
+    orderid serial PRIMARY KEY,
+    ordernumber text,
+    subject text,
+    ordertype integer NOT NULL DEFAULT 0,
+    orderdate timestamp,
+    amount double precision NOT NULL DEFAULT 0,
+    payedamount double precision NOT NULL DEFAULT 0,
+    budgetid integer REFERENCES ts_budget (budgetid),
+    orderapprovalstatusid integer REFERENCES ts_orderapprovalstatus (orderapprovalstatusid),
+    paymentstatustypeid integer REFERENCES ts_orderpaymentstatustype (orderpaymentstatustypeid)
+);
+
+ALTER TABLE ts_planlayout ADD COLUMN IF NOT EXISTS note text, ADD COLUMN IF NOT EXISTS planart integer NOT NULL DEFAULT 0,
+    ADD COLUMN IF NOT EXISTS ownergroupid integer, ADD COLUMN IF NOT EXISTS columns text;
+
+ALTER TABLE ts_ownergroup ADD COLUMN IF NOT EXISTS ispublic boolean NOT NULL DEFAULT false;
+-- ts_usergroup: see issue 6 above

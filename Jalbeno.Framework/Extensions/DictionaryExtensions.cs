@@ -5,11 +5,12 @@ namespace Jalbeno.Framework.Extensions
     public static class DictionaryExtensions
     {
         /// <summary>
-        /// The value of the key, or the default when the key is missing.
+        /// The value of the key, or the default when the key is null or missing.
         /// </summary>
         public static TValue GetOrDefault<TKey, TValue>(this IDictionary<TKey, TValue> dictionary, TKey key)
         {
-            return dictionary.TryGetValue(key, out var value) ? value : default(TValue);
+            TValue value;
+            return key != null && dictionary.TryGetValue(key, out value) ? value : default(TValue);
         }
     }
 }

@@ -9,6 +9,7 @@ namespace Jalbeno.Tests
 {
     /// <summary>
     /// Does what Program.Main does after VerifyLicense: the Bootstrapper on the container Main built, then the currency.
+    /// The caches start empty, as in a new process.
     /// </summary>
     public static class BehindLicence
     {
@@ -18,6 +19,8 @@ namespace Jalbeno.Tests
             container.AddNewExtension<LogExtension>();
             container.RegisterType<IMessageService, WinFormsMessageService>(new ContainerControlledLifetimeManager());
             TestDatabase.Login();
+            ts_evt.BasicCache.Clear();
+            ts_evt.DataCache.Clear();
             new Bootstrapper(container).Run();
             ts_evt.InitializeCurrency();
             return container;

@@ -27,7 +27,7 @@ namespace Jalbeno.Tests
         internal static AttachmentStore StartWithLibrary()
         {
             BehindLicence.Start();
-            Framework.Forms.DesignUtilities.InDesignMode = false;
+            Core.DesignUtilities.InDesignMode = false;
             ts_evt.InitializeModules(new JalbenoProduct[0]);
             Assert.Equal(ModuleState.Initialized, Dependency.Resolve<IModuleManager>().KnownModules.Single(m => m.ModuleName == nameof(LibraryFormsModule)).State);
             var store = new AttachmentStore();

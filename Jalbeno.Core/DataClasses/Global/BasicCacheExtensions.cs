@@ -18,5 +18,14 @@ namespace Jalbeno.DataClasses.Global
         {
             return ts_evt.DataCache.Get("BasicCache." + dataClass, () => new T());
         }
+
+        /// <summary>
+        /// The collection of the master data, read once (its parameterless constructor loads it) and kept until the
+        /// data cache is cleared.
+        /// </summary>
+        public static TCollection GetData_C<TCollection>(this IBasicCache cache, ts_BasicData data) where TCollection : new()
+        {
+            return ts_evt.DataCache.Get("BasicData." + (int)data + "." + typeof(TCollection).FullName, () => new TCollection());
+        }
     }
 }

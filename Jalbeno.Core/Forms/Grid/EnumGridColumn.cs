@@ -13,6 +13,11 @@ namespace Jalbeno.Core.Forms.Grid
             Width = width;
         }
 
+        public EnumGridColumn(string fieldName, string caption, int width)
+            : base(fieldName, caption, typeof(T), width)
+        {
+        }
+
         public T[] Values => (T[])Enum.GetValues(typeof(T));
     }
 }

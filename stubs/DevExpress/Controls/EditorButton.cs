@@ -13,7 +13,19 @@ namespace DevExpress.XtraEditors.Controls
             Kind = kind;
         }
 
+        public EditorButton() : this(ButtonPredefines.Combo)
+        {
+        }
+
         public ButtonPredefines Kind { get; set; }
+
+        public string Caption { get; set; }
+
+        public object Tag { get; set; }
+
+        public bool Enabled { get; set; } = true;
+
+        public bool Visible { get; set; } = true;
     }
 
     public class EditorButtonCollection : List<EditorButton>
