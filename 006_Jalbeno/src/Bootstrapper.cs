@@ -128,6 +128,7 @@ namespace Jalbeno
             RegisterTypeIfMissing<IPointInTimeSerializerService, PointInTimeSerializerService>(true);
             RegisterTypeIfMissing<IConverterContext, ConverterContext>(true);
             RegisterTypeIfMissing<Framework.Document.IDocumentBuilder, Framework.Document.DocumentBuilder>(true);
+            RegisterTypeIfMissing<Core.Forms.Plan.IPlanSettingsService, Core.Forms.Plan.PlanSettingsService>(true);
             
             //AccessControl
             RegisterTypeIfMissing<IPlanPermissionsSettingsService, PlanPermissionsSettingsService>(true);

@@ -52,6 +52,9 @@ namespace Jalbeno.Tests
                     budget.DropDownItems["mainmenu.output.budget.printdispocontracts"].PerformClick();
                     var view = (TsDocumentPreviewView)Dependency.Resolve<IRegionManager>().Regions[MainRegionNames.DocumentRegion].Views.Last();
                     Assert.IsType<PrintContract>(((TSDocumentArtisticReportSelection)view.Report).SelectedReport);
+                    budget.DropDownItems["mainmenu.output.budget.showbudgetcostincomeview"].PerformClick();
+                    view = (TsDocumentPreviewView)Dependency.Resolve<IRegionManager>().Regions[MainRegionNames.DocumentRegion].Views.Last();
+                    Assert.IsType<PerformanceBudgetRapport>(((TSDocumentArtisticReportSelection)view.Report).SelectedReport);
                 }
                 catch (Exception exception)
                 {
@@ -61,6 +64,32 @@ namespace Jalbeno.Tests
             };
             shell.ShowMainWindow();
             Assert.Null(failure);
+        }
+
+        /// <summary>
+        /// The settings dialog shows the plan's settings and its columns (the default cost columns) with the
+        /// descriptions of their field settings.
+        /// </summary>
+        [Fact]
+        public void SettingsDialog_ShowsThePlanSettingsAndTheColumnsWithTheirFieldSettings()
+        {
+            BehindLicence.Start();
+            // As Program.Main does.
+            DesignUtilities.InDesignMode = false;
+            var plan = new ts_DataPerformanceBudgetPlan { Field1 = "Kosten", PlanCols = ReportLayout.GetDefaultColumns(ReportType.Costs).ToList() };
+            plan.PerformanceBudgetPlanSettings.OnlySum = true;
+            using (var dialog = new PerformanceBudgetRapportSettingsDialog(plan, Dependency.Resolve<Jalbeno.Core.Forms.Plan.IPlanSettingsService>()))
+            {
+                dialog.Show();
+                Assert.Equal("Kosten|True|Month", dialog.Controls.Find("txtHeader1", true).Single().Text + "|" + ((CheckBox)dialog.Controls.Find("chkOnlySum", true).Single()).Checked + "|" + ((DevExpress.XtraEditors.LookUpEdit)dialog.Controls.Find("cboBudgetGroupBy", true).Single()).EditValue);
+                var grid = ((Jalbeno.Core.Forms.Grid.ctrlDataClassGrid)dialog.Controls.Find("ctrlDataClassGrid1", true).Single()).Grid;
+                // Eight activity columns, seven fee columns, royalties, extra costs and the sum.
+                Assert.Equal(18, grid.Rows.Cast<DataGridViewRow>().Count(r => !r.IsNewRow));
+                string Description(int row) => (string)grid.Rows[row].Cells["#btn#"].FormattedValue;
+                Assert.Equal(string.Empty, Description(2));
+                Assert.Contains("CastRoles", Description(8));
+                dialog.Close();
+            }
         }
 
         private static ts_DataActivity Show(ts_DataProduction production, ts_DataLocation stage, ts_DataActivityType type, int day, int hours)

@@ -8,6 +8,16 @@ namespace Jalbeno.DataClasses.Plan
     {
         public string ColumnCaption { get; set; }
 
+        /// <summary>
+        /// The caption under the name the settings grid shows.
+        /// </summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public string ColumnHeader
+        {
+            get => ColumnCaption;
+            set => ColumnCaption = value;
+        }
+
         public float ColumnWidth { get; set; }
 
         public int Sort { get; set; }

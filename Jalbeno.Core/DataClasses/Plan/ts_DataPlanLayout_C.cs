@@ -8,6 +8,11 @@ namespace Jalbeno.DataClasses.Plan
     /// </summary>
     public class ts_DataPlanLayout_C : List<ts_DataPlanLayout>
     {
+        public ts_DataPlanLayout_C(TsDBA db, ts_DataPlanLayout.PlanLayoutType type)
+            : this(db, new[] { type })
+        {
+        }
+
         public ts_DataPlanLayout_C(TsDBA db, IList<ts_DataPlanLayout.PlanLayoutType> types)
         {
             foreach (var type in types.Distinct())

@@ -10,7 +10,7 @@ namespace Jalbeno.Core.FieldConverter.ConverterFields
     /// A converter over one record: its fields by name (with or without FieldNamePrefix, ignoring case) and the
     /// converters it hands paths under a sub-converter prefix to (e.g. "production.title").
     /// </summary>
-    public abstract class ConverterBase<T> : IConverter
+    public abstract class ConverterBase<T> : IFieldConverter
     {
         private readonly T m_data;
         private bool m_moved;
@@ -43,6 +43,14 @@ namespace Jalbeno.Core.FieldConverter.ConverterFields
         public IConverterField GetConverterField(string path)
         {
             return Fields.TryGetValue(StripPrefix(path), out var field) ? field : null;
+        }
+
+        /// <summary>
+        /// The fields by name with their descriptions.
+        /// </summary>
+        public List<KeyValuePair<string, string>> GetFieldNamesAndDescriptions(FieldNameFilterOptions options)
+        {
+            return Fields.Values.Select(f => new KeyValuePair<string, string>(f.Name, f.Description)).ToList();
         }
 
         public object GetValue(string fieldName)

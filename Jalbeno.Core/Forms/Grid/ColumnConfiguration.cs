@@ -11,6 +11,14 @@ namespace Jalbeno.Core.Forms.Grid
             Caption = caption;
         }
 
+        public ColumnConfiguration(string fieldName, string caption, int width)
+            : this(fieldName, caption)
+        {
+            Width = width;
+        }
+
+        public int Width { get; }
+
         public string FieldName { get; }
 
         public string Caption { get; }

@@ -30,6 +30,16 @@ namespace Jalbeno.Core.Forms.Grid
             AllowEditing = setValue != null;
         }
 
+        public GridColumn(string fieldName, string caption, Type dataType, Func<object, object> getValue)
+            : this(fieldName, caption, dataType, getValue, null)
+        {
+        }
+
+        /// <summary>
+        /// A button in each cell; clicked, it gets the row's data (true: the row changed).
+        /// </summary>
+        public Func<object, bool> ButtonAction { get; set; }
+
         public string FieldName { get; set; }
 
         public string Caption { get; set; }

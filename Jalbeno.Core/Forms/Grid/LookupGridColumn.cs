@@ -21,10 +21,5 @@ namespace Jalbeno.Core.Forms.Grid
         }
 
         public GridColumnLookupConfiguration Configuration { get; }
-
-        /// <summary>
-        /// Run by the cell's button with the row; returns whether it did something.
-        /// </summary>
-        public Func<object, bool> ButtonAction { get; set; }
     }
 }

@@ -53,6 +53,12 @@ namespace Jalbeno.Core.Forms.Grid
                     DeleteCurrent();
             };
             m_grid.DataError += (s, e) => e.ThrowException = false;
+            m_grid.CellContentClick += (s, e) =>
+            {
+                if (e.RowIndex >= 0 && m_grid.Columns[e.ColumnIndex].Tag is GridColumn { ButtonAction: { } } column && !m_grid.Rows[e.RowIndex].IsNewRow
+                    && column.ButtonAction(m_grid.Rows[e.RowIndex].DataBoundItem))
+                    m_grid.InvalidateRow(e.RowIndex);
+            };
             Controls.Add(m_grid);
             Controls.Add(HeaderStrip);
         }
@@ -226,6 +232,10 @@ namespace Jalbeno.Core.Forms.Grid
                 gridColumn = new DataGridViewImageColumn { ImageLayout = DataGridViewImageCellLayout.Zoom };
                 // A row without an image shows nothing rather than the grid's "no image" glyph.
                 gridColumn.DefaultCellStyle.NullValue = null;
+            }
+            else if (column is GridColumn { ButtonAction: { } })
+            {
+                gridColumn = new DataGridViewButtonColumn();
             }
             else if (column.DataType == typeof(bool))
             {

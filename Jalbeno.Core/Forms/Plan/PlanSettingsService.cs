@@ -1,6 +1,10 @@
 using System;
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.Linq;
+using System.Windows.Forms;
+using Jalbeno.Core.InversionOfControl;
+using Jalbeno.Framework.Converter.Interfaces;
 using Jalbeno.DataClasses.Budget;
 using Jalbeno.DataClasses.Plan;
 
@@ -26,6 +30,41 @@ namespace Jalbeno.Core.Forms.Plan
                 default:
                     return new List<string>();
             }
+        }
+
+        public bool EditSettings(ts_DataPlanColumnContent content, IConverter converter)
+        {
+            var type = (converter as IFieldConverter)?.GetConverterField(content.ContentPath)?.SettingsType;
+            if (type == null)
+                return false;
+            var serializer = Dependency.Resolve<IConverterFieldSettingsSerializerService>();
+            var settings = serializer.GetSettingsObject(content.ConverterSettings, type);
+            using (var form = new Form { Text = content.ContentPath, Width = 400, Height = 400, StartPosition = FormStartPosition.CenterParent })
+            {
+                var ok = new Button { Text = "OK", DialogResult = DialogResult.OK, Dock = DockStyle.Bottom };
+                form.Controls.Add(new PropertyGrid { Dock = DockStyle.Fill, SelectedObject = (settings as IConverterFieldSetting)?.Settings ?? settings });
+                form.Controls.Add(ok);
+                form.AcceptButton = ok;
+                if (form.ShowDialog() != DialogResult.OK)
+                    return false;
+            }
+            content.ConverterSettings = serializer.GetSettingsString(settings, type);
+            return true;
+        }
+
+        /// <summary>
+        /// The set values of the field's settings, "name: value" separated by "; ".
+        /// </summary>
+        public string GetSettingsDescription(ts_DataPlanColumnContent content, IConverter converter)
+        {
+            var type = (converter as IFieldConverter)?.GetConverterField(content.ContentPath)?.SettingsType;
+            if (type == null || string.IsNullOrEmpty(content.ConverterSettings))
+                return string.Empty;
+            var settings = Dependency.Resolve<IConverterFieldSettingsSerializerService>().GetSettingsObject(content.ConverterSettings, type);
+            var inner = (settings as IConverterFieldSetting)?.Settings ?? settings;
+            return string.Join("; ", TypeDescriptor.GetProperties(inner).Cast<PropertyDescriptor>()
+                                                   .Where(p => p.IsBrowsable && p.GetValue(inner) != null)
+                                                   .Select(p => p.DisplayName + ": " + p.Converter.ConvertToString(p.GetValue(inner))));
         }
     }
 }

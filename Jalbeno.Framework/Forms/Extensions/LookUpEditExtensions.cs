@@ -16,6 +16,14 @@ namespace Jalbeno.Framework.Forms.Extensions
             edit.Properties.DataSource = data;
         }
 
+        /// <summary>
+        /// Offers the values of the enum.
+        /// </summary>
+        public static void SetEnum<T>(this LookUpEdit edit) where T : System.Enum
+        {
+            edit.Properties.DataSource = System.Enum.GetValues(typeof(T));
+        }
+
         public static void SelectFirstItem(this LookUpEdit edit)
         {
             edit.EditValue = (edit.Properties.DataSource as IEnumerable)?.Cast<object>().FirstOrDefault();
@@ -26,7 +34,7 @@ namespace Jalbeno.Framework.Forms.Extensions
         /// </summary>
         public static void MakeNullableWithoutButton(this LookUpEdit edit)
         {
-            edit.Properties.AllowNullInput = true;
+            edit.Properties.AllowNullInput = DevExpress.Utils.DefaultBoolean.True;
         }
 
         /// <summary>
@@ -34,7 +42,7 @@ namespace Jalbeno.Framework.Forms.Extensions
         /// </summary>
         public static void MakeNullableFilter(this LookUpEdit edit)
         {
-            edit.Properties.AllowNullInput = true;
+            edit.Properties.AllowNullInput = DevExpress.Utils.DefaultBoolean.True;
         }
     }
 }

@@ -28,7 +28,7 @@ namespace DevExpress.XtraEditors.Repository
 
         public bool NullValuePromptShowForEmptyValue { get; set; }
 
-        public bool AllowNullInput { get; set; }
+        public DevExpress.Utils.DefaultBoolean AllowNullInput { get; set; }
 
         public string ValueMember { get; set; }
 
