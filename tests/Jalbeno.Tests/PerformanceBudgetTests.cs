@@ -161,6 +161,7 @@ namespace Jalbeno.Tests
             Assert.Equal(new object[] { 420.ToString("N2"), 420.ToString("N2") }, tables[0].Rows[4].Cells.Skip(2).Select(c => c.Value));
             Assert.Equal(150.ToString("N2"), tables[1].Rows.Last().Cells[3].Value);
             Assert.Equal(570.ToString("N2"), tables[2].Rows.Last().Cells[2].Value);
+            Assert.Equal("Total: 3 performances", tables[2].Rows.Last().Cells[0].Value);
 
             // Only the sums: one table with a line per group and the grand total.
             plan.PerformanceBudgetPlanSettings.OnlySum = true;
