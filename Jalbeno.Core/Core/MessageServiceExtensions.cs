@@ -19,5 +19,13 @@ namespace Jalbeno.Core
         {
             return messageService.AskYesNoQuestion(question) == MessageServiceResult.Yes;
         }
+
+        /// <summary>
+        /// Asks the question as a warning.
+        /// </summary>
+        public static MessageServiceResult AskYesNoWarning(this IMessageService messageService, string question, string caption)
+        {
+            return messageService.AskYesNoWarning(question);
+        }
     }
 }

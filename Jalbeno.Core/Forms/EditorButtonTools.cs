@@ -23,6 +23,13 @@ namespace Jalbeno.Core.Forms
         /// <summary>
         /// An editor button for the kind, with the kind in its Tag.
         /// </summary>
+        public static EditorButton CreateNewButton(ButtonKind kind, bool enabled)
+        {
+            var button = CreateNewButton(kind);
+            button.Enabled = enabled;
+            return button;
+        }
+
         public static EditorButton CreateNewButton(ButtonKind kind)
         {
             switch (kind)

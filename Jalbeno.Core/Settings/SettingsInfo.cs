@@ -22,6 +22,11 @@ namespace Jalbeno.Core.Settings
 
         public string SubKey { get; set; }
 
-        public string FullKey => string.IsNullOrEmpty(SubKey) ? Key : Key + "." + SubKey;
+        /// <summary>
+        /// What the setting is kept for (e.g. a plan's name); it ends the key.
+        /// </summary>
+        public string Context { get; set; }
+
+        public string FullKey => (string.IsNullOrEmpty(SubKey) ? Key : Key + "." + SubKey) + (string.IsNullOrEmpty(Context) ? "" : "." + Context);
     }
 }

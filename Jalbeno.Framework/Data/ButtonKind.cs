@@ -7,6 +7,7 @@ namespace Jalbeno.Framework.Data
     {
         New,
         Edit,
-        Delete
+        Delete,
+        Settings
     }
 }

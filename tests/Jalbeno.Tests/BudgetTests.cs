@@ -1,10 +1,14 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Windows.Forms;
 using Jalbeno.Budget;
+using Jalbeno.Budget.Forms.WorkforceCostCalculation;
 using Jalbeno.Budget.PerformanceBudgetRapport;
 using Jalbeno.Budget.WorkforceCostCalculation;
 using Jalbeno.Core.Commands;
+using Jalbeno.Core.Forms;
+using Jalbeno.Core.Forms.Grid;
 using Jalbeno.Core.Forms.Plan;
 using Jalbeno.Core.InversionOfControl;
 using Jalbeno.Core.Modularity;
@@ -100,6 +104,39 @@ namespace Jalbeno.Tests
             Assert.Equal(81.25, Part(tsWorkForceCalculationType.Bonus));
             Assert.Equal(406.25, Part(tsWorkForceCalculationType.Total));
             Assert.Equal(406.25, row.WorkforceTotalFee);
+        }
+
+        [Fact]
+        public void WorkforceCalculationPlanGrid_ComputesTheColumnsOfThePlanAndTheirSums()
+        {
+            TestDatabase.Login();
+            var group = new ts_DataOwnerGroup { Name = "Technik" };
+            group.Save();
+            new ts_DataUserGroup { UserId = ts_evt.Security.User.Id, OwnerGroupId = group.OwnerGroupId, PermissionArea = ts_DataPermission.ts_PermissionArea.PlanLayoutArt, HasWriteRight = true }.Save();
+            BehindLicence.Start();
+            Jalbeno.Core.DesignUtilities.InDesignMode = false;
+            // Sunday 19:30 to 21:35 with a 20 minute break at 20:40, as above.
+            var activity = Performance(new DateTime(2027, 2, 14, 19, 30, 0), new DateTime(2027, 2, 14, 21, 35, 0), new DateTime(2027, 2, 14, 20, 40, 0), 20);
+            var plan = (ts_DataWorkforceCostCalculationPlan)new ts_DataPlanLayout_C(ts_evt.aktConnection, -100).GetNew(ts_DataPlanLayout.PlanLayoutType.Kosten);
+            plan.Name = "Technik " + Guid.NewGuid();
+            plan.Owner = group;
+            plan.PlanSettings = new WorkforceCostCalculationPlanSettings { StageCalculationSettings = new[] { new StageCalculationSettings { Stage = activity.Stage, Workforces = new[] { StageHands(Sunday, Night) } } } };
+            plan.Save();
+
+            using (var control = new ctrlWorkforceCalculationPlanGrid())
+            {
+                var lookUp = control.Controls.OfType<Panel>().Single().Controls.OfType<LookUpEditWithToolStrip>().Single();
+                lookUp.EditValue = ((IEnumerable<ts_DataWorkforceCostCalculationPlan>)lookUp.Properties.DataSource).Single(p => p.PlanLayoutId == plan.PlanLayoutId);
+                control.LoadData(new ActivityFilter(new Zeitraum(activity.Start, activity.Start)));
+
+                var grid = control.Controls.OfType<ctrlDataClassGrid>().Single();
+                Assert.Equal(225, grid.GetTotal("#Bühne#FullTimeAmount"));
+                Assert.Equal(100, grid.GetTotal("#Bühne#BreakAmount"));
+                // The higher of Sunday (81.25) and night (7.5) bonus.
+                Assert.Equal(81.25, grid.GetTotal("#Bühne#BonusMax"));
+                Assert.Equal(406.25, grid.GetTotal("#SumAll"));
+                Assert.Equal(16.25, grid.GetTotal("#ManHoursSum"));
+            }
         }
 
         [Fact]

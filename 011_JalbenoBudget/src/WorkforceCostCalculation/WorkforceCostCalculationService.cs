@@ -166,7 +166,7 @@ namespace Jalbeno.Budget.WorkforceCostCalculation
             const int standardCount = 0;
             // Counts apply only to the stage the settings belong to. For any other stage the count
             // is zero, so every cost for that stage is zero.
-            if (current.Stage != setting.Item1)
+            if (!Equals(current.Stage, setting.Item1))
             {
                 return standardCount;
             }
@@ -192,7 +192,7 @@ namespace Jalbeno.Budget.WorkforceCostCalculation
             Tuple<ts_DataLocation, WorkforceSettings> setting)
         {
             const int standardCount = 0;
-            if (current.Stage != setting.Item1)
+            if (!Equals(current.Stage, setting.Item1))
             {
                 return standardCount;
             }
@@ -263,7 +263,7 @@ namespace Jalbeno.Budget.WorkforceCostCalculation
         public static double GetFulltimeAttendanceDuration(Tuple<ts_DataLocation, WorkforceSettings> setting, WorkforceCostCalculationModelData data)
         {
             const double standardDuration = 0d;
-            if (data.Stage != setting.Item1)
+            if (!Equals(data.Stage, setting.Item1))
             {
                 return standardDuration;
             }
@@ -288,7 +288,7 @@ namespace Jalbeno.Budget.WorkforceCostCalculation
             
             // The reduced duration is counted only with a first break. Otherwise reduced-shift
             // workers cost nothing.
-            if(data.Stage==setting.Item1 && data.FirstBreakDuration != null)
+            if(Equals(data.Stage, setting.Item1) && data.FirstBreakDuration != null)
                 return Rounding.RoundMinutesToHours(setting.Item2.PrePerformanceOffsetMinutes + GetReducedDurationMinutes(data), 15, Round.Up);
 
             return 0d;

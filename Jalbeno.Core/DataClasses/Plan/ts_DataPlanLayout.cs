@@ -27,7 +27,8 @@ namespace Jalbeno.DataClasses.Plan
             InvoicingOrderExportPlan = Export_OrderGroup,
             ActivityDepartmentPlanLayout = 50,
             PerformanceBudgetPlan = 60,
-            WorkforceCostCalculation = 61
+            WorkforceCostCalculation = 61,
+            Kosten = WorkforceCostCalculation
         }
 
         public int PlanLayoutId { get; set; }

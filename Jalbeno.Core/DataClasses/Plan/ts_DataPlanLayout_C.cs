@@ -13,6 +13,14 @@ namespace Jalbeno.DataClasses.Plan
         {
         }
 
+        /// <summary>
+        /// The layout with the id (none for an id no layout has).
+        /// </summary>
+        public ts_DataPlanLayout_C(TsDBA db, int planLayoutId)
+        {
+            AddRange(ts_DataObject.Load<ts_DataPlanLayout>(db, "planlayoutid = @p0", planLayoutId));
+        }
+
         public ts_DataPlanLayout_C(TsDBA db, IList<ts_DataPlanLayout.PlanLayoutType> types)
         {
             foreach (var type in types.Distinct())
@@ -49,6 +57,8 @@ namespace Jalbeno.DataClasses.Plan
                     return new ts_DataOrderExportPlan();
                 case ts_DataPlanLayout.PlanLayoutType.Export_OrderGroup:
                     return new ts_DataOrderPositionsExportPlan();
+                case ts_DataPlanLayout.PlanLayoutType.WorkforceCostCalculation:
+                    return new ts_DataWorkforceCostCalculationPlan { PlanArt = type };
                 default:
                     return new ts_DataPlanLayout { PlanArt = type };
             }

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
+using System.Linq;
 using Jalbeno.Framework.Enums;
 
 namespace Jalbeno.Core.Forms.Grid
@@ -34,6 +35,44 @@ namespace Jalbeno.Core.Forms.Grid
             : this(fieldName, caption, dataType, getValue, null)
         {
         }
+
+        /// <summary>
+        /// An unbound column whose getter gets the row and the column's data.
+        /// </summary>
+        public GridColumn(string fieldName, string caption, Type dataType, Func<object, object, object> getValue, Action<object, object> setValue, object columnData)
+            : this(fieldName, caption, dataType, row => getValue(row, columnData), setValue)
+        {
+            ColumnData = columnData;
+        }
+
+        /// <summary>
+        /// A column computed from other columns of the grid (see GridColumnExpression).
+        /// </summary>
+        public GridColumn(string fieldName, string caption, Type dataType, string expression)
+            : this(fieldName, caption, dataType)
+        {
+            Expression = expression;
+            m_getValue = row => GridColumnExpression.Evaluate(Expression, name => Columns?.FirstOrDefault(c => c.FieldName == name)?.GetValue(row));
+            AllowEditing = false;
+        }
+
+        public object ColumnData { get; }
+
+        public string Expression { get; }
+
+        /// <summary>
+        /// The columns of the grid the column is in.
+        /// </summary>
+        public GridColumnCollection Columns { get; internal set; }
+
+        public string Format { get; set; }
+
+        public bool Visible { get; set; } = true;
+
+        /// <summary>
+        /// The column's total shows in the footer.
+        /// </summary>
+        public bool ShowSummary { get; set; }
 
         /// <summary>
         /// A button in each cell; clicked, it gets the row's data (true: the row changed).

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Collections.ObjectModel;
 
 namespace Jalbeno.Core.Forms.Grid
@@ -17,7 +18,21 @@ namespace Jalbeno.Core.Forms.Grid
         protected override void InsertItem(int index, IGridColumn item)
         {
             base.InsertItem(index, item);
+            if (item is GridColumn column)
+                column.Columns = this;
             m_grid.AddGridColumn(item);
+        }
+
+        protected override void ClearItems()
+        {
+            base.ClearItems();
+            m_grid.ClearGridColumns();
+        }
+
+        public void AddRange(IEnumerable<IGridColumn> columns)
+        {
+            foreach (var column in columns)
+                Add(column);
         }
     }
 }

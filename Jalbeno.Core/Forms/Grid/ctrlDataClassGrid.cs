@@ -17,6 +17,7 @@ namespace Jalbeno.Core.Forms.Grid
     public class ctrlDataClassGrid : UserControl, ISupportInitialize
     {
         private readonly DataGridView m_grid;
+        private readonly Label m_footer = new Label { Dock = DockStyle.Bottom, AutoSize = false, Height = 20, Visible = false };
         private readonly BindingSource m_bindingSource = new BindingSource();
         private object m_dataSource;
         private bool m_allowAddNew;
@@ -59,8 +60,10 @@ namespace Jalbeno.Core.Forms.Grid
                     && column.ButtonAction(m_grid.Rows[e.RowIndex].DataBoundItem))
                     m_grid.InvalidateRow(e.RowIndex);
             };
+            m_bindingSource.ListChanged += (s, e) => UpdateFooter();
             Controls.Add(m_grid);
             Controls.Add(HeaderStrip);
+            Controls.Add(m_footer);
         }
 
         public event AddingNewEventHandler AddingNew;
@@ -143,6 +146,66 @@ namespace Jalbeno.Core.Forms.Grid
         public IEnumerable SelectedRows => m_grid.SelectedRows.Cast<DataGridViewRow>().Where(r => !r.IsNewRow).OrderBy(r => r.Index).Select(r => r.DataBoundItem).ToList();
 
         public bool IsEditing => m_grid.IsCurrentCellInEditMode;
+
+        public bool ReadOnly
+        {
+            get => m_grid.ReadOnly;
+            set => m_grid.ReadOnly = value;
+        }
+
+        /// <summary>
+        /// A footer under the grid shows the totals of the columns with ShowSummary.
+        /// </summary>
+        public bool ShowFooter
+        {
+            get => m_footer.Visible;
+            set
+            {
+                m_footer.Visible = value;
+                UpdateFooter();
+            }
+        }
+
+        public bool EnableExcelInspiredFilters { get; set; }
+
+        public bool ShowConditionalFormattingItem { get; set; }
+
+        public bool ShowGroupFooter { get; set; }
+
+        public bool ShowGroupPanel { get; set; }
+
+        public bool AlignGroupSummaryInGroupRow { get; set; }
+
+        public bool IsMenuVisible { get; set; }
+
+        public bool ShowExportButton { get; set; }
+
+        public bool AutoUpdateTotalSummary { get; set; }
+
+        /// <summary>
+        /// The sum of the column's values over all rows (empty cells count 0).
+        /// </summary>
+        public double GetTotal(string fieldName)
+        {
+            var column = Columns.FirstOrDefault(c => c.FieldName == fieldName);
+            if (column == null)
+                return 0d;
+            return m_bindingSource.List.Cast<object>().Select(column.GetValue).Where(v => v != null && !(v is DBNull)).Sum(v => Convert.ToDouble(v));
+        }
+
+        private void UpdateFooter()
+        {
+            if (!m_footer.Visible)
+                return;
+            m_footer.Text = string.Join("   ", Columns.OfType<GridColumn>().Where(c => c.ShowSummary && c.Visible)
+                .Select(c => c.Caption + ": " + GetTotal(c.FieldName).ToString(string.IsNullOrEmpty(c.Format) ? "N2" : c.Format)));
+        }
+
+        internal void ClearGridColumns()
+        {
+            m_grid.Columns.Clear();
+            UpdateFooter();
+        }
 
         public void BeginInit()
         {
@@ -254,7 +317,13 @@ namespace Jalbeno.Core.Forms.Grid
                 gridColumn.Width = column.Width;
             if (!(column is GridColumn { HasGetter: true }) && !(column is UnboundImageGridColumn))
                 gridColumn.DataPropertyName = column.FieldName;
+            if (column is GridColumn plain)
+            {
+                gridColumn.Visible = plain.Visible;
+                gridColumn.DefaultCellStyle.Format = plain.Format;
+            }
             m_grid.Columns.Add(gridColumn);
+            UpdateFooter();
         }
 
         private IEnumerable<ts_DataClass> Rows()
