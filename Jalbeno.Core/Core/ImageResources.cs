@@ -16,6 +16,12 @@ namespace Jalbeno.Core
 
         public static Bitmap CloseWindow_16x16 => Blank(16);
 
+        public static Bitmap NoSearch_8x8 => Blank(8);
+
+        public static Bitmap Lock_8x8 => Blank(8);
+
+        public static Bitmap Manual => Blank(16);
+
         private static Bitmap Blank(int size)
         {
             return new Bitmap(size, size, PixelFormat.Format32bppArgb);

@@ -13,6 +13,9 @@ namespace Jalbeno.DataClasses
     {
         private readonly NpgsqlConnection m_connection;
         private readonly object m_lock = new object();
+        private NpgsqlTransaction m_transaction;
+        private int m_transactionDepth;
+        private int m_transactionId;
 
         /// <summary>
         /// Opens the connection at once, so a wrong password or an unknown database throws here.
@@ -100,7 +103,7 @@ namespace Jalbeno.DataClasses
         /// </summary>
         private NpgsqlCommand CreateCommand(string sql, object[] parameters)
         {
-            var command = new NpgsqlCommand(sql, m_connection);
+            var command = new NpgsqlCommand(sql, m_connection, m_transaction);
             for (int i = 0; i < parameters.Length; i++)
             {
                 command.Parameters.AddWithValue("p" + i, parameters[i] ?? DBNull.Value);
@@ -116,6 +119,38 @@ namespace Jalbeno.DataClasses
             ExecuteNonQuery("insert into ts_lastlogin (username, hostname, logintime, autoupdate, updateurl) values (current_user, @p0, now(), @p1, @p2) " +
                             "on conflict (username, hostname) do update set logintime = excluded.logintime, autoupdate = excluded.autoupdate, updateurl = excluded.updateurl",
                             Environment.MachineName, enableAutoUpdate, updateUrl);
+        }
+
+        /// <summary>
+        /// Begins a transaction; nested calls join the running one.
+        /// </summary>
+        public void StartTransaction()
+        {
+            lock (m_lock)
+            {
+                if (m_transactionDepth++ == 0)
+                {
+                    m_transaction = m_connection.BeginTransaction();
+                }
+            }
+        }
+
+        /// <summary>
+        /// Commits the transaction when the outermost call ends it; gives the transaction's number.
+        /// </summary>
+        public int EndTransaction()
+        {
+            lock (m_lock)
+            {
+                if (m_transactionDepth > 0 && --m_transactionDepth == 0)
+                {
+                    m_transaction.Commit();
+                    m_transaction.Dispose();
+                    m_transaction = null;
+                    return ++m_transactionId;
+                }
+                return m_transactionId + 1;
+            }
         }
 
         public void Dispose()

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Globalization;
+using System.Linq;
 
 namespace Jalbeno.Framework.Extensions
 {
@@ -22,6 +23,42 @@ namespace Jalbeno.Framework.Extensions
         {
             return string.IsNullOrEmpty(extension) ? value : value + " (" + extension + ")";
         }
+
+        /// <summary>
+        /// Appends the extension after a space; an empty side gives the other.
+        /// </summary>
+        public static string AddWithSpace(this string value, string extension)
+        {
+            return value.Add(extension, " ");
+        }
+
+        /// <summary>
+        /// Joins the value and the extension with the separator; an empty side gives the other.
+        /// </summary>
+        public static string Add(this string value, string extension, string separator)
+        {
+            if (string.IsNullOrEmpty(extension))
+            {
+                return value ?? string.Empty;
+            }
+            return string.IsNullOrEmpty(value) ? extension : value + separator + extension;
+        }
+
+        /// <summary>
+        /// Appends the line after a line break; an empty side gives the other.
+        /// </summary>
+        public static string AddLine(this string value, string line)
+        {
+            return value.Add(line, "\r\n");
+        }
+
+        /// <summary>
+        /// The first characters of the value, all of it when shorter.
+        /// </summary>
+        public static string Left(this string value, int length)
+        {
+            return value == null || value.Length <= length ? value : value.Substring(0, length);
+        }
     }
 
     public static class CultureInfoExtensions
@@ -38,6 +75,72 @@ namespace Jalbeno.Framework.Extensions
 
     public static class CollectionExtensions
     {
+        public static void ForEach<T>(this IEnumerable<T> items, Action<T> action)
+        {
+            foreach (var item in items)
+            {
+                action(item);
+            }
+        }
+
+        /// <summary>
+        /// Adds the value unless the key is there already; false then.
+        /// </summary>
+        public static bool TryAdd<TKey, TValue>(this IDictionary<TKey, TValue> dictionary, TKey key, TValue value)
+        {
+            if (dictionary.ContainsKey(key))
+            {
+                return false;
+            }
+            dictionary.Add(key, value);
+            return true;
+        }
+
+        public static TValue GetOrDefault<TKey, TValue>(this IDictionary<TKey, TValue> dictionary, TKey key, TValue defaultValue = default(TValue))
+        {
+            return dictionary.TryGetValue(key, out var value) ? value : defaultValue;
+        }
+
+        public static bool EqualsAny<T>(this T value, IEnumerable<T> values)
+        {
+            return values.Any(v => Equals(v, value));
+        }
+
+        public static string JoinToString<T>(this IEnumerable<T> items, string separator, Func<T, string> selector)
+        {
+            return string.Join(separator, items.Select(selector));
+        }
+
+        /// <summary>
+        /// With distinct each text is joined once.
+        /// </summary>
+        public static string JoinToString<T>(this IEnumerable<T> items, string separator, bool distinct, Func<T, string> selector)
+        {
+            var texts = items.Select(selector);
+            return string.Join(separator, distinct ? texts.Distinct() : texts);
+        }
+
+        public static string JoinToString<T>(this IEnumerable<T> items, string separator)
+        {
+            return string.Join(separator, items);
+        }
+
+        /// <summary>
+        /// The ids joined with commas, e.g. "1,2,3".
+        /// </summary>
+        public static string JoinIdString<T>(this IEnumerable<T> items, Func<T, int> id)
+        {
+            return string.Join(",", items.Select(id).Distinct());
+        }
+
+        /// <summary>
+        /// The ids that are set, joined with commas.
+        /// </summary>
+        public static string JoinIdString<T>(this IEnumerable<T> items, Func<T, int?> id)
+        {
+            return string.Join(",", items.Select(id).Where(i => i.HasValue).Distinct());
+        }
+
         public static void AddRange<T>(this ICollection<T> collection, IEnumerable<T> items)
         {
             foreach (var item in items)

@@ -498,7 +498,7 @@ namespace Jalbeno.Perso.EinsatzPlan
         }
 
         public void LoadData(Zeitraum period, [CanBeNull] ts_DataRosterType art, DateTime startSumWeek,
-            [CanBeNull] IList<FormulaInstanz> shiftFormulas,
+            [CanBeNull] IList<FormulaInstanz> shiftFormulas = null,
             [CanBeNull] IEnumerable<ts_DataContractDepartment> contracts = null,
             IEnumerable<ts_DataBonus> bonuses = null)
         {
@@ -628,7 +628,7 @@ namespace Jalbeno.Perso.EinsatzPlan
                         var contractRosterRows =
                             contracts.ToDictionary(n => n, n => m_dutyRoster.GetRow(n).GetRawDataRange(indexMo, indexMo + period.NumDays - 1));
 
-                        var calculationModel = new Formulas.ShiftEntryFormulaCalculationModel(period, ShiftDayPlan, contractRosterRows, Department);
+                        var calculationModel = new Jalbeno.DataClasses.Formulas.Formulas.ShiftEntryFormulaCalculationModel(period, ShiftDayPlan, contractRosterRows, Department);
                         
                         foreach (var fi in dateFormulas)
                         {
@@ -643,7 +643,7 @@ namespace Jalbeno.Perso.EinsatzPlan
                 var contractAbsences = contracts.ToDictionary(n => n,
                     n => new IDataDienstplanEintrag[0]);
 
-                var shiftCalculationModel = new Formulas.ShiftEntryFormulaCalculationModel(new Zeitraum(date2), ShiftDayPlan, contractAbsences, Department);
+                var shiftCalculationModel = new Jalbeno.DataClasses.Formulas.Formulas.ShiftEntryFormulaCalculationModel(new Zeitraum(date2), ShiftDayPlan, contractAbsences, Department);
                 foreach (var fi in group)
                 {
                     fi.Formula.Reset();

@@ -10,7 +10,7 @@ namespace Jalbeno.DataClasses.Security
     /// A user of the program; Login is the database login.
     /// </summary>
     [Table("ts_user")]
-    public class ts_DataUser : ts_DataObject
+    public partial class ts_DataUser : ts_DataObject
     {
         public int Id { get; set; }
         public string Login { get; set; }
@@ -34,7 +34,7 @@ namespace Jalbeno.DataClasses.Security
     /// <summary>
     /// The logged-in user and the database roles the login is a member of.
     /// </summary>
-    public class ts_Security
+    public partial class ts_Security
     {
         public ts_Security()
         {

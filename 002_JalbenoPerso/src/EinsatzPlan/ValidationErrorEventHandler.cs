@@ -1,0 +1,4 @@
+namespace Jalbeno.Perso.EinsatzPlan
+{
+    public delegate void ValidationErrorEventHandler(object sender, ValidationErrorEventArgs e);
+}

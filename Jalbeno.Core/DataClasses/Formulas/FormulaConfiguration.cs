@@ -1,0 +1,7 @@
+namespace Jalbeno.DataClasses.Formulas
+{
+    public class FormulaConfiguration
+    {
+        public object FormulaParameter { get; set; }
+    }
+}

@@ -1,0 +1,9 @@
+namespace Jalbeno.DataClasses.Formulas
+{
+    /// <summary>
+    /// A formula over casts.
+    /// </summary>
+    public interface ICastFormula : IFormula
+    {
+    }
+}

@@ -1,0 +1,4 @@
+namespace Jalbeno.DataClasses.Perso
+{
+    public delegate void TransactionAddedEventHandler(object sender, TransactionAddedEventArgs e);
+}

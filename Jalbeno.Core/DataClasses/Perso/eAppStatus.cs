@@ -1,0 +1,8 @@
+namespace Jalbeno.DataClasses.Perso
+{
+    public enum eAppStatus
+    {
+        AppStatusActive,
+        AppStatusDeleted
+    }
+}

@@ -1,0 +1,11 @@
+using System;
+
+namespace Jalbeno.DataClasses.Personal
+{
+    [Flags]
+    public enum PersonPreload
+    {
+        None = 0,
+        Birthday = 1
+    }
+}

@@ -1,0 +1,25 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Jalbeno.DataClasses.Dispo;
+using Jalbeno.DataClasses.Global;
+using Jalbeno.DataClasses.Perso;
+using Jalbeno.DataClasses.Personal;
+using Jalbeno.Framework;
+using Jalbeno.Framework.Extensions;
+using Jalbeno.Framework.Tools;
+namespace Jalbeno.DataClasses.Personal
+{
+    /// <summary>
+    /// The absences a filter selects.
+    /// </summary>
+    public class ts_DataPersStatus_C : List<ts_DataPersStatus>
+    {
+        public ts_DataPersStatus_C(TsDBA db, PersStatusFilter filter)
+        {
+            var persons = filter.Persons.Select(p => p.PersonId).ToArray();
+            AddRange(ts_DataObject.Load<ts_DataPersStatus>(db, "personid = any(@p0) and startdate <= @p2 and enddate >= @p1", persons, filter.Period.Start.Date, filter.Period.End.Date)
+                                  .Where(s => filter.WithCanceled || !s.IsCanceled));
+        }
+    }
+}

@@ -1,0 +1,44 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Jalbeno.Framework.Converter.Interfaces;
+
+namespace Jalbeno.Core.FieldConverter
+{
+    /// <summary>
+    /// A converter over one data object: its own fields by name, and sub converters by a name prefix
+    /// (e.g. "Department.") for the fields of related objects.
+    /// </summary>
+    public abstract class ConverterBase<T> : IConverter
+    {
+        protected ConverterBase(T data)
+        {
+            Data = data;
+        }
+
+        public T Data { get; }
+
+        public abstract string FieldNamePrefix { get; }
+
+        public abstract Dictionary<string, IConverterField> Fields { get; }
+
+        public virtual Dictionary<string, Func<T, IConverter>> SubConverter => new Dictionary<string, Func<T, IConverter>>();
+
+        public string GetValue(string fieldName, string format)
+        {
+            if (Fields.TryGetValue(fieldName, out var field) ||
+                (field = Fields.Values.FirstOrDefault(f => string.Equals(f.Name, fieldName, StringComparison.OrdinalIgnoreCase))) != null)
+            {
+                return field.GetValue(Data, format);
+            }
+            foreach (var sub in SubConverter)
+            {
+                if (fieldName.StartsWith(sub.Key, StringComparison.OrdinalIgnoreCase))
+                {
+                    return sub.Value(Data).GetValue(fieldName.Substring(sub.Key.Length), format);
+                }
+            }
+            return null;
+        }
+    }
+}

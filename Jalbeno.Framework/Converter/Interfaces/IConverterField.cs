@@ -1,0 +1,11 @@
+namespace Jalbeno.Framework.Converter.Interfaces
+{
+    public interface IConverterField
+    {
+        string Name { get; }
+
+        string Description { get; }
+
+        string GetValue(object data, string format);
+    }
+}

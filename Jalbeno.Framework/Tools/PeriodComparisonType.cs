@@ -1,0 +1,11 @@
+namespace Jalbeno.Framework.Tools
+{
+    /// <summary>
+    /// Whether periods that only touch at a boundary count as overlapping.
+    /// </summary>
+    public enum PeriodComparisonType
+    {
+        ExcludeBoundaries,
+        IncludeBoundaries
+    }
+}

@@ -1,0 +1,8 @@
+namespace Jalbeno.Framework.Tools
+{
+    public enum ts_TimeFormat
+    {
+        HourMinute,
+        Hour
+    }
+}
