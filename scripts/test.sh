@@ -5,7 +5,7 @@ set -uo pipefail
 here=$(cd "$(dirname "$0")/.." && pwd)
 cd "$here"
 need=()
-for p in mono-complete xvfb xauth postgresql python3-pyftpdlib python3-openssl openssh-server openssl; do
+for p in mono-complete xvfb xauth postgresql python3-pyftpdlib python3-openssl openssh-server openssl python3-aiosmtpd; do
     dpkg -s "$p" >/dev/null 2>&1 || need+=("$p")
 done
 if [ ${#need[@]} -gt 0 ]; then

@@ -277,10 +277,17 @@ namespace Jalbeno.DataClasses.Perso
             m_original = Columns().ToDictionary(p => p, p => p.GetValue(this));
         }
 
+        /// <summary>
+        /// Restores the loaded values; a new entry loses its shifts.
+        /// </summary>
         public void RejectChanges()
         {
             if (m_original == null)
             {
+                foreach (var p in ShiftColumns())
+                {
+                    p.SetValue(this, null);
+                }
                 return;
             }
             foreach (var value in m_original)

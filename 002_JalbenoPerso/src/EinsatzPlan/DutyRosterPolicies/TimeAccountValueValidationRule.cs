@@ -101,6 +101,13 @@ namespace Jalbeno.Perso.EinsatzPlan.DutyRosterPolicies
         }
         #region Methods
 
+        public override void Initialize(IDutyRosterManager dutyRosterManager, IDutyRosterEntryValidationRuleConfiguration configurationData = null)
+        {
+            m_configurationData = (AccountValueValidationRuleConfiguration) configurationData;
+            m_account = m_configurationData == null ? null : DataClasses.DataObjectCache.Get<ts_DataTimeAccount>(m_configurationData.AccountId);
+            m_formulaInformationRepository = new Lazy<IFormulaInformationRepository>(Dependency.Resolve<IFormulaInformationRepository>);
+        }
+
         /// <summary>
         /// Validates a duty roaster entry.
         /// </summary>
