@@ -5,6 +5,7 @@ using System.Linq;
 using System.Windows.Forms;
 using Jalbeno.Core;
 using Jalbeno.Core.Commands;
+using Jalbeno.Core.Forms;
 using Jalbeno.Core.Forms.Regions;
 using Jalbeno.DataClasses;
 using Jalbeno.DataClasses.Dispo;

@@ -37,6 +37,13 @@ namespace Jalbeno.Core.DataModel
         /// </summary>
         public bool IsPossibleCast => Casts.Count == 0;
 
+        public Zeitraum Period => Activity.Period;
+
+        /// <summary>
+        /// The activity's start and end time, e.g. "10:00-12:00".
+        /// </summary>
+        public string Times() => Period.ToString("HH:mm").Replace(" - ", "-");
+
         public override bool Equals(object obj)
         {
             return obj is CastShift other && Equals(Person, other.Person) && Equals(Activity, other.Activity);

@@ -248,6 +248,7 @@ CREATE TABLE ts_dutyroster (
     shift3end timestamp,
     shift3typeid integer,
     shift3note text,
+    note text,
     totalworkingminutes integer NOT NULL DEFAULT 0,
     regularworkingtimeminutes integer NOT NULL DEFAULT 0,
     regularworkingtimeismanual boolean NOT NULL DEFAULT false,
@@ -358,7 +359,7 @@ CREATE TABLE ts_person (
     firstname text,
     lastname text,
     email text,
-    birthday timestamp,
+    birthdate timestamp,
     contactcategoryid integer
 );
 

@@ -128,6 +128,10 @@ namespace Jalbeno.DataClasses.Perso
             return Colors;
         }
 
+        public bool IsEmpty => !Period.HasValue && ShiftType == null && string.IsNullOrEmpty(Note);
+
+        public override string ToString() => DisplayString;
+
         public void ClearShift()
         {
             Period = null;

@@ -48,6 +48,10 @@ namespace Jalbeno.DataClasses.Perso
 
         public System.Drawing.Color ForeColor => ForeColorArgb == 0 ? System.Drawing.Color.Empty : System.Drawing.Color.FromArgb(ForeColorArgb);
 
+        public System.Drawing.Color BackColorDisplay => BackColor.IsEmpty ? System.Drawing.SystemColors.Window : BackColor;
+
+        public System.Drawing.Color ForeColorDisplay => ForeColor.IsEmpty ? System.Drawing.SystemColors.WindowText : ForeColor;
+
         /// <summary>
         /// Shift types without department are visible in every department.
         /// </summary>

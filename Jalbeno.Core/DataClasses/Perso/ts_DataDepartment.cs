@@ -59,8 +59,21 @@ namespace Jalbeno.DataClasses.Perso
         public enum ts_CellPerShift
         {
             None = 0,
-            AdditionalDuties = 1
+            AdditionalDuties = 1,
+            SinngleShift = 2,
+            ThirdShift = 4,
+            NoteShift = 8
         }
+
+        /// <summary>
+        /// How the department's roster is laid out.
+        /// </summary>
+        public class RosterLayoutSettings
+        {
+            public bool SeperateShiftNotes { get; set; }
+        }
+
+        public RosterLayoutSettings DutyRosterLayoutSettings => new RosterLayoutSettings { SeperateShiftNotes = SeperateShiftNotes };
 
         public DepartmentWorkingTimeSettings DepartmentWorkingTimeSettings => new DepartmentWorkingTimeSettings(DefaultShiftBeginPeriods);
 

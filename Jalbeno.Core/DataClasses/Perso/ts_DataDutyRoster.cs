@@ -76,6 +76,11 @@ namespace Jalbeno.DataClasses.Perso
         public int? Shift3TypeId { get; set; }
         public string Shift3Note { get; set; }
 
+        /// <summary>
+        /// The note of the day.
+        /// </summary>
+        public string Note { get; set; }
+
         public int TotalWorkingMinutes { get; set; }
 
         public int RegularWorkingTimeMinutes { get; set; }

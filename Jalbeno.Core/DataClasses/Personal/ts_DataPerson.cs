@@ -26,7 +26,12 @@ namespace Jalbeno.DataClasses.Personal
 
         public string Email { get; set; }
 
-        public DateTime? Birthday { get; set; }
+        public DateTime? BirthDate { get; set; }
+
+        /// <summary>
+        /// The birthday, null when unknown.
+        /// </summary>
+        public PersonBirthday Birthday => BirthDate.HasValue ? new PersonBirthday(BirthDate.Value) : null;
 
         public int? ContactCategoryId { get; set; }
 

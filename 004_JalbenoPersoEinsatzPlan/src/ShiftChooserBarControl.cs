@@ -1,0 +1,32 @@
+using System.Collections.Generic;
+using System.Windows.Forms;
+using Jalbeno.DataClasses.Perso;
+
+namespace Jalbeno.Perso.EinsatzPlan
+{
+    /// <summary>
+    /// The shift toolbar: a button per shift type of the department, in its colours.
+    /// </summary>
+    public class ShiftChooserBarControl : UserControl
+    {
+        private readonly ToolStrip m_toolStrip = new ToolStrip { Dock = DockStyle.Fill };
+
+        public ShiftChooserBarControl()
+        {
+            Controls.Add(m_toolStrip);
+        }
+
+        public ts_DataDepartment Department { get; set; }
+
+        public ToolStrip ToolStrip => m_toolStrip;
+
+        public void AddShiftTypeEntries(IList<ts_DataAZTypen> shiftTypes)
+        {
+            m_toolStrip.Items.Clear();
+            foreach (var shiftType in shiftTypes)
+            {
+                m_toolStrip.Items.Add(new ToolStripButton(shiftType.ShortCut) { Tag = shiftType, ToolTipText = shiftType.Name, BackColor = shiftType.BackColorDisplay, ForeColor = shiftType.ForeColorDisplay });
+            }
+        }
+    }
+}

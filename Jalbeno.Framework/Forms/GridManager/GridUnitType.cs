@@ -1,0 +1,9 @@
+namespace Jalbeno.Framework.Forms.GridManager
+{
+    public enum GridUnitType
+    {
+        Cell,
+        RowHeader,
+        ColumnHeader
+    }
+}

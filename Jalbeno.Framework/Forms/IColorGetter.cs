@@ -1,0 +1,9 @@
+namespace Jalbeno.Framework.Forms
+{
+    /// <summary>
+    /// A view that gives colours to its contents.
+    /// </summary>
+    public interface IColorGetter
+    {
+    }
+}
