@@ -7,6 +7,8 @@ namespace Jalbeno.Framework
     {
         Free,
         Tentative,
-        Busy
+        Busy,
+        AppStatusActive,
+        AppStatusDeleted
     }
 }

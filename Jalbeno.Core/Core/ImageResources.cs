@@ -17,6 +17,11 @@ namespace Jalbeno.Core
         public static Bitmap CloseWindow_16x16 => Blank(16);
 
         public static Bitmap Addresslist => Blank(16);
+        public static Bitmap NoSearch_8x8 => Blank(8);
+
+        public static Bitmap Lock_8x8 => Blank(8);
+
+        public static Bitmap Manual => Blank(16);
 
         private static Bitmap Blank(int size)
         {

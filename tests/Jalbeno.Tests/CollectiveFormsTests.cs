@@ -62,7 +62,7 @@ namespace Jalbeno.Tests
             var person = Saved(new ts_DataPerson { LastName = name, FirstName = "A" });
             var type = ts_DataObject.Load<ts_DataContractType>(null).FirstOrDefault() ?? Saved(new ts_DataContractType { Name = "Permanent" });
             var contract = Saved(new ts_DataContract { PersonId = person.PersonId, ContractTypeId = type.ContractTypeId, StartDate = Monday.AddMonths(-1), EndDate = Monday.AddMonths(1) });
-            return Saved(new ts_DataContractDepartment { ContractId = contract.ContractId, WorkAreaId = workArea.WorkAreaId, StartDate = contract.StartDate, EndDate = contract.EndDate, Sort = sort });
+            return Saved(new ts_DataContractDepartment { ContractId = contract.ContractId, WorkAreaId = workArea.WorkAreaId, StartDate = contract.StartDate.Value, EndDate = contract.EndDate.Value, Sort = sort });
         }
 
         /// <summary>

@@ -18,7 +18,8 @@ namespace Jalbeno.DataClasses.Dispo
             ActivityDetails = 2,
             Subscriptions = 4,
             EventCosts = 8,
-            ProductionFields = 16
+            ProductionFields = 16,
+            ActivityType = 32
         }
 
         public ActivityFilter()
@@ -29,6 +30,16 @@ namespace Jalbeno.DataClasses.Dispo
         {
             Period = period;
         }
+
+        /// <summary>
+        /// The activities of these ids (e.g. "1,2,3"), whatever their period.
+        /// </summary>
+        public ActivityFilter(string ids)
+        {
+            Ids = (ids ?? string.Empty).Split(',').Where(s => int.TryParse(s, out _)).Select(int.Parse).ToList();
+        }
+
+        public IList<int> Ids { get; }
 
         public Zeitraum Period { get; set; }
 

@@ -4,7 +4,10 @@ using System.Linq;
 using Jalbeno.DataClasses.Global;
 using Jalbeno.DataClasses.Personal;
 using Jalbeno.DataClasses.Security;
+using Jalbeno.Framework.Extensions;
 using Jalbeno.Framework.Tools;
+using Jalbeno.DataClasses.Perso;
+using Jalbeno.Framework;
 
 namespace Jalbeno.DataClasses.Dispo
 {
@@ -50,6 +53,27 @@ namespace Jalbeno.DataClasses.Dispo
         }
 
         public DateTime Date => Start.Date;
+
+        [NotStored]
+        public DateTime StartDate
+        {
+            get => StartTime;
+            set => StartTime = value;
+        }
+
+        [NotStored]
+        public DateTime EndDate
+        {
+            get => EndTime;
+            set => EndTime = value;
+        }
+
+        [NotStored]
+        public int? StageId
+        {
+            get => LocationId;
+            set => LocationId = value;
+        }
 
         public Zeitraum Period => new Zeitraum(Start, End);
 
@@ -140,10 +164,37 @@ namespace Jalbeno.DataClasses.Dispo
         private object[] Values() => new object[] { Title, Start, End };
 
         public override string ToString() => (ActivityType?.Name + " " + Start.ToString("g")).Trim();
+
+        public int ActivityStatusType { get; set; }
+
+        public Date Date2 => Jalbeno.Framework.Tools.Date.FromDateTime(StartDate);
+
+        public string ProductionCode => Production?.Code;
+
+        public ts_DataActivityStatus ActivityStatus => new ts_DataActivityStatus(IsCanceled ? ts_AuffStatus.Abgesagt : (ts_AuffStatus)ActivityStatusType);
+
+        public IList<ts_DataTechnicalJob> TechnicalJobs => DataObjectCache.All<ts_DataTechnicalJob>().Where(j => j.ActivityId == ActivityId).ToList();
+
+        /// <summary>
+        /// "times" gives the start and end time, "stage.shortname" the stage, e.g. "times stage.shortname".
+        /// </summary>
+        public string ToString(string format)
+        {
+            return format.Replace("times", Period.ToString("HH:mm")).Replace("stage.shortname", Stage.ShortName ?? string.Empty).Trim();
+        }
     }
 
     public class ts_DataProductionPart
     {
+        public ts_DataProductionPart()
+        {
+        }
+
+        public ts_DataProductionPart(ts_DataProduction childProduction)
+        {
+            ChildProduction = childProduction;
+        }
+
         public ts_DataProduction ChildProduction { get; set; }
     }
 
@@ -189,6 +240,18 @@ namespace Jalbeno.DataClasses.Dispo
         /// Casts of activities whose type has one of these base categories.
         /// </summary>
         public ts_DataActivityType_C.ts_BaseCategorys? BaseCategorys { get; set; }
+
+        public bool PreloadActivities { get; set; }
+
+        /// <summary>
+        /// False: without canceled casts; not set: all.
+        /// </summary>
+        public bool? WithCanceledCast { get; set; }
+
+        /// <summary>
+        /// False: without casts of canceled activities; not set: all.
+        /// </summary>
+        public bool? WithCanceledActivities { get; set; }
     }
 
     public class ts_DataCast_C : List<ts_DataCast>
@@ -224,7 +287,15 @@ namespace Jalbeno.DataClasses.Dispo
             {
                 query.Add("activityid in (select a.activityid from ts_activity a join ts_activitytype t on t.activitytypeid = a.activitytypeid where t.basecategory & {0} <> 0)", (int)filter.BaseCategorys.Value);
             }
-            AddRange(query.Load<ts_DataCast>(connection).OrderBy(c => c.YPos).ThenBy(c => c.CastOrderIndex));
+            AddRange(query.Load<ts_DataCast>(connection)
+                          .Where(c => filter.WithCanceledCast != false || !c.IsCanceled)
+                          .Where(c => filter.WithCanceledActivities != false || c.Activity == null || !c.Activity.IsCanceled)
+                          .OrderBy(c => c.YPos).ThenBy(c => c.CastOrderIndex));
+        }
+
+        public ts_DataActivity_C LoadActivities(ActivityFilter.PreLoading preLoad)
+        {
+            return new ts_DataActivity_C(ts_evt.aktConnection, new ActivityFilter(this.JoinIdString(c => c.ActivityId)) { Preload = preLoad });
         }
     }
 

@@ -5,6 +5,9 @@ using Jalbeno.DataClasses.Global;
 using Jalbeno.DataClasses.Personal;
 using Jalbeno.DataClasses.Security;
 using Jalbeno.Framework.Tools;
+using Jalbeno.DataClasses.Perso;
+using Jalbeno.Framework;
+using Jalbeno.Framework.Extensions;
 
 namespace Jalbeno.DataClasses.Dispo
 {
@@ -26,5 +29,19 @@ namespace Jalbeno.DataClasses.Dispo
         public override int GetHashCode() => ActivityTypeId;
 
         public override string ToString() => Name;
+
+        public ActivityTypeCategory ActivityTypeCategory { get; set; }
+
+        public bool IsPublic { get; set; }
+
+        public int BackColorArgb { get; set; }
+
+        public int ForeColorArgb { get; set; }
+
+        public System.Drawing.Color BackColor => BackColorArgb == 0 ? System.Drawing.Color.Empty : System.Drawing.Color.FromArgb(BackColorArgb);
+
+        public System.Drawing.Color ForeColor => ForeColorArgb == 0 ? System.Drawing.Color.Empty : System.Drawing.Color.FromArgb(ForeColorArgb);
+
+        public BackAndForeColor Colors => new BackAndForeColor(BackColor, ForeColor);
     }
 }

@@ -6,6 +6,9 @@ using Jalbeno.DataClasses.Global;
 using Jalbeno.DataClasses.Personal;
 using Jalbeno.DataClasses.Security;
 using Jalbeno.Framework.Tools;
+using Jalbeno.DataClasses.Perso;
+using Jalbeno.Framework;
+using Jalbeno.Framework.Extensions;
 
 namespace Jalbeno.DataClasses.Dispo
 {
@@ -86,5 +89,7 @@ namespace Jalbeno.DataClasses.Dispo
         public override int GetHashCode() => ProductionId;
 
         public override string ToString() => Name;
+
+        public string Code { get; set; }
     }
 }

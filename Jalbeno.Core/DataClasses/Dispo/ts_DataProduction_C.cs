@@ -81,5 +81,12 @@ namespace Jalbeno.DataClasses.Dispo
         public void LoadCostUnits()
         {
         }
+
+        /// <summary>
+        /// Reads the time flows of the productions; productions here keep none.
+        /// </summary>
+        public void LoadTimeFlows()
+        {
+        }
     }
 }

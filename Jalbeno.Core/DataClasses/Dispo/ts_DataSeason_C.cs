@@ -2,6 +2,11 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Jalbeno.Framework.Tools;
+using Jalbeno.DataClasses.Global;
+using Jalbeno.DataClasses.Perso;
+using Jalbeno.DataClasses.Personal;
+using Jalbeno.Framework;
+using Jalbeno.Framework.Extensions;
 
 namespace Jalbeno.DataClasses.Dispo
 {
@@ -49,6 +54,15 @@ namespace Jalbeno.DataClasses.Dispo
         public static ts_DataSeason GetSeasonFromDate(DateTime date)
         {
             return GetOverlappingSeasons(new Zeitraum(date, date)).FirstOrDefault();
+        }
+
+        /// <summary>
+        /// The season that holds the period's start, null when none does.
+        /// </summary>
+        public static ts_DataSeason GetSeasonFromPeriod(DatePeriod period)
+        {
+            var start = period.Start.ToDateTime();
+            return DataObjectCache.All<ts_DataSeason>().FirstOrDefault(s => s.StartDate <= start && start <= s.EndDate);
         }
     }
 }

@@ -3,6 +3,7 @@ using System.Collections;
 using System.Collections.Concurrent;
 using System.Linq;
 using Jalbeno.Core.Interfaces;
+using Jalbeno.DataClasses.Perso;
 
 namespace Jalbeno.DataClasses.Global
 {
@@ -26,6 +27,24 @@ namespace Jalbeno.DataClasses.Global
         public static TCollection GetData_C<TCollection>(this IBasicCache cache, ts_BasicData data) where TCollection : new()
         {
             return ts_evt.DataCache.Get("BasicData." + (int)data + "." + typeof(TCollection).FullName, () => new TCollection());
+        }
+
+        public static T GetDataByPK<T>(this IBasicCache cache, ts_BasicData data, int id) where T : ts_DataObject, new()
+        {
+            return DataObjectCache.Get<T>(id);
+        }
+
+        public static T GetDataByPrimaryKeyOrDefault<T>(this IBasicCache cache, ts_BasicData data, int id) where T : ts_DataObject, new()
+        {
+            return DataObjectCache.Get<T>(id);
+        }
+
+        /// <summary>
+        /// The shift type whose code is the character, e.g. "U".
+        /// </summary>
+        public static ts_DataAZTypen GetTimeAccountByChar(this IBasicCache cache, string code)
+        {
+            return DataObjectCache.All<ts_DataAZTypen>().FirstOrDefault(t => string.Equals(t.Code, code, StringComparison.OrdinalIgnoreCase));
         }
     }
 }

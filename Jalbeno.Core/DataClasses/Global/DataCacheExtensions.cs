@@ -24,5 +24,10 @@ namespace Jalbeno.DataClasses.Global
                 cache.Get(ts_DataIdentity.CacheKey(typeof(T), ts_DataIdentity.KeyOf(item)), () => item);
             }
         }
+
+        public static bool IsInCache<TC, T>(this IDataCache cache, int? id) where T : ts_DataObject
+        {
+            return id.HasValue && DataObjectCache.Contains<T>(id.Value);
+        }
     }
 }

@@ -20,6 +20,11 @@ namespace Jalbeno.DataClasses.Global
         OrderStatus = OrderApprovalStatus,
         CashFundOwnerFields = 102,
         PersonAdditionalDataType = 103,
-        OwnerGroup = 104
+        OwnerGroup = 104,
+        d_Arbeitsbereich,
+        d_AZTypen,
+        d_DienstplanArt,
+        TimeAccount,
+        ts_DataStatusTyp
     }
 }

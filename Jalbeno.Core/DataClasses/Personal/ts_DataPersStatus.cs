@@ -1,4 +1,12 @@
 using System;
+using System.Collections.Generic;
+using System.Linq;
+using Jalbeno.DataClasses.Dispo;
+using Jalbeno.DataClasses.Global;
+using Jalbeno.DataClasses.Perso;
+using Jalbeno.Framework;
+using Jalbeno.Framework.Extensions;
+using Jalbeno.Framework.Tools;
 
 namespace Jalbeno.DataClasses.Personal
 {
@@ -11,8 +19,8 @@ namespace Jalbeno.DataClasses.Personal
         public int PersStatusId { get; set; }
         public int PersonId { get; set; }
         public string Status { get; set; }
-        public DateTime? StartDate { get; set; }
-        public DateTime? EndDate { get; set; }
+        public DateTime StartDate { get; set; }
+        public DateTime EndDate { get; set; }
 
         /// <summary>
         /// Saves the entry; false with the database's message when that fails.
@@ -31,5 +39,13 @@ namespace Jalbeno.DataClasses.Personal
                 return false;
             }
         }
+
+        public int? ShiftTypeId { get; set; }
+
+        public bool IsCanceled { get; set; }
+
+        public ts_DataPerson Person => DataObjectCache.Get<ts_DataPerson>(PersonId);
+
+        public ts_DataAZTypen ShiftType => ShiftTypeId.HasValue ? DataObjectCache.Get<ts_DataAZTypen>(ShiftTypeId.Value) : null;
     }
 }

@@ -4,6 +4,11 @@ using Jalbeno.DataClasses.Global;
 using Jalbeno.DataClasses.Perso;
 using Jalbeno.DataClasses.Security;
 using Jalbeno.Framework.Tools;
+using System;
+using Jalbeno.DataClasses.Perso.DutyRosterRelease;
+using Jalbeno.DataClasses.Dispo;
+using Jalbeno.Framework;
+using Jalbeno.Framework.Extensions;
 
 namespace Jalbeno.DataClasses.Personal
 {
@@ -72,6 +77,19 @@ namespace Jalbeno.DataClasses.Personal
         {
             return format == "SF" ? ToString() : (FirstName + " " + LastName).Trim();
         }
+
+        public DateTime? BirthDate { get; set; }
+
+        /// <summary>
+        /// The birthday, null when unknown.
+        /// </summary>
+        public PersonBirthday Birthday => BirthDate.HasValue ? new PersonBirthday(BirthDate.Value) : null;
+
+        public int? ContactCategoryId { get; set; }
+
+        public ts_DataContactCategory ContactCategory => ContactCategoryId.HasValue ? DataObjectCache.Get<ts_DataContactCategory>(ContactCategoryId.Value) : new ts_DataContactCategory();
+
+        public IList<ts_DataContract> Contracts => ts_DataObject.Load<ts_DataContract>(null, "personid = @p0", PersonId).Select(c => DataObjectCache.Merge(c)).ToList();
     }
 
     public class ts_DataPerson_C : List<ts_DataPerson>

@@ -115,7 +115,7 @@ namespace Jalbeno.Perso.EinsatzPlan.DutyRosterPolicies
 
                 sum = currentSum.Sum;
                 // Rolling does change the sum, need to calculate string by entry.
-                if (timeAccount.Formula == ts_DataTimeAccount.eFormula.ZulageStundenRollendCount)
+                if (timeAccount.FormulaType == ts_DataTimeAccount.eFormula.ZulageStundenRollendCount)
                 {
                     // Walks back from the period end to the entry, taking off each later day's
                     // value. At the end, sum holds the total up to and including the entry's day,
@@ -205,7 +205,7 @@ namespace Jalbeno.Perso.EinsatzPlan.DutyRosterPolicies
             if (dutyRosterEntry == null)
                 return 0;
 
-            switch (timeAccount.Formula)
+            switch (timeAccount.FormulaType)
             {
                 case ts_DataTimeAccount.eFormula.ZulageStundenRollendCount:
                     return RapportFormelZulagenTaeglich.GetTBZ(dutyRosterEntry, timeAccount, dutyRosterEntry.Contract.ContractType.PersoParameter, null);

@@ -101,6 +101,13 @@ namespace Jalbeno.Perso.EinsatzPlan.DutyRosterPolicies
         }
         #region Methods
 
+        public override void Initialize(IDutyRosterManager dutyRosterManager, IDutyRosterEntryValidationRuleConfiguration configurationData = null)
+        {
+            m_configurationData = (AccountValueValidationRuleConfiguration) configurationData;
+            m_account = m_configurationData == null ? null : DataClasses.DataObjectCache.Get<ts_DataTimeAccount>(m_configurationData.AccountId);
+            m_formulaInformationRepository = new Lazy<IFormulaInformationRepository>(Dependency.Resolve<IFormulaInformationRepository>);
+        }
+
         /// <summary>
         /// Validates a duty roaster entry.
         /// </summary>
@@ -120,7 +127,7 @@ namespace Jalbeno.Perso.EinsatzPlan.DutyRosterPolicies
             double value;
             // Every supported formula maps to a single double; formulas not listed here are never
             // checked.
-            switch (m_account.Formula)
+            switch (m_account.FormulaType)
             {
                 case ts_DataTimeAccount.eFormula.ZulageFeiertag:
                     value = RapportFormelZulagenTaeglich.GetTimeBonus(dutyRosterEntry, m_account.GetTimeAccountTarifSettings<BonusTimeSettings>(persoContract.Contract));
@@ -133,7 +140,7 @@ namespace Jalbeno.Perso.EinsatzPlan.DutyRosterPolicies
                 case ts_DataTimeAccount.eFormula.ZulageHandOUala:
                     // These formulas are computed through the repository; without registered
                     // information the value is 0 and still gets compared.
-                    var formulaInfo = m_formulaInformationRepository.Value.GetInformation(m_account.Formula);
+                    var formulaInfo = m_formulaInformationRepository.Value.GetInformation(m_account.FormulaType);
                     if (formulaInfo == null)
                     {
                         value = 0;
@@ -241,7 +248,7 @@ namespace Jalbeno.Perso.EinsatzPlan.DutyRosterPolicies
         /// </summary>
         public bool NeedsBonus
         {
-            get { return m_account?.Formula == ts_DataTimeAccount.eFormula.ZulageFormelUala; }
+            get { return m_account?.FormulaType == ts_DataTimeAccount.eFormula.ZulageFormelUala; }
         }
 
         /// <summary>
