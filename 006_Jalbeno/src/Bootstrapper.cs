@@ -127,6 +127,8 @@ namespace Jalbeno
             RegisterTypeIfMissing<IConverterConditionSerializerService, ConverterConditionSerializerService>(true);
             RegisterTypeIfMissing<IPointInTimeSerializerService, PointInTimeSerializerService>(true);
             RegisterTypeIfMissing<IConverterContext, ConverterContext>(true);
+            RegisterTypeIfMissing<Framework.Document.IDocumentBuilder, Framework.Document.DocumentBuilder>(true);
+            RegisterTypeIfMissing<Core.Forms.Plan.IPlanSettingsService, Core.Forms.Plan.PlanSettingsService>(true);
             
             //AccessControl
             RegisterTypeIfMissing<IPlanPermissionsSettingsService, PlanPermissionsSettingsService>(true);

@@ -9,7 +9,7 @@ using Jalbeno.Framework.Tools;
 
 namespace Jalbeno.Core.FieldConverter
 {
-    public class ContactConverter : FieldConverterBase<ts_DataPerson>
+    public class ContactConverter : ConverterBase<ts_DataPerson>
     {
         private static readonly Dictionary<string, IConverterField> FieldsLookup = new IConverterField[]
         {

@@ -9,7 +9,7 @@ using Jalbeno.Framework.Tools;
 
 namespace Jalbeno.Core.FieldConverter
 {
-    public class DepartmentConverter : FieldConverterBase<ts_DataDepartment>
+    public class DepartmentConverter : ConverterBase<ts_DataDepartment>
     {
         private static readonly Dictionary<string, IConverterField> FieldsLookup = new IConverterField[]
         {

@@ -4,31 +4,31 @@ using Jalbeno.Framework.Converter.Interfaces;
 namespace Jalbeno.Core.FieldConverter
 {
     /// <summary>
-    /// Gives the same text for every field.
+    /// A converter without records or fields: every field is empty.
     /// </summary>
-    public class EmptyConverter : IFieldConverter
+    public class EmptyConverter : IConverter
     {
         private readonly string m_text;
 
+        public EmptyConverter()
+        {
+        }
+
+        /// <summary>
+        /// Every field gives the text.
+        /// </summary>
         public EmptyConverter(string text)
         {
             m_text = text;
         }
 
-        public string FieldNamePrefix => string.Empty;
-
-        public string GetValue(string fieldName, string format)
-        {
-            return m_text;
-        }
-
         public bool MoveNext() => false;
 
-        public IList<string> FieldNames => new List<string>();
+        public IList<string> FieldNames { get; } = new List<string>();
 
         public object GetValue(string fieldName) => m_text;
 
-        public IDictionary<string, IConverter> Regions => new Dictionary<string, IConverter>();
+        public IDictionary<string, IConverter> Regions { get; } = new Dictionary<string, IConverter>();
 
         public string EvaluateString(string text) => text;
     }

@@ -9,7 +9,7 @@ using Jalbeno.Framework.Tools;
 
 namespace Jalbeno.Core.FieldConverter
 {
-    public class PeriodConverter : FieldConverterBase<Zeitraum>
+    public class PeriodConverter : ConverterBase<Zeitraum>
     {
         private static readonly Dictionary<string, IConverterField> FieldsLookup = new IConverterField[]
         {

@@ -10,9 +10,9 @@ namespace Jalbeno.Framework.Mail
 
         /// <summary>
         /// Replaces each field {prefix.name} or {prefix.name:format} in the template by the converter's
-        /// value; fields the converter does not know stay as they are.
+        /// value (formatted when it can be); fields the converter does not know stay as they are.
         /// </summary>
-        public static string GenerateMailText(IFieldConverter converter, string template)
+        public static string GenerateMailText(IConverter converter, string template)
         {
             if (string.IsNullOrEmpty(template))
             {
@@ -20,12 +20,13 @@ namespace Jalbeno.Framework.Mail
             }
             return FieldPattern.Replace(template, m =>
             {
-                var name = m.Groups["name"].Value;
-                if (name.StartsWith(converter.FieldNamePrefix, StringComparison.OrdinalIgnoreCase))
+                var value = converter.GetValue(m.Groups["name"].Value);
+                var format = m.Groups["format"].Value;
+                if (value == null)
                 {
-                    name = name.Substring(converter.FieldNamePrefix.Length);
+                    return m.Value;
                 }
-                return converter.GetValue(name, m.Groups["format"].Value) ?? m.Value;
+                return value is IFormattable formattable && !string.IsNullOrEmpty(format) ? formattable.ToString(format, null) : Convert.ToString(value);
             });
         }
     }

@@ -195,7 +195,7 @@ namespace Jalbeno.Tests
         public void AccountValuePolicy_WarnsWhenTheSpanBetweenFirstStartAndLastEndMeetsTheCondition(ComparisonPredicate predicate, double value, bool warned)
         {
             var data = new PersoData();
-            var account = new ts_DataTimeAccount { Name = "Split shift", FormulaType = ts_DataTimeAccount.eFormula.BonusZwischenSchichten };
+            var account = new ts_DataTimeAccount { Name = "Split shift", Formula = ts_DataTimeAccount.eFormula.BonusZwischenSchichten };
             account.Save();
             data.SetPolicy(AccountValueValidationRule.ValidationRuleId,
                            new AccountValueValidationRuleConfiguration { AccountId = account.TimeAccountId, ComparisonOperator = predicate, ComparisonValue = value, Message = "split shift" });
@@ -213,7 +213,7 @@ namespace Jalbeno.Tests
         public void SumPolicy_WarnsAnEntryOfAWeekWhoseAccountSumMeetsTheCondition(ComparisonPredicate predicate, double value, bool warned)
         {
             var data = new PersoData();
-            var account = new ts_DataTimeAccount { Name = "Worked", FormulaType = ts_DataTimeAccount.eFormula.Urlaub, IsMinute = true };
+            var account = new ts_DataTimeAccount { Name = "Worked", Formula = ts_DataTimeAccount.eFormula.Urlaub, IsMinute = true };
             account.Save();
             new ts_DataAZTypen { Name = "Worked " + account.TimeAccountId, ShortCut = "W" + account.TimeAccountId, StartMinute = 8 * 60, EndMinute = 16 * 60, TimeAccountId = account.TimeAccountId }.Save();
             var manager = data.Load();

@@ -42,8 +42,8 @@ namespace Jalbeno.Tests
             {
                 new ts_DataSeason { Name = "2026/27", StartDate = new DateTime(2026, 9, 1), EndDate = new DateTime(2027, 7, 31) }.Save();
             }
-            new ts_DataTimeAccount { Name = "Vst-Honorar", Formula = 4020, MaturityCostType = MaturityCostType.Performance }.Save();
-            new ts_DataTimeAccount { Name = "Proben-Honorar", Formula = 4020, MaturityCostType = MaturityCostType.Rehearsal }.Save();
+            new ts_DataTimeAccount { Name = "Vst-Honorar", Formula = ts_DataTimeAccount.FeeFormula, MaturityCostType = MaturityCostType.Performance }.Save();
+            new ts_DataTimeAccount { Name = "Proben-Honorar", Formula = ts_DataTimeAccount.FeeFormula, MaturityCostType = MaturityCostType.Rehearsal }.Save();
             new ts_DataTaxes { SalesTaxType = ts_DataTaxes.TaxType.VAT, SalesTaxValue = 19, ValidFrom = new DateTime(2026, 1, 1), ValidTo = new DateTime(2027, 12, 31) }.Save();
             var production = new ts_DataProduction { Title = "Carmen" };
             production.Save();

@@ -17,7 +17,7 @@ using Jalbeno.Perso.Properties;
 
 namespace Jalbeno.Perso.DutyRosterRelease
 {
-	public class DutyRosterReleaseConverter : FieldConverterBase<DutyRosterReleaseModel>
+	public class DutyRosterReleaseConverter : ConverterBase<DutyRosterReleaseModel>
 	{
 		public DutyRosterReleaseConverter(DutyRosterReleaseModel data)
 			: base(data)
@@ -52,10 +52,10 @@ namespace Jalbeno.Perso.DutyRosterRelease
 		/// Keys are matched case-insensitively. A null model still yields converters, so template
 		/// fields resolve to empty values instead of failing.
 		/// </summary>
-		private static readonly Dictionary<string, Func<DutyRosterReleaseModel, IFieldConverter>> SubConverterLookup = new Dictionary<string, Func<DutyRosterReleaseModel, IFieldConverter>>(
+		private static readonly Dictionary<string, Func<DutyRosterReleaseModel, IConverter>> SubConverterLookup = new Dictionary<string, Func<DutyRosterReleaseModel, IConverter>>(
 			StringComparer.OrdinalIgnoreCase)
 		{
-			{ "ChangeUser.", a => a == null ? (IFieldConverter) new ContactConverter(null) : a.ChangeUser == null ? (IFieldConverter) new EmptyConverter(string.Empty) : new ContactConverter(a.ChangeUser) },
+			{ "ChangeUser.", a => a == null ? (IConverter) new ContactConverter(null) : a.ChangeUser == null ? (IConverter) new EmptyConverter(string.Empty) : new ContactConverter(a.ChangeUser) },
 			{ "Department.", a => a == null ? new DepartmentConverter(null) : new DepartmentConverter(a.Department) },
 			{ "Period.", a => new PeriodConverter(a == null ? new Zeitraum() : a.Period) }
 		};
@@ -63,7 +63,7 @@ namespace Jalbeno.Perso.DutyRosterRelease
 		public override Dictionary<string, IConverterField> Fields => ConverterFieldsLookup;
 		#endregion
 
-		public override Dictionary<string, Func<DutyRosterReleaseModel, IFieldConverter>> SubConverter => SubConverterLookup;
+		public override Dictionary<string, Func<DutyRosterReleaseModel, IConverter>> SubConverter => SubConverterLookup;
 
 	}
 }

@@ -26,7 +26,7 @@ namespace Jalbeno.Perso.Rapport
             foreach (var contract in contracts)
             {
                 var entries = new ts_DataDutyRoster_C(ts_evt.aktConnection, new DienstplanFilter(period) { Contract = contract, DutyRosterTypes = workingPlan });
-                m_sums[contract.ContractId] = new SumItem(period, entries.Sum(e => e.AccountValue(timeAccount.FormulaType)));
+                m_sums[contract.ContractId] = new SumItem(period, entries.Sum(e => e.AccountValue(timeAccount.Formula)));
             }
         }
 

@@ -69,7 +69,7 @@ namespace Jalbeno.Perso.Rapport
         /// </summary>
         public static double GetTBZ(IDataDienstplanEintrag entry, ts_DataTimeAccount account, ts_DataPersoParameter parameter, object settings)
         {
-            return entry is ts_DataDutyRoster dutyRoster ? dutyRoster.AccountValue(account.FormulaType) : 0;
+            return entry is ts_DataDutyRoster dutyRoster ? dutyRoster.AccountValue(account.Formula) : 0;
         }
     }
 }

@@ -19,7 +19,8 @@ namespace Jalbeno.DataClasses.Dispo
             Subscriptions = 4,
             EventCosts = 8,
             ProductionFields = 16,
-            ActivityType = 32
+            Persons = 32,
+            ActivityType = 64
         }
 
         public ActivityFilter()

@@ -21,6 +21,8 @@ namespace Jalbeno.DataClasses.Global
         CashFundOwnerFields = 102,
         PersonAdditionalDataType = 103,
         OwnerGroup = 104,
+        ProductionCost = 105,
+        MediaOwnerGroup = 106,
         d_Arbeitsbereich,
         d_AZTypen,
         d_DienstplanArt,

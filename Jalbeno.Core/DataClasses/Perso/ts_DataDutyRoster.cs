@@ -203,7 +203,7 @@ namespace Jalbeno.DataClasses.Perso
 
         public bool ContainsFormula(ts_DataTimeAccount.eFormula formula)
         {
-            return WorkShifts.Any(s => s.ShiftType?.TimeAccount?.FormulaType == formula);
+            return WorkShifts.Any(s => s.ShiftType?.TimeAccount?.Formula == formula);
         }
 
         /// <summary>
@@ -212,7 +212,7 @@ namespace Jalbeno.DataClasses.Perso
         /// </summary>
         public double AccountValue(ts_DataTimeAccount.eFormula formula)
         {
-            var shifts = WorkShifts.Where(s => s.ShiftType?.TimeAccount?.FormulaType == formula).ToList();
+            var shifts = WorkShifts.Where(s => s.ShiftType?.TimeAccount?.Formula == formula).ToList();
             return shifts.Sum(s => s.ShiftType.TimeAccount.IsMinute ? s.WorkingMinutes : 1d);
         }
 

@@ -51,7 +51,7 @@ namespace Jalbeno.DataClasses.Perso
         /// </summary>
         public TimeAccountTarifSettings GetTimeAccountTarifSettings(ts_DataTimeAccount account)
         {
-            switch (account.FormulaType)
+            switch (account.Formula)
             {
                 case ts_DataTimeAccount.eFormula.TageOderStundenOvertimeNachZeitschwelle:
                     return TimeAccountTarifSettings.FromXml<DailyOvertimeSettings>(account.SettingsXml);

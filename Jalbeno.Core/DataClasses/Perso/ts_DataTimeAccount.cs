@@ -19,11 +19,11 @@ namespace Jalbeno.DataClasses.Perso
     [Table("ts_timeaccount", "timeaccountid")]
     public class ts_DataTimeAccount : ts_DataObject
     {
-        public const int FeeFormula = 4020;
+        public const eFormula FeeFormula = (eFormula)4020;
 
         public int TimeAccountId { get; set; }
         public string Name { get; set; }
-        public int Formula { get; set; }
+        public eFormula Formula { get; set; }
         public MaturityCostType MaturityCostType { get; set; }
 
         public bool IsMinute { get; set; }
@@ -31,16 +31,6 @@ namespace Jalbeno.DataClasses.Perso
         public bool IsFreeDay { get; set; }
 
         public string SettingsXml { get; set; }
-
-        /// <summary>
-        /// The formula as the duty roster names it.
-        /// </summary>
-        [NotStored]
-        public eFormula FormulaType
-        {
-            get => (eFormula)Formula;
-            set => Formula = (int)value;
-        }
 
         public enum eFormula
         {

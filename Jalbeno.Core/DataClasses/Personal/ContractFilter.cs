@@ -17,6 +17,8 @@ namespace Jalbeno.DataClasses.Personal
     {
         public Zeitraum Period { get; set; }
 
+        public IList<Security.ts_DataOwnerGroup> OwnerGroups { get; set; }
+
         public bool OnlyMainDepartment { get; set; }
 
         public IList<ts_DataWorkArea> Workareas { get; set; }

@@ -17,8 +17,21 @@ namespace Jalbeno.DataClasses.Personal
     {
         private readonly List<ts_DataContractDepartment> m_matching = new List<ts_DataContractDepartment>();
 
+        private readonly TsDBA m_db;
+
+        /// <summary>
+        /// With a department or work areas: the contracts placed in them in the period (GetFilterMatchingPersoContracts
+        /// gives the placements); else the contracts of the period, of the filter's owner groups if given, with their
+        /// group and engagements.
+        /// </summary>
         public ts_DataContract_C(TsDBA db, ContractFilter filter)
         {
+            m_db = db;
+            if (filter.Department == null && filter.Workareas == null)
+            {
+                LoadByOwnerGroups(db, filter);
+                return;
+            }
             var workAreaIds = (filter.Workareas ?? filter.Department?.Arbeitsbereiche ?? new List<ts_DataWorkArea>()).Select(w => w.WorkAreaId).ToArray();
             var assignments = ts_DataObject.Load<ts_DataContractDepartment>(db, "workareaid = any(@p0) and coalesce(startdate, '-infinity') <= @p2 and coalesce(enddate, 'infinity') >= @p1",
                                                                             workAreaIds, filter.Period.Start.Date, filter.Period.End.Date)
@@ -41,6 +54,23 @@ namespace Jalbeno.DataClasses.Personal
             }
         }
 
+        private void LoadByOwnerGroups(TsDBA db, ContractFilter filter)
+        {
+            var groups = ts_DataObject.Load<Security.ts_DataOwnerGroup>(db).ToDictionary(g => g.OwnerGroupId);
+            var ownerGroupIds = filter.OwnerGroups == null || filter.OwnerGroups.Count == 0 ? null : new HashSet<int>(filter.OwnerGroups.Select(g => g.OwnerGroupId));
+            var engagements = ts_DataObject.Load<ts_DataContractEngagement>(db).ToLookup(e => e.ContractId);
+            foreach (var contract in ts_DataObject.Load<ts_DataContract>(db, "startdate <= @p0 and enddate >= @p1", filter.Period.End, filter.Period.Start))
+            {
+                if (ownerGroupIds != null && !(contract.OwnerGroupId.HasValue && ownerGroupIds.Contains(contract.OwnerGroupId.Value)))
+                    continue;
+                contract.OwnerGroup = contract.OwnerGroupId.HasValue && groups.TryGetValue(contract.OwnerGroupId.Value, out var group) ? group : null;
+                contract.ContractEngagements = engagements[contract.ContractId].ToList();
+                foreach (var engagement in contract.ContractEngagements)
+                    engagement.Contract = contract;
+                Add(contract);
+            }
+        }
+
         public IEnumerable<ts_DataContractDepartment> GetFilterMatchingPersoContracts()
         {
             return m_matching;
@@ -51,7 +81,9 @@ namespace Jalbeno.DataClasses.Personal
         /// </summary>
         public void LoadPersonen(PersonPreload preload = PersonPreload.None)
         {
-            DataObjectCache.All<ts_DataPerson>();
+            var persons = ts_DataObject.Load<ts_DataPerson>(m_db).ToDictionary(p => p.PersonId);
+            foreach (var contract in this)
+                contract.Person = persons.TryGetValue(contract.PersonId, out var person) ? person : null;
         }
 
         /// <summary>

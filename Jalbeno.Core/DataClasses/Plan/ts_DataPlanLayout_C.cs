@@ -8,6 +8,11 @@ namespace Jalbeno.DataClasses.Plan
     /// </summary>
     public class ts_DataPlanLayout_C : List<ts_DataPlanLayout>
     {
+        public ts_DataPlanLayout_C(TsDBA db, ts_DataPlanLayout.PlanLayoutType type)
+            : this(db, new[] { type })
+        {
+        }
+
         public ts_DataPlanLayout_C(TsDBA db, IList<ts_DataPlanLayout.PlanLayoutType> types)
         {
             foreach (var type in types.Distinct())
@@ -19,6 +24,12 @@ namespace Jalbeno.DataClasses.Plan
                         break;
                     case ts_DataPlanLayout.PlanLayoutType.Export_OrderGroup:
                         AddRange(ts_DataObject.Load<ts_DataOrderPositionsExportPlan>(db, "planart = @p0", (int)type));
+                        break;
+                    case ts_DataPlanLayout.PlanLayoutType.PerformanceBudgetPlan:
+                        AddRange(ts_DataObject.Load<ts_DataPerformanceBudgetPlan>(db, "planart = @p0", (int)type));
+                        break;
+                    case ts_DataPlanLayout.PlanLayoutType.WorkforceCostCalculation:
+                        AddRange(ts_DataObject.Load<ts_DataWorkforceCostCalculationPlan>(db, "planart = @p0", (int)type));
                         break;
                     default:
                         AddRange(ts_DataObject.Load<ts_DataPlanLayout>(db, "planart = @p0", (int)type));

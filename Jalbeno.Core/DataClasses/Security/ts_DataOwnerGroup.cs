@@ -29,6 +29,19 @@ namespace Jalbeno.DataClasses.Security
         /// </summary>
         public bool IsArtistic => (Modul & (ts_Module.Ensemble | ts_Module.Collective | ts_Module.Orchestra)) != 0;
 
+        /// <summary>
+        /// How the fees of the group's roles not yet cast are estimated.
+        /// </summary>
+        public enum VacantCastCalculation
+        {
+            None,
+            PlaceholderRoles,
+            BasicCast,
+            PositionCostCenter
+        }
+
+        public VacantCastCalculation VacantCastCalculationBy { get; set; }
+
         public override bool Equals(object obj) => obj is ts_DataOwnerGroup other && other.OwnerGroupId == OwnerGroupId;
 
         public override int GetHashCode() => OwnerGroupId;

@@ -1,12 +1,14 @@
 using System;
+using System.Collections.Generic;
+using Jalbeno.Core.FieldConverter.ConverterFields.Base;
 using Jalbeno.Framework.Converter.Interfaces;
 
 namespace Jalbeno.Core.FieldConverter.ConverterFields
 {
     /// <summary>
-    /// A field whose value a function gives from the data object and the format.
+    /// A field whose value a function gives from the data object and the format (none: null).
     /// </summary>
-    public class DynamicConverterField<T> : IConverterField
+    public class DynamicConverterField<T> : ConverterFieldBase<T>
     {
         private readonly Func<T, string, string> m_getValue;
 
@@ -17,13 +19,13 @@ namespace Jalbeno.Core.FieldConverter.ConverterFields
             m_getValue = getValue;
         }
 
-        public string Name { get; }
+        public override string Name { get; }
 
-        public string Description { get; }
+        public override string Description { get; }
 
-        public string GetValue(object data, string format)
+        public override string GetValue(T data, IConverterFieldSetting parameter, IDictionary<string, object> settingsDictionary)
         {
-            return m_getValue((T)data, format);
+            return m_getValue(data, null);
         }
     }
 }

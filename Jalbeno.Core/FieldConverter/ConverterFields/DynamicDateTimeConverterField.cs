@@ -1,31 +1,37 @@
 using System;
+using System.Collections.Generic;
+using Jalbeno.Core.FieldConverter.ConverterFieldSettings;
+using Jalbeno.Core.FieldConverter.ConverterFields.Base;
 using Jalbeno.Framework.Converter.Interfaces;
 
 namespace Jalbeno.Core.FieldConverter.ConverterFields
 {
     /// <summary>
-    /// A date field, formatted with the field's format or else the default format.
+    /// A date of the record, written in the format of the column's settings, else in the field's own format.
     /// </summary>
-    public class DynamicDateTimeConverterField<T> : IConverterField
+    public class DynamicDateTimeConverterField<T> : ConverterFieldBase<T>
     {
-        private readonly Func<T, DateTime> m_getValue;
-        private readonly string m_defaultFormat;
+        private readonly Func<T, DateTime> m_value;
+        private readonly string m_format;
 
-        public DynamicDateTimeConverterField(string name, string description, Func<T, DateTime> getValue, string defaultFormat)
+        public DynamicDateTimeConverterField(string name, string description, Func<T, DateTime> value, string format)
         {
             Name = name;
             Description = description;
-            m_getValue = getValue;
-            m_defaultFormat = defaultFormat;
+            m_value = value;
+            m_format = format;
         }
 
-        public string Name { get; }
+        public override string Name { get; }
 
-        public string Description { get; }
+        public override string Description { get; }
 
-        public string GetValue(object data, string format)
+        public override Type SettingsType => typeof(DynamicDateTimeConverterFieldSetting);
+
+        public override string GetValue(T data, IConverterFieldSetting parameter, IDictionary<string, object> settingsDictionary)
         {
-            return m_getValue((T)data).ToString(string.IsNullOrEmpty(format) ? m_defaultFormat : format);
+            var format = (parameter as DynamicDateTimeConverterFieldSetting)?.XmlSetting?.DateTimeFormat;
+            return m_value(data).ToString(string.IsNullOrEmpty(format) ? m_format : format);
         }
     }
 }

@@ -1,12 +1,10 @@
 namespace Jalbeno.Framework.Converter.Interfaces
 {
     /// <summary>
-    /// A converter of one object whose fields are named with a prefix and read with a format.
+    /// A converter whose fields can be looked up by their path.
     /// </summary>
     public interface IFieldConverter : IConverter
     {
-        string FieldNamePrefix { get; }
-
-        string GetValue(string fieldName, string format);
+        IConverterField GetConverterField(string path);
     }
 }

@@ -127,7 +127,7 @@ namespace Jalbeno.Perso.EinsatzPlan.DutyRosterPolicies
             double value;
             // Every supported formula maps to a single double; formulas not listed here are never
             // checked.
-            switch (m_account.FormulaType)
+            switch (m_account.Formula)
             {
                 case ts_DataTimeAccount.eFormula.ZulageFeiertag:
                     value = RapportFormelZulagenTaeglich.GetTimeBonus(dutyRosterEntry, m_account.GetTimeAccountTarifSettings<BonusTimeSettings>(persoContract.Contract));
@@ -140,7 +140,7 @@ namespace Jalbeno.Perso.EinsatzPlan.DutyRosterPolicies
                 case ts_DataTimeAccount.eFormula.ZulageHandOUala:
                     // These formulas are computed through the repository; without registered
                     // information the value is 0 and still gets compared.
-                    var formulaInfo = m_formulaInformationRepository.Value.GetInformation(m_account.FormulaType);
+                    var formulaInfo = m_formulaInformationRepository.Value.GetInformation(m_account.Formula);
                     if (formulaInfo == null)
                     {
                         value = 0;
@@ -248,7 +248,7 @@ namespace Jalbeno.Perso.EinsatzPlan.DutyRosterPolicies
         /// </summary>
         public bool NeedsBonus
         {
-            get { return m_account?.FormulaType == ts_DataTimeAccount.eFormula.ZulageFormelUala; }
+            get { return m_account?.Formula == ts_DataTimeAccount.eFormula.ZulageFormelUala; }
         }
 
         /// <summary>
