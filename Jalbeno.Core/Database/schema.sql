@@ -730,3 +730,6 @@ ALTER TABLE ts_resourceobject ADD COLUMN IF NOT EXISTS personid integer;
 ALTER TABLE ts_genre ADD COLUMN IF NOT EXISTS sort integer NOT NULL DEFAULT 0;
 ALTER TABLE ts_ownergroup ADD COLUMN IF NOT EXISTS vacantcastcalculationby integer NOT NULL DEFAULT 0;
 ALTER TABLE ts_role ADD COLUMN IF NOT EXISTS isproductionteam boolean NOT NULL DEFAULT false;
+-- issue 8 (order documents: the order's cost centre and its person in charge)
+ALTER TABLE ts_order ADD COLUMN IF NOT EXISTS costcenterid integer;
+ALTER TABLE ts_costcenter ADD COLUMN IF NOT EXISTS personinchargeid integer;

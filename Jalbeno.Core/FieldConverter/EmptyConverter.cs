@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using Jalbeno.Framework.Converter.Interfaces;
 
@@ -17,5 +18,13 @@ namespace Jalbeno.Core.FieldConverter
         public IDictionary<string, IConverter> Regions { get; } = new Dictionary<string, IConverter>();
 
         public string EvaluateString(string text) => text;
+
+        public string FieldNamePrefix => string.Empty;
+
+        public IDictionary<string, Func<IConverter>> GetChildConverter() => null;
+
+        public void Reset()
+        {
+        }
     }
 }

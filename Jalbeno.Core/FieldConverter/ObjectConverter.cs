@@ -34,6 +34,15 @@ namespace Jalbeno.Core.FieldConverter
             return m_index < m_records.Count;
         }
 
+        public string FieldNamePrefix => string.Empty;
+
+        public IDictionary<string, System.Func<IConverter>> GetChildConverter() => null;
+
+        public void Reset()
+        {
+            m_index = -1;
+        }
+
         /// <summary>
         /// Fills the fields of the first record into the text.
         /// </summary>

@@ -36,6 +36,15 @@ namespace Jalbeno.Framework.Converter
 
         public virtual IDictionary<string, IConverter> Regions => new Dictionary<string, IConverter>();
 
+        public virtual string FieldNamePrefix => string.Empty;
+
+        public virtual IDictionary<string, Func<IConverter>> GetChildConverter() => null;
+
+        public void Reset()
+        {
+            m_index = -1;
+        }
+
         public string EvaluateString(string text)
         {
             foreach (var name in FieldNames)

@@ -30,6 +30,10 @@ namespace Jalbeno.DataClasses.Budget
 
         public int? PaymentStatusTypeId { get; set; }
 
+        public int? CostCenterId { get; set; }
+
+        public ts_DataCostCenter CostCenter => CostCenterId.HasValue ? Load<ts_DataCostCenter>(null, "costcenterid = @p0", CostCenterId.Value).FirstOrDefault() : null;
+
         /// <summary>
         /// The payment status from the basic cache by PaymentStatusTypeId.
         /// </summary>

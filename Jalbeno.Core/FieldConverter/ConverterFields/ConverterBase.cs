@@ -40,6 +40,13 @@ namespace Jalbeno.Core.FieldConverter.ConverterFields
             return true;
         }
 
+        public IDictionary<string, Func<IConverter>> GetChildConverter() => null;
+
+        public void Reset()
+        {
+            m_moved = false;
+        }
+
         public IConverterField GetConverterField(string path)
         {
             return Fields.TryGetValue(StripPrefix(path), out var field) ? field : null;

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Drawing.Printing;
-using Jalbeno.Core.FieldConverter.Converter;
+using Jalbeno.Core.FieldConverter;
 using Jalbeno.Framework.Converter.Interfaces;
 
 namespace Jalbeno.Core.Forms.Printing

@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 
 namespace Jalbeno.Framework.Converter.Interfaces
@@ -22,5 +23,20 @@ namespace Jalbeno.Framework.Converter.Interfaces
         /// Replaces each {FieldName} in the text by the field's value.
         /// </summary>
         string EvaluateString(string text);
+
+        /// <summary>
+        /// The prefix merge fields of this converter may carry ("Prefix.Field"); also the name of its merge region.
+        /// </summary>
+        string FieldNamePrefix { get; }
+
+        /// <summary>
+        /// The converters of the current record's child regions by region name; null if it has none.
+        /// </summary>
+        IDictionary<string, Func<IConverter>> GetChildConverter();
+
+        /// <summary>
+        /// Goes back before the first record.
+        /// </summary>
+        void Reset();
     }
 }

@@ -41,6 +41,33 @@ namespace Aspose.Words
 
         public MailMerging.MailMerge MailMerge { get; }
 
+        public SectionCollection Sections => new SectionCollection(this);
+
+        /// <summary>
+        /// Appends the body of the source document at the end of this one.
+        /// </summary>
+        public void AppendDocument(Document srcDoc, ImportFormatMode importFormatMode)
+        {
+            using (var source = srcDoc.Open())
+            using (var doc = Open())
+            {
+                var body = doc.MainDocumentPart.Document.Body;
+                var last = body.Elements<W.SectionProperties>().LastOrDefault();
+                foreach (var element in source.MainDocumentPart.Document.Body.Elements().Where(e => !(e is W.SectionProperties)))
+                {
+                    if (last != null)
+                    {
+                        last.InsertBeforeSelf(element.CloneNode(true));
+                    }
+                    else
+                    {
+                        body.AppendChild(element.CloneNode(true));
+                    }
+                }
+                doc.MainDocumentPart.Document.Save();
+            }
+        }
+
         /// <summary>
         /// What a DocumentBuilder wrote: each block is a string (paragraph) or a list of rows of cell texts (table).
         /// </summary>

@@ -18,6 +18,101 @@ namespace Aspose.Words.MailMerging
             m_document = document;
         }
 
+        public MailMergeCleanupOptions CleanupOptions { get; set; }
+
+        public IFieldMergingCallback FieldMergingCallback { get; set; }
+
+        public string[] GetFieldNames()
+        {
+            using (var doc = m_document.Open())
+            {
+                return FieldNames(doc.MainDocumentPart.Document.Body).ToArray();
+            }
+        }
+
+        /// <summary>
+        /// Fills the fields outside regions from the first record of the source.
+        /// </summary>
+        public void Execute(IMailMergeDataSource dataSource)
+        {
+            if (!dataSource.MoveNext())
+            {
+                return;
+            }
+            using (var doc = m_document.Open())
+            {
+                var body = doc.MainDocumentPart.Document.Body;
+                Merge(body, Values(dataSource, FieldNames(body)));
+                doc.MainDocumentPart.Document.Save();
+            }
+        }
+
+        /// <summary>
+        /// Repeats each table row holding «TableStart:» of the source's table for each of its records.
+        /// </summary>
+        public void ExecuteWithRegions(IMailMergeDataSource dataSource)
+        {
+            using (var doc = m_document.Open())
+            {
+                var body = doc.MainDocumentPart.Document.Body;
+                var templateRows = RegionRows(body, dataSource.TableName);
+                while (dataSource.MoveNext())
+                {
+                    foreach (var templateRow in templateRows)
+                    {
+                        var row = (W.TableRow)templateRow.CloneNode(true);
+                        var map = Values(dataSource, FieldNames(row));
+                        map["TableStart:" + dataSource.TableName] = string.Empty;
+                        map["TableEnd:" + dataSource.TableName] = string.Empty;
+                        Merge(row, map);
+                        templateRow.InsertBeforeSelf(row);
+                    }
+                }
+                foreach (var templateRow in templateRows)
+                {
+                    templateRow.Remove();
+                }
+                if ((CleanupOptions & MailMergeCleanupOptions.RemoveUnusedRegions) != 0)
+                {
+                    foreach (var unused in RegionRows(body, null))
+                    {
+                        unused.Remove();
+                    }
+                }
+                doc.MainDocumentPart.Document.Save();
+            }
+        }
+
+        /// <summary>
+        /// The rows holding «TableStart:» of the table, of any table if null.
+        /// </summary>
+        private static List<W.TableRow> RegionRows(W.Body body, string tableName)
+        {
+            return body.Descendants<W.TableRow>().Where(r => FieldNames(r).Any(n => tableName == null
+                ? n.StartsWith("TableStart:", StringComparison.OrdinalIgnoreCase)
+                : n.Equals("TableStart:" + tableName, StringComparison.OrdinalIgnoreCase))).ToList();
+        }
+
+        private Dictionary<string, object> Values(IMailMergeDataSource dataSource, IEnumerable<string> fieldNames)
+        {
+            var map = new Dictionary<string, object>(StringComparer.OrdinalIgnoreCase);
+            foreach (var name in fieldNames.Distinct(StringComparer.OrdinalIgnoreCase))
+            {
+                if (!dataSource.GetValue(name, out var value))
+                {
+                    continue;
+                }
+                if (FieldMergingCallback != null)
+                {
+                    var args = new FieldMergingArgs { FieldName = name, FieldValue = value };
+                    FieldMergingCallback.FieldMerging(args);
+                    value = args.Text ?? value;
+                }
+                map[name] = value;
+            }
+            return map;
+        }
+
         public void Execute(string[] fieldNames, object[] values)
         {
             var map = new Dictionary<string, object>(StringComparer.OrdinalIgnoreCase);
