@@ -17,7 +17,7 @@ namespace Jalbeno.Travel.Print
         {
         }
 
-        public string FieldNamePrefix => "Accommodation";
+        public override string FieldNamePrefix => "Accommodation";
 
         public override IList<string> FieldNames { get; } = new[] { "Period", "Count" };
 
