@@ -17,6 +17,8 @@ namespace Jalbeno.Framework
 
         public Color ForeColor { get; }
 
+        public bool IsEmpty => BackColor.IsEmpty && ForeColor.IsEmpty;
+
         public bool IsBackColorEmpty => BackColor.IsEmpty || BackColor.A == 0;
     }
 }

@@ -7,6 +7,24 @@ namespace Jalbeno.Framework
     /// </summary>
     public class OperationResult
     {
+        public enum ResultState
+        {
+            Succeeded,
+            PartiallySucceeded,
+            Failed
+        }
+
+        private bool m_partiallySucceeded;
+
+        public ResultState State => Success ? ResultState.Succeeded : m_partiallySucceeded ? ResultState.PartiallySucceeded : ResultState.Failed;
+
+        public bool IsSucceeded => State == ResultState.Succeeded;
+
+        public static OperationResult PartiallySucceeded(string message)
+        {
+            return new OperationResult { Message = message, m_partiallySucceeded = true };
+        }
+
         public bool Success { get; protected set; }
 
         public bool CanceledByUser { get; protected set; }

@@ -66,6 +66,17 @@ namespace Jalbeno.DataClasses
     public interface ICheckObjects
     {
         string Message { get; }
+
+        /// <summary>
+        /// Data held back with warnings, for the user to apply or reject.
+        /// </summary>
+        string Text { get; }
+
+        IList<string> Warnings { get; }
+
+        bool Apply();
+
+        bool Reject();
     }
 
     public class CheckObject : ICheckObjects
@@ -76,6 +87,14 @@ namespace Jalbeno.DataClasses
         }
 
         public string Message { get; }
+
+        public string Text => Message;
+
+        public IList<string> Warnings { get; } = new List<string>();
+
+        public bool Apply() => false;
+
+        public bool Reject() => false;
     }
 
     public enum QueryStringComparer

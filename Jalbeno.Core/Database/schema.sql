@@ -730,6 +730,294 @@ ALTER TABLE ts_resourceobject ADD COLUMN IF NOT EXISTS personid integer;
 ALTER TABLE ts_genre ADD COLUMN IF NOT EXISTS sort integer NOT NULL DEFAULT 0;
 ALTER TABLE ts_ownergroup ADD COLUMN IF NOT EXISTS vacantcastcalculationby integer NOT NULL DEFAULT 0;
 ALTER TABLE ts_role ADD COLUMN IF NOT EXISTS isproductionteam boolean NOT NULL DEFAULT false;
+
+-- issue 5
+-- Duty rosters (002/004/012 Perso): contracts, departments, shift types, roster entries, roster periods and release.
+
+ALTER TABLE ts_user ADD COLUMN IF NOT EXISTS personid integer;
+
+ALTER TABLE ts_activity ADD COLUMN IF NOT EXISTS startdate timestamp;
+ALTER TABLE ts_activity ADD COLUMN IF NOT EXISTS enddate timestamp;
+ALTER TABLE ts_activity ADD COLUMN IF NOT EXISTS stageid integer;
+ALTER TABLE ts_activity ADD COLUMN IF NOT EXISTS activitystatustype integer NOT NULL DEFAULT 0;
+
+ALTER TABLE ts_activitytype ADD COLUMN IF NOT EXISTS activitytypecategory integer NOT NULL DEFAULT 0;
+ALTER TABLE ts_activitytype ADD COLUMN IF NOT EXISTS ispublic boolean NOT NULL DEFAULT false;
+ALTER TABLE ts_activitytype ADD COLUMN IF NOT EXISTS backcolorargb integer NOT NULL DEFAULT 0;
+ALTER TABLE ts_activitytype ADD COLUMN IF NOT EXISTS forecolorargb integer NOT NULL DEFAULT 0;
+
+-- ts_basiccast: as above
+
+ALTER TABLE ts_cast ADD COLUMN IF NOT EXISTS iscanceled boolean NOT NULL DEFAULT false;
+ALTER TABLE ts_cast ADD COLUMN IF NOT EXISTS description text;
+
+ALTER TABLE ts_production ADD COLUMN IF NOT EXISTS code text;
+
+-- ts_season: as above
+
+CREATE TABLE ts_stage (
+    stageid serial PRIMARY KEY,
+    name text,
+    shortname text
+);
+
+CREATE TABLE ts_technicaljob (
+    technicaljobid serial PRIMARY KEY,
+    activityid integer NOT NULL DEFAULT 0,
+    name text,
+    workareagroupid integer NOT NULL DEFAULT 0,
+    startdate timestamp NOT NULL,
+    enddate timestamp NOT NULL
+);
+
+ALTER TABLE workarea ADD COLUMN IF NOT EXISTS shortname text;
+
+CREATE TABLE ts_workareagroup (
+    workareagroupid serial PRIMARY KEY,
+    name text,
+    shortname text,
+    workareaids text
+);
+
+CREATE TABLE ts_mailinglist (
+    mailinglistid serial PRIMARY KEY,
+    name text,
+    addresses text
+);
+
+CREATE TABLE ts_dutyrosterperiodstatus (
+    statusid serial PRIMARY KEY,
+    name text,
+    isreadonlystatus boolean NOT NULL DEFAULT false,
+    isreleasedstatus boolean NOT NULL DEFAULT false,
+    isclosestatus boolean NOT NULL DEFAULT false
+);
+
+CREATE TABLE ts_dutyrosterreleasemodel (
+    releasemodelid serial PRIMARY KEY,
+    name text
+);
+
+CREATE TABLE ts_dutyrosterreleaseworkflow (
+    workflowid serial PRIMARY KEY,
+    releasemodelid integer NOT NULL DEFAULT 0,
+    fromstatusid integer,
+    tostatusid integer NOT NULL DEFAULT 0,
+    usergroup text,
+    notifyheadofdepartment boolean NOT NULL DEFAULT false,
+    copydutyrostertargetid integer,
+    mailinglistid integer
+);
+
+CREATE TABLE ts_shifttype (
+    shifttypeid serial PRIMARY KEY,
+    name text,
+    shortcut text,
+    code text,
+    isinactive boolean NOT NULL DEFAULT false,
+    isabsence boolean NOT NULL DEFAULT false,
+    departmentid integer,
+    startminute integer,
+    endminute integer,
+    timeaccountid integer,
+    backcolorargb integer NOT NULL DEFAULT 0,
+    forecolorargb integer NOT NULL DEFAULT 0
+);
+
+CREATE TABLE ts_bonus (
+    bonusid serial PRIMARY KEY,
+    name text,
+    ispresencebonus boolean NOT NULL DEFAULT false
+);
+
+CREATE TABLE ts_bonusvalue (
+    bonusvalueid serial PRIMARY KEY,
+    dutyrosterid integer NOT NULL DEFAULT 0,
+    bonusid integer NOT NULL DEFAULT 0,
+    value double precision NOT NULL DEFAULT 0
+);
+
+-- ts_costunit: as above
+
+CREATE TABLE ts_costunitworkingtime (
+    costunitworkingtimeid serial PRIMARY KEY,
+    dutyrosterid integer NOT NULL DEFAULT 0,
+    shift integer NOT NULL DEFAULT 0,
+    startdate timestamp NOT NULL,
+    enddate timestamp NOT NULL,
+    minutes integer NOT NULL DEFAULT 0,
+    costunitid integer,
+    activityid integer,
+    technicaljobid integer
+);
+
+ALTER TABLE ts_department ADD COLUMN IF NOT EXISTS dutyrosterheadername text;
+ALTER TABLE ts_department ADD COLUMN IF NOT EXISTS dutyrosterreleasemodelid integer;
+ALTER TABLE ts_department ADD COLUMN IF NOT EXISTS headofdepartmentid integer;
+ALTER TABLE ts_department ADD COLUMN IF NOT EXISTS monthcloseduntil timestamp;
+ALTER TABLE ts_department ADD COLUMN IF NOT EXISTS permissiondataentry integer NOT NULL DEFAULT 0;
+ALTER TABLE ts_department ADD COLUMN IF NOT EXISTS autoscheduletasks boolean NOT NULL DEFAULT false;
+ALTER TABLE ts_department ADD COLUMN IF NOT EXISTS modul integer NOT NULL DEFAULT 0;
+ALTER TABLE ts_department ADD COLUMN IF NOT EXISTS defaultshiftbeginperiods text;
+ALTER TABLE ts_department ADD COLUMN IF NOT EXISTS printpermission integer NOT NULL DEFAULT 0;
+ALTER TABLE ts_department ADD COLUMN IF NOT EXISTS seperateshiftnotes boolean NOT NULL DEFAULT false;
+ALTER TABLE ts_department ADD COLUMN IF NOT EXISTS cell integer NOT NULL DEFAULT 0;
+
+CREATE TABLE ts_departmentbonus (
+    departmentbonusid serial PRIMARY KEY,
+    departmentid integer NOT NULL DEFAULT 0,
+    bonusid integer NOT NULL DEFAULT 0
+);
+
+CREATE TABLE ts_dutyroster (
+    dutyrosterid serial PRIMARY KEY,
+    contractid integer NOT NULL DEFAULT 0,
+    dutyrostertypeid integer NOT NULL DEFAULT 0,
+    date timestamp NOT NULL,
+    shift1start timestamp,
+    shift1end timestamp,
+    shift1typeid integer,
+    shift1note text,
+    shift2start timestamp,
+    shift2end timestamp,
+    shift2typeid integer,
+    shift2note text,
+    shift3start timestamp,
+    shift3end timestamp,
+    shift3typeid integer,
+    shift3note text,
+    note text,
+    totalworkingminutes integer NOT NULL DEFAULT 0,
+    regularworkingtimeminutes integer NOT NULL DEFAULT 0,
+    regularworkingtimeismanual boolean NOT NULL DEFAULT false,
+    paidoffworkingminutes integer NOT NULL DEFAULT 0,
+    otherworkingminutes integer NOT NULL DEFAULT 0,
+    dayoffcount double precision NOT NULL DEFAULT 0,
+    dayoffcredit double precision NOT NULL DEFAULT 0,
+    isdayoffcountmanual boolean NOT NULL DEFAULT false,
+    isdayoffcreditmanual boolean NOT NULL DEFAULT false,
+    islocked boolean NOT NULL DEFAULT false,
+    hasnobreak boolean NOT NULL DEFAULT false
+);
+
+CREATE TABLE ts_dutyrosterperiod (
+    dutyrosterperiodid serial PRIMARY KEY,
+    departmentid integer NOT NULL DEFAULT 0,
+    startdate timestamp NOT NULL,
+    enddate timestamp NOT NULL,
+    statusid integer
+);
+
+CREATE TABLE ts_persoparameter (
+    persoparameterid serial PRIMARY KEY,
+    name text,
+    nighttimesleepminutes integer NOT NULL DEFAULT 0,
+    minimumfreetimeminutes integer NOT NULL DEFAULT 0,
+    check24hourmaxworkingtime boolean NOT NULL DEFAULT false,
+    maxworkingtime integer NOT NULL DEFAULT 0,
+    dynamicassignregularworkingtime boolean NOT NULL DEFAULT false,
+    sicktimefromquota boolean NOT NULL DEFAULT false,
+    freedaysperweek integer NOT NULL DEFAULT 0,
+    policysettingsxml text,
+    breakrulesxml text
+);
+
+CREATE TABLE ts_rostertype (
+    rostertypeid serial PRIMARY KEY,
+    name text,
+    dutyrosterentrytyperank integer,
+    isworkingplan boolean NOT NULL DEFAULT false,
+    isregularplan boolean NOT NULL DEFAULT false
+);
+
+ALTER TABLE ts_timeaccount ADD COLUMN IF NOT EXISTS isminute boolean NOT NULL DEFAULT false;
+ALTER TABLE ts_timeaccount ADD COLUMN IF NOT EXISTS isfreeday boolean NOT NULL DEFAULT false;
+ALTER TABLE ts_timeaccount ADD COLUMN IF NOT EXISTS settingsxml text;
+
+CREATE TABLE ts_contactcategory (
+    contactcategoryid serial PRIMARY KEY,
+    name text,
+    personcategorytype integer NOT NULL DEFAULT 0
+);
+
+ALTER TABLE ts_contract ADD COLUMN IF NOT EXISTS dailyworkingminutes integer NOT NULL DEFAULT 0;
+
+ALTER TABLE contractdepartment ADD COLUMN IF NOT EXISTS sortkey text;
+ALTER TABLE contractdepartment ADD COLUMN IF NOT EXISTS defaultworkareagroupid integer;
+ALTER TABLE contractdepartment ADD COLUMN IF NOT EXISTS cancurrentuserwriteowndata boolean NOT NULL DEFAULT false;
+ALTER TABLE contractdepartment ADD COLUMN IF NOT EXISTS cancurrentuserwriteownregulardata boolean NOT NULL DEFAULT false;
+
+CREATE TABLE ts_contractproduction (
+    contractproductionid serial PRIMARY KEY,
+    contractid integer NOT NULL DEFAULT 0,
+    productionid integer NOT NULL DEFAULT 0,
+    startdate timestamp,
+    enddate timestamp
+);
+
+ALTER TABLE ts_contracttype ADD COLUMN IF NOT EXISTS contracttypescategory integer NOT NULL DEFAULT 0;
+ALTER TABLE ts_contracttype ADD COLUMN IF NOT EXISTS persoparameterid integer NOT NULL DEFAULT 0;
+ALTER TABLE ts_contracttype ADD COLUMN IF NOT EXISTS unpaidovertimeminutes integer NOT NULL DEFAULT 0;
+ALTER TABLE ts_contracttype ADD COLUMN IF NOT EXISTS freeweekdays text;
+
+ALTER TABLE persstatus ADD COLUMN IF NOT EXISTS shifttypeid integer;
+ALTER TABLE persstatus ADD COLUMN IF NOT EXISTS iscanceled boolean NOT NULL DEFAULT false;
+
+ALTER TABLE ts_person ADD COLUMN IF NOT EXISTS birthdate timestamp;
+ALTER TABLE ts_person ADD COLUMN IF NOT EXISTS contactcategoryid integer;
+
+CREATE TABLE ts_statustyp (
+    statustypid serial PRIMARY KEY,
+    name text
+);
+
+CREATE TABLE ts_departmentuserright (
+    departmentuserrightid serial PRIMARY KEY,
+    departmentid integer NOT NULL DEFAULT 0,
+    userid integer NOT NULL DEFAULT 0,
+    noreadpastrosters boolean NOT NULL DEFAULT false,
+    noreadunreleasedrosters boolean NOT NULL DEFAULT false
+);
+
+-- Data cleaning rule DutyRosterCleaningRule: deletes (or with infoonly only counts) the duty roster data dated
+-- before enddate of departments whose month was closed for that date at least monthclosedfor months before;
+-- with yearclosed only data of whole closed years. Gives the number of rows per table.
+CREATE FUNCTION clearolddutyrosterdata(enddate timestamp, monthclosedfor integer, yearclosed boolean, infoonly boolean)
+RETURNS TABLE (tablename text, rowcount bigint)
+LANGUAGE plpgsql AS $$
+DECLARE
+    ids integer[];
+BEGIN
+    SELECT coalesce(array_agg(e.dutyrosterid), '{}') INTO ids
+    FROM ts_dutyroster e
+    WHERE e.date < enddate
+      AND EXISTS (
+          SELECT 1
+          FROM contractdepartment cd
+          JOIN workarea w ON w.workareaid = cd.workareaid
+          JOIN ts_department d ON d.departmentid = w.departmentid
+          WHERE cd.contractid = e.contractid
+            AND coalesce(cd.startdate, '-infinity') <= e.date AND coalesce(cd.enddate, 'infinity') >= e.date::date
+            AND e.date <= d.monthcloseduntil - make_interval(months => monthclosedfor)
+            AND (NOT yearclosed OR make_date(extract(year FROM e.date)::integer, 12, 31) <= d.monthcloseduntil::date));
+
+    tablename := 'ts_costunitworkingtime';
+    SELECT count(*) INTO rowcount FROM ts_costunitworkingtime WHERE dutyrosterid = ANY (ids);
+    RETURN NEXT;
+    tablename := 'ts_bonusvalue';
+    SELECT count(*) INTO rowcount FROM ts_bonusvalue WHERE dutyrosterid = ANY (ids);
+    RETURN NEXT;
+    tablename := 'ts_dutyroster';
+    rowcount := coalesce(array_length(ids, 1), 0);
+    RETURN NEXT;
+
+    IF NOT infoonly THEN
+        DELETE FROM ts_costunitworkingtime WHERE dutyrosterid = ANY (ids);
+        DELETE FROM ts_bonusvalue WHERE dutyrosterid = ANY (ids);
+        DELETE FROM ts_dutyroster WHERE dutyrosterid = ANY (ids);
+    END IF;
+END;
+$$;
 -- issue 8 (order documents: the order's cost centre and its person in charge)
 ALTER TABLE ts_order ADD COLUMN IF NOT EXISTS costcenterid integer;
 ALTER TABLE ts_costcenter ADD COLUMN IF NOT EXISTS personinchargeid integer;

@@ -9,11 +9,25 @@ namespace Jalbeno.Core.FieldConverter
     /// </summary>
     public class EmptyConverter : IConverter
     {
+        private readonly string m_text;
+
+        public EmptyConverter()
+        {
+        }
+
+        /// <summary>
+        /// Every field gives the text.
+        /// </summary>
+        public EmptyConverter(string text)
+        {
+            m_text = text;
+        }
+
         public bool MoveNext() => false;
 
         public IList<string> FieldNames { get; } = new List<string>();
 
-        public object GetValue(string fieldName) => null;
+        public object GetValue(string fieldName) => m_text;
 
         public IDictionary<string, IConverter> Regions { get; } = new Dictionary<string, IConverter>();
 

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using Jalbeno.Core.DataModel;
 using Jalbeno.DataClasses;
 using Jalbeno.DataClasses.Dispo;
 using Jalbeno.DataClasses.Personal;
@@ -20,6 +21,11 @@ namespace Jalbeno.Core.Interfaces
         /// Deletes the casts and marks them deleted; returns what kept one from being deleted.
         /// </summary>
         IList<ICheckObjects> DeleteCast(IEnumerable<ts_DataCast> casts);
+
+        /// <summary>
+        /// The casts joined into one shift per person and activity, by that pair.
+        /// </summary>
+        Dictionary<(int PersonId, int ActivityId), CastShift> GetCastShifts(IEnumerable<ts_DataCast> casts);
     }
 
     public interface ICastViewService

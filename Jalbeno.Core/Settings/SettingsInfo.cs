@@ -23,5 +23,9 @@ namespace Jalbeno.Core.Settings
         public string SubKey { get; set; }
 
         public string FullKey => string.IsNullOrEmpty(SubKey) ? Key : Key + "." + SubKey;
+
+        public string Context { get; set; }
+
+        public string StorageKey => string.IsNullOrEmpty(Context) ? Key : Key + "(" + Context + ")";
     }
 }

@@ -87,6 +87,25 @@ namespace Jalbeno.Framework.Tools
             return end > start ? (int)(end - start).TotalMinutes : 0;
         }
 
+        /// <summary>
+        /// With timeExact the time of the date counts, else only its day.
+        /// </summary>
+        public bool ContainsDate(DateTime date, bool timeExact) => timeExact ? ContainsDate(date) : Start.Date <= date.Date && date.Date <= End.Date;
+
+        public string ToString(string format) => Start.ToString(format) + " - " + End.ToString(format);
+
+        public TimeSpan GetTimeSpan() => End - Start;
+
+        public Zeitraum Expand(Zeitraum other) => new Zeitraum(other.Start < Start ? other.Start : Start, other.End > End ? other.End : End);
+
+        public static bool operator ==(Zeitraum a, Zeitraum b) => a.Start == b.Start && a.End == b.End;
+
+        public static bool operator !=(Zeitraum a, Zeitraum b) => !(a == b);
+
+        public override bool Equals(object obj) => obj is Zeitraum other && this == other;
+
+        public override int GetHashCode() => Start.GetHashCode() * 397 ^ End.GetHashCode();
+
         public bool ContainsPeriod(Zeitraum other) => other.Start >= Start && other.End <= End;
 
         public bool OverlapsWith(Zeitraum other) => OverlapsWith(other, PeriodComparisonType.OverlapsInclusiveBorder);
@@ -136,7 +155,7 @@ namespace Jalbeno.Framework.Tools
         public override string ToString() => Caption ?? Start.ToString("g") + " - " + End.ToString("g");
     }
 
-    public static class ts_DateTime
+    public static partial class ts_DateTime
     {
         private static readonly Regex TimeRange = new Regex(@"(?<start>\d{1,2}[:.]\d{2})?\s*-\s*(?<end>\d{1,2}[:.]\d{2})|(?<start>\d{1,2}[:.]\d{2})");
 

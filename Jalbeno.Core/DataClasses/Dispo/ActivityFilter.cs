@@ -19,7 +19,8 @@ namespace Jalbeno.DataClasses.Dispo
             Subscriptions = 4,
             EventCosts = 8,
             ProductionFields = 16,
-            Persons = 32
+            Persons = 32,
+            ActivityType = 64
         }
 
         public ActivityFilter()
@@ -30,6 +31,16 @@ namespace Jalbeno.DataClasses.Dispo
         {
             Period = period;
         }
+
+        /// <summary>
+        /// The activities of these ids (e.g. "1,2,3"), whatever their period.
+        /// </summary>
+        public ActivityFilter(string ids)
+        {
+            Ids = (ids ?? string.Empty).Split(',').Where(s => int.TryParse(s, out _)).Select(int.Parse).ToList();
+        }
+
+        public IList<int> Ids { get; }
 
         public Zeitraum Period { get; set; }
 

@@ -5,6 +5,9 @@ using Jalbeno.DataClasses.Global;
 using Jalbeno.DataClasses.Personal;
 using Jalbeno.DataClasses.Security;
 using Jalbeno.Framework.Tools;
+using Jalbeno.DataClasses.Perso;
+using Jalbeno.Framework;
+using Jalbeno.Framework.Extensions;
 
 namespace Jalbeno.DataClasses.Dispo
 {
@@ -86,5 +89,7 @@ namespace Jalbeno.DataClasses.Dispo
         public override int GetHashCode() => CastId;
 
         public override string ToString() => Person + (string.IsNullOrEmpty(Role?.Name) ? string.Empty : " (" + Role.Name + ")");
+
+        public string Description { get; set; }
     }
 }

@@ -1,5 +1,14 @@
 using System.Linq;
 using Jalbeno.DataClasses.Perso;
+using System;
+using System.Collections.Generic;
+using Jalbeno.DataClasses.Perso.DutyRosterRelease;
+using Jalbeno.DataClasses.Security;
+using Jalbeno.DataClasses.Global;
+using Jalbeno.DataClasses.Personal;
+using Jalbeno.Framework;
+using Jalbeno.Framework.Extensions;
+using Jalbeno.Framework.Tools;
 
 namespace Jalbeno.DataClasses.Dispo
 {
@@ -21,5 +30,7 @@ namespace Jalbeno.DataClasses.Dispo
         public override int GetHashCode() => WorkAreaId;
 
         public override string ToString() => Name;
+
+        public string ShortName { get; set; }
     }
 }

@@ -1,5 +1,14 @@
 using System.Collections.Generic;
 using System.Linq;
+using System;
+using Jalbeno.DataClasses.Perso.DutyRosterRelease;
+using Jalbeno.DataClasses.Security;
+using Jalbeno.DataClasses.Dispo;
+using Jalbeno.DataClasses.Global;
+using Jalbeno.DataClasses.Personal;
+using Jalbeno.Framework;
+using Jalbeno.Framework.Extensions;
+using Jalbeno.Framework.Tools;
 
 namespace Jalbeno.DataClasses.Perso
 {
@@ -11,7 +20,7 @@ namespace Jalbeno.DataClasses.Perso
         public int? OwnerGroupId { get; set; }
         public bool ShowEmptyPermanentPosts { get; set; }
 
-        public Security.ts_DataOwnerGroup OwnerGroup => OwnerGroupId.HasValue ? Load<Security.ts_DataOwnerGroup>(null, "ownergroupid = @p0", OwnerGroupId.Value).FirstOrDefault() : null;
+        public Security.ts_DataOwnerGroup OwnerGroup => OwnerGroupId.HasValue ? Load<Security.ts_DataOwnerGroup>(null, "ownergroupid = @p0", OwnerGroupId.Value).FirstOrDefault() : new Security.ts_DataOwnerGroup(Modul);
 
         public List<Dispo.ts_DataWorkArea> WorkAreas => Load<Dispo.ts_DataWorkArea>(null, "departmentid = @p0", DepartmentId);
 
@@ -20,6 +29,57 @@ namespace Jalbeno.DataClasses.Perso
         public override int GetHashCode() => DepartmentId;
 
         public override string ToString() => Name;
+
+        public string DutyRosterHeaderName { get; set; }
+
+        public int? DutyRosterReleaseModelId { get; set; }
+
+        public int? HeadOfDepartmentId { get; set; }
+
+        public DateTime MonthClosedUntil { get; set; }
+
+        public SQLRight PermissionDataEntry { get; set; }
+
+        public bool AutoScheduleTasks { get; set; }
+
+        public ts_Module Modul { get; set; }
+
+        public string DefaultShiftBeginPeriods { get; set; }
+
+        public DienstplanArtenPermission PrintPermission { get; set; }
+
+        public bool SeperateShiftNotes { get; set; }
+
+        public ts_CellPerShift Cell { get; set; }
+
+        public ts_DataDutyRosterReleaseModel DutyRosterReleaseModel => DutyRosterReleaseModelId.HasValue ? DataObjectCache.Get<ts_DataDutyRosterReleaseModel>(DutyRosterReleaseModelId.Value) : null;
+
+        public ts_DataPerson HeadOfDepartment => HeadOfDepartmentId.HasValue ? DataObjectCache.Get<ts_DataPerson>(HeadOfDepartmentId.Value) : null;
+
+        public IList<ts_DataWorkArea> Arbeitsbereiche => DataObjectCache.All<ts_DataWorkArea>().Where(w => w.DepartmentId == DepartmentId).OrderBy(w => w.Sort).ToList();
+
+        public enum ts_CellPerShift
+        {
+            None = 0,
+            AdditionalDuties = 1,
+            SinngleShift = 2,
+            ThirdShift = 4,
+            NoteShift = 8
+        }
+
+        /// <summary>
+        /// How the department's roster is laid out.
+        /// </summary>
+        public class RosterLayoutSettings
+        {
+            public bool SeperateShiftNotes { get; set; }
+        }
+
+        public RosterLayoutSettings DutyRosterLayoutSettings => new RosterLayoutSettings { SeperateShiftNotes = SeperateShiftNotes };
+
+        public DepartmentWorkingTimeSettings DepartmentWorkingTimeSettings => new DepartmentWorkingTimeSettings(DefaultShiftBeginPeriods);
+
+        public IList<ts_DataDepartmentBonus> Bonuses => ts_DataObject.Load<ts_DataDepartmentBonus>(null, "departmentid = @p0", DepartmentId);
     }
 
     /// <summary>

@@ -4,6 +4,12 @@ using System.Linq;
 using Jalbeno.DataClasses.Budget;
 using Jalbeno.DataClasses.Security;
 using Jalbeno.Framework.Tools;
+using Jalbeno.DataClasses.Perso.DutyRosterRelease;
+using Jalbeno.DataClasses.Dispo;
+using Jalbeno.DataClasses.Global;
+using Jalbeno.DataClasses.Perso;
+using Jalbeno.Framework;
+using Jalbeno.Framework.Extensions;
 
 namespace Jalbeno.DataClasses.Personal
 {
@@ -15,8 +21,8 @@ namespace Jalbeno.DataClasses.Personal
     {
         public int ContractId { get; set; }
         public int PersonId { get; set; }
-        public DateTime StartDate { get; set; }
-        public DateTime EndDate { get; set; }
+        public DateTime? StartDate { get; set; }
+        public DateTime? EndDate { get; set; }
         public int? ContractTypeId { get; set; }
         public int? ContractApprovalStatusId { get; set; }
         public int? CostCenterId { get; set; }
@@ -31,7 +37,7 @@ namespace Jalbeno.DataClasses.Personal
         public string ExternalContractNo { get; set; }
         public string Notes { get; set; }
 
-        public Zeitraum Period => new Zeitraum(StartDate, EndDate);
+        public Zeitraum Period => new Zeitraum(StartDate ?? DateTime.MinValue, EndDate ?? DateTime.MaxValue.Date);
 
         private ts_DataPerson m_person;
 
@@ -40,7 +46,16 @@ namespace Jalbeno.DataClasses.Personal
             get => m_person ?? (m_person = Global.ts_evt.DataCache.GetDataByPK<ts_DataPerson_C, ts_DataPerson>(PersonId));
             set => m_person = value;
         }
-        public ts_DataContractType ContractType { get; set; }
+        private ts_DataContractType m_contractType;
+
+        /// <summary>
+        /// The type set on the contract, else the type of ContractTypeId.
+        /// </summary>
+        public ts_DataContractType ContractType
+        {
+            get => m_contractType ?? (m_contractType = ContractTypeId.HasValue ? DataObjectCache.Get<ts_DataContractType>(ContractTypeId.Value) : null);
+            set => m_contractType = value;
+        }
         public ts_DataContractApprovalStatus ApprovalStatus { get; set; }
         public ts_DataCostCenter EffectiveCostCenter { get; set; }
         public ts_DataOwnerGroup OwnerGroup { get; set; }
@@ -104,5 +119,45 @@ namespace Jalbeno.DataClasses.Personal
         public override int GetHashCode() => ContractId;
 
         public override string ToString() => PersonName;
+
+        public int DailyWorkingMinutes { get; set; }
+
+        private List<ts_DataContractDepartment> m_contractDepartments;
+
+        public ts_DataContractDepartment GetContractDepartment(Date date)
+        {
+            return ContractDepartments.FirstOrDefault(c => c.Period.ContainsDate(date.ToDateTime(), false));
+        }
+
+        public DatePeriod DatePeriod => DatePeriod.GetDatePeriodFromDateTimePeriod(Period);
+
+        public IList<ts_DataContractDepartment> ContractDepartments =>
+            m_contractDepartments ?? (m_contractDepartments = ts_DataObject.Load<ts_DataContractDepartment>(null, "contractid = @p0", ContractId).Select(c => DataObjectCache.Merge(c)).ToList());
+
+        /// <summary>
+        /// The department assignment of the contract that is current today, else its latest one.
+        /// </summary>
+        public ts_DataContractDepartment ContractPerso => GetContractDepartment(Date.FromDateTime(DateTime.Today)) ?? ContractDepartments.OrderBy(c => c.StartDate).LastOrDefault();
+
+        /// <summary>
+        /// The daily working minutes on a working day of the contract type, 0 on its free days and outside the contract.
+        /// </summary>
+        public int WorkingMinutesByDate(DateTime date)
+        {
+            if (!Period.ContainsDate(date) || ContractType == null || ContractType.IsFreeDay(date.DayOfWeek))
+            {
+                return 0;
+            }
+            return DailyWorkingMinutes;
+        }
+
+        /// <summary>
+        /// True when the contract takes its debit from a work time model instead of the weekly distribution;
+        /// contracts here have no work time model.
+        /// </summary>
+        public bool UseWorkTimeModellDebitWithoutDynamicDistribution(DatePeriod period)
+        {
+            return false;
+        }
     }
 }

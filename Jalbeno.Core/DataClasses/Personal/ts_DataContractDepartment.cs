@@ -2,6 +2,13 @@ using System;
 using System.Linq;
 using Jalbeno.DataClasses.Dispo;
 using Jalbeno.Framework.Tools;
+using System.Collections.Generic;
+using Jalbeno.DataClasses.Perso.DutyRosterRelease;
+using Jalbeno.DataClasses.Security;
+using Jalbeno.DataClasses.Global;
+using Jalbeno.DataClasses.Perso;
+using Jalbeno.Framework;
+using Jalbeno.Framework.Extensions;
 
 namespace Jalbeno.DataClasses.Personal
 {
@@ -29,5 +36,28 @@ namespace Jalbeno.DataClasses.Personal
         public ts_DataWorkArea WorkArea => m_workArea ?? (m_workArea = Load<ts_DataWorkArea>(null, "workareaid = @p0", WorkAreaId).FirstOrDefault());
 
         public override string ToString() => Contract?.Person?.ToString();
+
+        public string SortKey { get; set; }
+
+        public int? DefaultWorkAreaGroupId { get; set; }
+
+        public bool CanCurrentUserWriteOwnData { get; set; }
+
+        public bool CanCurrentUserWriteOwnRegularData { get; set; }
+
+        public ts_DataWorkAreaGroup DefaultWorkAreaGroup => DefaultWorkAreaGroupId.HasValue ? DataObjectCache.Get<ts_DataWorkAreaGroup>(DefaultWorkAreaGroupId.Value) : null;
+
+        /// <summary>
+        /// Contracts whose roster shifts are copied from this one (persons of the copy category).
+        /// </summary>
+        public IList<ts_DataContract> CopyShiftToContracts => new List<ts_DataContract>();
+
+        /// <summary>
+        /// The working cycle of the assignment on the date; assignments here have no working cycle.
+        /// </summary>
+        public ContractPersoWorkingCycle GetContractPersoWorkingCycle(DateTime date)
+        {
+            return null;
+        }
     }
 }

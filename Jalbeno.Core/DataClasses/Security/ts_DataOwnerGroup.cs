@@ -7,6 +7,15 @@ namespace Jalbeno.DataClasses.Security
     [Table("ts_ownergroup", "ownergroupid")]
     public class ts_DataOwnerGroup : ts_DataClass
     {
+        public ts_DataOwnerGroup()
+        {
+        }
+
+        public ts_DataOwnerGroup(ts_Module modul)
+        {
+            Modul = modul;
+        }
+
         public int OwnerGroupId { get; set; }
 
         public string Name { get; set; }
@@ -14,6 +23,11 @@ namespace Jalbeno.DataClasses.Security
 
         public int Sort { get; set; }
         public bool IsPublic { get; set; }
+
+        /// <summary>
+        /// The ensemble modules are artistic.
+        /// </summary>
+        public bool IsArtistic => (Modul & (ts_Module.Ensemble | ts_Module.Collective | ts_Module.Orchestra)) != 0;
 
         /// <summary>
         /// How the fees of the group's roles not yet cast are estimated.

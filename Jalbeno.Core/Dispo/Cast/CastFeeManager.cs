@@ -248,7 +248,7 @@ namespace Jalbeno.Dispo.Cast
             }
             foreach (var engagement in Contracts.SelectMany(c => c.ContractEngagements))
             {
-                var date = engagement.FlatFeeDate ?? engagement.Contract.StartDate;
+                var date = engagement.FlatFeeDate ?? engagement.Contract.Period.Start;
                 if (engagement.PayType == ts_DataContractEngagement.eVAbrechnung.ProVorstellung || engagement.FlatFee == 0
                     || !m_period.ContainsDate(date) || !PassesProduction(engagement.Role?.Production))
                 {

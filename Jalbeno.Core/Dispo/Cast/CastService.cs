@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Jalbeno.Core.DataModel;
 using Jalbeno.Core.Interfaces;
 using Jalbeno.Core.Properties;
 using Jalbeno.DataClasses;
@@ -50,6 +51,22 @@ namespace Jalbeno.Dispo.Cast
                 }
             }
             return problems;
+        }
+
+        public Dictionary<(int PersonId, int ActivityId), CastShift> GetCastShifts(IEnumerable<ts_DataCast> casts)
+        {
+            var shifts = new Dictionary<(int PersonId, int ActivityId), CastShift>();
+            foreach (var cast in casts)
+            {
+                var key = (cast.PersonId, cast.ActivityId);
+                if (!shifts.TryGetValue(key, out var shift))
+                {
+                    shift = new CastShift(cast.Person, cast.Activity);
+                    shifts.Add(key, shift);
+                }
+                shift.Casts.Add(cast);
+            }
+            return shifts;
         }
     }
 }

@@ -1,3 +1,6 @@
+using Jalbeno.DataClasses.Perso;
+using Jalbeno.DataClasses.Perso.Report;
+
 namespace Jalbeno.Perso.FormulaInformation
 {
     /// <summary>
@@ -5,5 +8,9 @@ namespace Jalbeno.Perso.FormulaInformation
     /// </summary>
     public class FormulaInformationRepository : IFormulaInformationRepository
     {
+        /// <summary>
+        /// No formula has information here; callers then count the value as 0.
+        /// </summary>
+        public IFormulaInformation GetInformation(ts_DataTimeAccount.eFormula formula) => null;
     }
 }
