@@ -1018,3 +1018,6 @@ BEGIN
     END IF;
 END;
 $$;
+-- issue 8 (order documents: the order's cost centre and its person in charge)
+ALTER TABLE ts_order ADD COLUMN IF NOT EXISTS costcenterid integer;
+ALTER TABLE ts_costcenter ADD COLUMN IF NOT EXISTS personinchargeid integer;
