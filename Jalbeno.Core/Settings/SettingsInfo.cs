@@ -28,5 +28,7 @@ namespace Jalbeno.Core.Settings
         public string Context { get; set; }
 
         public string FullKey => (string.IsNullOrEmpty(SubKey) ? Key : Key + "." + SubKey) + (string.IsNullOrEmpty(Context) ? "" : "." + Context);
+
+        public string StorageKey => string.IsNullOrEmpty(Context) ? Key : Key + "(" + Context + ")";
     }
 }

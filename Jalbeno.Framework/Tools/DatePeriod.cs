@@ -15,6 +15,16 @@ namespace Jalbeno.Framework.Tools
             End = end.Date;
         }
 
+        public DatePeriod(Date start, Date end)
+            : this(start.Value, end.Value)
+        {
+        }
+
+        public DatePeriod(Date day)
+            : this(day, day)
+        {
+        }
+
         public Date Start { get; }
 
         public Date End { get; }
@@ -26,6 +36,19 @@ namespace Jalbeno.Framework.Tools
                 var start = Start.Value;
                 return Enumerable.Range(0, Math.Max(0, (End.Value - start).Days + 1)).Select(i => start.AddDays(i));
             }
+        }
+
+        public int TotalDays => (End.Value - Start.Value).Days + 1;
+
+        public bool ContainsDate(Date date) => Start <= date && date <= End;
+
+        public bool ContainsPeriod(Zeitraum period) => ContainsDate(period.Start) && ContainsDate(period.End);
+
+        public DatePeriod? GetOverlappingPeriod(DatePeriod other)
+        {
+            var start = Start > other.Start ? Start : other.Start;
+            var end = End < other.End ? End : other.End;
+            return start <= end ? new DatePeriod(start, end) : (DatePeriod?)null;
         }
 
         public bool ContainsPeriod(DatePeriod other) => other.Start.Value >= Start.Value && other.End.Value <= End.Value;

@@ -6,6 +6,8 @@ namespace Jalbeno.Framework.Tools
     public enum PeriodComparisonType
     {
         OverlapsInclusiveBorder,
-        OverlapsExclusiveBorder
+        OverlapsExclusiveBorder,
+        ExcludeBoundaries = OverlapsExclusiveBorder,
+        IncludeBoundaries = OverlapsInclusiveBorder
     }
 }

@@ -213,7 +213,7 @@ namespace Jalbeno.Tests
             var director = new ts_DataRole { RoleType = new ts_DataRoleType { MainTypeCategoryArea = ts_DataRoleType.RoleTypeCategoryGroups.Regie } };
             var contract = new ts_DataContract { ContractType = new ts_DataContractType { Dues = 10 } };
             FeeCastItems Fee(ts_DataRole role, MaturityCostType type, double fee) =>
-                new FeeCastItems(contract, role, new Zeitraum(activity.Start, activity.End), fee, new List<ts_DataCast>(), new ts_DataTimeAccount { Formula = 4020, MaturityCostType = type });
+                new FeeCastItems(contract, role, new Zeitraum(activity.Start, activity.End), fee, new List<ts_DataCast>(), new ts_DataTimeAccount { Formula = ts_DataTimeAccount.FeeFormula, MaturityCostType = type });
             var uncast = new NotCastedFeeItem(actor) { CostType = MaturityCostType.Acter, Fee = 1000 };
             row.CastFees = new List<IFeeSelector> { Fee(actor, MaturityCostType.Acter, 500), Fee(director, MaturityCostType.Leading, 300), Fee(null, MaturityCostType.Ensemble, 70), uncast };
 

@@ -29,7 +29,9 @@ namespace Jalbeno.DataClasses.Dispo
         public ts_DataActivity_C(TsDBA db, ActivityFilter filter)
         {
             m_db = db;
-            var activities = ts_DataObject.Load<ts_DataActivity>(db, "starttime >= @p0 and starttime <= @p1", filter.Period.Start, filter.Period.End);
+            var activities = filter.Ids != null
+                ? ts_DataObject.Load<ts_DataActivity>(db, "activityid = any(@p0)", filter.Ids.ToArray())
+                : ts_DataObject.Load<ts_DataActivity>(db, "starttime >= @p0 and starttime <= @p1", filter.Period.Start, filter.Period.End);
             var types = ts_DataObject.Load<ts_DataActivityType>(db).ToDictionary(t => t.ActivityTypeId);
             var stages = ts_DataObject.Load<ts_DataLocation>(db).ToDictionary(l => l.LocationId);
             var productions = ts_DataObject.Load<ts_DataProduction>(db).ToDictionary(p => p.ProductionId);
@@ -90,6 +92,8 @@ namespace Jalbeno.DataClasses.Dispo
         /// <summary>
         /// The productions of the activities.
         /// </summary>
+        public ts_DataProduction_C LoadStuecke(bool loadParts, bool loadCasts, bool loadRoles) => LoadStuecke();
+
         public ts_DataProduction_C LoadStuecke()
         {
             var result = new ts_DataProduction_C(m_db);

@@ -5,6 +5,9 @@ using Jalbeno.DataClasses.Global;
 using Jalbeno.DataClasses.Personal;
 using Jalbeno.DataClasses.Security;
 using Jalbeno.Framework.Tools;
+using Jalbeno.DataClasses.Perso;
+using Jalbeno.Framework;
+using Jalbeno.Framework.Extensions;
 
 namespace Jalbeno.DataClasses.Dispo
 {
@@ -35,5 +38,7 @@ namespace Jalbeno.DataClasses.Dispo
         public ts_DataPerson Person => ts_evt.DataCache.GetDataByPK<ts_DataPerson_C, ts_DataPerson>(PersonId);
 
         public ts_DataRole Role => ts_evt.DataCache.GetDataByPK<ts_DataRole_C, ts_DataRole>(RoleId);
+
+        public ts_DataProduction Production => (ProductionId.HasValue ? DataObjectCache.Get<ts_DataProduction>(ProductionId.Value) : null);
     }
 }

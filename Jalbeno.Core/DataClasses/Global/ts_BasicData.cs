@@ -22,6 +22,11 @@ namespace Jalbeno.DataClasses.Global
         PersonAdditionalDataType = 103,
         OwnerGroup = 104,
         ProductionCost = 105,
-        MediaOwnerGroup = 106
+        MediaOwnerGroup = 106,
+        d_Arbeitsbereich,
+        d_AZTypen,
+        d_DienstplanArt,
+        TimeAccount,
+        ts_DataStatusTyp
     }
 }

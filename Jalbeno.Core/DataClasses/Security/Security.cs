@@ -34,7 +34,7 @@ namespace Jalbeno.DataClasses.Security
     /// <summary>
     /// The logged-in user and the database roles the login is a member of.
     /// </summary>
-    public class ts_Security
+    public partial class ts_Security
     {
         public ts_Security()
         {

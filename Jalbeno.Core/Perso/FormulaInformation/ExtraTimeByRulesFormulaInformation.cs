@@ -1,3 +1,6 @@
+using Jalbeno.DataClasses.Perso;
+using Jalbeno.DataClasses.Perso.Report;
+
 namespace Jalbeno.Perso.FormulaInformation
 {
     /// <summary>
@@ -5,5 +8,9 @@ namespace Jalbeno.Perso.FormulaInformation
     /// </summary>
     public class ExtraTimeByRulesFormulaInformation : IFormulaInformation
     {
+        /// <summary>
+        /// No value: the formula's calculation is not part of the build.
+        /// </summary>
+        public object GetValue(IDataDienstplanEintrag entry, ts_DataTimeAccount account, object formulaSettings) => null;
     }
 }
