@@ -134,6 +134,16 @@ namespace Jalbeno.Core
 
     public class AppointmentService : IAppointmentService
     {
+        /// <summary>
+        /// Cancelled appointments are struck out, tentative ones italic.
+        /// </summary>
+        public static System.Drawing.FontStyle GetFontStyleFromStatus(Jalbeno.Framework.eAppStatus status, bool bold)
+        {
+            var style = bold ? System.Drawing.FontStyle.Bold : System.Drawing.FontStyle.Regular;
+            if (status == Jalbeno.Framework.eAppStatus.AppStatusDeleted)
+                return style | System.Drawing.FontStyle.Strikeout;
+            return status == Jalbeno.Framework.eAppStatus.Tentative ? style | System.Drawing.FontStyle.Italic : style;
+        }
     }
 
     public static class ModuleNames

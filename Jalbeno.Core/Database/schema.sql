@@ -1021,3 +1021,7 @@ $$;
 -- issue 8 (order documents: the order's cost centre and its person in charge)
 ALTER TABLE ts_order ADD COLUMN IF NOT EXISTS costcenterid integer;
 ALTER TABLE ts_costcenter ADD COLUMN IF NOT EXISTS personinchargeid integer;
+-- issue 9 (contract costs grid: genre colours, user group options)
+ALTER TABLE ts_genre ADD COLUMN IF NOT EXISTS backcolorargb integer NOT NULL DEFAULT 0;
+ALTER TABLE ts_genre ADD COLUMN IF NOT EXISTS forecolorargb integer NOT NULL DEFAULT 0;
+ALTER TABLE ts_usergroup ADD COLUMN IF NOT EXISTS optionsflag integer NOT NULL DEFAULT 0;

@@ -30,7 +30,7 @@ namespace Jalbeno.Tests
         /// (200) under a contract with 5 % agency and 10 % dues; Don José has no one and is planned at 500 per
         /// performance with 10 % agency. The user may see the guests' owner group.
         /// </summary>
-        private static void Data()
+        internal static void Data()
         {
             BehindLicence.Start();
             var db = ts_evt.aktConnection;

@@ -3,6 +3,7 @@ namespace Jalbeno.Budget.Forms
 	using Jalbeno.Core;
 	using Jalbeno.Core.Forms.Grid;
 	using Jalbeno.Core.InversionOfControl;
+	using Jalbeno.Core.FieldConverter.Settings;
 	using Jalbeno.Core.Settings;
 	using Jalbeno.DataClasses;
 	using Jalbeno.DataClasses.Budget;

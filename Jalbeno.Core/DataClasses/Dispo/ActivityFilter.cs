@@ -48,6 +48,8 @@ namespace Jalbeno.DataClasses.Dispo
 
         public IEnumerable<ts_DataProduction> Productions { get; set; }
 
+        public IEnumerable<ts_DataGenre> Genre { get; set; }
+
         public ts_DataActivityType_C.ts_BaseCategorys BaseCategories { get; set; }
 
         public PreLoading Preload { get; set; }

@@ -171,6 +171,16 @@ namespace Jalbeno.DataClasses.Dispo
 
         public string ProductionCode => Production?.Code;
 
+        public BackAndForeColor Colors => ActivityType?.Colors ?? new BackAndForeColor();
+
+        /// <summary>
+        /// The title shows in the production's performance colour.
+        /// </summary>
+        public BackAndForeColor ColorsTitle => Production == null ? Colors : new BackAndForeColor(Production.FormatSettings.PerformanceBackColor, System.Drawing.Color.Empty);
+
+        public eAppStatus AppStatus => IsCanceled || ActivityStatusType == (int)ts_AuffStatus.Abgesagt ? eAppStatus.AppStatusDeleted
+            : ActivityStatusType == (int)ts_AuffStatus.Fest ? eAppStatus.Busy : eAppStatus.Tentative;
+
         public ts_DataActivityStatus ActivityStatus => new ts_DataActivityStatus(IsCanceled ? ts_AuffStatus.Abgesagt : (ts_AuffStatus)ActivityStatusType);
 
         public IList<ts_DataTechnicalJob> TechnicalJobs => DataObjectCache.All<ts_DataTechnicalJob>().Where(j => j.ActivityId == ActivityId).ToList();

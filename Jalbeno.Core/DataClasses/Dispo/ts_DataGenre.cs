@@ -10,6 +10,12 @@ namespace Jalbeno.DataClasses.Dispo
         public int GenreId { get; set; }
         public string Name { get; set; }
         public int Sort { get; set; }
+        public int BackColorArgb { get; set; }
+        public int ForeColorArgb { get; set; }
+
+        public Jalbeno.Framework.BackAndForeColor Colors => new Jalbeno.Framework.BackAndForeColor(
+            BackColorArgb == 0 ? System.Drawing.Color.Empty : System.Drawing.Color.FromArgb(BackColorArgb),
+            ForeColorArgb == 0 ? System.Drawing.Color.Empty : System.Drawing.Color.FromArgb(ForeColorArgb));
 
         /// <summary>
         /// The genre this one belongs to; a genre without one is its own main genre.

@@ -19,7 +19,8 @@ namespace Jalbeno.DataClasses.Security
             Person = 5,
             Resource = 6,
             Travel = 7,
-            Invoice = 8
+            Invoice = 8,
+            Schedule = 9
         }
 
         public int OwnerGroupId { get; set; }

@@ -10,6 +10,11 @@ namespace Jalbeno.DataClasses.Security
 
         public int UserId { get; set; }
 
+        /// <summary>
+        /// The area's options, e.g. ContractDataPermissions for contracts.
+        /// </summary>
+        public int OptionsFlag { get; set; }
+
         public GroupRight HasWritePermission => HasWriteRight ? GroupRight.Write : GroupRight.Read;
     }
 }

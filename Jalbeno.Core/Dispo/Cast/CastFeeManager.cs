@@ -30,10 +30,15 @@ namespace Jalbeno.Dispo.Cast
             m_ownerGroups = ownerGroups;
         }
 
+        public CastFeeManager(Zeitraum period, IEnumerable<ts_DataOwnerGroup> ownerGroups)
+            : this(period, ownerGroups?.ToList())
+        {
+        }
+
         public IEnumerable<ts_DataContractType> ContractTypesFilter { get; set; }
         public IEnumerable<ts_DataContractApprovalStatus> ContractStatusFilter { get; set; }
-        public IList<ts_DataProduction> ProductionsFilter { get; set; }
-        public IList<ts_DataGenre> GenreFilter { get; set; }
+        public IEnumerable<ts_DataProduction> ProductionsFilter { get; set; }
+        public IEnumerable<ts_DataGenre> GenreFilter { get; set; }
         public HashSet<ts_DataRoleType> ActorTeamFilter { get; set; }
         public HashSet<ts_DataPersContractDateStatus> CastContractDateStatusFilter { get; set; }
         public HashSet<ts_DataCastStatus> CastStatusFilter { get; set; }

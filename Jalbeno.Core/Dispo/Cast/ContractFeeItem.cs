@@ -33,6 +33,8 @@ namespace Jalbeno.Dispo.Cast
 
         public ts_DataRole Role { get; }
 
+        public virtual ts_DataActivity Activity => null;
+
         public Zeitraum Period { get; }
 
         public DateTime Date => Period.Start;

@@ -27,7 +27,7 @@ namespace Jalbeno.Dispo.Cast
         /// <summary>
         /// The activity of the first cast.
         /// </summary>
-        public ts_DataActivity Activity => Casts.FirstOrDefault()?.Activity;
+        public override ts_DataActivity Activity => Casts.FirstOrDefault()?.Activity;
 
         public double GetBonusValue() => Fee;
     }

@@ -20,6 +20,11 @@ namespace Jalbeno.Dispo.Cast
 
         ts_DataRole Role { get; }
 
+        /// <summary>
+        /// The activity the fee is paid for; null for fees not bound to one.
+        /// </summary>
+        ts_DataActivity Activity { get; }
+
         DateTime Date { get; }
 
         Zeitraum Period { get; }

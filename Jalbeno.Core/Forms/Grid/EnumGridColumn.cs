@@ -18,6 +18,12 @@ namespace Jalbeno.Core.Forms.Grid
         {
         }
 
+        public EnumGridColumn(string fieldName, string caption, int width, bool allowEditing)
+            : this(fieldName, caption, width)
+        {
+            AllowEditing = allowEditing;
+        }
+
         public T[] Values => (T[])Enum.GetValues(typeof(T));
     }
 }

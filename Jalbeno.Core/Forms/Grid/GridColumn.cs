@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
+using Jalbeno.Framework;
 using Jalbeno.Framework.Enums;
 
 namespace Jalbeno.Core.Forms.Grid
@@ -102,12 +103,21 @@ namespace Jalbeno.Core.Forms.Grid
 
         public Func<object, bool> DynamicAllowEditing { get; set; }
 
+        /// <summary>
+        /// The colours and font style of the row's cell; null keeps the grid's.
+        /// </summary>
+        public Func<object, FontStyleAndColor?> FontStyleAndColor { get; set; }
+
         public virtual object GetValue(object row)
         {
             if (m_getValue != null)
                 return m_getValue(row);
 
-            return row?.GetType().GetProperty(FieldName)?.GetValue(row);
+            // A field path (Contract.Person.LastName) follows the properties; a null on the way gives null.
+            object value = row;
+            foreach (var name in FieldName.Split('.'))
+                value = value?.GetType().GetProperty(name)?.GetValue(value);
+            return value;
         }
 
         public virtual void SetValue(object row, object value)
@@ -124,9 +134,9 @@ namespace Jalbeno.Core.Forms.Grid
         }
 
         /// <summary>
-        /// The column has its own getter rather than a property of the row.
+        /// The column has its own getter or a field path rather than a property of the row.
         /// </summary>
-        public bool HasGetter => m_getValue != null;
+        public bool HasGetter => m_getValue != null || FieldName.Contains(".");
 
         public bool IsEditable(object row)
         {

@@ -376,7 +376,19 @@ namespace Jalbeno.Core.Forms.Grid
         private void GridOnCellFormatting(object sender, DataGridViewCellFormattingEventArgs e)
         {
             var column = m_grid.Columns[e.ColumnIndex].Tag as IGridColumn;
-            if (e.RowIndex < 0 || column == null || column is GridColumn { HasGetter: false } || e.RowIndex >= m_grid.Rows.Count || m_grid.Rows[e.RowIndex].IsNewRow)
+            if (e.RowIndex < 0 || column == null || e.RowIndex >= m_grid.Rows.Count || m_grid.Rows[e.RowIndex].IsNewRow)
+                return;
+
+            var style = (column as GridColumn)?.FontStyleAndColor?.Invoke(m_grid.Rows[e.RowIndex].DataBoundItem);
+            if (style.HasValue)
+            {
+                if (!style.Value.Colors.BackColor.IsEmpty)
+                    e.CellStyle.BackColor = style.Value.Colors.BackColor;
+                if (!style.Value.Colors.ForeColor.IsEmpty)
+                    e.CellStyle.ForeColor = style.Value.Colors.ForeColor;
+                e.CellStyle.Font = new System.Drawing.Font(e.CellStyle.Font ?? m_grid.Font, style.Value.FontStyle);
+            }
+            if (column is GridColumn { HasGetter: false })
                 return;
 
             e.Value = column.GetValue(m_grid.Rows[e.RowIndex].DataBoundItem);
