@@ -78,7 +78,16 @@ namespace Jalbeno.DataClasses.Dispo
             new[] { this }.Concat(new ts_DataQuery().Add("parentproductionid = {0}", ProductionId).Load<ts_DataProduction>(ts_evt.aktConnection))
                           .Select(p => new ts_DataProductionPart { ChildProduction = p });
 
-        public ts_DataGenre Genre { get; set; }
+        private ts_DataGenre m_genre;
+
+        /// <summary>
+        /// The genre set on the object, else the one of GenreId, read once.
+        /// </summary>
+        public ts_DataGenre Genre
+        {
+            get => m_genre ?? (GenreId == null ? null : m_genre = Load<ts_DataGenre>(null, "genreid = @p0", GenreId).FirstOrDefault());
+            set => m_genre = value;
+        }
         public ts_DataWorkVersion WorkVersion { get; set; }
         public List<ts_DataProductionCosts> Costs { get; set; } = new List<ts_DataProductionCosts>();
         public List<ts_DataSeason> Seasons { get; set; } = new List<ts_DataSeason>();
