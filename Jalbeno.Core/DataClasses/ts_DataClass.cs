@@ -13,14 +13,7 @@ namespace Jalbeno.DataClasses
     {
         private Dictionary<PropertyInfo, object> m_original;
 
-        private IEnumerable<PropertyInfo> StoredProperties => GetType().GetProperties(BindingFlags.Public | BindingFlags.Instance)
-            .Where(p => p.CanRead && p.CanWrite && p.GetIndexParameters().Length == 0 && p.GetCustomAttribute<NotStoredAttribute>() == null)
-            .Where(p => IsSimple(Nullable.GetUnderlyingType(p.PropertyType) ?? p.PropertyType));
-
-        private static bool IsSimple(Type type)
-        {
-            return type.IsPrimitive || type.IsEnum || type == typeof(string) || type == typeof(decimal) || type == typeof(DateTime) || type == typeof(Guid) || type == typeof(TimeSpan);
-        }
+        private IEnumerable<PropertyInfo> StoredProperties => Columns(GetType());
 
         private PropertyInfo KeyProperty
         {

@@ -43,7 +43,7 @@ namespace Jalbeno.DataClasses
             return type.GetCustomAttribute<TableAttribute>() ?? throw new InvalidOperationException(type.Name + " has no table.");
         }
 
-        private static IEnumerable<PropertyInfo> Columns(Type type)
+        protected static IEnumerable<PropertyInfo> Columns(Type type)
         {
             return type.GetProperties(BindingFlags.Public | BindingFlags.Instance)
                        .Where(p => p.CanRead && p.CanWrite && p.GetIndexParameters().Length == 0 && p.GetCustomAttribute<NotStoredAttribute>() == null)
