@@ -73,6 +73,8 @@ namespace Jalbeno.Core.Forms
     {
         public virtual string Title => Text;
 
+        public virtual System.Drawing.Image IconImage => null;
+
         public virtual bool CanClose() => true;
     }
 }

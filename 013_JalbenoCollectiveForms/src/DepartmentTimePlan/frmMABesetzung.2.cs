@@ -1,21 +1,15 @@
-using C1.Win.C1Command;
 using C1.Win.C1FlexGrid;
-using DevExpress.Utils.Extensions;
 using DevExpress.XtraEditors.Controls;
 using DevExpress.XtraEditors.Repository;
-using Microsoft.Practices.ObjectBuilder2;
 using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 using Jalbeno.Collective.DepartmentTimePlan;
-using Jalbeno.Collective.Forms.DepartmentTimePlan.Models;
-using Jalbeno.Collective.Forms.EnsembleCastView.Models;
 using Jalbeno.Core;
 using Jalbeno.Core.Commands;
 using Jalbeno.Core.Forms;
-using Jalbeno.Core.Formulas;
 using Jalbeno.Core.InversionOfControl;
 using Jalbeno.Core.Notifications;
 using Jalbeno.Core.Settings;
@@ -23,11 +17,8 @@ using Jalbeno.DataClasses;
 using Jalbeno.DataClasses.Dispo;
 using Jalbeno.DataClasses.Perso;
 using Jalbeno.DataClasses.Personal;
-using Jalbeno.DataClasses.ts_evt;
-using Jalbeno.DataClasses.Utils;
 using Jalbeno.Framework;
 using Jalbeno.Framework.Annotations;
-using Jalbeno.Framework.Deployment;
 using Jalbeno.Framework.Forms;
 using Jalbeno.Framework.Forms.Extensions;
 using Jalbeno.Framework.Localization;
@@ -57,8 +48,8 @@ namespace Jalbeno.Collective.Forms.DepartmentTimePlan
             tscboSeasons.LookUpEditControl.Properties.DataSource = Jalbeno.DataClasses.Global.ts_evt.BasicCache.SeasonsOfCurrentUser;
             tscboSeasons.LookUpEditControl.EditValueChanged += Season_EditValueChanged;
 
-            tsmiEnableProductionContractFilter.Checked = Jalbeno.DataClasses.Global.ts_DataSetting_C.GetUserSetting<bool>(Name, tsmiEnableProductionContractFilter.Name);
-            tsmiEnableProductionRoleFilter.Checked = Jalbeno.DataClasses.Global.ts_DataSetting_C.GetUserSetting<bool>(Name, tsmiEnableProductionRoleFilter.Name);
+            tsmiEnableProductionContractFilter.Checked = Jalbeno.DataClasses.ts_DataSetting_C.GetUserSetting<bool>(Name, tsmiEnableProductionContractFilter.Name);
+            tsmiEnableProductionRoleFilter.Checked = Jalbeno.DataClasses.ts_DataSetting_C.GetUserSetting<bool>(Name, tsmiEnableProductionRoleFilter.Name);
 
             #region Disposition
 
@@ -78,14 +69,14 @@ namespace Jalbeno.Collective.Forms.DepartmentTimePlan
                             Section = "Disposition"
                         }, false),
                     DisplayCastNotes =
-                        DataClasses.Global.ts_DataSetting_C.GetUserSetting<bool>(Name, tsmiShowCastNotes.Name),
+                        DataClasses.ts_DataSetting_C.GetUserSetting<bool>(Name, tsmiShowCastNotes.Name),
                     DisplayReplacements =
-                        DataClasses.Global.ts_DataSetting_C.GetUserSetting<bool>(Name, tsmiDisplayReplacements.Name),
+                        DataClasses.ts_DataSetting_C.GetUserSetting<bool>(Name, tsmiDisplayReplacements.Name),
                     DisplayCastStatus = false,
                     DisplayRoleNotes =
-                        Jalbeno.DataClasses.Global.ts_DataSetting_C.GetUserSetting<bool>(Name, tsmiShowRoleNotes.Name, true),
+                        Jalbeno.DataClasses.ts_DataSetting_C.GetUserSetting<bool>(Name, tsmiShowRoleNotes.Name, true),
                     EnsembleCastDisplayStyle =
-                        DataClasses.Global.ts_DataSetting_C.GetUserSetting<EnsembleCastDisplayStyle>(Name,
+                        DataClasses.ts_DataSetting_C.GetUserSetting<EnsembleCastDisplayStyle>(Name,
                             tsmiDisplayStyle.Name)
                 };
             }
@@ -176,7 +167,7 @@ namespace Jalbeno.Collective.Forms.DepartmentTimePlan
         }
         private void LoadDepartments()
         {
-            int lastShown = DataClasses.Global.ts_DataSetting_C.GetUserSetting<int>(Name, tsActionsDivision.Name);
+            int lastShown = DataClasses.ts_DataSetting_C.GetUserSetting<int>(Name, tsActionsDivision.Name);
 
             // View Settings for Modules
             var cvsList =

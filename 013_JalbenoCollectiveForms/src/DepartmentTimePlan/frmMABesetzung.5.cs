@@ -10,36 +10,22 @@ using Jalbeno.Collective.DepartmentTimePlan;
 using Jalbeno.Collective.Forms.Properties;
 using Jalbeno.Core;
 using Jalbeno.Core.Commands;
-using Jalbeno.Core.Forms.Extensions;
 using Jalbeno.Core.Forms.Regions;
 using Jalbeno.Core.Interfaces;
-using Jalbeno.Core.Logging;
 using Jalbeno.DataClasses;
 using Jalbeno.DataClasses.Dispo;
 using Jalbeno.DataClasses.Global;
 using Jalbeno.DataClasses.Personal;
 using Jalbeno.Dispo;
 using Jalbeno.Dispo.Cast;
-using Jalbeno.Dispo.Cast.CastMatrix;
 using Jalbeno.Dispo.Forms.Activities;
-using Jalbeno.Dispo.Forms.Casts;
-using Jalbeno.Dispo.Forms.Common;
-using Jalbeno.Dispo.Forms.MasterData;
-using Jalbeno.Dispo.Forms.Shows;
 using Jalbeno.DataClasses.Perso;
-using Jalbeno.Dispo.Forms.Personal;
-using Jalbeno.Dispo.Personal;
-using Jalbeno.Dispo.Personal.Contracts;
-using Jalbeno.Dispo.Shows;
 using Jalbeno.Framework.Extensions;
 using Jalbeno.Framework.Forms;
 using Jalbeno.Framework.Logging;
-using Jalbeno.Framework.Security;
 using Jalbeno.Framework.Tools;
-using Jalbeno.Framework.Tools.ApplicationSettings;
-using Jalbeno.Collective.Actions.Constraints;
-using Jalbeno.Core.Forms.UtilityControls;
 using Jalbeno.Dispo.Forms;
+using Jalbeno.Core.Forms;
 
 namespace Jalbeno.Collective.Forms.DepartmentTimePlan
 {

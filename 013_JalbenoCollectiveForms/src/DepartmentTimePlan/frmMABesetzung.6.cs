@@ -4,69 +4,38 @@ using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 using C1.Win.C1FlexGrid;
-using C1.Win.C1FlexGrid.Util;
 using Jalbeno.Framework.Extensions;
 using Jalbeno.Core.Forms.Regions;
-using Jalbeno.Collective.DepartmentTimePlan.Interfaces;
 using Jalbeno.Collective.DepartmentTimePlan;
-using Jalbeno.Dispo.Plan.PerAufTS.Interfaces;
 using DevExpress.XtraEditors;
 using DevExpress.XtraEditors.Controls;
-using DevExpress.XtraEditors.DXErrorProvider;
 using DevExpress.XtraEditors.Repository;
-using DevExpress.XtraTreeList.Nodes;
 using Jalbeno.Framework.Tools;
 using Jalbeno.Collective.Forms.Properties;
 using Jalbeno.Core;
-using Jalbeno.Dispo.Communication;
-using Jalbeno.Dispo.Communication.MessageFormat;
-using Jalbeno.Framework.Core.Settings;
-using Jalbeno.Framework.Dispo.DataAccess.Dispo;
-using Jalbeno.Framework.Dispo.DataAccess.Dispo.Searches;
-using Jalbeno.Framework.ExportImport.Interfaces;
 using Jalbeno.Framework.Forms;
 using Jalbeno.Framework.Forms.Controls;
 using Jalbeno.Framework.Import;
 using Jalbeno.Framework.Interfaces;
 using Jalbeno.Core.Commands;
-using Jalbeno.Core.DataAccess;
-using Jalbeno.Core.DataObjects;
 using Jalbeno.DataClasses;
-using Jalbeno.DataClasses.DocumentTHK;
 using Jalbeno.DataClasses.Dispo;
-using Jalbeno.DataClasses.Scheduling;
 using Jalbeno.Framework;
-using Jalbeno.Framework.Commands;
-using Jalbeno.Framework.Core;
-using Jalbeno.Framework.Core.Service;
-using Jalbeno.Framework.Database.DataAccess;
-using Jalbeno.Framework.Logging.Attributes;
-using Jalbeno.History;
 using Jalbeno.Core.Services;
 using Jalbeno.DataClasses.Formulas;
-using Jalbeno.DataClasses.Formulas.Models;
 using Jalbeno.Core.Forms;
 
 using Jalbeno.DataClasses.Personal;
 using Jalbeno.Dispo.Forms;
 using Jalbeno.Collective.Forms;
-using Jalbeno.Framework.Dispo.DataAccess;
 
-using Jalbeno.Collective.Interfaces;
-using Jalbeno.Collective.DepartmentTimePlan.Personal;
 using Jalbeno.DataClasses.Perso;
-using Jalbeno.Collective.Plan.TimePlan;
 
 
-using Jalbeno.Core.Services.Interfaces;
-using Jalbeno.Collective.Other;
 using Jalbeno.Core.Interfaces;
 using Jalbeno.Dispo.Forms.Activities;
 
-using Jalbeno.Core.History;
 using Jalbeno.Dispo.Forms.History;
-using Jalbeno.DataClasses.Dispo.Extensions;
-using Jalbeno.DataClasses.Formulas.Parameters;
 
 namespace Jalbeno.Collective.Forms.DepartmentTimePlan
 {

@@ -19,12 +19,10 @@ using Jalbeno.DataClasses.Personal;
 using Jalbeno.DataClasses.Security;
 using Jalbeno.Framework.Annotations;
 using Jalbeno.Framework.Extensions;
-using Jalbeno.Framework.Forms.ExceptionHandling;
-using Jalbeno.Framework.Remoting.Exceptions;
 using Jalbeno.Framework.Tools;
 using Jalbeno.Framework.Forms;
 using Jalbeno.Framework.Forms.GridManager;
-using Jalbeno.Framework.GridManager;
+using Jalbeno.Core.Forms;
 
 namespace Jalbeno.Collective.Forms.DepartmentTimePlan
 {

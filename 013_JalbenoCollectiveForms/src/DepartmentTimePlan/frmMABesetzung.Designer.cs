@@ -5,6 +5,7 @@ using System.Collections.Generic;
 using System.Text;
 using System.Data;
 using Jalbeno.Core.Forms.Regions;
+using Jalbeno.Core.Forms;
 namespace Jalbeno.Collective.Forms.DepartmentTimePlan
 {
     /// <summary>

@@ -1,9 +1,11 @@
+using System;
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.Globalization;
 using System.IO;
 using System.Linq;
 
-namespace Jalbeno.DataClasses
+namespace Jalbeno.Framework.Tools
 {
     public static class ts_Tools
     {
@@ -27,6 +29,15 @@ namespace Jalbeno.DataClasses
                 }
             }
             return result.Distinct();
+        }
+
+        /// <summary>
+        /// The values of an enum with their display texts from the enum's type converter.
+        /// </summary>
+        public static List<KeyValuePair<T, string>> EnumToList<T>() where T : Enum
+        {
+            var converter = TypeDescriptor.GetConverter(typeof(T));
+            return Enum.GetValues(typeof(T)).Cast<T>().Select(v => new KeyValuePair<T, string>(v, converter.ConvertToString(v))).ToList();
         }
     }
 }
