@@ -139,6 +139,8 @@ namespace Jalbeno
             RegisterTypeIfMissing<Core.Services.Common.IServiceProxyWrapperFactory, Core.Services.Common.ServiceProxyWrapperFactory>(true);
 
             RegisterTypeIfMissing<IColorService, ColorService>(true);
+            RegisterTypeIfMissing<Core.Forms.Interfaces.ITaskDialogService, Core.Forms.TaskDialog.TaskDialogService>(true);
+            RegisterTypeIfMissing<Core.History.IHistoryService, Core.History.HistoryService>(true);
 
             RegisterTypeIfMissing<IJobRunnerService, JobRunnerService>(true);
             

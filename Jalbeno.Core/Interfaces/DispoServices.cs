@@ -26,6 +26,16 @@ namespace Jalbeno.Core.Interfaces
         /// The casts joined into one shift per person and activity, by that pair.
         /// </summary>
         Dictionary<(int PersonId, int ActivityId), CastShift> GetCastShifts(IEnumerable<ts_DataCast> casts);
+
+        /// <summary>
+        /// Saves the changed cast.
+        /// </summary>
+        void ChangeAndSaveCast(CastChange change);
+
+        /// <summary>
+        /// Whether a basic cast locks the person's cast (locks belong to the basic cast part).
+        /// </summary>
+        bool IsPersonLockedByBasicCast(ts_DataCast cast);
     }
 
     public interface ICastViewService
@@ -42,6 +52,13 @@ namespace Jalbeno.Core.Interfaces
         void ShowDeleteCastMessages(IList<ICheckObjects> checkObjects);
 
         OperationResult<ts_DataRole> ShowRoleSelector(IEnumerable<ts_DataRole> roles);
+
+        ICastService CastService { get; }
+
+        /// <summary>
+        /// Shows the casts of the person on the activity.
+        /// </summary>
+        void OpenCastListDetailsDialog(IList<ts_DataCast> casts, ts_DataActivity activity, ts_DataPerson person);
     }
 
     public interface IContactService
@@ -74,6 +91,11 @@ namespace Jalbeno.Core.Interfaces
         /// A new, unsaved activity at the start on the location.
         /// </summary>
         ts_DataActivity GetNewActivity(DateTime start, ts_DataLocation location);
+
+        /// <summary>
+        /// Deletes the activity with its casts.
+        /// </summary>
+        OperationResult DeleteActivity(ts_DataActivity activity);
     }
 
     public interface IActivityViewService
@@ -82,6 +104,11 @@ namespace Jalbeno.Core.Interfaces
         /// Shows the activity's details; OK saves it.
         /// </summary>
         OperationResult ShowActivityDetailsDialog(ts_DataActivity activity, bool topMost);
+
+        /// <summary>
+        /// Shows the activity's details for the department, opened on the page of that name, in front of the owner.
+        /// </summary>
+        OperationResult ShowActivityDetailsDialog(ts_DataActivity activity, Jalbeno.DataClasses.Perso.ts_DataDepartment department, System.Windows.Forms.IWin32Window owner, bool topMost, string pageName);
 
         /// <summary>
         /// Deletes the activity with its casts.

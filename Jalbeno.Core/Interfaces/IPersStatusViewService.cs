@@ -1,3 +1,6 @@
+using System.Windows.Forms;
+using Jalbeno.DataClasses.Personal;
+
 namespace Jalbeno.Core.Interfaces
 {
     /// <summary>
@@ -5,5 +8,9 @@ namespace Jalbeno.Core.Interfaces
     /// </summary>
     public interface IPersStatusViewService
     {
+        /// <summary>
+        /// Shows the status for editing; true when it was saved.
+        /// </summary>
+        bool OpenPersStatusDetailsDialog(ts_DataPersStatus persStatus, IWin32Window owner = null);
     }
 }

@@ -19,6 +19,7 @@ using Jalbeno.Collective.Forms.Forms;
 using Jalbeno.Core;
 using Jalbeno.Core.Commands;
 using Jalbeno.Core.Forms.Regions;
+using Jalbeno.Core.Forms.TaskDialog;
 using Jalbeno.Core.Interfaces;
 using Jalbeno.Core.Settings;
 using Jalbeno.Dispo.Forms.Activities;

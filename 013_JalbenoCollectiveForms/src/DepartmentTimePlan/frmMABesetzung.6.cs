@@ -35,6 +35,7 @@ using Jalbeno.DataClasses.Perso;
 using Jalbeno.Core.Interfaces;
 using Jalbeno.Dispo.Forms.Activities;
 
+using Jalbeno.Core.History;
 using Jalbeno.Dispo.Forms.History;
 
 namespace Jalbeno.Collective.Forms.DepartmentTimePlan

@@ -23,6 +23,7 @@ using Jalbeno.DataClasses.Global;
 using Jalbeno.DataClasses.Perso;
 using Jalbeno.DataClasses.Personal;
 using Jalbeno.DataClasses.Security;
+using DispoResources = Jalbeno.Dispo.Forms.Properties.Resources;
 using Jalbeno.Framework.Forms;
 using Jalbeno.Framework.Forms.Extensions;
 using Jalbeno.Framework.Guard;

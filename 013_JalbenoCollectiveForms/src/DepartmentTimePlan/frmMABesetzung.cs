@@ -11,6 +11,7 @@ using Jalbeno.Collective.DepartmentTimePlan;
 using Jalbeno.Core;
 using Jalbeno.Core.Forms.ExtendetPeriodPicker;
 using Jalbeno.Core.Forms.Interfaces;
+using Jalbeno.Core.History;
 using Jalbeno.Core.Interfaces;
 using Jalbeno.Core.Regions;
 using Jalbeno.Core.Settings;

@@ -53,6 +53,10 @@ namespace Jalbeno.Collective.Forms.Properties
 
         internal static string frmMABesetzung_ActivityNotCastedWithCollectiveText => ResourceManager.GetString("frmMABesetzung_ActivityNotCastedWithCollectiveText", resourceCulture);
 
+        internal static string frmMABesetzung_CastCover_MenuCaption => ResourceManager.GetString("frmMABesetzung_CastCover_MenuCaption", resourceCulture);
+
+        internal static string frmMABesetzung_CastMenuItemCaption => ResourceManager.GetString("frmMABesetzung_CastMenuItemCaption", resourceCulture);
+
         internal static string frmMABesetzung_CellSumValue => ResourceManager.GetString("frmMABesetzung_CellSumValue", resourceCulture);
 
         internal static string frmMABesetzung_CollectiveNotInActivity_CastCollectiveManual => ResourceManager.GetString("frmMABesetzung_CollectiveNotInActivity_CastCollectiveManual", resourceCulture);
@@ -69,6 +73,10 @@ namespace Jalbeno.Collective.Forms.Properties
 
         internal static string frmMABesetzung_DeleteStatusConfirmation_Message => ResourceManager.GetString("frmMABesetzung_DeleteStatusConfirmation_Message", resourceCulture);
 
+        internal static string frmMABesetzung_DeleteStatusMenuItem_Caption => ResourceManager.GetString("frmMABesetzung_DeleteStatusMenuItem_Caption", resourceCulture);
+
+        internal static string frmMABesetzung_EditStatusMenuItem_Caption => ResourceManager.GetString("frmMABesetzung_EditStatusMenuItem_Caption", resourceCulture);
+
         internal static string frmMABesetzung_FirstCastSuffix => ResourceManager.GetString("frmMABesetzung_FirstCastSuffix", resourceCulture);
 
         internal static string frmMABesetzung_HiddenActivitiesContexMenuCaption => ResourceManager.GetString("frmMABesetzung_HiddenActivitiesContexMenuCaption", resourceCulture);
@@ -81,6 +89,8 @@ namespace Jalbeno.Collective.Forms.Properties
 
         internal static string frmMABesetzung_OpenBonusWindowForDay_Caption => ResourceManager.GetString("frmMABesetzung_OpenBonusWindowForDay_Caption", resourceCulture);
 
+        internal static string frmMABesetzung_OpenCast_MenuCaption => ResourceManager.GetString("frmMABesetzung_OpenCast_MenuCaption", resourceCulture);
+
         internal static string frmMABesetzung_OpenCastMenuItem_Caption => ResourceManager.GetString("frmMABesetzung_OpenCastMenuItem_Caption", resourceCulture);
 
         internal static string frmMABesetzung_SecondCastSuffix => ResourceManager.GetString("frmMABesetzung_SecondCastSuffix", resourceCulture);
@@ -89,7 +99,13 @@ namespace Jalbeno.Collective.Forms.Properties
 
         internal static string frmMABesetzung_SetCastStatusMenuItemCaption => ResourceManager.GetString("frmMABesetzung_SetCastStatusMenuItemCaption", resourceCulture);
 
+        internal static string frmMABesetzung_ShowContextMenue_SetBackColor => ResourceManager.GetString("frmMABesetzung_ShowContextMenue_SetBackColor", resourceCulture);
+
         internal static string frmMABesetzung_tsmiActivityCategory_Text => ResourceManager.GetString("frmMABesetzung_tsmiActivityCategory_Text", resourceCulture);
+
+        internal static string EnsembleCastPrintSettingsDialog_Caption => ResourceManager.GetString("EnsembleCastPrintSettingsDialog_Caption", resourceCulture);
+
+        internal static string EnsembleCastPrintSettingsDialog_PrintCanceledActivities => ResourceManager.GetString("EnsembleCastPrintSettingsDialog_PrintCanceledActivities", resourceCulture);
 
         internal static string jalbeno_output_showpersonsreportsview => ResourceManager.GetString("jalbeno_output_showpersonsreportsview", resourceCulture);
 

@@ -4,6 +4,8 @@ using Jalbeno.Core.Interfaces;
 using Jalbeno.DataClasses;
 using Jalbeno.DataClasses.Personal;
 using Jalbeno.Contact.Forms.Properties;
+using Jalbeno.Framework.Forms;
+using System.Windows.Forms;
 
 namespace Jalbeno.Contact.Forms.Services;
 
@@ -11,6 +13,19 @@ public class PersStatusViewService : IPersStatusViewService
 {
     private readonly IPersStateService m_persStateService;
     private readonly IMessageService m_messageService;
+
+    public PersStatusViewService(IMessageService messageService)
+    {
+        m_messageService = messageService;
+    }
+
+    public bool OpenPersStatusDetailsDialog(ts_DataPersStatus persStatus, IWin32Window owner = null)
+    {
+        using (var dialog = new frmProperties(persStatus) { Text = persStatus.Person?.ToString() })
+        {
+            return dialog.ShowDialog(owner) == DialogResult.OK && SaveChanges(persStatus);
+        }
+    }
 
     #region Hilfsmethoden
         /// <summary>

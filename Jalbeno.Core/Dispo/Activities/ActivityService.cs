@@ -4,6 +4,7 @@ using Jalbeno.Core.Interfaces;
 using Jalbeno.DataClasses;
 using Jalbeno.DataClasses.Dispo;
 using Jalbeno.DataClasses.Global;
+using Jalbeno.Framework;
 
 namespace Jalbeno.Dispo.Activities
 {
@@ -21,6 +22,13 @@ namespace Jalbeno.Dispo.Activities
         {
             var season = new ts_DataQuery().Add("startdate <= {0} and enddate >= {0}", start.Date).Load<ts_DataSeason>(ts_evt.aktConnection).FirstOrDefault();
             return new ts_DataActivity { Start = start, End = start, LocationId = location?.LocationId, SeasonId = season?.SeasonId };
+        }
+
+        public OperationResult DeleteActivity(ts_DataActivity activity)
+        {
+            // the casts go with the activity (on delete cascade)
+            activity.Delete();
+            return OperationResult.Succeeded();
         }
     }
 }

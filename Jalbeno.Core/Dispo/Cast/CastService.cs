@@ -68,5 +68,18 @@ namespace Jalbeno.Dispo.Cast
             }
             return shifts;
         }
+
+        public void ChangeAndSaveCast(CastChange change)
+        {
+            change.Cast.Save();
+        }
+
+        /// <summary>
+        /// Basic casts hold no locks here; they belong to the basic cast part of the program.
+        /// </summary>
+        public bool IsPersonLockedByBasicCast(ts_DataCast cast)
+        {
+            return false;
+        }
     }
 }

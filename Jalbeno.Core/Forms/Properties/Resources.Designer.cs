@@ -35,6 +35,8 @@ namespace Jalbeno.Core.Forms.Properties
 
         public static string ResourceObjectInCostume_Cast => ResourceManager.GetString("ResourceObjectInCostume_Cast", resourceCulture);
 
+        public static string frmMABesetzung_SetCastToolStripItemText => ResourceManager.GetString("frmMABesetzung_SetCastToolStripItemText", resourceCulture);
+
         public static string ResourceObjectInCostume_FilterButton_All => ResourceManager.GetString("ResourceObjectInCostume_FilterButton_All", resourceCulture);
 
         public static string ResourceObjectInCostume_FilterButton_Occupied => ResourceManager.GetString("ResourceObjectInCostume_FilterButton_Occupied", resourceCulture);

@@ -1,5 +1,9 @@
+using System.Collections.Generic;
 using Jalbeno.Core.Interfaces;
+using Jalbeno.DataClasses;
+using Jalbeno.DataClasses.Dispo;
 using Jalbeno.DataClasses.Personal;
+using Jalbeno.Framework.Tools;
 
 namespace Jalbeno.Kontakt.Contracts
 {
@@ -18,6 +22,29 @@ namespace Jalbeno.Kontakt.Contracts
                 form.Controls.Add(view);
                 form.ShowDialog();
             }
+        }
+
+        /// <summary>
+        /// Adding contracts belongs to the contract part of the program: none is added here.
+        /// </summary>
+        public ts_DataContract AddContract(ts_Module module, Zeitraum period, ts_DataProduction production, ts_DataPerson person, ts_DataWorkArea workArea, int sort)
+        {
+            return null;
+        }
+
+        /// <summary>
+        /// Adding contracts belongs to the contract part of the program: none is added here.
+        /// </summary>
+        public ts_DataContract AddContract(Zeitraum period, ts_DataPerson person, ts_DataWorkArea workArea, int sort)
+        {
+            return null;
+        }
+
+        /// <summary>
+        /// Contract documents belong to the contract part of the program: nothing is printed here.
+        /// </summary>
+        public void PrintAndCreateLatestContractDocument(IList<ts_DataContract> contracts)
+        {
         }
     }
 }

@@ -3,6 +3,7 @@ using System.Windows.Forms;
 using Jalbeno.Core.Interfaces;
 using Jalbeno.Core.Properties;
 using Jalbeno.DataClasses.Dispo;
+using Jalbeno.DataClasses.Perso;
 using Jalbeno.Framework;
 
 namespace Jalbeno.Dispo.Forms.Activities
@@ -14,6 +15,17 @@ namespace Jalbeno.Dispo.Forms.Activities
             using (var dialog = new ActivityDetailsDialog(activity) { TopMost = topMost })
             {
                 return dialog.ShowDialog() == DialogResult.OK ? OperationResult.Succeeded() : OperationResult.Canceled();
+            }
+        }
+
+        /// <summary>
+        /// The dialog has one page for all details; the department and page name pick none.
+        /// </summary>
+        public OperationResult ShowActivityDetailsDialog(ts_DataActivity activity, ts_DataDepartment department, IWin32Window owner, bool topMost, string pageName)
+        {
+            using (var dialog = new ActivityDetailsDialog(activity) { TopMost = topMost })
+            {
+                return dialog.ShowDialog(owner) == DialogResult.OK ? OperationResult.Succeeded() : OperationResult.Canceled();
             }
         }
 

@@ -6,6 +6,7 @@ using Jalbeno.Core.Interfaces;
 using Jalbeno.Core.Properties;
 using Jalbeno.DataClasses;
 using Jalbeno.DataClasses.Dispo;
+using Jalbeno.DataClasses.Personal;
 using Jalbeno.Framework;
 using Jalbeno.Framework.Tools;
 
@@ -15,10 +16,13 @@ namespace Jalbeno.Dispo.Forms.Cast
     {
         private readonly IMessageService m_messageService;
 
-        public CastViewService(IMessageService messageService)
+        public CastViewService(IMessageService messageService, ICastService castService)
         {
             m_messageService = messageService;
+            CastService = castService;
         }
+
+        public ICastService CastService { get; }
 
         public OperationResult<IEnumerable<CastInfo>> ShowCastDialog(IEnumerable<ts_DataBasicCast> basicCasts, ts_DataActivity activity, Zeitraum period, bool multiSelect)
         {
@@ -57,6 +61,11 @@ namespace Jalbeno.Dispo.Forms.Cast
         {
             var selected = ListSelectionDialog.Select(Resources.CastViewService_RoleSelector_Caption, roles, false);
             return selected == null || selected.Count == 0 ? OperationResult.Canceled<ts_DataRole>() : OperationResult.Succeeded(selected[0]);
+        }
+
+        public void OpenCastListDetailsDialog(IList<ts_DataCast> casts, ts_DataActivity activity, ts_DataPerson person)
+        {
+            ListSelectionDialog.Select(string.Format(Resources.CastViewService_CastDialog_Caption, person + ", " + activity), casts, false);
         }
     }
 }
