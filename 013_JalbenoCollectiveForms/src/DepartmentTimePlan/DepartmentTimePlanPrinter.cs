@@ -49,7 +49,7 @@ namespace Jalbeno.Collective.Forms.DepartmentTimePlan
                 }
             }
             document.Elements.Add(table);
-            return m_documentOutputService.SaveDocument(ts_FileTools.FileFormat.PDF, title, file => m_documentOutputService.Save(document, file, ts_FileTools.FileFormat.PDF), true, null, false);
+            return m_documentOutputService.SaveDocument(ts_FileTools.FileFormat.PDF, $"{manager.Department} {manager.Period.Start:yyyy-MM-dd}", file => m_documentOutputService.Save(document, file, ts_FileTools.FileFormat.PDF), true, null, false);
         }
     }
 }
