@@ -119,11 +119,12 @@ namespace Jalbeno.DataClasses
         /// <summary>
         /// Deletes the row by its key.
         /// </summary>
-        public void Delete(TsDBA db = null)
+        public bool Delete(TsDBA db = null)
         {
             var table = Table(GetType());
             var key = GetType().GetProperties().Single(p => p.Name.Equals(table.Key, StringComparison.OrdinalIgnoreCase));
             (db ?? ts_evt.aktConnection).ExecuteNonQuery("delete from " + table.Name + " where " + table.Key + " = @p0", key.GetValue(this));
+            return true;
         }
 
         private static object ToDb(object value)

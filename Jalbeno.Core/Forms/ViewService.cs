@@ -75,6 +75,12 @@ namespace Jalbeno.Core.Forms
 
         public virtual System.Drawing.Image IconImage => null;
 
+        public string Caption
+        {
+            get => Text;
+            set => Text = value;
+        }
+
         public virtual bool CanClose() => true;
     }
 }

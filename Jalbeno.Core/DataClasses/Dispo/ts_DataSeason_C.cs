@@ -64,5 +64,7 @@ namespace Jalbeno.DataClasses.Dispo
             var start = period.Start.ToDateTime();
             return DataObjectCache.All<ts_DataSeason>().FirstOrDefault(s => s.StartDate <= start && start <= s.EndDate);
         }
+
+        public static ts_DataSeason GetSeasonFromPeriod(Zeitraum period) => GetSeasonFromPeriod(new DatePeriod(period.Start, period.End));
     }
 }
