@@ -20,5 +20,7 @@ namespace Jalbeno.Framework
         public bool IsEmpty => BackColor.IsEmpty && ForeColor.IsEmpty;
 
         public bool IsBackColorEmpty => BackColor.IsEmpty || BackColor.A == 0;
+
+        public bool IsForeColorEmpty => ForeColor.IsEmpty || ForeColor.A == 0;
     }
 }

@@ -96,7 +96,17 @@ namespace Jalbeno.Core
         /// </summary>
         System.Drawing.Color GetColorForDate(DateTime date);
 
+        /// <summary>
+        /// The holiday or weekend colour of a day, unless left out; else defaultColor.
+        /// </summary>
+        System.Drawing.Color GetColorForDate(DateTime date, System.Drawing.Color defaultColor, bool ignoreHolidays, bool ignoreWeekends);
+
         System.Drawing.Color GetSystemColor(SystemColorType type);
+
+        /// <summary>
+        /// Lets the user pick a colour, starting from color (emptyColor when it is empty); false when canceled.
+        /// </summary>
+        bool ShowColorDialog(ref System.Drawing.Color color, System.Drawing.Color emptyColor);
     }
 
     public class ColorService : IColorService
@@ -110,9 +120,33 @@ namespace Jalbeno.Core
             return date.DayOfWeek == DayOfWeek.Saturday || date.DayOfWeek == DayOfWeek.Sunday ? System.Drawing.Color.LightGray : System.Drawing.Color.White;
         }
 
+        public System.Drawing.Color GetColorForDate(DateTime date, System.Drawing.Color defaultColor, bool ignoreHolidays, bool ignoreWeekends)
+        {
+            if (!ignoreHolidays && DataClasses.Global.ts_evt.BasicCache.Holidays.ContainsKey(date.Date))
+            {
+                return GetSystemColor(SystemColorType.Holiday);
+            }
+            return !ignoreWeekends && (date.DayOfWeek == DayOfWeek.Saturday || date.DayOfWeek == DayOfWeek.Sunday) ? GetSystemColor(SystemColorType.Sunday) : defaultColor;
+        }
+
+        public bool ShowColorDialog(ref System.Drawing.Color color, System.Drawing.Color emptyColor)
+        {
+            using (var dialog = new System.Windows.Forms.ColorDialog { Color = color.IsEmpty ? emptyColor : color, FullOpen = true })
+            {
+                if (dialog.ShowDialog() != System.Windows.Forms.DialogResult.OK)
+                {
+                    return false;
+                }
+                color = dialog.Color;
+                return true;
+            }
+        }
+
         private static readonly System.Collections.Generic.Dictionary<SystemColorType, System.Drawing.Color> DefaultSystemColors = new System.Collections.Generic.Dictionary<SystemColorType, System.Drawing.Color>
         {
-            { SystemColorType.MaTimeplanProduction, System.Drawing.Color.LightSteelBlue }
+            { SystemColorType.MaTimeplanProduction, System.Drawing.Color.LightSteelBlue },
+            { SystemColorType.Holiday, System.Drawing.Color.LightSalmon },
+            { SystemColorType.Sunday, System.Drawing.Color.LightGray }
         };
 
         /// <summary>

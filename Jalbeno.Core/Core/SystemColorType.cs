@@ -5,6 +5,8 @@ namespace Jalbeno.Core
     /// </summary>
     public enum SystemColorType
     {
-        MaTimeplanProduction
+        MaTimeplanProduction,
+        Holiday,
+        Sunday
     }
 }

@@ -125,6 +125,23 @@ namespace Jalbeno.DataClasses
         }
 
         /// <summary>
+        /// The activity types of those names; null names give null (no restriction). The flags keep only public types or
+        /// only performances.
+        /// </summary>
+        public static IList<Dispo.ts_DataActivityType> GetAuffTypesByNames(IEnumerable<string> names, bool onlyPublic, bool onlyPerformances)
+        {
+            return ByNames<Dispo.ts_DataActivityType>(names)?.Where(t => (!onlyPublic || t.IsPublic) && (!onlyPerformances || t.IsPerformance)).ToList();
+        }
+
+        /// <summary>
+        /// The names of the activity types of those names, in order, joined by commas.
+        /// </summary>
+        public static string GetActivityTypesCaptions(IEnumerable<string> names)
+        {
+            return string.Join(", ", (GetAuffTypesByNames(names, false, false) ?? new List<Dispo.ts_DataActivityType>()).Select(t => t.Name).OrderBy(n => n));
+        }
+
+        /// <summary>
         /// Null names give null (no restriction); otherwise the rows of those names.
         /// </summary>
         private static IList<T> ByNames<T>(IEnumerable<string> names) where T : ts_DataObject, new()

@@ -24,6 +24,14 @@ namespace Jalbeno.Core.InversionOfControl
         }
 
         /// <summary>
+        /// The services registered under a name.
+        /// </summary>
+        public static System.Collections.Generic.IEnumerable<T> ResolveAll<T>()
+        {
+            return ServiceLocator.Current.GetAllInstances<T>();
+        }
+
+        /// <summary>
         /// Only registered services count; building an unregistered class is not tried.
         /// </summary>
         public static bool TryResolve<T>(out T service)

@@ -176,6 +176,8 @@ namespace C1.Win.C1FlexGrid
             Invalidate();
         }
 
+        public void SetCellStyle(int row, int col, string styleName) => SetCellStyle(row, col, Styles[styleName]);
+
         /// <summary>
         /// The style a cell is drawn with: its own, else its row's or column's, else the fixed, frozen or normal style.
         /// </summary>
@@ -253,8 +255,17 @@ namespace C1.Win.C1FlexGrid
                 }
             }
             gone.ForEach(k => m_cells.Remove(k));
+            if (Math.Max(m_row, m_rowSel) >= Rows.Count || Math.Max(m_col, m_colSel) >= Cols.Count)
+            {
+                Select(-1, -1);
+            }
             Invalidate();
         }
+
+        /// <summary>
+        /// Whether a cell is drawn in the highlight style.
+        /// </summary>
+        protected virtual bool IsCellSelected(int row, int col) => Selection.IsValid && Selection.Contains(row, col);
 
         private IEnumerable<int> ShownRows()
         {
@@ -373,7 +384,7 @@ namespace C1.Win.C1FlexGrid
                         row = merged.TopRow;
                         col = merged.LeftCol;
                     }
-                    var style = Selection.IsValid && Selection.Contains(r, c) && r >= Rows.Fixed && c >= Cols.Fixed ? Styles.Highlight : GetCellStyleDisplay(row, col);
+                    var style = IsCellSelected(r, c) && r >= Rows.Fixed && c >= Cols.Fixed ? Styles.Highlight : GetCellStyleDisplay(row, col);
                     var args = new OwnerDrawCellEventArgs(e.Graphics, row, col, bounds, style, GetDataDisplay(row, col));
                     if (DrawMode == DrawModeEnum.OwnerDraw)
                     {
@@ -400,12 +411,12 @@ namespace C1.Win.C1FlexGrid
             {
                 graphics.FillRectangle(back, bounds);
             }
-            graphics.DrawRectangle(SystemPens.ControlDark, bounds.X, bounds.Y, bounds.Width - 1, bounds.Height - 1);
-            if (image != null)
+            style.Border.Draw(graphics, bounds);
+            if (image != null && style.Display != DisplayEnum.TextOnly && style.Display != DisplayEnum.None)
             {
                 graphics.DrawImage(image, bounds.Right - image.Width - 1, bounds.Y + 1);
             }
-            if (string.IsNullOrEmpty(text))
+            if (string.IsNullOrEmpty(text) || style.Display == DisplayEnum.ImageOnly || style.Display == DisplayEnum.None)
             {
                 return;
             }

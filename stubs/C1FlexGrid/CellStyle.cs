@@ -19,6 +19,9 @@ namespace C1.Win.C1FlexGrid
                 TextDirection = baseStyle.TextDirection;
                 WordWrap = baseStyle.WordWrap;
                 ImageAlign = baseStyle.ImageAlign;
+                Display = baseStyle.Display;
+                Border.Style = baseStyle.Border.Style;
+                Border.Direction = baseStyle.Border.Direction;
             }
         }
 
@@ -55,6 +58,10 @@ namespace C1.Win.C1FlexGrid
         public TextDirectionEnum TextDirection { get; set; }
 
         public bool WordWrap { get; set; }
+
+        public DisplayEnum Display { get; set; }
+
+        public CellBorder Border { get; } = new CellBorder();
 
         private static class Control
         {

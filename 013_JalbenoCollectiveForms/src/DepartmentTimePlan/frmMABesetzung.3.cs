@@ -12,6 +12,7 @@ using Jalbeno.Core;
 using Jalbeno.Core.Commands;
 using Jalbeno.Core.Forms;
 using Jalbeno.Core.Forms.Regions;
+using Jalbeno.Core.Forms.Utility;
 using Jalbeno.Core.Interfaces;
 using Jalbeno.Core.InversionOfControl;
 using Jalbeno.Core.Messages;

@@ -10,6 +10,7 @@ using Jalbeno.Collective.DepartmentTimePlan;
 using Jalbeno.Collective.Forms.Properties;
 using Jalbeno.Core;
 using Jalbeno.Core.Commands;
+using Jalbeno.Core.Forms.Extensions;
 using Jalbeno.Core.Forms.Regions;
 using Jalbeno.Core.Interfaces;
 using Jalbeno.DataClasses;

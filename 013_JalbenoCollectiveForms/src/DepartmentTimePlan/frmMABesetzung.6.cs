@@ -408,8 +408,8 @@ namespace Jalbeno.Collective.Forms.DepartmentTimePlan
 			            this.m_tsmiDetails.Text =
 				            string.Format(
 					            Resources.frmMABesetzung_OpenCastMenuItem_Caption,
-					            StringExtensions.AddWithSpace(
-						            StringExtensions.AddWithSpace(
+					            StringJoinExtensions.AddWithSpace(
+						            StringJoinExtensions.AddWithSpace(
 							            CurrentActivity.Start.ToString("dd.MM. HH:mm"), this.CurrentActivity.ActivityType.ShortName), 
 						            this.CurrentActivity.Title));
 			            this.m_tsmiDetails.Tag = this.CurrentActivity;

@@ -191,7 +191,7 @@ namespace Jalbeno.Collective.Forms.DepartmentTimePlan
 						var font = e.Style.Font;
 						if (st.Format != null && st.Format.Font != null)
 						{
-							font = new Font(font, st.Format.Font.GetFontStyle());
+							font = new Font(font, st.Format.Font.Style);
 						}
 						var size = e.Graphics.MeasureString(st.Text, font);
 						fonts[i] = font;
@@ -223,7 +223,7 @@ namespace Jalbeno.Collective.Forms.DepartmentTimePlan
 						// Colours from the text format are ignored for the Highlight and Focus
 						// styles, so selected cells keep the style's own fore colour and stay
 						// readable.
-						e.Graphics.DrawString(settings.Text[i].Text, fonts[i], new SolidBrush(e.Style.Name != "Highlight" && e.Style.Name != "Focus" && settings.Text[i].Format != null && settings.Text[i].Format.ForeColor.HasValue ? settings.Text[i].Format.ForeColor.Value : e.Style.ForeColor), r);
+						e.Graphics.DrawString(settings.Text[i].Text, fonts[i], new SolidBrush(e.Style.Name != "Highlight" && e.Style.Name != "Focus" && settings.Text[i].Format != null && !settings.Text[i].Format.ForeColor.IsEmpty ? settings.Text[i].Format.ForeColor : e.Style.ForeColor), r);
                         w += sizes[i].Width;
 					}
 
@@ -237,8 +237,8 @@ namespace Jalbeno.Collective.Forms.DepartmentTimePlan
 
 					if (HasDifferentTimes(e))
 					{
-						GridManager.DrawNotesSign(e.Graphics, Brushes.LightGray, new Point(e.Bounds.Left + 1, e.Bounds.Top), 5, Corner.TopLeft);
-						GridManager.DrawNotesSign(e.Graphics, Brushes.Blue, new Point(e.Bounds.Left + 1, e.Bounds.Top), 4, Corner.TopLeft);
+						GridManager.DrawNotesSign(e.Graphics, Brushes.LightGray, new Point(e.Bounds.Left + 1, e.Bounds.Top), 5, GridManager.Corner.UpperLeft);
+						GridManager.DrawNotesSign(e.Graphics, Brushes.Blue, new Point(e.Bounds.Left + 1, e.Bounds.Top), 4, GridManager.Corner.UpperLeft);
 					}
 				}
 			}

@@ -23,6 +23,7 @@ using Jalbeno.DataClasses.Perso.TimeAccountSettings;
 using Jalbeno.DataClasses.Personal;
 using Jalbeno.DataClasses.Security;
 using Jalbeno.Framework.Annotations;
+using Jalbeno.Framework.Enums;
 using Jalbeno.Framework.Extensions;
 using Jalbeno.Framework.Forms;
 using Jalbeno.Framework.Guard;

@@ -10,6 +10,7 @@ using Jalbeno.Core.Commands;
 using Jalbeno.Core.DataModel;
 using Jalbeno.Core.Events;
 using Jalbeno.Core.Forms;
+using Jalbeno.Core.Forms.Disposition;
 using Jalbeno.Core.Forms.FilterControls;
 using Jalbeno.Core.Forms.Regions;
 using Jalbeno.Core.Forms.Views;

@@ -27,6 +27,7 @@ using Jalbeno.Dispo.Activities;
 using Jalbeno.Dispo.Forms.Activities;
 using Jalbeno.Framework.Forms;
 using Jalbeno.Framework.Forms.Controls;
+using Jalbeno.Framework.Forms.FlexgridExtensions;
 using Jalbeno.Core.Forms;
 using Jalbeno.Core.Commands;
 using Jalbeno.Core.Forms.Regions;

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 
@@ -86,6 +87,17 @@ namespace Jalbeno.Framework.Forms.GridManager
         public void UpdateGridView()
         {
             m_grid.Invalidate();
+        }
+
+        /// <summary>
+        /// Draws the triangle that marks a note into a corner of a cell; point is that corner, size the length of the
+        /// triangle's sides along the cell's edges.
+        /// </summary>
+        public static void DrawNotesSign(Graphics graphics, Brush brush, Point point, int size, Corner corner = Corner.UpperRight)
+        {
+            var x = corner == Corner.UpperLeft || corner == Corner.LowerLeft ? size : -size;
+            var y = corner == Corner.UpperLeft || corner == Corner.UpperRight ? size : -size;
+            graphics.FillPolygon(brush, new[] { point, new Point(point.X + x, point.Y), new Point(point.X, point.Y + y) });
         }
 
         private void OnCellToolTipTextNeeded(object sender, DataGridViewCellToolTipTextNeededEventArgs e)
