@@ -1025,3 +1025,21 @@ ALTER TABLE ts_costcenter ADD COLUMN IF NOT EXISTS personinchargeid integer;
 ALTER TABLE ts_genre ADD COLUMN IF NOT EXISTS backcolorargb integer NOT NULL DEFAULT 0;
 ALTER TABLE ts_genre ADD COLUMN IF NOT EXISTS forecolorargb integer NOT NULL DEFAULT 0;
 ALTER TABLE ts_usergroup ADD COLUMN IF NOT EXISTS optionsflag integer NOT NULL DEFAULT 0;
+-- issue 7 (department time plan: casts, cast statuses, role needs, person statuses, rights)
+ALTER TABLE ts_cast ADD COLUMN IF NOT EXISTS isreplacement boolean NOT NULL DEFAULT false, ADD COLUMN IF NOT EXISTS issecret boolean NOT NULL DEFAULT false,
+    ADD COLUMN IF NOT EXISTS islocked boolean NOT NULL DEFAULT false, ADD COLUMN IF NOT EXISTS creditablevalue double precision,
+    ADD COLUMN IF NOT EXISTS startoffsetminutes integer NOT NULL DEFAULT 0, ADD COLUMN IF NOT EXISTS endoffsetminutes integer NOT NULL DEFAULT 0,
+    ADD COLUMN IF NOT EXISTS castbackcolorargb integer NOT NULL DEFAULT 0;
+ALTER TABLE ts_caststatus ADD COLUMN IF NOT EXISTS nameshort text, ADD COLUMN IF NOT EXISTS defaultsecretstate boolean NOT NULL DEFAULT false;
+CREATE TABLE IF NOT EXISTS ts_repertoirecategory (repertoirecategoryid serial PRIMARY KEY, name text, showinmodul bigint NOT NULL DEFAULT 0,
+    understudyposition integer NOT NULL DEFAULT 0);
+ALTER TABLE ts_role ADD COLUMN IF NOT EXISTS personcount integer NOT NULL DEFAULT 1, ADD COLUMN IF NOT EXISTS qualificationcategory integer;
+ALTER TABLE workarea ADD COLUMN IF NOT EXISTS qualificationcategory integer;
+ALTER TABLE ts_basiccast ADD COLUMN IF NOT EXISTS note text;
+ALTER TABLE ts_technicaljob ADD COLUMN IF NOT EXISTS roleid integer, ADD COLUMN IF NOT EXISTS personcount integer NOT NULL DEFAULT 0,
+    ADD COLUMN IF NOT EXISTS roletypeid integer;
+ALTER TABLE ts_roletype ADD COLUMN IF NOT EXISTS departmentid integer, ADD COLUMN IF NOT EXISTS workareaids text;
+ALTER TABLE ts_activitytype ADD COLUMN IF NOT EXISTS isartistic boolean NOT NULL DEFAULT false;
+ALTER TABLE persstatus ADD COLUMN IF NOT EXISTS summary text;
+ALTER TABLE ts_shifttype ADD COLUMN IF NOT EXISTS availablestatus integer NOT NULL DEFAULT 0, ADD COLUMN IF NOT EXISTS iscollectivestatus boolean NOT NULL DEFAULT false;
+ALTER TABLE ts_usergroup ADD COLUMN IF NOT EXISTS hasdeleteright boolean NOT NULL DEFAULT false;

@@ -25,6 +25,16 @@ namespace Jalbeno.Core.Interfaces
         System.Collections.Generic.IDictionary<System.DateTime, Jalbeno.DataClasses.Dispo.ts_DataHoliday> Holidays { get; }
 
         Jalbeno.DataClasses.Dispo.CalendarDay GetCalenderDay(System.DateTime date);
+
+        /// <summary>
+        /// The departments whose owner group the current user is a member of.
+        /// </summary>
+        System.Collections.Generic.IList<Jalbeno.DataClasses.Perso.ts_DataDepartment> DepartmentOfCurrentUser { get; }
+
+        /// <summary>
+        /// The seasons the current user works in.
+        /// </summary>
+        System.Collections.Generic.IList<Jalbeno.DataClasses.Dispo.ts_DataSeason> SeasonsOfCurrentUser { get; }
     }
 
     public interface IDataCache

@@ -131,6 +131,14 @@ namespace Jalbeno.Core.License
             return UserProductLicenses(ts_evt.Security.User).Select(p => p.Product).Distinct().ToList();
         }
 
+        /// <summary>
+        /// The products the licence holds, whichever user.
+        /// </summary>
+        public IEnumerable<JalbenoProduct> GetLicensedProducts()
+        {
+            return ValidProductLicenses().Select(p => p.Product).Distinct().ToList();
+        }
+
         public ts_Module GetAssignedModules(ts_DataUser user)
         {
             return UserProductLicenses(user).Aggregate(ts_Module.None, (modules, p) => modules | p.Modules);

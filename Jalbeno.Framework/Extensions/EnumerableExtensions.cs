@@ -31,5 +31,10 @@ namespace Jalbeno.Framework.Extensions
         {
             return others.Contains(value);
         }
+
+        public static bool IsEmpty<T>(this IEnumerable<T> items)
+        {
+            return !items.Any();
+        }
     }
 }

@@ -9,7 +9,6 @@ public class CopyCastClipboardData {}
 public class NewActivityInformation {}
 public interface IFormulaConfiguration {}
 public class ExtendedPeriodPickerTools {}
-public class CollectiveDispoViewSettings {}
 public class ActivityContextMenu : System.Windows.Forms.ContextMenuStrip {}
 }
 namespace Jalbeno.Dispo.Forms.Activities { public class ActivityEventHandlerArgs : System.EventArgs {} }

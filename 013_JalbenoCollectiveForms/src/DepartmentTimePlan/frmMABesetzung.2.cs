@@ -19,6 +19,7 @@ using Jalbeno.DataClasses.Perso;
 using Jalbeno.DataClasses.Personal;
 using Jalbeno.Framework;
 using Jalbeno.Framework.Annotations;
+using Jalbeno.Framework.Enums;
 using Jalbeno.Framework.Forms;
 using Jalbeno.Framework.Forms.Extensions;
 using Jalbeno.Framework.Localization;

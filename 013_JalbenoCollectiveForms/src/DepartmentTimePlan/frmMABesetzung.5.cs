@@ -18,6 +18,7 @@ using Jalbeno.DataClasses.Global;
 using Jalbeno.DataClasses.Personal;
 using Jalbeno.Dispo;
 using Jalbeno.Dispo.Cast;
+using Jalbeno.Dispo.Cast.CastMatrix;
 using Jalbeno.Dispo.Forms.Activities;
 using Jalbeno.DataClasses.Perso;
 using Jalbeno.Framework.Extensions;

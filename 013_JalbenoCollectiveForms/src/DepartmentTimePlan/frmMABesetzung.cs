@@ -367,7 +367,7 @@ namespace Jalbeno.Collective.Forms.DepartmentTimePlan {
                 // Anything below Edit in the department's owner group for this area makes the cast
                 // read-only.
                 return ts_evt.Security.User.RightInGroup(Department.OwnerGroup,
-                    ts_DataPermission.ts_PermissionArea.AditDispoBeigabe) < ts_DataPermission.AccessRights.Edit;
+                    ts_DataPermission.ts_PermissionArea.AditDispoBeigabe) < GroupRight.Edit;
             }
         }
 

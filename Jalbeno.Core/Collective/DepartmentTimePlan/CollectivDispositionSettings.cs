@@ -11,5 +11,7 @@ namespace Jalbeno.Collective.DepartmentTimePlan
         public bool DisplayRoleNotes { get; set; }
         public bool DisplayCastStatus { get; set; }
         public EnsembleCastDisplayStyle EnsembleCastDisplayStyle { get; set; }
+        public bool ShowAllCasts { get; set; }
+        public bool ShowActivitiesWithoutCollective { get; set; }
     }
 }

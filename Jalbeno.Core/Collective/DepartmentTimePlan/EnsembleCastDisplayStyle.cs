@@ -6,6 +6,9 @@ namespace Jalbeno.Collective.DepartmentTimePlan
     public enum EnsembleCastDisplayStyle
     {
         Normal,
-        VisibleGroupsInit
+        VisibleGroupsInit,
+        CastsOnly,
+        CastsWithRoles,
+        RolesPerCast
     }
 }

@@ -44,6 +44,11 @@ namespace Jalbeno.DataClasses.Dispo
 
         public Zeitraum Period { get; set; }
 
+        /// <summary>
+        /// Without the activities of these ids (e.g. "1,2,3"); null: none.
+        /// </summary>
+        public string ExcludeActivityIds { get; set; }
+
         public IEnumerable<ts_DataLocation> Stages { get; set; }
 
         public IEnumerable<ts_DataProduction> Productions { get; set; }

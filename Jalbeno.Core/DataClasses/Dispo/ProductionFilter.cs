@@ -10,5 +10,15 @@ namespace Jalbeno.DataClasses.Dispo
         /// Productions with an activity in the season.
         /// </summary>
         public ts_DataSeason Season { get; set; }
+
+        /// <summary>
+        /// Productions with an activity in the period; not set: the season's.
+        /// </summary>
+        public Jalbeno.Framework.Tools.Zeitraum? Period { get; set; }
+
+        /// <summary>
+        /// Productions in which one of the persons is cast; null: all.
+        /// </summary>
+        public IEnumerable<Personal.ts_DataPerson> CastedPersons { get; set; }
     }
 }

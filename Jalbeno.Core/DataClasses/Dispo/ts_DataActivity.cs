@@ -24,6 +24,7 @@ namespace Jalbeno.DataClasses.Dispo
         private ts_DataSeason m_season;
         private ts_DataLocation m_location;
         private object[] m_loaded;
+        private List<ts_DataTechnicalJob> m_technicalJobs = new List<ts_DataTechnicalJob>();
 
         public int ActivityId { get; set; }
         public int? ActivityTypeId { get; set; }
@@ -183,7 +184,31 @@ namespace Jalbeno.DataClasses.Dispo
 
         public ts_DataActivityStatus ActivityStatus => new ts_DataActivityStatus(IsCanceled ? ts_AuffStatus.Abgesagt : (ts_AuffStatus)ActivityStatusType);
 
-        public IList<ts_DataTechnicalJob> TechnicalJobs => DataObjectCache.All<ts_DataTechnicalJob>().Where(j => j.ActivityId == ActivityId).ToList();
+        /// <summary>
+        /// The jobs of the activity, with those added and not yet saved; Save saves the jobs last read here.
+        /// </summary>
+        public IList<ts_DataTechnicalJob> TechnicalJobs =>
+            m_technicalJobs = DataObjectCache.All<ts_DataTechnicalJob>().Where(j => j.ActivityId == ActivityId).Concat(m_technicalJobs.Where(j => j.IsNew)).ToList();
+
+        /// <summary>
+        /// A new job of the activity for the role, saved with the activity.
+        /// </summary>
+        public ts_DataTechnicalJob AddTechnicalJob(ts_DataRole role)
+        {
+            var job = new ts_DataTechnicalJob { ActivityId = ActivityId, RoleId = role.RoleId, StartDate = Start, EndDate = End };
+            m_technicalJobs.Add(job);
+            return job;
+        }
+
+        public new void Save(TsDBA db = null)
+        {
+            base.Save(db);
+            foreach (var job in m_technicalJobs)
+            {
+                job.ActivityId = ActivityId;
+                job.Save(db);
+            }
+        }
 
         /// <summary>
         /// "times" gives the start and end time, "stage.shortname" the stage, e.g. "times stage.shortname".

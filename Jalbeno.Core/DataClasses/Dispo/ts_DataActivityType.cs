@@ -20,6 +20,11 @@ namespace Jalbeno.DataClasses.Dispo
         public ts_DataActivityType_C.ts_BaseCategorys BaseCategory { get; set; }
         public bool IsInternal { get; set; }
 
+        /// <summary>
+        /// Performances and final rehearsals.
+        /// </summary>
+        public bool IsArtistic { get; set; }
+
         public string PrintName => Name;
 
         public string ShortPrintName => string.IsNullOrEmpty(ShortName) ? Name : ShortName;

@@ -59,7 +59,8 @@ namespace Jalbeno.DataClasses.Dispo
             }
             var stageSet = filter.Stages?.ToList();
             var productionSet = filter.Productions?.ToList();
-            AddRange(activities.Where(a => (stageSet == null || stageSet.Contains(a.Stage))
+            var excluded = new ActivityFilter(filter.ExcludeActivityIds).Ids;
+            AddRange(activities.Where(a => !excluded.Contains(a.ActivityId) && (stageSet == null || stageSet.Contains(a.Stage))
                                            && (productionSet == null || productionSet.Contains(a.Production))
                                            && (filter.BaseCategories == ts_DataActivityType_C.ts_BaseCategorys.None
                                                || (a.ActivityType != null && (filter.BaseCategories & a.ActivityType.BaseCategory) != 0)))

@@ -24,6 +24,12 @@ namespace Jalbeno.DataClasses.Dispo
         public int PersonId { get; set; }
         public int GroupPosition { get; set; }
         public int? OwnerGroupId { get; set; }
+        public string Note { get; set; }
+
+        /// <summary>
+        /// The period of its season; without season, all time.
+        /// </summary>
+        public Zeitraum Period => (SeasonId.HasValue ? DataObjectCache.Get<ts_DataSeason>(SeasonId.Value)?.Period : null) ?? new Zeitraum(DateTime.MinValue, DateTime.MaxValue);
 
         /// <summary>
         /// The position in the role's cast: 1 plays it, higher positions are its understudies.

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Drawing;
 using System.Linq;
 using Jalbeno.DataClasses.Global;
 using Jalbeno.DataClasses.Personal;
@@ -19,6 +20,8 @@ namespace Jalbeno.DataClasses.Dispo
     {
         private ts_DataActivity m_activity;
         private ts_DataRole m_role;
+        private ts_DataContract m_contract;
+        private ts_DataCastStatus m_castStatus;
 
         public int CastId { get; set; }
         public int ActivityId { get; set; }
@@ -66,8 +69,51 @@ namespace Jalbeno.DataClasses.Dispo
             set => m_activity = value;
         }
 
-        public ts_DataContract Contract { get; set; }
-        public ts_DataCastStatus CastStatus { get; set; }
+        /// <summary>
+        /// Setting the contract or the status sets its id; unset, they are read by their id.
+        /// </summary>
+        public ts_DataContract Contract
+        {
+            get => m_contract ?? (ContractId.HasValue ? m_contract = Load<ts_DataContract>(null, "contractid = @p0", ContractId.Value).FirstOrDefault() : null);
+            set
+            {
+                m_contract = value;
+                ContractId = value?.ContractId;
+            }
+        }
+
+        public ts_DataCastStatus CastStatus
+        {
+            get => m_castStatus ?? (CastStatusId.HasValue ? DataObjectCache.Get<ts_DataCastStatus>(CastStatusId.Value) : null);
+            set
+            {
+                m_castStatus = value;
+                CastStatusId = value?.CastStatusId;
+            }
+        }
+
+        public bool IsReplacement { get; set; }
+        public bool IsSecret { get; set; }
+        public bool IsLocked { get; set; }
+
+        /// <summary>
+        /// What the cast counts for (e.g. services); null: the default.
+        /// </summary>
+        public double? CreditableValue { get; set; }
+
+        /// <summary>
+        /// Minutes the person is needed before (negative) or after the activity's start, and likewise at its end.
+        /// </summary>
+        public int StartOffsetMinutes { get; set; }
+        public int EndOffsetMinutes { get; set; }
+        public int CastBackColorArgb { get; set; }
+
+        public Color CastBackColor
+        {
+            get => CastBackColorArgb == 0 ? Color.Empty : Color.FromArgb(CastBackColorArgb);
+            set => CastBackColorArgb = value.IsEmpty ? 0 : value.ToArgb();
+        }
+
         public ts_DataPersContractDateStatus PersContractDateStatus { get; set; }
 
         /// <summary>

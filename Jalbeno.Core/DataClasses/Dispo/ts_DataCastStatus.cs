@@ -9,6 +9,12 @@ namespace Jalbeno.DataClasses.Dispo
     {
         public int CastStatusId { get; set; }
         public string Name { get; set; }
+        public string NameShort { get; set; }
+
+        /// <summary>
+        /// Casts given the status become secret.
+        /// </summary>
+        public bool DefaultSecretState { get; set; }
 
         public override bool Equals(object obj) => obj is ts_DataCastStatus other && other.CastStatusId == CastStatusId;
 

@@ -91,7 +91,16 @@ namespace Jalbeno.DataClasses.Dispo
         public ts_DataWorkVersion WorkVersion { get; set; }
         public List<ts_DataProductionCosts> Costs { get; set; } = new List<ts_DataProductionCosts>();
         public List<ts_DataSeason> Seasons { get; set; } = new List<ts_DataSeason>();
-        public List<ts_DataRole> Roles { get; set; } = new List<ts_DataRole>();
+        private List<ts_DataRole> m_roles;
+
+        /// <summary>
+        /// The roles set on the object, else the production's, read once (as the cache's instances).
+        /// </summary>
+        public List<ts_DataRole> Roles
+        {
+            get => m_roles ?? (m_roles = ts_DataIdentity.Intern(Load<ts_DataRole>(null, "productionid = @p0", ProductionId)).ToList());
+            set => m_roles = value;
+        }
 
         public override bool Equals(object obj) => obj is ts_DataProduction other && other.ProductionId == ProductionId;
 
@@ -100,5 +109,20 @@ namespace Jalbeno.DataClasses.Dispo
         public override string ToString() => Name;
 
         public string Code { get; set; }
+
+        /// <summary>
+        /// The code the production is identified by in lists.
+        /// </summary>
+        public string Identifier => Code;
+
+        /// <summary>
+        /// The production itself and its parts.
+        /// </summary>
+        public IEnumerable<ts_DataProduction> Productions => ProductionParts.Select(p => p.ChildProduction);
+
+        /// <summary>
+        /// The production has parts.
+        /// </summary>
+        public bool IsMultiPart => Productions.Skip(1).Any();
     }
 }

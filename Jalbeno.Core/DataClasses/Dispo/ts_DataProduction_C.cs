@@ -26,14 +26,24 @@ namespace Jalbeno.DataClasses.Dispo
         }
 
         /// <summary>
-        /// The productions with an activity in the filter's season.
+        /// The productions with an activity in the filter's period (else its season's), in which one of the filter's
+        /// cast persons is cast when it names some; with owner groups, only productions with a role of one of them.
         /// </summary>
-        public ts_DataProduction_C(TsDBA db, ProductionFilter filter)
+        public ts_DataProduction_C(TsDBA db, ProductionFilter filter, IEnumerable<Security.ts_DataOwnerGroup> ownerGroups = null)
             : this(db)
         {
-            var ids = new HashSet<int>(ts_DataObject.Load<ts_DataActivity>(db, "starttime >= @p0 and starttime <= @p1", filter.Season.Period.Start, filter.Season.Period.End)
-                                                  .Where(a => a.ProductionId.HasValue).Select(a => a.ProductionId.Value));
-            AddRange(ts_DataObject.Load<ts_DataProduction>(db).Where(p => ids.Contains(p.ProductionId)));
+            var period = filter.Period ?? filter.Season.Period;
+            var activities = ts_DataObject.Load<ts_DataActivity>(db, "starttime >= @p0 and starttime <= @p1", period.Start, period.End);
+            if (filter.CastedPersons != null)
+            {
+                var casted = new HashSet<int>(ts_DataObject.Load<ts_DataCast>(db, "activityid = any(@p0) and personid = any(@p1) and not canceled",
+                    activities.Select(a => a.ActivityId).ToArray(), filter.CastedPersons.Select(p => p.PersonId).ToArray()).Select(c => c.ActivityId));
+                activities = activities.Where(a => casted.Contains(a.ActivityId)).ToList();
+            }
+            var ids = new HashSet<int>(activities.Where(a => a.ProductionId.HasValue).Select(a => a.ProductionId.Value));
+            var groupIds = ownerGroups?.Select(g => (int?)g.OwnerGroupId).ToList();
+            AddRange(ts_DataObject.Load<ts_DataProduction>(db).Where(p => ids.Contains(p.ProductionId))
+                                  .Where(p => groupIds == null || ts_DataObject.Load<ts_DataRole>(db, "productionid = @p0", p.ProductionId).Any(r => groupIds.Contains(r.OwnerGroupId))));
         }
 
         /// <summary>

@@ -26,6 +26,15 @@ namespace Jalbeno.DataClasses.Dispo
         public string Name { get; set; }
         public RoleTypeCategoryGroups MainTypeCategoryArea { get; set; }
 
+        /// <summary>
+        /// A role type of a department groups its work areas, WorkAreaIds listing their ids, e.g. "1,2".
+        /// </summary>
+        public int? DepartmentId { get; set; }
+        public string WorkAreaIds { get; set; }
+
+        public IList<ts_DataWorkArea> WorkAreas => (WorkAreaIds ?? string.Empty).Split(',').Where(s => int.TryParse(s, out _))
+                                                                                 .Select(s => DataObjectCache.Get<ts_DataWorkArea>(int.Parse(s))).Where(w => w != null).ToList();
+
         public override bool Equals(object obj) => obj is ts_DataRoleType other && other.RoleTypeId == RoleTypeId;
 
         public override int GetHashCode() => RoleTypeId;

@@ -14,7 +14,7 @@ namespace Jalbeno.DataClasses.Dispo
     /// A job of an activity for a work area group.
     /// </summary>
     [Table("ts_technicaljob", "technicaljobid")]
-    public class ts_DataTechnicalJob : ts_DataObject
+    public class ts_DataTechnicalJob : ts_DataClass
     {
         public int TechnicalJobId { get; set; }
 
@@ -27,6 +27,21 @@ namespace Jalbeno.DataClasses.Dispo
         public DateTime StartDate { get; set; }
 
         public DateTime EndDate { get; set; }
+
+        /// <summary>
+        /// The role the job needs persons for, and how many; it replaces the role's own count.
+        /// </summary>
+        public int? RoleId { get; set; }
+
+        public int PersonCount { get; set; }
+
+        public int? RoleTypeId { get; set; }
+
+        public ts_DataRoleType RoleType
+        {
+            get => RoleTypeId.HasValue ? DataObjectCache.Get<ts_DataRoleType>(RoleTypeId.Value) : null;
+            set => RoleTypeId = value?.RoleTypeId;
+        }
 
         public ts_DataWorkAreaGroup WorkAreaGroup => DataObjectCache.Get<ts_DataWorkAreaGroup>(WorkAreaGroupId);
 

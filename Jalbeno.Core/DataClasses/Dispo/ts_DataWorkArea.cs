@@ -32,5 +32,10 @@ namespace Jalbeno.DataClasses.Dispo
         public override string ToString() => Name;
 
         public string ShortName { get; set; }
+
+        /// <summary>
+        /// The roles of the same category are cast from the work area.
+        /// </summary>
+        public int? QualificationCategory { get; set; }
     }
 }

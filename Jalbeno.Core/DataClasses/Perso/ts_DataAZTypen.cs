@@ -42,6 +42,23 @@ namespace Jalbeno.DataClasses.Perso
 
         public int ForeColorArgb { get; set; }
 
+        /// <summary>
+        /// Whether a person with a status of this type is available.
+        /// </summary>
+        public AvailableStatus AvailableStatus { get; set; }
+
+        /// <summary>
+        /// A status given to a whole collective, not to single persons.
+        /// </summary>
+        public bool IsCollectiveStatus { get; set; }
+
+        /// <summary>
+        /// Active absence types are the types of person statuses.
+        /// </summary>
+        public bool IsAvailableForPersStatus => IsAbsence && !IsInactive;
+
+        public string PrintName => Name;
+
         public ts_DataTimeAccount TimeAccount => TimeAccountId.HasValue ? DataObjectCache.Get<ts_DataTimeAccount>(TimeAccountId.Value) : null;
 
         public System.Drawing.Color BackColor => BackColorArgb == 0 ? System.Drawing.Color.Empty : System.Drawing.Color.FromArgb(BackColorArgb);
@@ -55,7 +72,7 @@ namespace Jalbeno.DataClasses.Perso
         /// <summary>
         /// Shift types without department are visible in every department.
         /// </summary>
-        public bool? IsVisibleInDepartment(ts_DataDepartment department)
+        public bool IsVisibleInDepartment(ts_DataDepartment department)
         {
             return DepartmentId == null || DepartmentId == department?.DepartmentId;
         }

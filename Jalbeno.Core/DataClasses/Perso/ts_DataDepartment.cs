@@ -80,6 +80,18 @@ namespace Jalbeno.DataClasses.Perso
         public DepartmentWorkingTimeSettings DepartmentWorkingTimeSettings => new DepartmentWorkingTimeSettings(DefaultShiftBeginPeriods);
 
         public IList<ts_DataDepartmentBonus> Bonuses => ts_DataObject.Load<ts_DataDepartmentBonus>(null, "departmentid = @p0", DepartmentId);
+
+        /// <summary>
+        /// The role types of the department, each grouping some of its work areas.
+        /// </summary>
+        public IList<ts_DataRoleType> ABGroups => DataObjectCache.All<ts_DataRoleType>().Where(t => t.DepartmentId == DepartmentId).ToList();
+
+        /// <summary>
+        /// The contracts placed in the department's work areas today.
+        /// </summary>
+        public IList<ts_DataContract> DepartmentCollectives =>
+            Load<ts_DataContract>(null, "contractid in (select c.contractid from contractdepartment c join workarea w on w.workareaid = c.workareaid " +
+                                        "where w.departmentid = @p0 and c.startdate <= @p1 and c.enddate >= @p1)", DepartmentId, DateTime.Today);
     }
 
     /// <summary>

@@ -94,6 +94,11 @@ namespace Jalbeno.DataClasses.Personal
             return ContractEngagements.Where(e => e.ProductionId.HasValue && e.Period.OverlapsWith(period)).Select(e => e.Production);
         }
 
+        /// <summary>
+        /// The contract's assignments to productions.
+        /// </summary>
+        public IList<ts_DataContractProduction> GetProductionAssignments() => Load<ts_DataContractProduction>(null, "contractid = @p0", ContractId);
+
         public string PersonName => Person?.ToString("SF");
 
         /// <summary>

@@ -26,6 +26,8 @@ namespace Jalbeno.DataClasses.Personal
 
         public DateTime? EndDate { get; set; }
 
+        public Dispo.ts_DataProduction Production => ts_evt.DataCache.GetDataByPK<Dispo.ts_DataProduction_C, Dispo.ts_DataProduction>(ProductionId);
+
         public Zeitraum Period => new Zeitraum(StartDate ?? DateTime.MinValue, EndDate ?? DateTime.MaxValue.Date);
     }
 }

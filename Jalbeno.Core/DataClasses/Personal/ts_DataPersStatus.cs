@@ -14,7 +14,7 @@ namespace Jalbeno.DataClasses.Personal
     /// A status of a person for a period.
     /// </summary>
     [Table("persstatus", "persstatusid")]
-    public class ts_DataPersStatus : ts_DataObject
+    public class ts_DataPersStatus : ts_DataClass
     {
         public int PersStatusId { get; set; }
         public int PersonId { get; set; }
@@ -23,21 +23,21 @@ namespace Jalbeno.DataClasses.Personal
         public DateTime EndDate { get; set; }
 
         /// <summary>
-        /// Saves the entry; false with the database's message when that fails.
+        /// The note on the status.
         /// </summary>
-        public bool Save(out string errMessage)
+        public string Summary { get; set; }
+
+        public Zeitraum Period => new Zeitraum(StartDate, EndDate);
+
+        public string DisplayPeriod => Period.PrettyPrint(string.Empty);
+
+        /// <summary>
+        /// The status's type, the shift type of ShiftTypeId.
+        /// </summary>
+        public ts_DataAZTypen StatusTyp
         {
-            try
-            {
-                Save();
-                errMessage = null;
-                return true;
-            }
-            catch (Exception e)
-            {
-                errMessage = e.Message;
-                return false;
-            }
+            get => ShiftType;
+            set => ShiftTypeId = value?.ShiftTypeId;
         }
 
         public int? ShiftTypeId { get; set; }

@@ -21,5 +21,13 @@ namespace Jalbeno.DataClasses.Personal
             AddRange(ts_DataObject.Load<ts_DataPersStatus>(db, "personid = any(@p0) and startdate <= @p2 and enddate >= @p1", persons, filter.Period.Start.Date, filter.Period.End.Date)
                                   .Where(s => filter.WithCanceled || !s.IsCanceled));
         }
+
+        /// <summary>
+        /// A new, unsaved status of the person for the period.
+        /// </summary>
+        public static ts_DataPersStatus GetNew(Zeitraum period, ts_DataPerson person)
+        {
+            return new ts_DataPersStatus { PersonId = person.PersonId, StartDate = period.Start, EndDate = period.End };
+        }
     }
 }

@@ -9,6 +9,7 @@ namespace Jalbeno.DataClasses.Security
     public enum ContractDataPermissions
     {
         None = 0,
-        Costs = 1
+        Costs = 1,
+        Bonus = 2
     }
 }

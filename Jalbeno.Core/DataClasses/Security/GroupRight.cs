@@ -4,6 +4,8 @@ namespace Jalbeno.DataClasses.Security
     {
         None,
         Read,
-        Write
+        Write,
+        Edit,
+        EditDelete
     }
 }

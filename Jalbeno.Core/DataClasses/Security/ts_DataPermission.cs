@@ -20,7 +20,11 @@ namespace Jalbeno.DataClasses.Security
             Resource = 6,
             Travel = 7,
             Invoice = 8,
-            Schedule = 9
+            Schedule = 9,
+            Contract = 10,
+            Personal = 11,
+            Privileged = 12,
+            AditDispoBeigabe = 13
         }
 
         public int OwnerGroupId { get; set; }
@@ -28,6 +32,11 @@ namespace Jalbeno.DataClasses.Security
         public ts_PermissionArea PermissionArea { get; set; }
 
         public bool HasWriteRight { get; set; }
+
+        /// <summary>
+        /// With the right to write, also the right to delete.
+        /// </summary>
+        public bool HasDeleteRight { get; set; }
 
         /// <summary>
         /// The owner group from the basic cache (the same instance as the cache's public group), else read.
