@@ -188,7 +188,7 @@ namespace Jalbeno.DataClasses.Dispo
         /// The jobs of the activity, with those added and not yet saved; Save saves the jobs last read here.
         /// </summary>
         public IList<ts_DataTechnicalJob> TechnicalJobs =>
-            m_technicalJobs = DataObjectCache.All<ts_DataTechnicalJob>().Where(j => j.ActivityId == ActivityId).Concat(m_technicalJobs.Where(j => j.IsNew)).ToList();
+            m_technicalJobs = DataObjectCache.All<ts_DataTechnicalJob>().Where(j => j.ActivityId == ActivityId).Concat(m_technicalJobs.Where(j => j.TechnicalJobId == 0)).ToList();
 
         /// <summary>
         /// A new job of the activity for the role, saved with the activity.

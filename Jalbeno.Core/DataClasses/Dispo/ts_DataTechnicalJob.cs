@@ -14,7 +14,7 @@ namespace Jalbeno.DataClasses.Dispo
     /// A job of an activity for a work area group.
     /// </summary>
     [Table("ts_technicaljob", "technicaljobid")]
-    public class ts_DataTechnicalJob : ts_DataClass
+    public class ts_DataTechnicalJob : ts_DataObject
     {
         public int TechnicalJobId { get; set; }
 
