@@ -6,7 +6,6 @@ public interface IHistoryService {}
 public class CopyCastClipboardData {}
 public class NewActivityInformation {}
 public interface IFormulaConfiguration {}
-public class CollectiveDispoViewSettings {}
 public class ActivityContextMenu : System.Windows.Forms.ContextMenuStrip {}
 }
 namespace Jalbeno.Dispo.Forms.Activities { public class ActivityEventHandlerArgs : System.EventArgs {} }
