@@ -28,6 +28,7 @@ using Jalbeno.Dispo.Activities;
 using Jalbeno.Dispo.Forms.Activities;
 using Jalbeno.Framework.Forms;
 using Jalbeno.Framework.Forms.Controls;
+using Jalbeno.Framework.Forms.FlexgridExtensions;
 using Jalbeno.Core.Forms;
 using Jalbeno.Core.Commands;
 using Jalbeno.Core.Forms.Regions;
@@ -368,7 +369,7 @@ namespace Jalbeno.Collective.Forms.DepartmentTimePlan {
                 // Anything below Edit in the department's owner group for this area makes the cast
                 // read-only.
                 return ts_evt.Security.User.RightInGroup(Department.OwnerGroup,
-                    ts_DataPermission.ts_PermissionArea.AditDispoBeigabe) < ts_DataPermission.AccessRights.Edit;
+                    ts_DataPermission.ts_PermissionArea.AditDispoBeigabe) < GroupRight.Edit;
             }
         }
 

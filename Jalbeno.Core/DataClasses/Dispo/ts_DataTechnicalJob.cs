@@ -28,6 +28,21 @@ namespace Jalbeno.DataClasses.Dispo
 
         public DateTime EndDate { get; set; }
 
+        /// <summary>
+        /// The role the job needs persons for, and how many; it replaces the role's own count.
+        /// </summary>
+        public int? RoleId { get; set; }
+
+        public int PersonCount { get; set; }
+
+        public int? RoleTypeId { get; set; }
+
+        public ts_DataRoleType RoleType
+        {
+            get => RoleTypeId.HasValue ? DataObjectCache.Get<ts_DataRoleType>(RoleTypeId.Value) : null;
+            set => RoleTypeId = value?.RoleTypeId;
+        }
+
         public ts_DataWorkAreaGroup WorkAreaGroup => DataObjectCache.Get<ts_DataWorkAreaGroup>(WorkAreaGroupId);
 
         public Zeitraum Period => new Zeitraum(StartDate, EndDate);
