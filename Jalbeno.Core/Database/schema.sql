@@ -1025,3 +1025,7 @@ ALTER TABLE ts_costcenter ADD COLUMN IF NOT EXISTS personinchargeid integer;
 ALTER TABLE ts_genre ADD COLUMN IF NOT EXISTS backcolorargb integer NOT NULL DEFAULT 0;
 ALTER TABLE ts_genre ADD COLUMN IF NOT EXISTS forecolorargb integer NOT NULL DEFAULT 0;
 ALTER TABLE ts_usergroup ADD COLUMN IF NOT EXISTS optionsflag integer NOT NULL DEFAULT 0;
+-- issue 7 (department time plan: sum columns and their formulas, production notes of a department)
+CREATE TABLE IF NOT EXISTS ts_formulaconfiguration (formulaconfigurationid serial PRIMARY KEY, code text, name text, formulatype text, formulaparameter text, widthfactor double precision NOT NULL DEFAULT 1, modul integer NOT NULL DEFAULT 0);
+CREATE TABLE IF NOT EXISTS ts_departmentformula (departmentformulaid serial PRIMARY KEY, departmentid integer NOT NULL REFERENCES ts_department (departmentid) ON DELETE CASCADE, formulaconfigurationid integer NOT NULL REFERENCES ts_formulaconfiguration (formulaconfigurationid) ON DELETE CASCADE, web boolean NOT NULL DEFAULT false);
+CREATE TABLE IF NOT EXISTS ts_productiondepartment (productiondepartmentid serial PRIMARY KEY, productionid integer NOT NULL REFERENCES ts_production (productionid) ON DELETE CASCADE, departmentid integer NOT NULL REFERENCES ts_department (departmentid) ON DELETE CASCADE, seasonid integer REFERENCES ts_season (seasonid), note text, note2 text);

@@ -7,7 +7,6 @@ public interface ITaskDialogService {}
 public interface IHistoryService {}
 public class CopyCastClipboardData {}
 public class NewActivityInformation {}
-public interface IFormulaConfiguration {}
 public class ExtendedPeriodPickerTools {}
 public class CollectiveDispoViewSettings {}
 public class ActivityContextMenu : System.Windows.Forms.ContextMenuStrip {}

@@ -15,6 +15,7 @@ using Jalbeno.Core.Notifications;
 using Jalbeno.Core.Settings;
 using Jalbeno.DataClasses;
 using Jalbeno.DataClasses.Dispo;
+using Jalbeno.DataClasses.Formulas.Formulas;
 using Jalbeno.DataClasses.Perso;
 using Jalbeno.DataClasses.Personal;
 using Jalbeno.Framework;

@@ -17,6 +17,7 @@ using Jalbeno.Core.InversionOfControl;
 using Jalbeno.Core.Messages;
 using Jalbeno.DataClasses;
 using Jalbeno.DataClasses.Dispo;
+using Jalbeno.DataClasses.Formulas.Interfaces;
 using Jalbeno.DataClasses.Global;
 using Jalbeno.DataClasses.Interfaces;
 using Jalbeno.DataClasses.Perso;

@@ -23,6 +23,7 @@ using Jalbeno.DataClasses.Dispo;
 using Jalbeno.Framework;
 using Jalbeno.Core.Services;
 using Jalbeno.DataClasses.Formulas;
+using Jalbeno.DataClasses.Formulas.Formulas;
 using Jalbeno.Core.Forms;
 
 using Jalbeno.DataClasses.Personal;

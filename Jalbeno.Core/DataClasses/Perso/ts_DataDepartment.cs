@@ -67,15 +67,20 @@ namespace Jalbeno.DataClasses.Perso
             NoteShift = 8
         }
 
-        /// <summary>
-        /// How the department's roster is laid out.
-        /// </summary>
-        public class RosterLayoutSettings
-        {
-            public bool SeperateShiftNotes { get; set; }
-        }
+        public DutyRosterLayoutSettings DutyRosterLayoutSettings => new DutyRosterLayoutSettings { SeperateShiftNotes = SeperateShiftNotes };
 
-        public RosterLayoutSettings DutyRosterLayoutSettings => new RosterLayoutSettings { SeperateShiftNotes = SeperateShiftNotes };
+        /// <summary>
+        /// The department's chosen sum columns on screen and for the web, in the order they were chosen.
+        /// </summary>
+        public List<Formulas.ts_DataFormulaConfiguration> FormulaConfigurations => GetFormulaConfigurations(false);
+
+        public List<Formulas.ts_DataFormulaConfiguration> WebFormulaConfigurations => GetFormulaConfigurations(true);
+
+        private List<Formulas.ts_DataFormulaConfiguration> GetFormulaConfigurations(bool web)
+        {
+            return Load<Formulas.ts_DataDepartmentFormula>(null, "departmentid = @p0 and web = @p1", DepartmentId, web)
+                   .Select(f => DataObjectCache.Get<Formulas.ts_DataFormulaConfiguration>(f.FormulaConfigurationId)).Where(f => f != null).ToList();
+        }
 
         public DepartmentWorkingTimeSettings DepartmentWorkingTimeSettings => new DepartmentWorkingTimeSettings(DefaultShiftBeginPeriods);
 

@@ -26,5 +26,11 @@ namespace Jalbeno.DataClasses.Perso
         /// The time account of the free day, if one is marked.
         /// </summary>
         public static ts_DataTimeAccount GetFreeDay() => DataObjectCache.All<ts_DataTimeAccount>().FirstOrDefault(t => t.IsFreeDay);
+
+        /// <summary>
+        /// The account that counts the module's casts as shifts. Cast shift formulas belong to another part of the
+        /// program, so no account is one here.
+        /// </summary>
+        public static ts_DataTimeAccount GetCastShift(ts_Module modul) => null;
     }
 }

@@ -1,4 +1,5 @@
 using Jalbeno.DataClasses.Dispo;
+using Jalbeno.Dispo.Productions;
 
 namespace Jalbeno.Dispo.Activities
 {
@@ -7,6 +8,13 @@ namespace Jalbeno.Dispo.Activities
     /// </summary>
     public class ActivityDepartmentInformationService : IActivityDepartmentInformationService
     {
+        public ActivityDepartmentInformationService(IProductionDepartmentInformationService productionDepartmentInformationService)
+        {
+            ProductionDepartmentInformationService = productionDepartmentInformationService;
+        }
+
+        public IProductionDepartmentInformationService ProductionDepartmentInformationService { get; }
+
         /// <summary>
         /// Nothing is read yet, so there is nothing to reset.
         /// </summary>
