@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using System.Drawing;
 using C1.Win.C1FlexGrid;
 using Jalbeno.Collective.DepartmentTimePlan;
@@ -11,8 +12,8 @@ using Jalbeno.DataClasses.Personal;
 
 namespace Jalbeno.Collective.Forms.Forms
 {
-    // Registered by the ensemble modules of this part (not in the first commit). What each ensemble does on casting
-    // belongs to the part of the program that holds these classes; here each names its module and caption.
+    // Registered by the ensemble modules of this part (not in the first commit). Each names its module and caption;
+    // casting from the plan is the same for all.
 
     public abstract class EnsembleCastViewSettings : IEnsembleCastViewSettings
     {
@@ -27,8 +28,38 @@ namespace Jalbeno.Collective.Forms.Forms
         public string WorkAreaSelectorDescription => Caption;
         public bool IsProductionRoleFilterAvailable => false;
 
+        /// <summary>
+        /// Casts each contract of the range that is not cast yet in each activity of the range: in the role of the
+        /// department in which the person is basic cast at the position castOrUnderstudy, else (unless basicCastOnly)
+        /// in the department's first role of the production.
+        /// </summary>
         public void Cast(CellRange cr, C1FlexGrid fg, DepartmentTimePlanManager manager, int castOrUnderstudy, double? shiftCount = null, bool basicCastOnly = false)
         {
+            for (var col = cr.LeftCol; col <= cr.RightCol; col++)
+            {
+                var activity = (fg.Cols[col].UserData as ActivityOrPeriodCol)?.Activity;
+                var roles = activity?.Production?.Roles.Where(r => r.OwnerGroupId == manager.Department.OwnerGroupId).ToList();
+                if (roles == null || roles.Count == 0)
+                {
+                    continue;
+                }
+                for (var row = cr.TopRow; row <= cr.BottomRow; row++)
+                {
+                    if (!(fg.Rows[row].UserData is ts_DataContractDepartment contract) || manager.CastPerAuffManager.GetCast(activity, contract.Contract.Person) != null)
+                    {
+                        continue;
+                    }
+                    var role = roles.FirstOrDefault(r => r.BasicCast.Any(b => b.PersonId == contract.Contract.PersonId && b.UnderstudyPosition == castOrUnderstudy && b.Period.ContainsDate(activity.Date2)))
+                               ?? (basicCastOnly ? null : roles[0]);
+                    if (role == null)
+                    {
+                        continue;
+                    }
+                    var cast = manager.CastPerAuffManager.GetNew(activity, role, contract, shiftCount);
+                    cast.Save();
+                    manager.CastPerAuffManager.AddCast(activity, contract.Contract.Person, cast);
+                }
+            }
         }
 
         public void OpenCast(ts_DataActivity activity, ts_DataDepartment department, bool filterProductionContracts)

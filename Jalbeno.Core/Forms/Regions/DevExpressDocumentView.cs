@@ -10,7 +10,8 @@ namespace Jalbeno.Core.Forms.Regions
     /// </summary>
     public class DevExpressDocumentView : UserControl
     {
-        private readonly TabControl m_documents = new TabControl { Dock = DockStyle.Fill };
+        // Not a tab stop: Mono's tab control fails when it takes the focus from a page that is being removed.
+        private readonly TabControl m_documents = new TabControl { Dock = DockStyle.Fill, TabStop = false };
         private readonly Panel m_dock = new Panel { Dock = DockStyle.Right, Width = 0 };
 
         public DevExpressDocumentView()
