@@ -8,6 +8,8 @@ namespace Jalbeno.Framework.Extensions
 {
     public static class StringExtensions
     {
+        public static string AddWithSpace(this string value, string addition) => value.Add(addition, " ");
+
         /// <summary>
         /// Compares ignoring case.
         /// </summary>
@@ -105,6 +107,11 @@ namespace Jalbeno.Framework.Extensions
                 collection.Add(item);
             }
         }
+    }
+
+    public static class FontExtensions
+    {
+        public static FontStyle GetFontStyle(this Font font) => font.Style;
     }
 
     public static class ColorExtensions

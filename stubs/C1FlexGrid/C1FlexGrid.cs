@@ -316,7 +316,10 @@ namespace C1.Win.C1FlexGrid
             {
                 m_mouseRow = row;
                 m_mouseCol = col;
-                MouseEnterCell?.Invoke(this, new RowColEventArgs(row, col));
+                if (row >= 0 && col >= 0)
+                {
+                    MouseEnterCell?.Invoke(this, new RowColEventArgs(row, col));
+                }
             }
             if (e.Button == MouseButtons.Left && row >= Rows.Fixed && col >= Cols.Fixed)
             {

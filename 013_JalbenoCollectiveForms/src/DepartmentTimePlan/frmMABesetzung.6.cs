@@ -410,8 +410,8 @@ namespace Jalbeno.Collective.Forms.DepartmentTimePlan
 			            this.m_tsmiDetails.Text =
 				            string.Format(
 					            Resources.frmMABesetzung_OpenCastMenuItem_Caption,
-					            StringJoinExtensions.AddWithSpace(
-						            StringJoinExtensions.AddWithSpace(
+					            StringExtensions.AddWithSpace(
+						            StringExtensions.AddWithSpace(
 							            CurrentActivity.Start.ToString("dd.MM. HH:mm"), this.CurrentActivity.ActivityType.ShortName), 
 						            this.CurrentActivity.Title));
 			            this.m_tsmiDetails.Tag = this.CurrentActivity;

@@ -192,7 +192,7 @@ namespace Jalbeno.Collective.Forms.DepartmentTimePlan
 						var font = e.Style.Font;
 						if (st.Format != null && st.Format.Font != null)
 						{
-							font = new Font(font, st.Format.Font.Style);
+							font = new Font(font, st.Format.Font.GetFontStyle());
 						}
 						var size = e.Graphics.MeasureString(st.Text, font);
 						fonts[i] = font;
