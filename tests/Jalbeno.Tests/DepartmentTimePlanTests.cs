@@ -175,7 +175,7 @@ namespace Jalbeno.Tests
         }
 
         [Fact]
-        public void ShowsOneProductionAndPrintsThePlan()
+        public void ShowsAPeriodOrOneProductionAndPrintsThePlan()
         {
             Start();
             var season = Saved(new ts_DataSeason { Name = "Season " + m_department.Name, StartDate = Monday.AddMonths(-1), EndDate = Monday.AddMonths(1) });
@@ -187,6 +187,12 @@ namespace Jalbeno.Tests
                 Open((view, fg) =>
                 {
                     var mode = (ToolStripDropDownItem)Tools(view).Items["tsbtnProductionOrWeek"];
+                    mode.DropDownItems.Cast<ToolStripItem>().Single(i => (ProductionOrWeeks)i.Tag == ProductionOrWeeks.Month).PerformClick();
+                    ((Jalbeno.Core.Forms.ExtendetPeriodPicker.DateEditToolStripItem)Tools(view).Items["dtpEnd"]).DateEdit.Value = Monday.AddDays(13);
+                    ((Jalbeno.Core.Forms.ExtendetPeriodPicker.DateEditToolStripItem)Tools(view).Items["dtpStart"]).DateEdit.Value = Monday;
+                    Assert.Equal(15, fg.Cols.Count);
+                    Assert.EndsWith("|" + Monday.AddDays(13).ToString("ddd. dd.MM.yy "), Rows(fg)[1]);
+
                     mode.DropDownItems.Cast<ToolStripItem>().Single(i => (ProductionOrWeeks)i.Tag == ProductionOrWeeks.Production).PerformClick();
                     var productions = (Jalbeno.Framework.Forms.Controls.LookUpEditToolStripItem)Tools(view).Items["tscboProductions"];
                     productions.LookUpEditControl.EditValue = ((System.Collections.IEnumerable)productions.LookUpEditControl.Properties.DataSource).Cast<ts_DataProduction>()
