@@ -33,6 +33,7 @@ namespace Jalbeno.Tests
         private ts_DataPerson m_berg;
         private ts_DataPerson m_adler;
         private ts_DataAZTypen m_statusType;
+        private ts_DataCastStatus m_confirmed;
 
         private static T Saved<T>(T item) where T : ts_DataObject
         {
@@ -51,6 +52,7 @@ namespace Jalbeno.Tests
             ts_evt.InitializeModules(new[] { JalbenoProduct.Contact, JalbenoProduct.Dispo, JalbenoProduct.Disposition, JalbenoProduct.Chor });
             ts_evt.DataCache.Clear();
             ts_DataSetting_C.SetUserSetting(nameof(frmMABesetzung), "kwMonthPicker1", Monday);
+            ts_DataSetting_C.SetUserSetting<CollectivDispositionSettings>("Disposition", nameof(CollectivDispositionSettings), null);
             var group = Saved(new ts_DataOwnerGroup { Name = "Chor", Modul = ts_Module.Collective });
             foreach (var area in new[] { ts_DataPermission.ts_PermissionArea.Module, ts_DataPermission.ts_PermissionArea.AditDispoBeigabe, ts_DataPermission.ts_PermissionArea.Personal })
             {
@@ -73,7 +75,8 @@ namespace Jalbeno.Tests
             var production = Saved(new ts_DataProduction { Name = "Nabucco" });
             m_role = Saved(new ts_DataRole { ProductionId = production.ProductionId, Name = "Chorus", OwnerGroupId = group.OwnerGroupId });
             m_show = Saved(new ts_DataActivity { ProductionId = production.ProductionId, ActivityTypeId = performance.ActivityTypeId, Start = Monday.AddDays(1).AddHours(19), EndTime = Monday.AddDays(1).AddHours(22) });
-            Saved(new ts_DataCast { ActivityId = m_show.ActivityId, PersonId = m_berg.PersonId, RoleId = m_role.RoleId });
+            m_confirmed = Saved(new ts_DataCastStatus { Name = "Confirmed", NameShort = "C" });
+            Saved(new ts_DataCast { ActivityId = m_show.ActivityId, PersonId = m_berg.PersonId, RoleId = m_role.RoleId, CastStatusId = m_confirmed.CastStatusId });
             m_statusType = Saved(new ts_DataAZTypen { Name = "Guest " + m_department.Name, ShortCut = "G", IsAbsence = true, AvailableStatus = AvailableStatus.VollstauendigVerfuegbar });
         }
 
@@ -143,10 +146,12 @@ namespace Jalbeno.Tests
                 Assert.Equal(8, fg.Cols.Count);
                 Assert.Equal("||19:00 Perf Nabucco|||||", Rows(fg)[0]);
                 Assert.Equal(new[] { "Soprano||1 (1)|||||", "Berg, A||X|||||", "Adler, A|||||||" }, Rows(fg).Skip(2));
+                ((ToolStripDropDownItem)Tools(view).Items["cmdView"]).DropDownItems["tsmiShowCastStatus"].PerformClick();
+                Assert.Equal("Berg, A||X C|||||", Rows(fg)[3]);
 
                 Click(RightClick(fg, 4, 2), "Chorus");
                 Assert.Equal(new[] { m_berg.PersonId, m_adler.PersonId }, CastPersons());
-                Assert.Equal(new[] { "Soprano||2 (1)|||||", "Berg, A||X|||||", "Adler, A||X|||||" }, Rows(fg).Skip(2));
+                Assert.Equal(new[] { "Soprano||2 (1)|||||", "Berg, A||X C|||||", "Adler, A||X|||||" }, Rows(fg).Skip(2));
 
                 var menu = RightClick(fg, 3, 2);
                 Assert.True(((ToolStripMenuItem)menu.Cast<ToolStripItem>().First(i => i.Text == "Chorus")).Checked);
@@ -165,7 +170,9 @@ namespace Jalbeno.Tests
                 Click(RightClick(fg, 3, 2), "Copy cast");
                 Click(RightClick(fg, 4, 2), "Paste cast");
                 Assert.Equal(new[] { m_berg.PersonId, m_adler.PersonId }, CastPersons());
-                Assert.Equal(m_role.RoleId, ts_DataObject.Load<ts_DataCast>(null, "activityid = @p0 and personid = @p1", m_show.ActivityId, m_adler.PersonId).Single().RoleId);
+                var pasted = ts_DataObject.Load<ts_DataCast>(null, "activityid = @p0 and personid = @p1", m_show.ActivityId, m_adler.PersonId).Single();
+                Assert.Equal(m_role.RoleId, pasted.RoleId);
+                Assert.Equal(m_confirmed.CastStatusId, pasted.CastStatusId);
 
                 Click(RightClick(fg, 4, 4), m_statusType.Name);
                 var status = ts_DataObject.Load<ts_DataPersStatus>(null, "personid = @p0", m_adler.PersonId).Single();
