@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using System.Linq;
 using C1.Win.C1FlexGrid;
@@ -14,8 +13,8 @@ namespace Jalbeno.Core.Forms.Utility
     public static class DepartmentGridHelper
     {
         /// <summary>
-        /// Sorts below 1000 number the permanent posts; with showEmptyPermanentPosts a post no contract holds gets a row
-        /// of its work area and number.
+        /// Empty permanent posts (showEmptyPermanentPosts) come from the post planning, another part of the larger
+        /// program; this repository has no posts, so no such rows are added.
         /// </summary>
         public static void FillGridRows(C1FlexGrid fg, IEnumerable<IGrouping<ts_DataWorkArea, ts_DataContractDepartment>> workAreaContracts,
             bool showEmptyPermanentPosts, IDictionary<ts_DataWorkArea, Row> workAreaRows)
@@ -31,24 +30,11 @@ namespace Jalbeno.Core.Forms.Utility
                 workAreaRow[0] = group.Key.Name;
                 workAreaRows[group.Key] = workAreaRow;
 
-                var rows = group.OrderBy(c => c.Sort).ThenBy(c => c.ToString()).Select(c => (c.Sort, Data: (object)c)).ToList();
-                if (showEmptyPermanentPosts)
-                {
-                    var posts = rows.Where(r => r.Sort < 1000).Select(r => r.Sort).ToList();
-                    for (var sort = 1; sort < posts.DefaultIfEmpty(0).Max(); sort++)
-                    {
-                        if (!posts.Contains(sort))
-                        {
-                            rows.Add((sort, Tuple.Create(group.Key, sort)));
-                        }
-                    }
-                }
-
-                foreach (var item in rows.OrderBy(r => r.Sort))
+                foreach (var contract in group.OrderBy(c => c.Sort).ThenBy(c => c.ToString()))
                 {
                     var row = fg.Rows.Add();
-                    row.UserData = item.Data;
-                    row[0] = item.Data is ts_DataContractDepartment contract ? contract.ToString() : $"{item.Sort}.";
+                    row.UserData = contract;
+                    row[0] = contract.ToString();
                 }
             }
         }
