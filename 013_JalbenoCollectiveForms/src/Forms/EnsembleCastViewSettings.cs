@@ -43,13 +43,14 @@ namespace Jalbeno.Collective.Forms.Forms
                 {
                     continue;
                 }
+                var basicCasts = roles.ToDictionary(r => r, r => r.BasicCast);
                 for (var row = cr.TopRow; row <= cr.BottomRow; row++)
                 {
                     if (!(fg.Rows[row].UserData is ts_DataContractDepartment contract) || manager.CastPerAuffManager.GetCast(activity, contract.Contract.Person) != null)
                     {
                         continue;
                     }
-                    var role = roles.FirstOrDefault(r => r.BasicCast.Any(b => b.PersonId == contract.Contract.PersonId && b.UnderstudyPosition == castOrUnderstudy && b.Period.ContainsDate(activity.Date2)))
+                    var role = roles.FirstOrDefault(r => basicCasts[r].Any(b => b.PersonId == contract.Contract.PersonId && b.UnderstudyPosition == castOrUnderstudy && b.Period.ContainsDate(activity.Date2)))
                                ?? (basicCastOnly ? null : roles[0]);
                     if (role == null)
                     {

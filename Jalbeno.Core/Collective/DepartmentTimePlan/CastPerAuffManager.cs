@@ -180,10 +180,9 @@ namespace Jalbeno.Collective.DepartmentTimePlan
         /// </summary>
         public Dictionary<ts_DataContract, List<ts_DataCast>> GetCastByContract(ts_DataContract contract = null)
         {
+            var castsByPerson = m_casts.Values.SelectMany(casts => casts).Where(cast => !cast.IsCanceled).ToLookup(cast => cast.PersonId);
             return Contracts.Select(c => c.Contract).Where(c => contract == null || c.Equals(contract)).Distinct()
-                            .ToDictionary(c => c, c => m_casts.Values.SelectMany(casts => casts)
-                                                               .Where(cast => cast.PersonId == c.PersonId && !cast.IsCanceled && (cast.ContractId == null || cast.ContractId == c.ContractId))
-                                                               .ToList());
+                            .ToDictionary(c => c, c => castsByPerson[c.PersonId].Where(cast => cast.ContractId == null || cast.ContractId == c.ContractId).ToList());
         }
     }
 }

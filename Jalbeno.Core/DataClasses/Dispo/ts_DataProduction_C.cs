@@ -43,7 +43,7 @@ namespace Jalbeno.DataClasses.Dispo
             var ids = new HashSet<int>(activities.Where(a => a.ProductionId.HasValue).Select(a => a.ProductionId.Value));
             var groupIds = ownerGroups?.Select(g => (int?)g.OwnerGroupId).ToList();
             AddRange(ts_DataObject.Load<ts_DataProduction>(db).Where(p => ids.Contains(p.ProductionId))
-                                  .Where(p => groupIds == null || ts_DataObject.Load<ts_DataRole>(db, "productionid = @p0", p.ProductionId).Any(r => groupIds.Contains(r.OwnerGroupId))));
+                                  .Where(p => groupIds == null || p.Roles.Any(r => groupIds.Contains(r.OwnerGroupId))));
         }
 
         /// <summary>
