@@ -1,9 +1,9 @@
 using System;
 using System.Collections.Generic;
-using System.ComponentModel;
 using System.Globalization;
 using System.IO;
 using System.Linq;
+using Jalbeno.Framework.Enums;
 
 namespace Jalbeno.Framework.Tools
 {
@@ -32,12 +32,11 @@ namespace Jalbeno.Framework.Tools
         }
 
         /// <summary>
-        /// The values of an enum with their display texts from the enum's type converter.
+        /// The values of an enum with their display texts (ConvertToString).
         /// </summary>
         public static List<KeyValuePair<T, string>> EnumToList<T>() where T : Enum
         {
-            var converter = TypeDescriptor.GetConverter(typeof(T));
-            return Enum.GetValues(typeof(T)).Cast<T>().Select(v => new KeyValuePair<T, string>(v, converter.ConvertToString(v))).ToList();
+            return Enum.GetValues(typeof(T)).Cast<T>().Select(v => new KeyValuePair<T, string>(v, v.ConvertToString())).ToList();
         }
     }
 }
