@@ -169,5 +169,41 @@ namespace Jalbeno.Tests
             Assert.Equal(new[] { "Faust (2 / 0)", "Tosca (1 / 0)" }, sums.Rows.Skip(1).Take(2).Select(r => (string)r.Cells[0].Value));
             Assert.Equal(570.ToString("N2"), sums.Rows[3].Cells[3].Value);
         }
+
+        /// <summary>
+        /// A Friday performance with 400 seats and a subscription of 100 places at 25, in a season whose setting gives
+        /// a past-season average of 0.8, a Friday offset of -5 and a price of 20 where there is no price category: the
+        /// rows the report reads count the subscription and the assumptions.
+        /// </summary>
+        [Fact]
+        public void PerformanceRows_CountTheSubscriptionsAndTheOccupancyAssumptionsOfTheSeason()
+        {
+            BehindLicence.Start();
+            var may = new Zeitraum(new DateTime(2031, 5, 1), new DateTime(2031, 5, 31, 23, 59, 0));
+            var season = new ts_DataSeason { Name = "Mai 2031", StartDate = may.Start, EndDate = may.End };
+            season.Save();
+            ts_DataSetting_C.SetGlobalSetting("Budget", season.SeasonId.ToString(), "{\"AverageOldSeasons\": 0.8, \"AveragePriceForNoEntry\": 20, \"Days\": {\"Friday\": -5}}");
+            var stage = new ts_DataLocation { Name = "Großes Haus", ShortName = "GH" };
+            stage.Save();
+            var type = new ts_DataActivityType { Name = "Vorstellung", ShortName = "V", BaseCategory = ts_DataActivityType_C.ts_BaseCategorys.Vorstellung };
+            type.Save();
+            var production = new ts_DataProduction { Title = "Carmen" };
+            production.Save();
+            var activity = new ts_DataActivity { Title = "Carmen", Start = new DateTime(2031, 5, 9, 19, 0, 0), End = new DateTime(2031, 5, 9, 22, 0, 0), LocationId = stage.LocationId, ActivityTypeId = type.ActivityTypeId, ProductionId = production.ProductionId };
+            activity.Save();
+            new ts_DataActivityDetails { ActivityId = activity.ActivityId, NumberOfSeats = 400 }.Save();
+            var subscription = new ts_DataSubscription { Code = "FR", Places = 100, AvaragePrice = 25 };
+            subscription.Save();
+            new ts_DataActivitySubscription { ActivityId = activity.ActivityId, SubscriptionId = subscription.SubscriptionId }.Save();
+
+            // The rows as the report asks for them.
+            var row = PerformancesBg.GetPerformanceBGList(new ActivityFilter { Period = may, Preload = ActivityFilter.PreLoading.Persons }, true).Single();
+            // (100 - 5) x 0.8 = 76 %: 300 free places x 0.76 = 228 at 20, and the 100 subscription places at 25.
+            Assert.Equal("FR", row.SubscriptionNames);
+            Assert.Equal(0.76, row.Frequency, 6);
+            Assert.Equal(228, row.FreeSalePlaces);
+            Assert.Equal(328, row.Visitors);
+            Assert.Equal(228 * 20 + 100 * 25, row.TicketSale, 6);
+        }
     }
 }

@@ -7,8 +7,13 @@ namespace Jalbeno.DataClasses.Dispo
     /// <summary>
     /// A subscription series that an activity belongs to.
     /// </summary>
-    public class ts_DataActivitySubscription
+    [Table("ts_activitysubscription", "activitysubscriptionid")]
+    public class ts_DataActivitySubscription : ts_DataObject
     {
+        public int ActivitySubscriptionId { get; set; }
+        public int ActivityId { get; set; }
+        public int SubscriptionId { get; set; }
+
         public ts_DataSubscription Subscription { get; set; }
     }
 }

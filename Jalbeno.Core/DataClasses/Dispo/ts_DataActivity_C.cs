@@ -40,6 +40,8 @@ namespace Jalbeno.DataClasses.Dispo
             var costUnits = ts_DataObject.Load<ts_DataCostUnit>(db).ToDictionary(c => c.CostUnitId);
             var breaks = ts_DataObject.Load<ts_DataActivityBreak>(db).ToLookup(b => b.ActivityId);
             var details = ts_DataObject.Load<ts_DataActivityDetails>(db).ToDictionary(d => d.ActivityId);
+            var subscriptions = (filter.Preload & ActivityFilter.PreLoading.Subscriptions) != 0 ? ts_DataObject.Load<ts_DataSubscription>(db).ToDictionary(s => s.SubscriptionId) : null;
+            var activitySubscriptions = subscriptions != null ? ts_DataObject.Load<ts_DataActivitySubscription>(db).ToLookup(s => s.ActivityId) : null;
             foreach (var activity in activities)
             {
                 activity.ActivityType = Find(types, activity.ActivityTypeId);
@@ -49,6 +51,11 @@ namespace Jalbeno.DataClasses.Dispo
                 activity.CostUnit = Find(costUnits, activity.CostUnitId);
                 activity.Season = activity.SeasonId.HasValue ? Find(seasons, activity.SeasonId) : seasons.Values.FirstOrDefault(s => s.Period.ContainsDate(activity.Start));
                 activity.Breaks = breaks[activity.ActivityId].OrderBy(b => b.Start).ToList();
+                if (activitySubscriptions != null)
+                {
+                    activity.Subscriptions = activitySubscriptions[activity.ActivityId].ToList();
+                    activity.Subscriptions.ForEach(s => s.Subscription = Find(subscriptions, s.SubscriptionId));
+                }
                 if (details.TryGetValue(activity.ActivityId, out var detail))
                 {
                     detail.PriceCategory = Find(prices, detail.PriceCategoryId);
