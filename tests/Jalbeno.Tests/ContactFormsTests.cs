@@ -1,21 +1,28 @@
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.IO;
 using System.IO.Compression;
 using System.Linq;
 using System.Windows.Forms;
+using Common.Logging;
+using Common.Logging.Simple;
 using Jalbeno.Contact.Forms.Filter;
 using Jalbeno.Contact.Forms.Pages;
 using Jalbeno.Core;
 using Jalbeno.Core.Commands;
 using Jalbeno.Core.Forms;
 using Jalbeno.Core.Forms.Views;
+using Jalbeno.Core.Import;
 using Jalbeno.Core.InversionOfControl;
+using Jalbeno.Core.Jobs;
 using Jalbeno.Core.Modularity;
 using Jalbeno.Core.Regions;
 using Jalbeno.Core.Services.Common;
 using Jalbeno.Core.Settings;
 using Jalbeno.DataClasses;
+using Jalbeno.DataClasses.Export;
+using Jalbeno.DataClasses.FileTransfer;
 using Jalbeno.DataClasses.Global;
 using Jalbeno.DataClasses.Personal;
 using Jalbeno.DataClasses.Plan;
@@ -24,6 +31,8 @@ using Jalbeno.Framework.Composite.Regions;
 using Jalbeno.Framework.Document;
 using Jalbeno.Framework.Tools;
 using Jalbeno.Kontakt;
+using Jalbeno.Kontakt.Export;
+using Jalbeno.Kontakt.Import;
 using Jalbeno.Kontakt.Services;
 using Unity;
 using Unity.Lifetime;
@@ -34,8 +43,28 @@ namespace Jalbeno.Tests
     /// <summary>
     /// The modules of TS_Contact.Forms behind the licence check.
     /// </summary>
-    public class ContactFormsTests
+    public class ContactFormsTests : IDisposable
     {
+        private readonly ILoggerFactoryAdapter m_previousAdapter = LogManager.Adapter;
+        private readonly CapturingLoggerFactoryAdapter m_log = new CapturingLoggerFactoryAdapter();
+
+        public ContactFormsTests()
+        {
+            LogManager.Adapter = m_log;
+        }
+
+        public void Dispose()
+        {
+            LogManager.Adapter = m_previousAdapter;
+        }
+
+        private string RunJobs(params string[] args)
+        {
+            m_log.Clear();
+            Dependency.Resolve<IJobRunnerService>().RunJobs(args);
+            return string.Join("\n", m_log.LoggerEvents.Select(e => e.RenderedMessage + " " + e.Exception?.Message));
+        }
+
         private class RecordingMessageService : IMessageService
         {
             public readonly List<string> Messages = new List<string>();
@@ -257,6 +286,74 @@ namespace Jalbeno.Tests
             finally
             {
                 ts_DataSetting_C.SetGlobalSetting<string>("DBSetting", "ToolsServiceUrl", null);
+            }
+        }
+
+        [Fact]
+        public void ImportAddressDataJob_UpdatesTheAddressesOfThePersonsFoundByTheKeyAndLogsUnknownOnes()
+        {
+            Start();
+            ts_evt.aktConnection.ExecuteNonQuery("delete from ts_cast; delete from ts_basiccast; delete from ts_castrepertoire; delete from persons");
+            new ts_DataPerson { Name = "Berger", PersonnelNo = "P-1", Street = "Alte Gasse 1", City = "Wien" }.Save();
+            new ts_DataPerson { Name = "Adler", PersonnelNo = "P-2" }.Save();
+            var file = Path.Combine(TestDatabase.NewFolder(), "addresses.csv");
+            File.WriteAllLines(file, new[] { "number;street;post code;city", " p-1 ;Ring 3;4020;Linz", "P-9;Weg 1;1010;Wien", "P-2;Markt 5;8010;Graz" });
+            var settings = new MappedFieldDataImportSettings { FilePath = file, FirstRowIsHeader = true };
+            settings.MappedFields.AddRange(new[] { "PERSON_PERSONNELNO", "PERSON_STREET", "PERSON_POSTCODE", "PERSON_CITY" }.Select((id, i) => new MappedField { ColumnIndex = i, FieldId = id }));
+            ts_DataSetting_C.SetGlobalSetting(AddressDataImportController.SettingsSection, "Addresses", ts_Serialization.SerializeToXmlString(settings));
+
+            var log = RunJobs("/importjob", "Addresses") + RunJobs("--importjob=Nothing");
+
+            var persons = ts_DataObject.Load<ts_DataPerson>(null).ToDictionary(p => p.Name);
+            Assert.Equal(2, persons.Count);
+            Assert.Equal(new[] { "Ring 3", "4020", "Linz", "P-1" }, new[] { persons["Berger"].Street, persons["Berger"].PostCode, persons["Berger"].City, persons["Berger"].PersonnelNo });
+            Assert.Equal(new[] { "Markt 5", "8010", "Graz" }, new[] { persons["Adler"].Street, persons["Adler"].PostCode, persons["Adler"].City });
+            Assert.Contains("Person P-9 not found", log);
+            Assert.Contains("The import settings Nothing were not found", log);
+        }
+
+        [Fact]
+        public void PersonDataExportJob_WritesTheAddressPlanToTheProfileFileAndSendsItByFtp()
+        {
+            Start();
+            ts_evt.aktConnection.ExecuteNonQuery("delete from ts_cast; delete from ts_basiccast; delete from ts_castrepertoire; delete from persons; delete from addressplan; delete from ts_exportprofile");
+            new ts_DataPerson { Name = "Berger", FirstName = "Anna", City = "Wien" }.Save();
+            var plan = new ts_DataAddressPlan { Name = "Phone list", Columns = "Name, City" };
+            plan.Save();
+            var folder = TestDatabase.NewFolder();
+            var exportSettings = new AddressPlanExportSettings { AddressPlanId = plan.AddressPlanId, OutputPath = Path.Combine(folder, "persons.xlsx") };
+            // The FTP server of the file transfer tests, on a free port, serving a folder of its own; it ends when its input closes.
+            var ftpRoot = TestDatabase.NewFolder();
+            var script = Path.GetFullPath(Path.Combine(TestDatabase.BinFolder, "..", "scripts", "ftp-server.py"));
+            using (var ftp = Process.Start(new ProcessStartInfo("/usr/bin/python3", $"{script} {ftpRoot} export secret") { UseShellExecute = false, RedirectStandardInput = true, RedirectStandardOutput = true }))
+            {
+                try
+                {
+                    var port = ftp.StandardOutput.ReadLine().Split(' ')[1];
+                    var transfer = new FileTransferSettings { FileTransferProviderId = "FtpFileTransferProvider", Server = "127.0.0.1:" + port, UserName = "export", Password = ts_Crypto.Encrypt("secret") };
+                    new ts_DataExportProfile { Name = "Addresses", ExportProvider = "AddressPlanExportProvider", ExportProviderSettings = ts_Serialization.SerializeToXmlString(exportSettings), TransferSettings = ts_Serialization.SerializeToXmlString(transfer) }.Save();
+                    // The certificate decisions belong to another part of the larger program.
+                    var decisions = new FileTransferServers.CertificateDecisions();
+                    Dependency.Resolve<IUnityContainer>().RegisterInstance<Core.Services.ITrustedCertificateStorageService>(decisions).RegisterInstance<Core.Certificates.IInvalidCertificateCallback>(decisions);
+
+                    var log = RunJobs("/personexportjob", "addresses") + RunJobs("--personexportjob=Missing");
+
+                    using (var zip = ZipFile.OpenRead(exportSettings.OutputPath))
+                    {
+                        var text = string.Concat(zip.Entries.Where(e => e.FullName.EndsWith(".xml")).Select(e => new StreamReader(e.Open()).ReadToEnd()));
+                        Assert.Contains("Phone list", text);
+                        Assert.Contains("Berger", text);
+                        Assert.Contains("Wien", text);
+                    }
+                    Assert.Equal(File.ReadAllBytes(exportSettings.OutputPath), File.ReadAllBytes(Path.Combine(ftpRoot, "persons.xlsx")));
+                    Assert.Contains("The person data export wrote " + exportSettings.OutputPath, log);
+                    Assert.Contains("The person data export profile \"Missing\" was not found.", log);
+                }
+                finally
+                {
+                    ftp.StandardInput.Close();
+                    ftp.WaitForExit(10000);
+                }
             }
         }
     }

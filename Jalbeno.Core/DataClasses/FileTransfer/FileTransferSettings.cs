@@ -11,11 +11,12 @@ namespace Jalbeno.DataClasses.FileTransfer
     }
 
     /// <summary>
-    /// Where and how a file transfer provider connects. Password and ProxyPassword hold the text that ts_Crypto.Encrypt
-    /// made.
+    /// Where and how a file transfer provider connects, and which provider (its id, under which it is registered).
+    /// Password and ProxyPassword hold the text that ts_Crypto.Encrypt made.
     /// </summary>
     public class FileTransferSettings
     {
+        public string FileTransferProviderId { get; set; }
         public string Server { get; set; }
         public string UserName { get; set; }
         public string Password { get; set; }

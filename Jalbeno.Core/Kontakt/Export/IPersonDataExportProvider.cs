@@ -1,9 +1,15 @@
+using Jalbeno.DataClasses.Export;
+
 namespace Jalbeno.Kontakt.Export
 {
     /// <summary>
-    /// Registered by the modules of TS_Contact.Forms; its own members come with the part of the program that holds it.
+    /// Writes the persons of a person data export profile to the file its provider settings name.
     /// </summary>
     public interface IPersonDataExportProvider
     {
+        /// <summary>
+        /// Writes the file and returns it.
+        /// </summary>
+        string RunExport(ts_DataExportProfile exportProfile);
     }
 }

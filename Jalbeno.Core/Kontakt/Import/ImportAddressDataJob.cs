@@ -1,28 +1,31 @@
-using Jalbeno.Core.Jobs;
-using Jalbeno.Framework.CommandLineParser.Arguments;
-using System.Collections.Generic;
+using Common.Logging;
+using Jalbeno.Core.Import;
+using Jalbeno.Kontakt.Properties;
 
 namespace Jalbeno.Kontakt.Import
 {
     /// <summary>
-    /// Registered by the modules of TS_Contact.Forms; its own members come with the part of the program that holds it.
+    /// The console job "importjob": runs the address data import whose settings its argument names.
     /// </summary>
-    public class ImportAddressDataJob : IJob
+    public class ImportAddressDataJob : ImportDataJob
     {
-        public string Name => "importjob";
+        private readonly AddressDataImportController m_importController;
 
-        public string Description => string.Empty;
-
-        /// <summary>
-        /// The job's arguments come with the part that holds it; without them it never runs.
-        /// </summary>
-        public IEnumerable<Argument> GetArguments()
+        public ImportAddressDataJob(AddressDataImportController importController, ILog log) : base(log)
         {
-            return new Argument[0];
+            m_importController = importController;
         }
 
-        public void Execute(IEnumerable<Argument> parsedArguments)
-        {
-        }
+        protected override char ImportArgumentShortName => ' ';
+
+        protected override string ImportArgumentLongName => "importjob";
+
+        protected override string ImportArgumentLongNameAlias => null;
+
+        public override string Name => Resources.ImportAddressDataJob_Name;
+
+        public override string Description => Resources.ImportAddressDataJob_Description;
+
+        protected override IDataImportController DataImportController => m_importController;
     }
 }
