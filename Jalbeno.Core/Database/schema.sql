@@ -1050,3 +1050,5 @@ CREATE TABLE IF NOT EXISTS ts_productiondepartment (productiondepartmentid seria
 -- issue 22 (performance budget: subscriptions and the activities they include)
 CREATE TABLE IF NOT EXISTS ts_subscription (subscriptionid serial PRIMARY KEY, code text, places integer NOT NULL DEFAULT 0, avarageprice double precision NOT NULL DEFAULT 0);
 CREATE TABLE IF NOT EXISTS ts_activitysubscription (activitysubscriptionid serial PRIMARY KEY, activityid integer NOT NULL REFERENCES ts_activity (activityid) ON DELETE CASCADE, subscriptionid integer NOT NULL REFERENCES ts_subscription (subscriptionid) ON DELETE CASCADE);
+-- issue 23 (person data export profiles: provider, provider, area and transfer settings as XML)
+CREATE TABLE IF NOT EXISTS ts_exportprofile (exportprofileid serial PRIMARY KEY, name text NOT NULL, exportprovider text, exportprovidersettings text, exportareaprovidersettings text, transfersettings text);
