@@ -57,6 +57,7 @@ namespace Jalbeno.Tests
                 var tabs = Find<TabControl>(dialog, "tcContent");
                 Assert.Equal(new[] { "General", "Borrow history", "Attachments" }, tabs.TabPages.Cast<TabPage>().Select(t => t.Text));
                 Assert.Equal("Wolf", Find<TextBox>(dialog, "txtBorrowPerson").Text);
+                Assert.Equal("Carmen (Bizet)|Violin I", Find<TextBox>(dialog, "txtWork").Text + "|" + Find<TextBox>(dialog, "txtNoteCategory").Text);
                 Assert.False(Find<Button>(dialog, "btnBorrow").Enabled);
                 tabs.SelectedIndex = 1;
                 Assert.Equal(2, tabs.TabPages[1].Controls.OfType<Control>().SelectMany(c => c.Controls.OfType<ctrlDataClassGrid>()).Single().Grid.Rows.Count);

@@ -225,12 +225,10 @@ namespace Jalbeno.Tests
             return (T)found[0];
         }
 
-        private static IEnumerable<System.Windows.Forms.Control> All(System.Windows.Forms.Control c) => c.Controls.Cast<System.Windows.Forms.Control>().SelectMany(x => new[] { x }.Concat(All(x)));
-
         /// <summary>
         /// Fills in the modal dialogs the export dialog opens, as a user would, while they are shown.
         /// </summary>
-        private static void AnswerDialogs(System.Windows.Forms.Timer timer, string file)
+        private static void AnswerDialogs(System.Windows.Forms.Timer timer, string file, List<string> filePage)
         {
             timer.Tick += (sender, e) =>
             {
@@ -246,10 +244,13 @@ namespace Jalbeno.Tests
                     {
                         var columns = Find<System.Windows.Forms.CheckedListBox>(settings, "lstColumns");
                         columns.SetItemChecked(columns.Items.IndexOf("OrderNumber"), true);
-                        // Mono's binding does not follow the file page's nested paths (PlanSettings.OutputPath): set on the plan.
-                        var filePage = All(settings).OfType<Jalbeno.Order.Forms.Export.OrderExportFileSettingsPage>().Single();
-                        ((ts_DataOrderExportPlan)filePage.Plan).PlanSettings.OutputPath = file;
                         var tabs = Find<System.Windows.Forms.TabControl>(settings, "tabPages");
+                        tabs.SelectedTab = tabs.TabPages["OrderExportFileSettingsPage"];
+                        System.Windows.Forms.Application.DoEvents();
+                        filePage.Add(string.Join("|", new[] { "txtColumnSeperator", "txtRowSeperator", "txtValueDelimiter" }.Select(n => Find<System.Windows.Forms.TextBox>(settings, n).Text)));
+                        var path = Find<System.Windows.Forms.TextBox>(settings, "txtOutputPath");
+                        path.Focus();
+                        path.Text = file;
                         tabs.SelectedTab = tabs.TabPages["OrderExportPlanSettingsPage"];
                         System.Windows.Forms.Application.DoEvents();
                         Find<DevExpress.XtraEditors.LookUpEdit>(settings, "cboOrderStatus").EditValue = Cached(s_approved);
@@ -273,7 +274,8 @@ namespace Jalbeno.Tests
                 using (var timer = new System.Windows.Forms.Timer { Interval = 200 })
                 using (var dialog = new Jalbeno.Order.Forms.Export.OrderExportDialog(answers, Dependency.Resolve<IOrderExportManager>()))
                 {
-                    AnswerDialogs(timer, file);
+                    var filePage = new List<string>();
+                    AnswerDialogs(timer, file, filePage);
                     timer.Start();
                     dialog.Show();
                     var definitions = Find<DevExpress.XtraEditors.LookUpEdit>(dialog, "cboDefinitions");
@@ -285,6 +287,7 @@ namespace Jalbeno.Tests
                     Assert.Equal("Accounting", profile.Name);
                     var saved = new ts_DataPlanLayout_C(null, new[] { ts_DataPlanLayout.PlanLayoutType.Export_Order }).Cast<ts_DataOrderExportPlan>().Single();
                     Assert.Equal(new[] { "OrderNumber" }, saved.PlanColumns.Select(c => c.FieldName));
+                    Assert.Equal(new[] { @";|\r\n|""" }, filePage);
                     Assert.Equal(file, saved.PlanSettings.OutputPath);
                     Assert.Equal(s_exported.OrderApprovalStatusId, saved.PlanSettings.NewOrderStatusId);
 

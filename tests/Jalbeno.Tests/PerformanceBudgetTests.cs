@@ -78,10 +78,11 @@ namespace Jalbeno.Tests
             DesignUtilities.InDesignMode = false;
             var plan = new ts_DataPerformanceBudgetPlan { Field1 = "Kosten", PlanCols = ReportLayout.GetDefaultColumns(ReportType.Costs).ToList() };
             plan.PerformanceBudgetPlanSettings.OnlySum = true;
+            plan.PerformanceBudgetPlanSettings.PageSettings.LandScape = true;
             using (var dialog = new PerformanceBudgetRapportSettingsDialog(plan, Dependency.Resolve<Jalbeno.Core.Forms.Plan.IPlanSettingsService>()))
             {
                 dialog.Show();
-                Assert.Equal("Kosten|True|Month", dialog.Controls.Find("txtHeader1", true).Single().Text + "|" + ((CheckBox)dialog.Controls.Find("chkOnlySum", true).Single()).Checked + "|" + ((DevExpress.XtraEditors.LookUpEdit)dialog.Controls.Find("cboBudgetGroupBy", true).Single()).EditValue);
+                Assert.Equal("Kosten|True|True|Month", dialog.Controls.Find("txtHeader1", true).Single().Text + "|" + ((CheckBox)dialog.Controls.Find("chkOnlySum", true).Single()).Checked + "|" + ((CheckBox)dialog.Controls.Find("chkLandscape", true).Single()).Checked + "|" + ((DevExpress.XtraEditors.LookUpEdit)dialog.Controls.Find("cboBudgetGroupBy", true).Single()).EditValue);
                 var grid = ((Jalbeno.Core.Forms.Grid.ctrlDataClassGrid)dialog.Controls.Find("ctrlDataClassGrid1", true).Single()).Grid;
                 // Eight activity columns, seven fee columns, royalties, extra costs and the sum.
                 Assert.Equal(18, grid.Rows.Cast<DataGridViewRow>().Count(r => !r.IsNewRow));

@@ -77,7 +77,7 @@ namespace Jalbeno.Budget.PerformanceBudgetRapport
 
 			cboBudgetGroupBy.SetEnum<BudgetGroupBy>();
 
-			chkLandscape.DataBindings.Add(nameof(CheckBox.Checked), m_settingsBindingSource, nameof(PerformanceBudgetPlanSettings.PageSettings) + "." + nameof(ts_DataPageSettings.LandScape));
+			chkLandscape.DataBindings.Add(nameof(CheckBox.Checked), m_layout.PerformanceBudgetPlanSettings.PageSettings, nameof(ts_DataPageSettings.LandScape));
 			chkOnlySum.DataBindings.Add(nameof(CheckBox.Checked), m_settingsBindingSource, nameof(PerformanceBudgetPlanSettings.OnlySum));
 			chkWithProductionLumpSums.DataBindings.Add(nameof(CheckBox.Checked), m_settingsBindingSource, nameof(PerformanceBudgetPlanSettings.WithProductionLumpSums));
 			chkWithProductionCreationLumpSums.DataBindings.Add(nameof(CheckBox.Checked), m_settingsBindingSource, nameof(PerformanceBudgetPlanSettings.WithProductionCreationLumpSums));

@@ -61,10 +61,10 @@ namespace Jalbeno.Library.Forms.Notes
 			cboCondition.DataBindings.Add("EditValue", bsNoteResourceObject, nameof(ts_DataNoteResourceObject.Condition), true);
 			chkIsInactive.DataBindings.Add("Checked", bsNoteResourceObject, nameof(ts_DataNoteResourceObject.IsInactive));
 			txtNote.DataBindings.Add("EditValue", bsNoteResourceObject, nameof(ts_DataNoteResourceObject.Note));
-			// Dotted paths bind to properties of the related Resource object. These two editors
-			// are read-only in the designer.
-			txtWork.DataBindings.Add("EditValue", bsNoteResourceObject, nameof(ts_DataNoteResourceObject.Resource) + "." + nameof(ts_DataResourceObject.WorkVersion));
-			txtNoteCategory.DataBindings.Add("EditValue", bsNoteResourceObject, nameof(ts_DataNoteResourceObject.Resource) + "." + nameof(ts_DataNoteResourceObject.ResourceType));
+			// The copy's own WorkVersion and ResourceType read those of its Resource. These two
+			// editors are read-only in the designer.
+			txtWork.DataBindings.Add("EditValue", bsNoteResourceObject, nameof(ts_DataResourceObject.WorkVersion));
+			txtNoteCategory.DataBindings.Add("EditValue", bsNoteResourceObject, nameof(ts_DataNoteResourceObject.ResourceType));
 
 			bsLastBorrow.DataSource = typeof(ts_DataResourceObjectBorrow);
 

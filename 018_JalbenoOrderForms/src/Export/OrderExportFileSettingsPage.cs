@@ -43,15 +43,15 @@ namespace Jalbeno.Order.Forms.Export
 
 		private void InitializeDataBindings()
 		{
-			// Binding to the type first makes the PlanSettings paths resolvable before a plan is
-			// set.
-			m_bindingSource = new BindingSource { DataSource = typeof(ts_DataOrderExportPlan) };
+			// Binding to the settings type first lets the bindings exist before a plan is set; the
+			// plan's settings object comes in with the plan.
+			m_bindingSource = new BindingSource { DataSource = typeof(OrderExportPlanSettings) };
 
-			txtOutputPath.DataBindings.Add("Text", m_bindingSource, "PlanSettings.OutputPath");
-			txtColumnSeperator.DataBindings.Add("Text", m_bindingSource, "PlanSettings.ColumnSeparator");
-			txtRowSeperator.DataBindings.Add("Text", m_bindingSource, "PlanSettings.RowSeparator");
-			txtValueDelimiter.DataBindings.Add("Text", m_bindingSource, "PlanSettings.ValueDelimiter");
-			chkAlwaysDelimit.DataBindings.Add("Checked", m_bindingSource, "PlanSettings.AlwaysDelimit");
+			txtOutputPath.DataBindings.Add("Text", m_bindingSource, "OutputPath");
+			txtColumnSeperator.DataBindings.Add("Text", m_bindingSource, "ColumnSeparator");
+			txtRowSeperator.DataBindings.Add("Text", m_bindingSource, "RowSeparator");
+			txtValueDelimiter.DataBindings.Add("Text", m_bindingSource, "ValueDelimiter");
+			chkAlwaysDelimit.DataBindings.Add("Checked", m_bindingSource, "AlwaysDelimit");
 		}
 
 		#region IPlanSettingsPage interface
@@ -65,10 +65,11 @@ namespace Jalbeno.Order.Forms.Export
 
 			set
 			{
-                // Any plan goes into the binding source, while m_plan keeps only an order export
-                // plan and is null otherwise.
-                m_bindingSource.DataSource = value;
+                // m_plan keeps only an order export plan and is null otherwise; only its settings
+                // go into the binding source.
                 m_plan = value as ts_DataOrderExportPlan;
+                if (m_plan != null)
+                    m_bindingSource.DataSource = m_plan.PlanSettings;
 			}
 		}
 
