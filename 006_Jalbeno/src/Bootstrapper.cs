@@ -135,6 +135,8 @@ namespace Jalbeno
             RegisterTypeIfMissing<IActivityBasedPlanService, ActivityBasedPlanService>(true);
 
             RegisterTypeIfMissing<ISettingsService, SettingsService>(true);
+            RegisterTypeIfMissing<ITrustedCertificateStorageService, TrustedCertificateStorageService>(true);
+            RegisterTypeIfMissing<Core.Certificates.IInvalidCertificateCallback, Core.Certificates.InvalidCertificateCallback>(true);
             RegisterTypeIfMissing<Core.Documents.IDocumentOutputService, Core.Documents.DocumentOutputService>(true);
             RegisterTypeIfMissing<Core.Services.Common.IServiceProxyWrapperFactory, Core.Services.Common.ServiceProxyWrapperFactory>(true);
 

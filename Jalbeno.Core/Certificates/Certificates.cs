@@ -29,4 +29,23 @@ namespace Jalbeno.Core.Certificates
     {
         bool Invoke(InvalidCertificateException exception);
     }
+
+    /// <summary>
+    /// Asks the user whether to accept the certificate, with its subject and what is wrong with it.
+    /// </summary>
+    public class InvalidCertificateCallback : IInvalidCertificateCallback
+    {
+        private readonly IMessageService m_messageService;
+
+        public InvalidCertificateCallback(IMessageService messageService)
+        {
+            m_messageService = messageService;
+        }
+
+        public bool Invoke(InvalidCertificateException exception)
+        {
+            var question = string.Format(Properties.Resources.InvalidCertificateCallback_Question, exception.Certificate.Subject, exception.PolicyErrors);
+            return m_messageService.AskYesNoWarning(question) == MessageServiceResult.Yes;
+        }
+    }
 }

@@ -77,5 +77,7 @@ namespace Jalbeno.Core.Properties
         public static string Dialog_OK => ResourceManager.GetString("Dialog_OK", resourceCulture);
 
         public static string Dialog_Cancel => ResourceManager.GetString("Dialog_Cancel", resourceCulture);
+
+        public static string InvalidCertificateCallback_Question => ResourceManager.GetString("InvalidCertificateCallback_Question", resourceCulture);
     }
 }

@@ -1,4 +1,5 @@
 using System.Security.Cryptography.X509Certificates;
+using Jalbeno.Core.Settings;
 
 namespace Jalbeno.Core.Services
 {
@@ -8,5 +9,20 @@ namespace Jalbeno.Core.Services
     public interface ITrustedCertificateStorageService
     {
         bool? IsTrustedCertificate(X509Certificate2 certificate);
+    }
+
+    /// <summary>
+    /// The decisions are global settings, one per certificate, keyed by its thumbprint.
+    /// </summary>
+    public class TrustedCertificateStorageService : ITrustedCertificateStorageService
+    {
+        private readonly ISettingsService m_settingsService;
+
+        public TrustedCertificateStorageService(ISettingsService settingsService)
+        {
+            m_settingsService = settingsService;
+        }
+
+        public bool? IsTrustedCertificate(X509Certificate2 certificate) => m_settingsService.GetGlobalSettings<bool?>("TrustedCertificate." + certificate.Thumbprint);
     }
 }

@@ -17,6 +17,7 @@ using Jalbeno.Core.FileTransfer.Ftp;
 using Jalbeno.Core.FileTransfer.Ssh;
 using Jalbeno.Core.InversionOfControl;
 using Jalbeno.Core.Services;
+using Jalbeno.Core.Settings;
 using Jalbeno.DataClasses.FileTransfer;
 using Jalbeno.DataClasses.Global;
 using Jalbeno.DataClasses.Security;
@@ -38,7 +39,7 @@ namespace Jalbeno.Tests
         public const string User = "jalbeno_transfer";
         public readonly string Password = Guid.NewGuid().ToString("N");
         public readonly string Folder = TestDatabase.NewFolder();
-        public readonly CertificateDecisions Decisions = new CertificateDecisions();
+        public readonly TestMessageService Messages = new TestMessageService();
         public readonly IServiceLocator Locator;
         public readonly int FtpPort, FtpsPort, SftpPort;
         private readonly List<Process> m_servers = new List<Process>();
@@ -47,8 +48,7 @@ namespace Jalbeno.Tests
         {
             TestDatabase.Login();
             var parent = new UnityContainer().AddNewExtension<LogExtension>();
-            parent.RegisterInstance<ITrustedCertificateStorageService>(Decisions);
-            parent.RegisterInstance<IInvalidCertificateCallback>(Decisions);
+            parent.RegisterInstance<IMessageService>(Messages);
             new TestBootstrapper(parent).Run();
             ts_evt.InitializeModules(new JalbenoProduct[0]);
             Locator = ServiceLocator.Current;
@@ -170,21 +170,6 @@ namespace Jalbeno.Tests
             Run("usermod", "-L " + User, check: false);
         }
 
-        public class CertificateDecisions : ITrustedCertificateStorageService, IInvalidCertificateCallback
-        {
-            public bool? Trusted;
-            public bool Accept;
-            public readonly List<InvalidCertificateException> Asked = new List<InvalidCertificateException>();
-
-            public bool? IsTrustedCertificate(X509Certificate2 certificate) => Trusted;
-
-            public bool Invoke(InvalidCertificateException exception)
-            {
-                Asked.Add(exception);
-                return Accept;
-            }
-        }
-
         private class TestBootstrapper : Bootstrapper
         {
             public TestBootstrapper(IUnityContainer parentContainer) : base(parentContainer)
@@ -207,9 +192,16 @@ namespace Jalbeno.Tests
         public FileTransferTests(FileTransferServers servers)
         {
             m_servers = servers;
-            m_servers.Decisions.Trusted = null;
-            m_servers.Decisions.Accept = false;
-            m_servers.Decisions.Asked.Clear();
+            Trust(null);
+            m_servers.Messages.Answer = MessageServiceResult.No;
+            m_servers.Messages.Messages.Clear();
+        }
+
+        // The decision on the test certificate, as the program keeps it in its global settings.
+        private void Trust(bool? trusted)
+        {
+            var certificate = new X509Certificate2(Path.Combine(m_servers.Folder, "cert.pem"));
+            m_servers.Locator.GetInstance<ISettingsService>().SetGlobalSettings("TrustedCertificate." + certificate.Thumbprint, trusted);
         }
 
         private IFileTransferProvider Provider(string id) => m_servers.Locator.GetInstance<IFileTransferProvider>(id);
@@ -276,43 +268,44 @@ namespace Jalbeno.Tests
         [Fact]
         public void Ftp_TransfersFiles()
         {
-            var provider = new CapturingFtpProvider(m_servers.Locator.GetInstance<IFtpClientFactory>(), m_servers.Decisions);
+            var provider = m_servers.Locator.GetInstance<CapturingFtpProvider>();
             RoundTrip(provider, Settings("127.0.0.1:" + m_servers.FtpPort), "", m_servers.Ftp("ftp"), () => provider.FtpClient.GetWorkingDirectory());
         }
 
         [Fact]
-        public void FtpWithExplicitEncryption_AsksTheCallbackAboutTheTestCertificate()
+        public void FtpWithExplicitEncryption_AsksTheUserAboutTheTestCertificate()
         {
-            m_servers.Decisions.Accept = true;
+            m_servers.Messages.Answer = MessageServiceResult.Yes;
             RoundTrip(Provider(FtpWithExplicitEncryptionFileTransferProvider.FileTransferProviderId), Settings("ftp://127.0.0.1:" + m_servers.FtpsPort), "/explicit", m_servers.Ftp("ftps") + "/explicit");
-            Assert.NotEmpty(m_servers.Decisions.Asked);
-            Assert.Equal("CN=127.0.0.1", m_servers.Decisions.Asked[0].Certificate.Subject);
+            Assert.NotEmpty(m_servers.Messages.Messages);
+            Assert.All(m_servers.Messages.Messages, m => Assert.Equal("question: The certificate \"CN=127.0.0.1\" of the server is not valid (RemoteCertificateChainErrors). Accept it anyway?", m));
         }
 
         [Fact]
         public void FtpWithAutoEncryption_UsesTLSWithATrustedCertificateWithoutAsking()
         {
-            m_servers.Decisions.Trusted = true;
+            Trust(true);
             RoundTrip(Provider(FtpWithAutoEncryptionFileTransferProvider.FileTransferProviderId), Settings("127.0.0.1:" + m_servers.FtpsPort), "/auto", m_servers.Ftp("ftps") + "/auto");
-            Assert.Empty(m_servers.Decisions.Asked);
+            Assert.Empty(m_servers.Messages.Messages);
         }
 
         [Fact]
         public void FtpWithEncryption_RefusesACertificateThatIsRefused()
         {
             var provider = Provider(FtpWithExplicitEncryptionFileTransferProvider.FileTransferProviderId);
-            m_servers.Decisions.Trusted = false;
+            Trust(false);
             using (var client = provider.CreateClient(Settings("127.0.0.1:" + m_servers.FtpsPort)))
                 Assert.ThrowsAny<Exception>(() => client.Connect());
-            Assert.Empty(m_servers.Decisions.Asked);
+            Assert.Empty(m_servers.Messages.Messages);
 
-            m_servers.Decisions.Trusted = null;
+            Trust(null);
             using (var client = provider.CreateClient(Settings("127.0.0.1:" + m_servers.FtpsPort)))
             {
                 var exception = Assert.ThrowsAny<Exception>(() => client.Connect());
                 while (exception.InnerException != null)
                     exception = exception.InnerException;
-                Assert.Same(Assert.Single(m_servers.Decisions.Asked), exception);
+                Assert.Equal("CN=127.0.0.1", Assert.IsType<InvalidCertificateException>(exception).Certificate.Subject);
+                Assert.Single(m_servers.Messages.Messages);
                 Assert.False(client.IsConnected());
             }
         }
@@ -344,7 +337,7 @@ namespace Jalbeno.Tests
         {
             public IFtpClient FtpClient;
 
-            public CapturingFtpProvider(IFtpClientFactory factory, FileTransferServers.CertificateDecisions decisions) : base(factory, decisions, decisions)
+            public CapturingFtpProvider(IFtpClientFactory factory, ITrustedCertificateStorageService certificateStorageService, IInvalidCertificateCallback invalidCertificateCallback) : base(factory, certificateStorageService, invalidCertificateCallback)
             {
             }
 
@@ -372,7 +365,7 @@ namespace Jalbeno.Tests
             settings.ProxyServer = "proxy.example.org:3128";
             settings.ProxyUser = "proxyuser";
             settings.ProxyPassword = ts_Crypto.Encrypt("proxypassword");
-            var ftp = new CapturingFtpProvider(m_servers.Locator.GetInstance<IFtpClientFactory>(), m_servers.Decisions);
+            var ftp = m_servers.Locator.GetInstance<CapturingFtpProvider>();
 
             settings.ProxyType = ProxyType.Http11;
             ftp.CreateClient(settings);
