@@ -332,9 +332,6 @@ namespace Jalbeno.Tests
                     var port = ftp.StandardOutput.ReadLine().Split(' ')[1];
                     var transfer = new FileTransferSettings { FileTransferProviderId = "FtpFileTransferProvider", Server = "127.0.0.1:" + port, UserName = "export", Password = ts_Crypto.Encrypt("secret") };
                     new ts_DataExportProfile { Name = "Addresses", ExportProvider = "AddressPlanExportProvider", ExportProviderSettings = ts_Serialization.SerializeToXmlString(exportSettings), TransferSettings = ts_Serialization.SerializeToXmlString(transfer) }.Save();
-                    // The certificate decisions belong to another part of the larger program.
-                    var decisions = new FileTransferServers.CertificateDecisions();
-                    Dependency.Resolve<IUnityContainer>().RegisterInstance<Core.Services.ITrustedCertificateStorageService>(decisions).RegisterInstance<Core.Certificates.IInvalidCertificateCallback>(decisions);
 
                     var log = RunJobs("/personexportjob", "addresses") + RunJobs("--personexportjob=Missing");
 
