@@ -5,7 +5,8 @@ using Jalbeno.DataClasses.Perso;
 namespace Jalbeno.Perso.EinsatzPlan
 {
     /// <summary>
-    /// The shift toolbar: a button per shift type of the department, in its colours.
+    /// The shift toolbar: the shift types of the department as labels in their colours (the view applies a shift through
+    /// its menu).
     /// </summary>
     public class ShiftChooserBarControl : UserControl
     {
@@ -25,7 +26,7 @@ namespace Jalbeno.Perso.EinsatzPlan
             m_toolStrip.Items.Clear();
             foreach (var shiftType in shiftTypes)
             {
-                m_toolStrip.Items.Add(new ToolStripButton(shiftType.ShortCut) { Tag = shiftType, ToolTipText = shiftType.Name, BackColor = shiftType.BackColorDisplay, ForeColor = shiftType.ForeColorDisplay });
+                m_toolStrip.Items.Add(new ToolStripLabel(shiftType.ShortCut) { Tag = shiftType, ToolTipText = shiftType.Name, BackColor = shiftType.BackColorDisplay, ForeColor = shiftType.ForeColorDisplay });
             }
         }
     }

@@ -15,20 +15,24 @@ namespace Jalbeno.Perso.EinsatzPlan
         private ToolStripMenuItem cmApplyShift;
         private RosterHeaderControl rosterHeaderControl;
         private ctrlDailyNotesGrid ctrlDailyNotesGrid1;
-        private ShiftChooserBarControl shiftChooserBarControl;
+        internal ShiftChooserBarControl shiftChooserBarControl;
 
         private void InitializeComponent()
         {
-            fgRoster = new GridView { Dock = DockStyle.Fill, Name = "fgRoster" };
-            fgTotals = new GridView { Dock = DockStyle.Fill, Name = "fgTotals" };
-            scToolbar = new SplitContainer { Dock = DockStyle.Fill, Orientation = Orientation.Horizontal, Name = "scToolbar" };
-            scTotals = new SplitContainer { Dock = DockStyle.Fill, Orientation = Orientation.Horizontal, Name = "scTotals" };
+            fgRoster = new GridView { Dock = DockStyle.Fill, Name = "fgRoster", RowHeadersWidth = 160 };
+            fgTotals = new GridView { Dock = DockStyle.Fill, Name = "fgTotals", RowHeadersWidth = 100 };
+            // The shift bar keeps its toolbar's height and the totals their week (header, seven days, scroll bar)
+            // when the view grows; the roster grid takes the rest.
+            scToolbar = new SplitContainer { Dock = DockStyle.Fill, Orientation = Orientation.Horizontal, Name = "scToolbar", FixedPanel = FixedPanel.Panel2, Size = new System.Drawing.Size(1000, 676) };
+            scToolbar.SplitterDistance = 647;
+            scTotals = new SplitContainer { Dock = DockStyle.Fill, Orientation = Orientation.Horizontal, Name = "scTotals", FixedPanel = FixedPanel.Panel2, Size = new System.Drawing.Size(1000, 647) };
+            scTotals.SplitterDistance = 443;
             msMenu = new MenuStrip { Name = "msMenu" };
             tsmiView = new ToolStripMenuItem("View") { Name = "tsmiView" };
             tsmiBedarfsplan = new ToolStripMenuItem("Staffing totals") { Name = "tsmiBedarfsplan", CheckOnClick = true, Checked = true };
             cmApplyShift = new ToolStripMenuItem("Apply shift") { Name = "cmApplyShift" };
-            rosterHeaderControl = new RosterHeaderControl { Dock = DockStyle.Top, Name = "rosterHeaderControl" };
-            ctrlDailyNotesGrid1 = new ctrlDailyNotesGrid { Dock = DockStyle.Bottom, Name = "ctrlDailyNotesGrid1" };
+            rosterHeaderControl = new RosterHeaderControl { Dock = DockStyle.Top, Name = "rosterHeaderControl", AutoSize = true, AutoSizeMode = AutoSizeMode.GrowAndShrink };
+            ctrlDailyNotesGrid1 = new ctrlDailyNotesGrid { Dock = DockStyle.Bottom, Name = "ctrlDailyNotesGrid1", AutoSize = true, AutoSizeMode = AutoSizeMode.GrowAndShrink };
             shiftChooserBarControl = new ShiftChooserBarControl { Dock = DockStyle.Fill, Name = "shiftChooserBarControl" };
 
             SuspendLayout();

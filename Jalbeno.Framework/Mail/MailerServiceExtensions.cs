@@ -10,7 +10,8 @@ namespace Jalbeno.Framework.Mail
 
         /// <summary>
         /// Replaces each field {prefix.name} or {prefix.name:format} in the template by the converter's
-        /// value (formatted when it can be); fields the converter does not know stay as they are.
+        /// value (formatted when it can be); a field of the converter without value becomes empty text, fields the
+        /// converter does not know stay as they are.
         /// </summary>
         public static string GenerateMailText(IConverter converter, string template)
         {
@@ -24,7 +25,7 @@ namespace Jalbeno.Framework.Mail
                 var format = m.Groups["format"].Value;
                 if (value == null)
                 {
-                    return m.Value;
+                    return (converter as IFieldConverter)?.GetConverterField(m.Groups["name"].Value) != null ? string.Empty : m.Value;
                 }
                 return value is IFormattable formattable && !string.IsNullOrEmpty(format) ? formattable.ToString(format, null) : Convert.ToString(value);
             });

@@ -20,6 +20,7 @@ using Jalbeno.DataClasses.Perso.DutyRosterRelease;
 using Jalbeno.Framework;
 using Jalbeno.Framework.Tools;
 using Jalbeno.Perso.DataCleaning;
+using Jalbeno.Perso.DutyRosterRelease;
 using Jalbeno.Perso.EinsatzPlan;
 using Unity;
 using Xunit;
@@ -60,7 +61,8 @@ namespace Jalbeno.Tests
                     Assert.Equal("06:00-14:00 F", copy.Single().GetWorkShift(ts_Schicht.Früh).DisplayString);
                     var mails = Directory.GetFiles(Path.Combine(mailDir, "new")).Select(File.ReadAllText).ToList();
                     Assert.Equal(2, mails.Count);
-                    Assert.All(mails, m => Assert.Contains($"Subject: Duty roster {data.Department.Name}: Released", m));
+                    Assert.All(mails, m => Assert.Contains($"Subject: Duty roster {data.Department.Name}: Released {{week}}", m));
+                    Assert.All(mails, m => Assert.Contains("The duty roster of  has been set to Released.", m));
                     Assert.Contains(mails, m => m.Contains("team@example.org"));
                     Assert.Contains(mails, m => m.Contains(data.Contract.Person.Email));
 
@@ -132,7 +134,8 @@ namespace Jalbeno.Tests
 
         /// <summary>
         /// A department with a release model whose one workflow releases unset weeks for SecurityAdmin, copies
-        /// the roster and mails the head of department and a mailing list; the mail server listens on the port.
+        /// the roster and mails the head of department and a mailing list (a subject with a field the converter does not
+        /// know); the mail server listens on the port.
         /// </summary>
         private static PersoData Released(int port, out ts_DataDutyRosterPeriodStatus released)
         {
@@ -155,6 +158,7 @@ namespace Jalbeno.Tests
                 ReleaseModelId = model.ReleaseModelId, ToStatusId = released.StatusId, UserGroup = "SecurityAdmin", NotifyHeadOfDepartment = true,
                 CopyDutyRosterTargetId = new ts_DataRosterType_C().First(t => t.Name == "Compared plan").RosterTypeId, MailingListId = list.MailingListId
             }.Save();
+            Dependency.Resolve<ISettingsService>().SetGlobalSetting(new DutyRosterReleaseMailSettings { Subject = "Duty roster {DutyRoosterReleasePeriod.departmentshortname}: {DutyRoosterReleasePeriod.targetStatus} {week}" });
             Dependency.Resolve<ISettingsService>().SetGlobalSetting(new SmtpSettings { Server = "127.0.0.1", Port = port, SenderAddress = "roster@example.org" });
             return data;
         }

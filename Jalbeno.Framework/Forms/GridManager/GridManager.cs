@@ -61,7 +61,11 @@ namespace Jalbeno.Framework.Forms.GridManager
             switch (unitData.UnitType)
             {
                 case GridUnitType.RowHeader:
-                    m_grid.Rows[row].HeaderCell.Value = unitData.Cells.Values.FirstOrDefault()?.Value;
+                    // A layout without columns has no rows (a DataGridView holds none), so there is nothing to label.
+                    if (row < m_grid.RowCount)
+                    {
+                        m_grid.Rows[row].HeaderCell.Value = unitData.Cells.Values.FirstOrDefault()?.Value;
+                    }
                     return;
                 case GridUnitType.ColumnHeader:
                     m_grid.Columns[column * m_cellNames.Length].HeaderText = Convert.ToString(unitData.Cells.Values.FirstOrDefault()?.Value);
