@@ -33,8 +33,8 @@ namespace Jalbeno.DataClasses
     }
 
     /// <summary>
-    /// Base of the data classes: each public read-write property of a simple type is the column of the same name
-    /// (lower case) in the class's table.
+    /// Base of the data classes: each public read-write property of a simple type (or bytes) is the column of the same
+    /// name (lower case) in the class's table.
     /// </summary>
     public abstract class ts_DataObject
     {
@@ -52,7 +52,7 @@ namespace Jalbeno.DataClasses
 
         private static bool IsSimple(Type type)
         {
-            return type.IsPrimitive || type.IsEnum || type == typeof(string) || type == typeof(decimal) || type == typeof(DateTime) || type == typeof(Guid) || type == typeof(TimeSpan);
+            return type.IsPrimitive || type.IsEnum || type == typeof(string) || type == typeof(decimal) || type == typeof(DateTime) || type == typeof(Guid) || type == typeof(TimeSpan) || type == typeof(byte[]);
         }
 
         /// <summary>

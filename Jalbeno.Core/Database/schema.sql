@@ -435,12 +435,6 @@ CREATE TABLE IF NOT EXISTS ts_resourceobjectborrow (
     note text
 );
 
-CREATE TABLE IF NOT EXISTS ts_resourceobjectattachment (
-    resourceobjectattachmentid serial PRIMARY KEY,
-    resourceobjectid integer NOT NULL REFERENCES ts_resourceobject (resourceobjectid) ON DELETE CASCADE,
-    path text
-);
-
 CREATE TABLE IF NOT EXISTS ts_scoretype (
     scoretypeid serial PRIMARY KEY,
     name text NOT NULL,
@@ -1047,3 +1041,11 @@ ALTER TABLE ts_usergroup ADD COLUMN IF NOT EXISTS hasdeleteright boolean NOT NUL
 CREATE TABLE IF NOT EXISTS ts_formulaconfiguration (formulaconfigurationid serial PRIMARY KEY, code text, name text, formulatype text, formulaparameter text, widthfactor double precision NOT NULL DEFAULT 1, modul integer NOT NULL DEFAULT 0);
 CREATE TABLE IF NOT EXISTS ts_departmentformula (departmentformulaid serial PRIMARY KEY, departmentid integer NOT NULL REFERENCES ts_department (departmentid) ON DELETE CASCADE, formulaconfigurationid integer NOT NULL REFERENCES ts_formulaconfiguration (formulaconfigurationid) ON DELETE CASCADE, web boolean NOT NULL DEFAULT false);
 CREATE TABLE IF NOT EXISTS ts_productiondepartment (productiondepartmentid serial PRIMARY KEY, productionid integer NOT NULL REFERENCES ts_production (productionid) ON DELETE CASCADE, departmentid integer NOT NULL REFERENCES ts_department (departmentid) ON DELETE CASCADE, seasonid integer REFERENCES ts_season (seasonid), note text, note2 text);
+-- issue 18 (attachments of CoreServicesAttachmentsModule: the parent's table and id, the file, its bytes and what the
+-- viewers edit; the attachment records of copies are those of ts_resourceobject)
+CREATE TABLE IF NOT EXISTS ts_attachment (attachmentid serial PRIMARY KEY, parenttable text NOT NULL, parentid integer NOT NULL,
+    originalfilename text NOT NULL, data bytea NOT NULL, sort integer NOT NULL DEFAULT 0, ownerid integer REFERENCES ts_ownergroup (ownergroupid),
+    publicpermission integer NOT NULL DEFAULT 0, attachmentcategoryid integer REFERENCES ts_personattachmentcategory (personattachmentcategoryid),
+    specialusages integer);
+CREATE OR REPLACE VIEW ts_resourceobjectattachment AS SELECT attachmentid AS resourceobjectattachmentid, parentid AS resourceobjectid,
+    originalfilename AS path FROM ts_attachment WHERE parenttable = 'ts_resourceobject';

@@ -46,6 +46,7 @@ namespace Jalbeno.Core.Documents
             var folder = Path.Combine(OutputFolder, module);
             Directory.CreateDirectory(folder);
             var fileName = Path.Combine(folder, name + ts_FileTools.GetExtension(format == ts_FileTools.FileFormat.XLS ? ts_FileTools.FileFormat.Xlsx : format));
+            File.Copy(templateFileName, fileName, true);
             writer(fileName);
             if (openDocument)
                 Process.Start(fileName);

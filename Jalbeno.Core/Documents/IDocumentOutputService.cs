@@ -19,7 +19,8 @@ namespace Jalbeno.Core.Documents
         string Save(TsDocument document, string fileName, ts_FileTools.FileFormat format);
 
         /// <summary>
-        /// Lets the writer fill a new file in the module's output folder, named after the name; returns the file.
+        /// Lets the writer fill a copy of the template file in the module's output folder, named after the name;
+        /// returns the file.
         /// </summary>
         string SaveDocument(ts_FileTools.FileFormat format, string module, string name, string templateFileName, Action<string> writer, bool openDocument);
 

@@ -12,7 +12,6 @@ using Jalbeno.DataClasses.Global;
 using Jalbeno.DataClasses.Personal;
 using Jalbeno.DataClasses.Security;
 using Jalbeno.Framework.Composite.Events;
-using Jalbeno.Framework.Composite.Ioc;
 using Jalbeno.Framework.Composite.Modularity;
 using Xunit;
 
@@ -23,30 +22,23 @@ namespace Jalbeno.Tests
     /// </summary>
     public class AttachmentViewerTests
     {
-        [Fact]
-        public void FormsModule_IsFoundButNotLoadedWithoutTheAttachmentsModule()
+        private static void StartWithModules()
         {
             BehindLicence.Start();
             ts_evt.InitializeModules(new JalbenoProduct[0]);
-
-            var manager = Dependency.Resolve<IModuleManager>();
-            var module = manager.KnownModules.Single(m => m.ModuleName == nameof(CoreServicesAttachmentsFormsModule));
-            Assert.Equal(ModuleState.Failed, module.State);
-            Assert.Contains("CoreServicesAttachmentsModule", manager.FailedModules[nameof(CoreServicesAttachmentsFormsModule)].Message);
-            Assert.False(Dependency.Registrar.IsTypeRegistered(typeof(IScoreAttachmentPictureViewerController)));
         }
 
+        private static IDataClassAttachment Put(IAttachmentToolsService service, int parentId, string fileName, ts_DataOwnerGroup owner = null) =>
+            service.AddAttachment(parentId, new MemoryStream(new byte[] { 1 }), fileName, owner).ReturnValue;
+
         [Fact]
-        public void FormsModule_RegistersTheEightControllers()
+        public void FormsModule_LoadsAfterTheAttachmentsModuleAndRegistersTheEightControllers()
         {
-            BehindLicence.Start();
-            var store = new AttachmentStore();
-            foreach (var service in typeof(AttachmentStore).GetInterfaces().Where(i => i != typeof(IAttachmentToolsService)))
-                Dependency.Registrar.Register(service, store);
-            var container = Dependency.Resolve<IContainerExtension>();
+            StartWithModules();
 
-            new CoreServicesAttachmentsFormsModule().RegisterTypes(container);
-
+            var manager = Dependency.Resolve<IModuleManager>();
+            Assert.Equal(ModuleState.Initialized, manager.KnownModules.Single(m => m.ModuleName == "CoreServicesAttachmentsModule").State);
+            Assert.Equal(ModuleState.Initialized, manager.KnownModules.Single(m => m.ModuleName == nameof(CoreServicesAttachmentsFormsModule)).State);
             Assert.IsType<PersonAttachmentPictureViewerController>(Dependency.Resolve<IPersonAttachmentPictureViewerController>());
             Assert.IsType<ProductionAttachmentPictureViewerController>(Dependency.Resolve<IProductionAttachmentPictureViewerController>());
             Assert.IsType<StageAttachmentPictureViewerController>(Dependency.Resolve<IStageAttachmentPictureViewerController>());
@@ -58,34 +50,41 @@ namespace Jalbeno.Tests
         }
 
         [Fact]
-        public void OrderController_ShowsSortColumnAndAddsSavesDeletes()
+        public void OrderController_ShowsSortColumnAndAddsSavesDeletesStoredAttachments()
         {
-            var store = new AttachmentStore();
-            store.Put(7, "offer.pdf", new byte[] { 1 }).Sort = 3;
-            var controller = new OrderAttachmentPictureViewerController(store, new TestMessageService());
+            StartWithModules();
+            var order = new ts_DataOrder { OrderNumber = "A-7" };
+            order.Save();
+            var service = Dependency.Resolve<IOrderAttachmentToolsService>();
+            var offer = (IOrderDataClassAttachment)Put(service, order.OrderId, "offer.pdf");
+            offer.Sort = 3;
+            service.UpdateAttachment(offer);
+            var controller = Dependency.Resolve<IOrderAttachmentPictureViewerController>();
             var viewer = new AttachmentPictureViewer(new TestMessageService(), controller, new IFilePreviewHandler[0]);
 
-            controller.LoadAttachments(new ts_DataOrder { OrderId = 7 });
+            controller.LoadAttachments(order);
             Assert.Equal(new object[] { "offer.pdf", 3 }, viewer.Grid.Rows[0].Cells.Cast<System.Windows.Forms.DataGridViewCell>().Select(c => c.Value));
 
             var file = Path.Combine(TestDatabase.NewFolder(), "invoice.pdf");
             File.WriteAllBytes(file, new byte[] { 4, 5 });
             var added = controller.AddAttachment(file);
             Assert.Equal(new[] { "offer.pdf", "invoice.pdf" }, viewer.Data.Select(a => a.OriginalFileName));
+            Assert.Equal(new byte[] { 4, 5 }, ((MemoryStream)service.GetAttachmentData(added).ReturnValue).ToArray());
 
             viewer.Grid.Rows[1].Cells[1].Value = 9;
-            Assert.Equal(9, ((StoredAttachment)added).Sort);
-            Assert.Same(added, store.Updated.Single());
+            Assert.Equal(new[] { 3, 9 }, service.GetAttachments(order.OrderId).ReturnValue.Cast<IOrderDataClassAttachment>().Select(a => a.Sort));
 
-            Assert.True(controller.DeleteAttachment(added));
-            Assert.Single(store.Attachments[7]);
+            Assert.True(controller.DeleteAttachment(viewer.Data[1]));
+            Assert.Equal("offer.pdf", service.GetAttachments(order.OrderId).ReturnValue.Single().OriginalFileName);
             Assert.Single(viewer.Data);
+            // Each kind of object keeps its own attachments.
+            Assert.Empty(Dependency.Resolve<IStageAttachmentToolsService>().GetAttachments(order.OrderId).ReturnValue);
         }
 
         [Fact]
         public void PersonController_FollowsTheUsersRightsOnOwnerGroups()
         {
-            BehindLicence.Start();
+            StartWithModules();
             var writable = new ts_DataOwnerGroup { Name = "Ensemble" };
             writable.Save();
             var readOnly = new ts_DataOwnerGroup { Name = "Direction" };
@@ -97,15 +96,17 @@ namespace Jalbeno.Tests
             var person = new ts_DataPerson { LastName = "Meier", BesitzerGruppe = readOnly };
             person.Save();
 
-            var store = new AttachmentStore();
-            store.Put(person.PersonId, "hidden.pdf", new byte[0], writable).PublicPermission = PublicPermission.Hide;
-            store.Put(person.PersonId, "read.pdf", new byte[0], writable).PublicPermission = PublicPermission.Read;
-            var foreign = store.Put(person.PersonId, "foreign.pdf", new byte[0], readOnly);
+            var service = Dependency.Resolve<IPersonAttachmentToolsService>();
+            Put(service, person.PersonId, "hidden.pdf", writable);
+            var read = (IPersonDataClassAttachment)Put(service, person.PersonId, "read.pdf", writable);
+            read.PublicPermission = PublicPermission.Read;
+            service.UpdateAttachment(read);
+            var foreign = (IPersonDataClassAttachment)Put(service, person.PersonId, "foreign.pdf", readOnly);
             foreign.PublicPermission = PublicPermission.Write;
-            var changes = new EventAggregator();
+            service.UpdateAttachment(foreign);
             var published = new System.Collections.Generic.List<Jalbeno.Core.Events.PersonAttachmentChangedData>();
-            changes.GetEvent<Jalbeno.Core.Events.PersonAttachmentChangedEvent>().Subscribe(published.Add);
-            var controller = new PersonAttachmentPictureViewerController(store, changes, new TestMessageService());
+            Dependency.Resolve<IEventAggregator>().GetEvent<Jalbeno.Core.Events.PersonAttachmentChangedEvent>().Subscribe(published.Add);
+            var controller = Dependency.Resolve<IPersonAttachmentPictureViewerController>();
             var viewer = new AttachmentPictureViewer(new TestMessageService(), controller, new IFilePreviewHandler[0]);
 
             controller.LoadAttachments(person);
@@ -115,15 +116,16 @@ namespace Jalbeno.Tests
             // Changes need write right on the attachment's own owner group.
             Assert.False(controller.SaveAttachment(foreign));
             Assert.False(controller.DeleteAttachment(foreign));
-            var own = viewer.Data.First();
+            var own = (IPersonDataClassAttachment)viewer.Data.First();
+            own.Sort = 5;
             Assert.True(controller.SaveAttachment(own));
-            Assert.Same(own, store.Updated.Single());
+            Assert.Equal(5, ((IPersonDataClassAttachment)service.GetAttachments(person.PersonId).ReturnValue.First()).Sort);
             Assert.Equal(Jalbeno.Core.Events.AttachmentChangeType.Updated, published.Single().ChangeType);
             Assert.Same(person, published.Single().Person);
             // A new attachment of a person the user may not write to goes to the user's default person group.
             var file = Path.Combine(TestDatabase.NewFolder(), "new.pdf");
             File.WriteAllBytes(file, new byte[] { 1 });
-            var owner = ((StoredAttachment)controller.AddAttachment(file)).Owner;
+            var owner = ((IPersonDataClassAttachment)controller.AddAttachment(file)).Owner;
             Assert.True(TestDatabase.Login() != null && ts_evt.Security.User.GetUserGroup(owner, ts_DataPermission.ts_PermissionArea.Person).HasWriteRight);
         }
     }

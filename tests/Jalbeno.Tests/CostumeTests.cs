@@ -1,8 +1,10 @@
 using System;
+using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using Jalbeno.Core.Attachments;
 using Jalbeno.Core.InversionOfControl;
+using Jalbeno.Core.Services.Attachments;
 using Jalbeno.DataClasses;
 using Jalbeno.DataClasses.Dispo;
 using Jalbeno.DataClasses.Global;
@@ -46,8 +48,8 @@ namespace Jalbeno.Tests
         [Fact]
         public void CopyCostumepart_CopiesThePartWithTheChosenSettings()
         {
-            var store = NoteResourceObjectDetailsTests.StartWithLibrary();
-            Dependency.Registrar.Register<IResourceAttachmentToolsService>(store);
+            NoteResourceObjectDetailsTests.StartWithLibrary();
+            var store = Dependency.Resolve<IResourceAttachmentToolsService>();
             var coat = new ts_DataResource { Name = "Coat", Note = "red", RentalFee = 12.5m };
             coat.Save();
             var carmen = Costume("Carmen I");
@@ -55,9 +57,13 @@ namespace Jalbeno.Tests
             var size = new ts_DataResourceFieldType { Name = "Size" };
             size.Save();
             new ts_DataResourceFieldData { ResourceId = coat.ResourceId, ResourceFieldTypeId = size.ResourceFieldTypeId, DataValue = "52" }.Save();
-            store.Put(coat.ResourceId, "notes.pdf", new byte[] { 1 }).Sort = 0;
-            store.Put(coat.ResourceId, "front.png", new byte[] { 2 }).Sort = 1;
-            store.Put(coat.ResourceId, "back.png", new byte[] { 3 }).Sort = 2;
+            // The first picture by its place in the list is copied.
+            foreach (var (file, sort) in new[] { ("notes.pdf", 0), ("back.png", 2), ("front.png", 1) })
+            {
+                var attachment = (DataClassAttachment)store.AddAttachment(coat, new MemoryStream(new[] { (byte)sort }), file, null).ReturnValue;
+                attachment.Sort = sort;
+                store.UpdateAttachment(attachment);
+            }
 
             ConfirmNext<CostumePartCopySettingsDialog>(d => d.chkDynamicFields.Checked = false);
             var copy = new CostumeService(null, null).CopyCostumepart(ts_DataClass.LoadData<ts_DataResource>("resourceid = @p0", coat.ResourceId).Single());
@@ -67,7 +73,9 @@ namespace Jalbeno.Tests
             Assert.Equal(12.5m, saved.RentalFee);
             Assert.Equal(new[] { carmen.ResourceContainerId }, saved.PartFromCostumes.Select(p => p.ResourceContainerId));
             Assert.Empty(saved.FieldData);
-            Assert.Equal(new[] { "front.png" }, store.Attachments[copy.ResourceId].Select(a => a.OriginalFileName));
+            var picture = store.GetAttachments(copy).ReturnValue.Single();
+            Assert.Equal("front.png", picture.OriginalFileName);
+            Assert.Equal(1, store.GetAttachmentData(picture).ReturnValue.ReadByte());
         }
 
         [Fact]

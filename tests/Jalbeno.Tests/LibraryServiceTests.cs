@@ -5,12 +5,13 @@ using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Threading;
-using Common.Logging;
 using Jalbeno.Core;
-using Jalbeno.Core.Mailing;
-using Jalbeno.Core.Settings;
+using Jalbeno.Core.Attachments;
+using Jalbeno.Core.InversionOfControl;
 using Jalbeno.DataClasses;
 using Jalbeno.DataClasses.Dispo;
+using Jalbeno.DataClasses.Global;
+using Jalbeno.DataClasses.Security;
 using Jalbeno.Library.Forms;
 using Jalbeno.Library.Forms.Notes;
 using Xunit;
@@ -22,14 +23,18 @@ namespace Jalbeno.Tests
     /// </summary>
     public class LibraryServiceTests
     {
-        private readonly AttachmentStore m_store = new AttachmentStore();
         private readonly TestMessageService m_messages = new TestMessageService();
 
         private LibraryService Service()
         {
             BehindLicence.Start();
-            return new LibraryService(LogManager.GetLogger<LibraryServiceTests>(), m_store, new ClientMailerService(), null, new SettingsService(), m_messages);
+            ts_evt.InitializeModules(new JalbenoProduct[0]);
+            Dependency.Registrar.Register<IMessageService>(m_messages);
+            return (LibraryService)Dependency.Resolve<ILibraryService>();
         }
+
+        private static void Attach(ts_DataNoteResourceObject copy, string fileName, byte[] data) =>
+            Dependency.Resolve<IScoreAttachmentToolsService>().AddAttachment(copy.ResourceObjectId, new MemoryStream(data), fileName, null);
 
         [Fact]
         public void AutomaticCode_FillsTheCopysFieldsIntoTheGlobalFormat()
@@ -42,7 +47,7 @@ namespace Jalbeno.Tests
 
             service.SetAutomaticCodeFormatString("[Resource.Code]/[Name]/[ResourceObjectId]");
 
-            Assert.True(new LibraryService(null, m_store, null, null, null, m_messages).IsAutomaticCodeFormatSetup());
+            Assert.True(new LibraryService(null, Dependency.Resolve<IScoreAttachmentToolsService>(), null, null, null, m_messages).IsAutomaticCodeFormatSetup());
             Assert.Equal("C-17/Pult 1/" + copy.ResourceObjectId, service.GetAutomaticCode(copy));
             service.SetAutomaticCodeFormatString(string.Empty);
         }
@@ -75,7 +80,7 @@ namespace Jalbeno.Tests
             var borrowed = Library.Copy(score, "borrowed");
             Library.Borrow(borrowed, Library.Person("Huber"), returned: true);
             var attached = Library.Copy(score, "attached");
-            new ts_DataResourceObjectAttachment { ResourceObjectId = attached.ResourceObjectId, Path = "a.pdf" }.Save();
+            Attach(attached, "a.pdf", new byte[] { 1 });
             var free = Library.Copy(score, "free");
             var locked = Library.Copy(score, "locked");
             locked.IsLocked = true;
@@ -126,7 +131,7 @@ namespace Jalbeno.Tests
             Library.Borrow(first, current);
             Library.Borrow(second, current);
             Library.Borrow(second, Library.Person("Alt", "alt@example.org"), returned: true);
-            m_store.Put(first.ResourceObjectId, "violin1.pdf", new byte[] { 37, 80, 68, 70 });
+            Attach(first, "violin1.pdf", new byte[] { 37, 80, 68, 70 });
 
             var mailDir = Path.Combine(TestDatabase.NewFolder(), "mail");
             var port = FreePort();

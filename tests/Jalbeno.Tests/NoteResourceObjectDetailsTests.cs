@@ -24,17 +24,14 @@ namespace Jalbeno.Tests
     /// </summary>
     public class NoteResourceObjectDetailsTests
     {
-        internal static AttachmentStore StartWithLibrary()
+        internal static IScoreAttachmentToolsService StartWithLibrary()
         {
             BehindLicence.Start();
             Core.DesignUtilities.InDesignMode = false;
             ts_evt.InitializeModules(new JalbenoProduct[0]);
             Assert.Equal(ModuleState.Initialized, Dependency.Resolve<IModuleManager>().KnownModules.Single(m => m.ModuleName == nameof(LibraryFormsModule)).State);
-            var store = new AttachmentStore();
-            Dependency.Registrar.Register<IScoreAttachmentToolsService>(store);
             Dependency.Registrar.Register<IMessageService>(new TestMessageService());
-            new CoreServicesAttachmentsFormsModule().RegisterTypes(Dependency.Resolve<IContainerExtension>());
-            return store;
+            return Dependency.Resolve<IScoreAttachmentToolsService>();
         }
 
         internal static T Find<T>(Control parent, string name) where T : Control => (T)parent.Controls.Find(name, true).Single();
@@ -46,7 +43,7 @@ namespace Jalbeno.Tests
             var copy = Library.Copy(Library.Score("G-1"), "Pult 1");
             Library.Borrow(copy, Library.Person("Keller"), returned: true);
             Library.Borrow(copy, Library.Person("Wolf"));
-            store.Put(copy.ResourceObjectId, "bowings.pdf", new byte[] { 1 });
+            store.AddAttachment(copy.ResourceObjectId, new System.IO.MemoryStream(new byte[] { 1 }), "bowings.pdf", null);
 
             using (var dialog = Dependency.Resolve<NoteResourceObjectDetailsDialog>())
             {

@@ -5,12 +5,16 @@ using System.Threading;
 using DocumentFormat.OpenXml;
 using DocumentFormat.OpenXml.Packaging;
 using DocumentFormat.OpenXml.Wordprocessing;
+using Jalbeno.Core.Attachments;
 using Jalbeno.Core.Documents;
+using Jalbeno.Core.FieldConverter.Converter.Contact;
 using Jalbeno.Core.InversionOfControl;
 using Jalbeno.DataClasses;
 using Jalbeno.DataClasses.Budget;
+using Jalbeno.DataClasses.Global;
 using Jalbeno.DataClasses.Personal;
 using Jalbeno.DataClasses.Plan;
+using Jalbeno.DataClasses.Security;
 using Jalbeno.Order;
 using Xunit;
 
@@ -32,8 +36,8 @@ namespace Jalbeno.Tests
                     ? new Body(new Paragraph(new Run(new Text("Orders"))), new Table(new TableRow(
                         new TableCell(new Paragraph(Field("TableStart:OrderDocument"), Field("OrderNumber"))),
                         new TableCell(new Paragraph(Field("Subject"))),
-                        new TableCell(new Paragraph(Field("PersonInCharge"), Field("TableEnd:OrderDocument"))))))
-                    : new Body(new Paragraph(Field("OrderNumber")), new Paragraph(Field("Subject")), new Paragraph(Field("OrderDate")), new Paragraph(Field("PersonInCharge")));
+                        new TableCell(new Paragraph(Field("PersonInCharge"), Field("Image:photo.png"), Field("TableEnd:OrderDocument"))))))
+                    : new Body(new Paragraph(Field("OrderNumber")), new Paragraph(Field("Subject")), new Paragraph(Field("OrderDate")), new Paragraph(Field("PersonInCharge"), Field("Image:photo.png")));
                 doc.AddMainDocumentPart().Document = new Document(body);
             }
             var template = new ts_DataTemplate { Name = "Order", FileName = file };
@@ -47,9 +51,16 @@ namespace Jalbeno.Tests
         public void CreateDocument_HoldsEveryOrder(bool withRegion)
         {
             BehindLicence.Start();
+            ts_evt.InitializeModules(new JalbenoProduct[0]);
             Thread.CurrentThread.CurrentCulture = CultureInfo.InvariantCulture;
             var person = new ts_DataPerson { FirstName = "Anna", LastName = "Berg" };
             person.Save();
+            // The person in charge's picture is looked up in the attachments (the stand-in writes no pictures).
+            var photo = new MemoryStream();
+            new System.Drawing.Bitmap(2, 2).Save(photo, System.Drawing.Imaging.ImageFormat.Png);
+            photo.Position = 0;
+            var attachments = Dependency.Resolve<IPersonAttachmentToolsService>();
+            attachments.AddAttachment(person.PersonId, photo, "photo.png", null);
             var costCenter = new ts_DataCostCenter { Number = "410", Name = "Stage", PersonInChargeId = person.PersonId };
             costCenter.Save();
             var orders = new[]
@@ -58,7 +69,7 @@ namespace Jalbeno.Tests
                 new ts_DataOrder { OrderNumber = "B-2", Subject = "Ink", OrderDate = new DateTime(2026, 3, 5), CostCenterId = costCenter.CostCenterId }
             };
 
-            var document = OrderDocumentBuilder.CreateDocument(false, Template(withRegion), orders, new AttachmentStore(), Dependency.Resolve<IDocumentOutputService>());
+            var document = OrderDocumentBuilder.CreateDocument(false, Template(withRegion), orders, attachments, Dependency.Resolve<IDocumentOutputService>());
 
             var stream = new MemoryStream();
             document.Save(stream, Aspose.Words.SaveFormat.Docx);
@@ -71,6 +82,7 @@ namespace Jalbeno.Tests
             }
             Assert.Matches("B-1Paper.*Anna Berg.*B-2Ink.*Anna Berg", text);
             Assert.DoesNotContain("MERGEFIELD", xml);
+            Assert.Equal(2, new PersonImageGetter(attachments).GetImage(person, "photo.png").Width);
             if (!withRegion)
             {
                 Assert.Contains("03/02/2026", text);

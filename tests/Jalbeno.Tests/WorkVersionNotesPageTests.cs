@@ -80,10 +80,25 @@ namespace Jalbeno.Tests
 
                 var folder = TestDatabase.NewFolder();
                 ts_DataSetting_C.SetGlobalSetting("Documents", "OutputFolder", folder);
-                new ts_DataTemplate { Name = "Scores", Report = tsReportType.WorkVersionNotes }.Save();
+                // The export fills a copy of the template's workbook; without its file it ends in the error dialog.
+                var template = new ts_DataTemplate { Name = "Scores", Report = tsReportType.WorkVersionNotes, FileName = Path.Combine(folder, "scores.xlsx") };
+                template.Save();
+                Assert.Throws<FileNotFoundException>(() => toolStrip.Items["tsbtnExport"].PerformClick());
+                using (var workbook = new ClosedXML.Excel.XLWorkbook())
+                {
+                    workbook.AddWorksheet("Parts").Cell(1, 1).Value = "Score list";
+                    workbook.SaveAs(template.FileName);
+                }
                 toolStrip.Items["tsbtnExport"].PerformClick();
-                var export = File.ReadAllBytes(Path.Combine(folder, "Library", "export.xlsx"));
-                Assert.Equal((byte)'P', export[0]);
+                using (var export = new ClosedXML.Excel.XLWorkbook(Path.Combine(folder, "Library", "export.xlsx")))
+                {
+                    var sheet = export.Worksheet("Parts");
+                    Assert.Equal("Score list", sheet.Cell(1, 1).GetString());
+                    Assert.Equal("Scores", sheet.Cell(2, 1).GetString());
+                    var planned = sheet.RowsUsed().Skip(2).ToDictionary(r => r.Cell(1).GetString(), r => r.Cell(2).GetValue<int>());
+                    Assert.Equal(3, planned["Violin I"]);
+                    Assert.Equal(4, planned["Cello"]);
+                }
             }
         }
     }

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using DocumentFormat.OpenXml;
 using DocumentFormat.OpenXml.Packaging;
 using DocumentFormat.OpenXml.Spreadsheet;
 using Jalbeno.Core.FieldConverter;
@@ -14,9 +13,9 @@ namespace Jalbeno.Library.Converter
     public static class LibraryTools
     {
         /// <summary>
-        /// Writes the scores of the work version as a spreadsheet: a title row (the template's name with the fields
-        /// of the work version filled, else the work version), then one row per score: part, planned count, active
-        /// copies, code, note.
+        /// Fills the scores of the work version into the first sheet of the workbook file (a copy of the template),
+        /// below its rows: a title row (the template's name with the fields of the work version filled, else the work
+        /// version), then one row per score: part, planned count, active copies, code, note.
         /// </summary>
         public static void ExportWorkVersionNotes(WorkVersionNotesData data, ts_DataTemplate template, string fileName)
         {
@@ -26,21 +25,20 @@ namespace Jalbeno.Library.Converter
             var rows = new List<object[]> { new object[] { title } };
             rows.AddRange(data.Notes.Select(n => new object[] { n.ResourceType?.Name, n.Count, n.NoteResourceObjects.Count(o => !o.IsInactive), n.Code, n.Note }));
 
-            using (var document = SpreadsheetDocument.Create(fileName, SpreadsheetDocumentType.Workbook))
+            using (var document = SpreadsheetDocument.Open(fileName, true))
             {
-                var workbook = document.AddWorkbookPart();
-                workbook.Workbook = new Workbook();
-                var sheet = workbook.AddNewPart<WorksheetPart>();
-                var sheetData = new SheetData();
-                sheet.Worksheet = new Worksheet(sheetData);
+                var workbook = document.WorkbookPart;
+                var sheet = (WorksheetPart)workbook.GetPartById(workbook.Workbook.Descendants<Sheet>().First().Id);
+                var sheetData = sheet.Worksheet.GetFirstChild<SheetData>();
+                var rowIndex = sheetData.Elements<Row>().LastOrDefault()?.RowIndex?.Value ?? 0;
                 foreach (var values in rows)
                 {
-                    sheetData.Append(new Row(values.Select(v => v is int number
-                        ? new Cell { DataType = CellValues.Number, CellValue = new CellValue(number) }
-                        : new Cell { DataType = CellValues.InlineString, InlineString = new InlineString(new Text(v?.ToString() ?? string.Empty)) })));
+                    rowIndex++;
+                    sheetData.Append(new Row(values.Select((v, column) => v is int number
+                        ? new Cell { CellReference = (char)('A' + column) + rowIndex.ToString(), DataType = CellValues.Number, CellValue = new CellValue(number) }
+                        : new Cell { CellReference = (char)('A' + column) + rowIndex.ToString(), DataType = CellValues.InlineString, InlineString = new InlineString(new Text(v?.ToString() ?? string.Empty)) })) { RowIndex = rowIndex });
                 }
-                workbook.Workbook.AppendChild(new Sheets(new Sheet { Id = workbook.GetIdOfPart(sheet), SheetId = 1, Name = "Scores" }));
-                workbook.Workbook.Save();
+                sheet.Worksheet.Save();
             }
         }
     }
