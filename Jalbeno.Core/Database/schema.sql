@@ -435,12 +435,6 @@ CREATE TABLE IF NOT EXISTS ts_resourceobjectborrow (
     note text
 );
 
-CREATE TABLE IF NOT EXISTS ts_resourceobjectattachment (
-    resourceobjectattachmentid serial PRIMARY KEY,
-    resourceobjectid integer NOT NULL REFERENCES ts_resourceobject (resourceobjectid) ON DELETE CASCADE,
-    path text
-);
-
 CREATE TABLE IF NOT EXISTS ts_scoretype (
     scoretypeid serial PRIMARY KEY,
     name text NOT NULL,
@@ -1052,3 +1046,11 @@ CREATE TABLE IF NOT EXISTS ts_subscription (subscriptionid serial PRIMARY KEY, c
 CREATE TABLE IF NOT EXISTS ts_activitysubscription (activitysubscriptionid serial PRIMARY KEY, activityid integer NOT NULL REFERENCES ts_activity (activityid) ON DELETE CASCADE, subscriptionid integer NOT NULL REFERENCES ts_subscription (subscriptionid) ON DELETE CASCADE);
 -- issue 23 (person data export profiles: provider, provider, area and transfer settings as XML)
 CREATE TABLE IF NOT EXISTS ts_exportprofile (exportprofileid serial PRIMARY KEY, name text NOT NULL, exportprovider text, exportprovidersettings text, exportareaprovidersettings text, transfersettings text);
+-- issue 18 (attachments of CoreServicesAttachmentsModule: the parent's table and id, the file, its bytes and what the
+-- viewers edit; the attachment records of copies are those of ts_resourceobject)
+CREATE TABLE IF NOT EXISTS ts_attachment (attachmentid serial PRIMARY KEY, parenttable text NOT NULL, parentid integer NOT NULL,
+    originalfilename text NOT NULL, data bytea NOT NULL, sort integer NOT NULL DEFAULT 0, ownerid integer REFERENCES ts_ownergroup (ownergroupid),
+    publicpermission integer NOT NULL DEFAULT 0, attachmentcategoryid integer REFERENCES ts_personattachmentcategory (personattachmentcategoryid),
+    specialusages integer);
+CREATE OR REPLACE VIEW ts_resourceobjectattachment AS SELECT attachmentid AS resourceobjectattachmentid, parentid AS resourceobjectid,
+    originalfilename AS path FROM ts_attachment WHERE parenttable = 'ts_resourceobject';
