@@ -68,7 +68,17 @@ namespace Jalbeno.Tests
         /// <summary>
         /// Shows the main window, opens Output > Artistic report with the report type and hands the preview to check.
         /// </summary>
-        private static void ChooseArtisticReport(string reportType, Action<TsDocumentPreviewView> check)
+        private static void ChooseArtisticReport(string reportType, Action<TsDocumentPreviewView> check) =>
+            OpenFromMenu<TsDocumentPreviewView>("mainmenu.output", "mainmenu.output.showartisticreportview", view =>
+            {
+                view.Configure(new Dictionary<string, object> { { "reporttype", reportType } });
+                check(view);
+            });
+
+        /// <summary>
+        /// Shows the main window, clicks the menu's entry and hands the view it opened to check.
+        /// </summary>
+        private static void OpenFromMenu<TView>(string menu, string entry, Action<TView> check)
         {
             var shell = Dependency.Resolve<IShell>();
             Exception failure = null;
@@ -77,11 +87,9 @@ namespace Jalbeno.Tests
                 try
                 {
                     var container = (ToolStripContainer)shell.MainWindow.GetType().GetField("toolStripContainer", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(shell.MainWindow);
-                    var output = (ToolStripMenuItem)container.TopToolStripPanel.Controls.OfType<MenuStrip>().Single().Items["mainmenu.output"];
-                    output.DropDownItems["mainmenu.output.showartisticreportview"].PerformClick();
-                    var view = (TsDocumentPreviewView)Dependency.Resolve<IRegionManager>().Regions[MainRegionNames.DocumentRegion].Views.Last();
-                    view.Configure(new Dictionary<string, object> { { "reporttype", reportType } });
-                    check(view);
+                    var items = (ToolStripMenuItem)container.TopToolStripPanel.Controls.OfType<MenuStrip>().Single().Items[menu];
+                    items.DropDownItems[entry].PerformClick();
+                    check((TView)Dependency.Resolve<IRegionManager>().Regions[MainRegionNames.DocumentRegion].Views.Last());
                 }
                 catch (Exception exception)
                 {
@@ -218,9 +226,11 @@ namespace Jalbeno.Tests
         }
 
         [Fact]
-        public void PersonResources_SavesThePersonsInstruments()
+        public void PersonResources_SavesThePersonsInstrumentsAndDeletesTheRemovedOnes()
         {
             Start();
+            var group = Saved(new ts_DataOwnerGroup { Name = "Instruments", Modul = ts_Module.Orchestra });
+            Saved(new ts_DataUserGroup { UserId = ts_evt.Security.User.Id, OwnerGroupId = group.OwnerGroupId, PermissionArea = ts_DataPermission.ts_PermissionArea.Resource, HasWriteRight = true });
             var person = Saved(new ts_DataPerson { LastName = "Adler" });
             var tab = new ctrlPersonResources(null, null) { Person = person };
             Assert.Equal("Instruments", tab.Caption);
@@ -228,7 +238,39 @@ namespace Jalbeno.Tests
             ((DataGridView)grid.Controls["grid"]).Rows.Add("Viola", "V-1", null);
             tab.Save();
             Assert.Equal(new[] { "Viola" }, new ts_DataInstrumentResourceObject_C(ts_evt.aktConnection, person).Select(i => i.Name));
-            Assert.Equal(new[] { "Viola" }, new ctrlPersonResources(null, null) { Person = person }.Controls.OfType<Collective.Forms.Instruments.InstrumentsGridControl>().Single().Instruments.Select(i => i.Name));
+            var again = new ctrlPersonResources(null, null) { Person = person };
+            var rows = (DataGridView)again.Controls.OfType<Collective.Forms.Instruments.InstrumentsGridControl>().Single().Controls["grid"];
+            Assert.Equal("Viola", rows.Rows[0].Cells[0].Value);
+            rows.Rows[0].Selected = true;
+            typeof(DataGridView).GetMethod("ProcessDeleteKey", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(rows, new object[] { Keys.Delete });
+            again.Save();
+            Assert.Empty(new ts_DataInstrumentResourceObject_C(ts_evt.aktConnection, person));
+        }
+
+        [Fact]
+        public void InstrumentManagement_AddsChangesAndDeletesTheInstrumentsOfThePersons()
+        {
+            Start();
+            var group = Saved(new ts_DataOwnerGroup { Name = "Instruments", Modul = ts_Module.Orchestra });
+            Saved(new ts_DataUserGroup { UserId = ts_evt.Security.User.Id, OwnerGroupId = group.OwnerGroupId, PermissionArea = ts_DataPermission.ts_PermissionArea.Resource, HasWriteRight = true });
+            var zangl = Saved(new ts_DataPerson { LastName = "Zangl" });
+            var imhof = Saved(new ts_DataPerson { LastName = "Imhof" });
+            var viola = Saved(new ts_DataInstrumentResourceObject { Name = "Viola", PersonId = imhof.PersonId });
+            var cello = Saved(new ts_DataInstrumentResourceObject { Name = "Cello", PersonId = imhof.PersonId });
+            OpenFromMenu<Collective.Forms.Management.InstrumentManagementView>("mainmenu.management", "mainmenu.management.showinstrumentmanagementview", view =>
+            {
+                Assert.Equal("Instruments", view.Caption);
+                var grid = (DataGridView)view.Controls.Find("grid", true).Single();
+                DataGridViewRow Row(ts_DataInstrumentResourceObject instrument) => grid.Rows.Cast<DataGridViewRow>().Single(r => (r.Tag as ts_DataInstrumentResourceObject)?.ResourceObjectId == instrument.ResourceObjectId);
+                Assert.Equal("Imhof", Row(viola).Cells["colPerson"].Value);
+                Row(viola).Cells["colName"].Value = "Viola d'amore";
+                Row(cello).Selected = true;
+                typeof(DataGridView).GetMethod("ProcessDeleteKey", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(grid, new object[] { Keys.Delete });
+                grid.Rows.Add("Harp", "H-1", null, "Zangl");
+                view.Controls.Find("tsActions", true).OfType<ToolStrip>().Single().Items["tsbtnSave"].PerformClick();
+            });
+            Assert.Equal(new[] { "Viola d'amore" }, new ts_DataInstrumentResourceObject_C(ts_evt.aktConnection, imhof).Select(i => i.Name));
+            Assert.Equal(new[] { "Harp" }, new ctrlPersonResources(null, null) { Person = zangl }.Controls.OfType<Collective.Forms.Instruments.InstrumentsGridControl>().Single().Instruments.Select(i => i.Name));
         }
 
         [Fact]

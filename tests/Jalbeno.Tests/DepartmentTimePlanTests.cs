@@ -16,6 +16,7 @@ using Jalbeno.DataClasses.Perso;
 using Jalbeno.DataClasses.Personal;
 using Jalbeno.DataClasses.Security;
 using Jalbeno.Framework.Composite.Regions;
+using Unity;
 using Xunit;
 
 namespace Jalbeno.Tests
@@ -45,7 +46,7 @@ namespace Jalbeno.Tests
         /// A choir department of the user with two members in one work area, a performance on Tuesday of this week
         /// and Berg cast in its role.
         /// </summary>
-        private void Start()
+        private void Start(bool castRight = true)
         {
             BehindLicence.Start();
             DesignUtilities.InDesignMode = false;
@@ -54,7 +55,8 @@ namespace Jalbeno.Tests
             ts_DataSetting_C.SetUserSetting(nameof(frmMABesetzung), "kwMonthPicker1", Monday);
             ts_DataSetting_C.SetUserSetting<CollectivDispositionSettings>("Disposition", nameof(CollectivDispositionSettings), null);
             var group = Saved(new ts_DataOwnerGroup { Name = "Chor", Modul = ts_Module.Collective });
-            foreach (var area in new[] { ts_DataPermission.ts_PermissionArea.Module, ts_DataPermission.ts_PermissionArea.AditDispoBeigabe, ts_DataPermission.ts_PermissionArea.Personal })
+            foreach (var area in new[] { ts_DataPermission.ts_PermissionArea.Module, ts_DataPermission.ts_PermissionArea.AditDispoBeigabe, ts_DataPermission.ts_PermissionArea.Personal }
+                         .Where(a => castRight || a != ts_DataPermission.ts_PermissionArea.AditDispoBeigabe))
             {
                 new ts_DataUserGroup { UserId = ts_evt.Security.User.Id, OwnerGroupId = group.OwnerGroupId, PermissionArea = area, HasWriteRight = true }.Save();
             }
@@ -135,6 +137,32 @@ namespace Jalbeno.Tests
 
         private static void Click(ToolStripItemCollection items, string text) => items.Cast<ToolStripItem>().First(i => i.Text == text).PerformClick();
 
+        /// <summary>
+        /// Functions > Cast by collective: checks each activity the dialog lists and presses OK; returns the list.
+        /// </summary>
+        private static List<string> CastByCollective(frmMABesetzung view)
+        {
+            List<string> listed = null;
+            EventHandler idle = null;
+            idle = (sender, e) =>
+            {
+                var dialog = Application.OpenForms.OfType<CastByCollectiveDialog>().FirstOrDefault(f => f.Visible);
+                if (dialog == null)
+                    return;
+                Application.Idle -= idle;
+                var list = (CheckedListBox)dialog.Controls["lstActivities"];
+                listed = list.Items.Cast<string>().ToList();
+                Enumerable.Range(0, list.Items.Count).ToList().ForEach(i => list.SetItemChecked(i, true));
+                ((Button)dialog.Controls.Find("btnOK", true).Single()).PerformClick();
+            };
+            Application.Idle += idle;
+            ((ToolStripDropDownItem)Tools(view).Items["cmdFunctions"]).DropDownItems["btnCastByCollective"].PerformClick();
+            return listed;
+        }
+
+        private List<(int, int)> Casts(ts_DataActivity activity) =>
+            ts_DataObject.Load<ts_DataCast>(null, "activityid = @p0", activity.ActivityId).Select(c => (c.PersonId, c.RoleId)).OrderBy(c => c).ToList();
+
         private List<int> CastPersons() => ts_DataObject.Load<ts_DataCast>(null, "activityid = @p0", m_show.ActivityId).Select(c => c.PersonId).OrderBy(p => p).ToList();
 
         [Fact]
@@ -179,6 +207,36 @@ namespace Jalbeno.Tests
                 Assert.Equal(Monday.AddDays(3), status.StartDate);
                 Assert.Equal("Adler, A||X||G|||", Rows(fg)[4]);
             });
+        }
+
+        [Fact]
+        public void CastsTheCollectiveInTheCheckedActivitiesByTheirBasicCast()
+        {
+            Start();
+            var offstage = Saved(new ts_DataRole { ProductionId = m_show.ProductionId, Name = "Offstage", OwnerGroupId = m_role.OwnerGroupId });
+            Saved(new ts_DataBasicCast { ProductionId = m_show.ProductionId, OwnerGroupId = m_role.OwnerGroupId, RoleId = offstage.RoleId, PersonId = m_adler.PersonId, UnderstudyPosition = 1 });
+            var second = Saved(new ts_DataActivity { ProductionId = m_show.ProductionId, ActivityTypeId = m_show.ActivityTypeId, Start = Monday.AddDays(2).AddHours(19), EndTime = Monday.AddDays(2).AddHours(22) });
+            var tosca = Saved(new ts_DataProduction { Name = "Tosca" });
+            Saved(new ts_DataActivity { ProductionId = tosca.ProductionId, ActivityTypeId = m_show.ActivityTypeId, Start = Monday.AddDays(3).AddHours(19), EndTime = Monday.AddDays(3).AddHours(22) });
+            Open((view, fg) =>
+            {
+                Assert.Equal(new[] { Monday.AddDays(1), Monday.AddDays(2) }.Select(d => d.ToString("ddd. dd.MM. ") + "19:00 Perf Nabucco"), CastByCollective(view));
+                Assert.Equal("Adler, A||X|X||||", Rows(fg)[4]);
+            });
+            var cast = new[] { (m_berg.PersonId, m_role.RoleId), (m_adler.PersonId, offstage.RoleId) }.OrderBy(c => c);
+            Assert.Equal(cast, Casts(m_show));
+            Assert.Equal(cast, Casts(second));
+        }
+
+        [Fact]
+        public void CastsNobodyByCollectiveWithoutTheRightToCast()
+        {
+            Start(castRight: false);
+            var messages = new TestMessageService();
+            Dependency.Resolve<IUnityContainer>().RegisterInstance<IMessageService>(messages);
+            Open((view, fg) => Assert.Single(CastByCollective(view)));
+            Assert.Equal(new[] { "warning: You may not cast in " + m_department.Name + ": nobody was cast." }, messages.Messages);
+            Assert.Equal(new[] { m_berg.PersonId }, CastPersons());
         }
 
         [Fact]

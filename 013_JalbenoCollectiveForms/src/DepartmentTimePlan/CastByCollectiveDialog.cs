@@ -1,20 +1,50 @@
+using System.Collections.Generic;
+using System.Linq;
 using System.Windows.Forms;
+using Jalbeno.Collective.DepartmentTimePlan;
+using Jalbeno.Collective.Forms.Forms;
+using Jalbeno.Collective.Forms.Properties;
 using Jalbeno.Core;
 using Jalbeno.Core.Interfaces;
 using Jalbeno.DataClasses.Dispo;
+using Jalbeno.DataClasses.Global;
 using Jalbeno.DataClasses.Perso;
+using Jalbeno.DataClasses.Security;
 using Jalbeno.Framework.Tools;
+using CoreResources = Jalbeno.Core.Properties.Resources;
 
 namespace Jalbeno.Collective.Forms.DepartmentTimePlan
 {
     /// <summary>
-    /// Casts the department's collective in the activities of a period. The mass casting belongs to another part of the
-    /// program: the dialog casts nobody and closes as canceled.
+    /// Lists the activities of the period in which a production with roles of the department plays; OK casts each person
+    /// of the department's work areas who is not cast in a checked activity yet, in the role the plan's casting gives
+    /// (EnsembleCastViewSettings.CastRole), through the cast service. Casting needs the right to cast in the plan.
     /// </summary>
     public class CastByCollectiveDialog : Form
     {
+        private readonly IMessageService m_messageService;
+        private readonly ICastService m_castService;
+        private readonly CheckedListBox m_lstActivities = new CheckedListBox { Name = "lstActivities", Dock = DockStyle.Fill, CheckOnClick = true, IntegralHeight = false };
+        private readonly List<ts_DataActivity> m_activities = new List<ts_DataActivity>();
+        private DepartmentTimePlanManager m_manager;
+
         public CastByCollectiveDialog(IMessageService messageService, ICastService castService)
         {
+            m_messageService = messageService;
+            m_castService = castService;
+            FormBorderStyle = FormBorderStyle.SizableToolWindow;
+            StartPosition = FormStartPosition.CenterParent;
+            ClientSize = new System.Drawing.Size(360, 300);
+            var btnOK = new Button { Name = "btnOK", Text = CoreResources.Dialog_OK, DialogResult = DialogResult.OK };
+            var btnCancel = new Button { Text = CoreResources.Dialog_Cancel, DialogResult = DialogResult.Cancel };
+            var buttons = new FlowLayoutPanel { Dock = DockStyle.Bottom, Height = 32, FlowDirection = FlowDirection.RightToLeft };
+            buttons.Controls.Add(btnCancel);
+            buttons.Controls.Add(btnOK);
+            Controls.Add(m_lstActivities);
+            Controls.Add(buttons);
+            AcceptButton = btnOK;
+            CancelButton = btnCancel;
+            btnOK.Click += (s, e) => Cast();
         }
 
         public ts_DataDepartment Department { get; set; }
@@ -26,7 +56,30 @@ namespace Jalbeno.Collective.Forms.DepartmentTimePlan
         protected override void OnLoad(System.EventArgs e)
         {
             base.OnLoad(e);
-            DialogResult = DialogResult.Cancel;
+            Text = string.Format(Resources.CastByCollectiveDialog_Caption, Department.Name);
+            m_manager = new DepartmentTimePlanManager(Department, m_castService, Period, null, new CollectivDispositionSettings(), null, false, false, false, false, true, null);
+            m_activities.AddRange(m_manager.DayCols.SelectMany(d => d.Cols).Select(c => c.Activity)
+                                           .Where(a => EnsembleCastViewSettings.CastRole(a, Department, 1) != null));
+            m_lstActivities.Items.AddRange(m_activities.Select(a => (object)(a.Start.ToString("ddd. dd.MM. HH:mm") + " " + a.ActivityType?.ShortPrintName + " " + a.Production?.Title)).ToArray());
+        }
+
+        private void Cast()
+        {
+            if (ts_evt.Security.User.RightInGroup(Department.OwnerGroup, ts_DataPermission.ts_PermissionArea.AditDispoBeigabe) < GroupRight.Edit)
+            {
+                m_messageService.ShowWarning(string.Format(Resources.CastByCollectiveDialog_NoRight, Department.Name));
+                DialogResult = DialogResult.Cancel;
+                return;
+            }
+            var casts = m_manager.CastPerAuffManager;
+            foreach (var activity in m_lstActivities.CheckedIndices.Cast<int>().Select(i => m_activities[i]))
+            {
+                var castRole = EnsembleCastViewSettings.CastRole(activity, Department, 1);
+                foreach (var person in casts.Personen.Where(p => casts.GetCast(activity, p) == null))
+                {
+                    m_castService.SetCast(activity, castRole(person.PersonId), person, 0, null, null);
+                }
+            }
         }
     }
 }

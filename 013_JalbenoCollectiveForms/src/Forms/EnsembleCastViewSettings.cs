@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Drawing;
@@ -38,20 +39,18 @@ namespace Jalbeno.Collective.Forms.Forms
             for (var col = cr.LeftCol; col <= cr.RightCol; col++)
             {
                 var activity = (fg.Cols[col].UserData as ActivityOrPeriodCol)?.Activity;
-                var roles = activity?.Production?.Roles.Where(r => r.OwnerGroupId == manager.Department.OwnerGroupId).ToList();
-                if (roles == null || roles.Count == 0)
+                var castRole = CastRole(activity, manager.Department, castOrUnderstudy, basicCastOnly);
+                if (castRole == null)
                 {
                     continue;
                 }
-                var basicCasts = roles.ToDictionary(r => r, r => r.BasicCast);
                 for (var row = cr.TopRow; row <= cr.BottomRow; row++)
                 {
                     if (!(fg.Rows[row].UserData is ts_DataContractDepartment contract) || manager.CastPerAuffManager.GetCast(activity, contract.Contract.Person) != null)
                     {
                         continue;
                     }
-                    var role = roles.FirstOrDefault(r => basicCasts[r].Any(b => b.PersonId == contract.Contract.PersonId && b.UnderstudyPosition == castOrUnderstudy && b.Period.ContainsDate(activity.Date2)))
-                               ?? (basicCastOnly ? null : roles[0]);
+                    var role = castRole(contract.Contract.PersonId);
                     if (role == null)
                     {
                         continue;
@@ -61,6 +60,23 @@ namespace Jalbeno.Collective.Forms.Forms
                     manager.CastPerAuffManager.AddCast(activity, contract.Contract.Person, cast);
                 }
             }
+        }
+
+        /// <summary>
+        /// The role a person (by id) is cast in in the activity: the department's role in which the person is basic cast
+        /// at the position castOrUnderstudy, else (unless basicCastOnly) the department's first role of the production;
+        /// null when the department has no role in the activity's production.
+        /// </summary>
+        public static Func<int, ts_DataRole> CastRole(ts_DataActivity activity, ts_DataDepartment department, int castOrUnderstudy, bool basicCastOnly = false)
+        {
+            var roles = activity?.Production?.Roles.Where(r => r.OwnerGroupId == department.OwnerGroupId).ToList();
+            if (roles == null || roles.Count == 0)
+            {
+                return null;
+            }
+            var basicCasts = roles.ToDictionary(r => r, r => r.BasicCast);
+            return personId => roles.FirstOrDefault(r => basicCasts[r].Any(b => b.PersonId == personId && b.UnderstudyPosition == castOrUnderstudy && b.Period.ContainsDate(activity.Date2)))
+                               ?? (basicCastOnly ? null : roles[0]);
         }
 
         public void OpenCast(ts_DataActivity activity, ts_DataDepartment department, bool filterProductionContracts)

@@ -134,5 +134,13 @@ namespace Jalbeno.Collective.Forms.Properties
         internal static string InstrumentsGridControl_IdentificationCode => ResourceManager.GetString("InstrumentsGridControl_IdentificationCode", resourceCulture);
 
         internal static string InstrumentsGridControl_Note => ResourceManager.GetString("InstrumentsGridControl_Note", resourceCulture);
+
+        internal static string InstrumentsGridControl_Person => ResourceManager.GetString("InstrumentsGridControl_Person", resourceCulture);
+
+        internal static string InstrumentManagementView_Save => ResourceManager.GetString("InstrumentManagementView_Save", resourceCulture);
+
+        internal static string CastByCollectiveDialog_Caption => ResourceManager.GetString("CastByCollectiveDialog_Caption", resourceCulture);
+
+        internal static string CastByCollectiveDialog_NoRight => ResourceManager.GetString("CastByCollectiveDialog_NoRight", resourceCulture);
     }
 }
