@@ -23,7 +23,7 @@ namespace Jalbeno.DataClasses
     /// As an appointment it runs from the start of the first day to the end of the last.
     /// </summary>
     [Table("ts_travelstep", "travelstepid")]
-    public class ts_DataTravelStep : ts_DataObject, IAppointment
+    public class ts_DataTravelStep : ts_DataClass, IAppointment
     {
         private int m_travelStepId;
         private int m_travelId;
@@ -45,7 +45,6 @@ namespace Jalbeno.DataClasses
         private string m_from;
         private string m_destination;
         private ts_DataTravel m_travel;
-        private ts_DataTravelStep m_stored;
 
         public int TravelStepId { get => m_travelStepId; set => Set(ref m_travelStepId, value); }
         public int TravelId { get => m_travelId; set => Set(ref m_travelId, value); }
@@ -105,43 +104,13 @@ namespace Jalbeno.DataClasses
 
         public string DisplayPeriod => Period.ToString();
 
-        /// <summary>
-        /// True when a stored value changed since loading or saving.
-        /// </summary>
-        public bool IsDirty => m_stored == null || Columns().Any(p => !Equals(p.GetValue(this), p.GetValue(m_stored)));
-
-        /// <summary>
-        /// Returns to the values last loaded or saved.
-        /// </summary>
-        public void RejectChanges()
-        {
-            if (m_stored == null)
-            {
-                return;
-            }
-            foreach (var property in Columns())
-            {
-                property.SetValue(this, property.GetValue(m_stored));
-            }
-        }
-
-        /// <summary>
-        /// Marks the current values as stored (after loading).
-        /// </summary>
-        public void AcceptChanges()
-        {
-            m_stored = (ts_DataTravelStep)MemberwiseClone();
-        }
-
         public new bool Save()
         {
             if (m_travel != null)
             {
                 TravelId = m_travel.TravelId;
             }
-            base.Save();
-            AcceptChanges();
-            return true;
+            return base.Save();
         }
 
         public new bool Delete()
@@ -151,12 +120,6 @@ namespace Jalbeno.DataClasses
                 base.Delete();
             }
             return true;
-        }
-
-        private System.Collections.Generic.IEnumerable<System.Reflection.PropertyInfo> Columns()
-        {
-            return GetType().GetProperties().Where(p => p.GetSetMethod() != null && p.GetCustomAttributes(typeof(NotStoredAttribute), true).Length == 0 &&
-                                                        (p.PropertyType.IsValueType || p.PropertyType == typeof(string)));
         }
 
         private void Set<T>(ref T field, T value, [CallerMemberName] string propertyName = null)
