@@ -1,10 +1,9 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using System.Net.Mail;
 using Jalbeno.Core.Interfaces;
-using Jalbeno.DataClasses;
+using Jalbeno.Core.Settings;
 using Jalbeno.DataClasses.Personal;
 using Jalbeno.Framework.Mail;
 
@@ -22,11 +21,18 @@ namespace Jalbeno.Core.Mailing
     }
 
     /// <summary>
-    /// Sends mail through the SMTP server of the global setting Mail/SmtpServer ("host" or "host:port") from the
-    /// address of Mail/Sender.
+    /// Sends mail through the mail server of the global SmtpSettings, as SmtpMailerService does for the program's
+    /// notifications; without a sender address from jalbeno@localhost.
     /// </summary>
     public class ClientMailerService : IMailerService
     {
+        private readonly ISettingsService m_settingsService;
+
+        public ClientMailerService(ISettingsService settingsService)
+        {
+            m_settingsService = settingsService;
+        }
+
         public void SendMailTo(string recipient, string subject = null, string body = null, AttachmentInfo attachment = null)
         {
             Send(new[] { recipient }, subject, body, attachment == null ? new AttachmentInfo[0] : new[] { attachment });
@@ -44,40 +50,15 @@ namespace Jalbeno.Core.Mailing
             }
         }
 
-        private static void Send(IEnumerable<string> recipients, string subject, string body, IEnumerable<AttachmentInfo> attachments)
+        private void Send(IEnumerable<string> recipients, string subject, string body, IEnumerable<AttachmentInfo> attachments)
         {
-            var server = ts_DataSetting_C.GetGlobalSetting("Mail", "SmtpServer", string.Empty);
-            if (string.IsNullOrEmpty(server))
-                throw new InvalidOperationException("No mail server is set (setting Mail/SmtpServer).");
+            var settings = m_settingsService.GetGlobalSettingOrNew<SmtpSettings>();
+            if (string.IsNullOrEmpty(settings.Server))
+                throw new InvalidOperationException("No mail server is set (global setting " + typeof(SmtpSettings).FullName + ").");
+            if (string.IsNullOrEmpty(settings.SenderAddress))
+                settings.SenderAddress = "jalbeno@localhost";
 
-            var parts = server.Split(':');
-            using (var message = new MailMessage())
-            using (var client = new SmtpClient(parts[0], parts.Length > 1 ? int.Parse(parts[1]) : 25))
-            {
-                message.From = new MailAddress(ts_DataSetting_C.GetGlobalSetting("Mail", "Sender", "jalbeno@localhost"));
-                foreach (var recipient in recipients)
-                    message.To.Add(recipient);
-                message.Subject = subject ?? string.Empty;
-                message.Body = body ?? string.Empty;
-                foreach (var info in attachments)
-                {
-                    message.Attachments.Add(info.Stream != null
-                        ? new Attachment(new MemoryStream(ReadAll(info.Stream)), Path.GetFileName(info.DisplayName))
-                        : new Attachment(info.FullFileName) { Name = info.DisplayName });
-                }
-                client.Send(message);
-            }
-        }
-
-        private static byte[] ReadAll(Stream stream)
-        {
-            if (stream.CanSeek)
-                stream.Position = 0;
-            using (var buffer = new MemoryStream())
-            {
-                stream.CopyTo(buffer);
-                return buffer.ToArray();
-            }
+            new SmtpMailerService(settings).Send(recipients, Enumerable.Empty<string>(), Enumerable.Empty<string>(), subject, body, attachments);
         }
     }
 }

@@ -65,18 +65,17 @@ namespace Jalbeno.Core.Mailing
         public void SendMailTo(IEnumerable<ts_DataPerson> persons, IEnumerable<ts_DataPerson> cc = null, IEnumerable<ts_DataPerson> bcc = null,
                                IEnumerable<string> attachments = null, string subject = null, string body = null)
         {
-            Send(Addresses(persons), Addresses(cc), Addresses(bcc), subject, body, attachments);
+            Send(Addresses(persons), Addresses(cc), Addresses(bcc), subject, body, attachments?.Select(f => new AttachmentInfo { FullFileName = f }));
         }
 
         void IMailerService.SendMailTo(IEnumerable<ts_DataPerson> persons, string subject, string body, IEnumerable<AttachmentInfo> attachments)
         {
-            Send(Addresses(persons), Enumerable.Empty<string>(), Enumerable.Empty<string>(), subject, body, attachments?.Select(a => a.FullFileName));
+            Send(Addresses(persons), Enumerable.Empty<string>(), Enumerable.Empty<string>(), subject, body, attachments);
         }
 
         void IMailerService.SendMailTo(string recipient, string subject, string body, AttachmentInfo attachment)
         {
-            Send(new[] { recipient }, Enumerable.Empty<string>(), Enumerable.Empty<string>(), subject, body,
-                 attachment == null ? null : new[] { attachment.FullFileName });
+            Send(new[] { recipient }, Enumerable.Empty<string>(), Enumerable.Empty<string>(), subject, body, attachment == null ? null : new[] { attachment });
         }
 
         private static IEnumerable<string> Addresses(IEnumerable<ts_DataPerson> persons)
@@ -84,7 +83,10 @@ namespace Jalbeno.Core.Mailing
             return (persons ?? Enumerable.Empty<ts_DataPerson>()).Where(p => !string.IsNullOrWhiteSpace(p?.Email)).Select(p => p.Email);
         }
 
-        private void Send(IEnumerable<string> to, IEnumerable<string> cc, IEnumerable<string> bcc, string subject, string body, IEnumerable<string> attachments = null)
+        /// <summary>
+        /// One mail to the addresses; attachments from their stream, else from their file.
+        /// </summary>
+        internal void Send(IEnumerable<string> to, IEnumerable<string> cc, IEnumerable<string> bcc, string subject, string body, IEnumerable<AttachmentInfo> attachments = null)
         {
             using (var message = new MailMessage())
             {
@@ -98,9 +100,11 @@ namespace Jalbeno.Core.Mailing
                 }
                 message.Subject = subject ?? string.Empty;
                 message.Body = body ?? string.Empty;
-                foreach (var file in attachments ?? Enumerable.Empty<string>())
+                foreach (var info in attachments ?? Enumerable.Empty<AttachmentInfo>())
                 {
-                    message.Attachments.Add(new Attachment(file));
+                    message.Attachments.Add(info.Stream != null
+                        ? new Attachment(new MemoryStream(ReadAll(info.Stream)), Path.GetFileName(info.DisplayName))
+                        : new Attachment(info.FullFileName) { Name = info.DisplayName ?? Path.GetFileName(info.FullFileName) });
                 }
                 using (var client = new SmtpClient(m_settings.Server, m_settings.Port) { EnableSsl = m_settings.EnableSsl })
                 {
@@ -110,6 +114,19 @@ namespace Jalbeno.Core.Mailing
                     }
                     client.Send(message);
                 }
+            }
+        }
+
+        private static byte[] ReadAll(Stream stream)
+        {
+            if (stream.CanSeek)
+            {
+                stream.Position = 0;
+            }
+            using (var buffer = new MemoryStream())
+            {
+                stream.CopyTo(buffer);
+                return buffer.ToArray();
             }
         }
     }

@@ -12,6 +12,8 @@ using Jalbeno.Core;
 using Jalbeno.Core.Documents;
 using Jalbeno.Core.Interfaces;
 using Jalbeno.Core.InversionOfControl;
+using Jalbeno.Core.Mailing;
+using Jalbeno.Core.Settings;
 using Jalbeno.DataClasses;
 using Jalbeno.DataClasses.Dispo;
 using Jalbeno.DataClasses.Global;
@@ -186,7 +188,7 @@ namespace Jalbeno.Tests
                 try
                 {
                     System.Threading.Thread.Sleep(1500);
-                    ts_DataSetting_C.SetGlobalSetting("Mail", "SmtpServer", "127.0.0.1:" + port);
+                    Dependency.Resolve<ISettingsService>().SetGlobalSetting(new SmtpSettings { Server = "127.0.0.1", Port = port });
 
                     var result = service.SendMail(invoice);
 

@@ -8,6 +8,8 @@ using System.Threading;
 using Jalbeno.Core;
 using Jalbeno.Core.Attachments;
 using Jalbeno.Core.InversionOfControl;
+using Jalbeno.Core.Mailing;
+using Jalbeno.Core.Settings;
 using Jalbeno.DataClasses;
 using Jalbeno.DataClasses.Dispo;
 using Jalbeno.DataClasses.Global;
@@ -140,14 +142,14 @@ namespace Jalbeno.Tests
                 try
                 {
                     WaitForPort(port);
-                    ts_DataSetting_C.SetGlobalSetting("Mail", "SmtpServer", "127.0.0.1:" + port);
+                    Dependency.Resolve<ISettingsService>().SetGlobalSetting(new SmtpSettings { Server = "127.0.0.1", Port = port });
 
                     service.SendAttachmentsToBorrowers(new[] { first, second });
                 }
                 finally
                 {
                     server.Kill();
-                    ts_DataSetting_C.SetGlobalSetting<string>("Mail", "SmtpServer", null);
+                    Dependency.Resolve<ISettingsService>().SetGlobalSetting<SmtpSettings>(null);
                 }
             }
 
