@@ -12,7 +12,7 @@ namespace Jalbeno.Core.Documents
 {
     /// <summary>
     /// Writes Word and PDF files through Aspose.Words, Excel files through Aspose.Cells. Finds templates among the
-    /// stored ones and writes documents into the output folder, the global setting "Documents/OutputDirectory" (the
+    /// stored ones and writes documents into the output folder, the global setting "Documents/OutputFolder" (the
     /// temporary folder without it).
     /// </summary>
     public class DocumentOutputService : IDocumentOutputService
@@ -38,8 +38,7 @@ namespace Jalbeno.Core.Documents
         }
 
         /// <summary>
-        /// The folder of the global setting Documents/OutputFolder, else the user's documents; spreadsheets are
-        /// written as .xlsx.
+        /// The module's subfolder of the output folder; spreadsheets are written as .xlsx.
         /// </summary>
         public string SaveDocument(ts_FileTools.FileFormat format, string module, string name, string templateFileName, Action<string> writer, bool openDocument)
         {
@@ -60,7 +59,7 @@ namespace Jalbeno.Core.Documents
             return file;
         }
 
-        private static string OutputFolder => ts_DataSetting_C.GetGlobalSetting("Documents", "OutputFolder", Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments));
+        private static string OutputFolder => ts_DataSetting_C.GetGlobalSetting("Documents", "OutputFolder", Path.GetTempPath());
 
         private static Aspose.Words.Document ToWord(TsDocument document)
         {
@@ -151,7 +150,7 @@ namespace Jalbeno.Core.Documents
 
         public string SaveDocument(ts_FileTools.FileFormat format, string name, FileOperationHandler handler, bool openDocument, object owner, bool askForFileName)
         {
-            var directory = ts_DataSetting_C.GetGlobalSetting("Documents", "OutputDirectory", Path.GetTempPath());
+            var directory = OutputFolder;
             Directory.CreateDirectory(directory);
             var fileName = Path.GetFileName(string.IsNullOrEmpty(name) ? "Document" : name);
             var extension = ts_FileTools.GetExtension(format);

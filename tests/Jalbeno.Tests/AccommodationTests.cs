@@ -97,7 +97,7 @@ namespace Jalbeno.Tests
             m_night = new ts_DataTravelStepType { Name = "Night", IsOvernightStay = true };
             m_night.Save();
             m_output = Path.Combine(Path.GetTempPath(), "accommodation-" + name);
-            ts_DataSetting_C.SetGlobalSetting("Documents", "OutputDirectory", m_output);
+            ts_DataSetting_C.SetGlobalSetting("Documents", "OutputFolder", m_output);
             ts_DataSetting_C.SetUserSetting<AccommodationManagementViewSettings>("AccommodationManagementView", "ViewSettings", null);
             m_travelService = new TravelService(m_messages, Dependency.Resolve<IDocumentOutputService>(), Dependency.Resolve<Core.Interfaces.IMailerService>());
             m_controller = new AccommodationManagementCalendarViewController(m_messages, LogManager.GetLogger("test"), Dependency.Resolve<IColorService>(),

@@ -188,7 +188,7 @@ namespace Jalbeno.Tests
             var season = Saved(new ts_DataSeason { Name = "Season " + m_department.Name, StartDate = Monday.AddMonths(-1), EndDate = Monday.AddMonths(1) });
             var output = Path.Combine(Path.GetTempPath(), "dtp-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(output);
-            ts_DataSetting_C.SetGlobalSetting("Documents", "OutputDirectory", output);
+            ts_DataSetting_C.SetGlobalSetting("Documents", "OutputFolder", output);
             try
             {
                 Open((view, fg) =>
