@@ -1,3 +1,8 @@
+using System;
+using System.Collections.Generic;
+using Jalbeno.DataClasses.Dispo;
+using Jalbeno.Framework.Tools;
+
 namespace Jalbeno.Core.Forms
 {
     /// <summary>
@@ -5,5 +10,18 @@ namespace Jalbeno.Core.Forms
     /// </summary>
     public interface ITSDocumentArtisticReport
     {
+        Zeitraum Period { get; set; }
+
+        /// <summary>
+        /// Whether the user may choose any start and end.
+        /// </summary>
+        bool AllowFreePeriodSelection { get; }
+
+        void OnSeasonChanged(ts_DataSeason season);
+
+        /// <summary>
+        /// The predefined periods with their caption and season; null without any.
+        /// </summary>
+        IList<Tuple<Zeitraum, string, ts_DataSeason>> GetPeriod();
     }
 }

@@ -3,15 +3,20 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
 using Jalbeno.Core.Commands;
+using Jalbeno.Core.Forms.ExtendetPeriodPicker;
+using Jalbeno.DataClasses.Dispo;
 using Jalbeno.Framework.Document;
+using Jalbeno.Framework.Extensions;
 using Jalbeno.Framework.Forms;
+using Jalbeno.Framework.Tools;
 using Unity;
 
 namespace Jalbeno.Core.Forms
 {
     /// <summary>
     /// Offers the registered artistic reports and builds the chosen one; the parameter "reporttype" (the report's
-    /// full type name) chooses one directly.
+    /// full type name) chooses one directly. The chosen report gets its period from its predefined periods or, where
+    /// it allows a free one, from a start and an end (at first the current week), and the season of the period.
     /// </summary>
     public class TSDocumentArtisticReportSelection : TSDocumentReportBase, IConfigurable<IDictionary<string, object>>
     {
@@ -20,7 +25,14 @@ namespace Jalbeno.Core.Forms
         private readonly ComboBox m_cboReports;
         private readonly Panel m_reportSettings;
         private readonly List<KeyValuePair<string, string>> m_reportNames;
+        private readonly ComboBox m_cboPeriods;
+        private readonly DateTimePicker m_dtpStart;
+        private readonly DateTimePicker m_dtpEnd;
+        private readonly ExtendedPeriodPickerTools m_freePeriod;
         private ITSDocumentArtisticReport m_report;
+        private ITSDocumentArtisticReport m_seasonReport;
+        private ts_DataSeason m_season;
+        private TsDocument m_document;
 
         public TSDocumentArtisticReportSelection(IUnityContainer container)
         {
@@ -32,8 +44,17 @@ namespace Jalbeno.Core.Forms
             m_cboReports.Items.AddRange(m_reportNames.Cast<object>().ToArray());
             m_cboReports.SelectedIndexChanged += (s, e) => SelectReport(((KeyValuePair<string, string>)m_cboReports.SelectedItem).Key);
             m_reportSettings = new Panel { Dock = DockStyle.Fill };
+            m_cboPeriods = new ComboBox { Name = "cboPeriods", Dock = DockStyle.Top, DropDownStyle = ComboBoxStyle.DropDownList, DisplayMember = "Item2", Visible = false };
+            m_cboPeriods.SelectedIndexChanged += (s, e) => SelectPeriod();
+            m_dtpStart = new DateTimePicker { Name = "dtpStart", Dock = DockStyle.Top, Format = DateTimePickerFormat.Short, Visible = false };
+            m_dtpEnd = new DateTimePicker { Name = "dtpEnd", Dock = DockStyle.Top, Format = DateTimePickerFormat.Short, Visible = false };
+            m_freePeriod = new ExtendedPeriodPickerTools(m_dtpStart, m_dtpEnd) { Period = new Zeitraum(DateTime.Today.GetFirstDayInWeek(), DateTime.Today.GetLastDayInWeek()) };
+            m_freePeriod.PeriodChanged += (s, e) => SelectFreePeriod();
             m_settingsControl = new Panel();
             m_settingsControl.Controls.Add(m_reportSettings);
+            m_settingsControl.Controls.Add(m_dtpEnd);
+            m_settingsControl.Controls.Add(m_dtpStart);
+            m_settingsControl.Controls.Add(m_cboPeriods);
             m_settingsControl.Controls.Add(m_cboReports);
         }
 
@@ -60,6 +81,19 @@ namespace Jalbeno.Core.Forms
                 return;
             }
             m_report = m_container.Resolve<ITSDocumentArtisticReport>(reportType);
+            var periods = m_report.GetPeriod() ?? new List<Tuple<Zeitraum, string, ts_DataSeason>>();
+            m_dtpStart.Visible = m_dtpEnd.Visible = m_report.AllowFreePeriodSelection;
+            m_cboPeriods.Visible = periods.Count > 0;
+            m_cboPeriods.Items.Clear();
+            m_cboPeriods.Items.AddRange(periods.Cast<object>().ToArray());
+            if (periods.Count > 0)
+            {
+                m_cboPeriods.SelectedIndex = 0;
+            }
+            else
+            {
+                SelectFreePeriod();
+            }
             m_reportSettings.Controls.Clear();
             var settings = (m_report as ITSDocumentReport)?.SettingsControl;
             if (settings != null)
@@ -71,6 +105,41 @@ namespace Jalbeno.Core.Forms
             if (m_cboReports.SelectedIndex != index)
             {
                 m_cboReports.SelectedIndex = index;
+            }
+        }
+
+        private void SelectPeriod()
+        {
+            if (!(m_cboPeriods.SelectedItem is Tuple<Zeitraum, string, ts_DataSeason> period))
+            {
+                return;
+            }
+            if (m_report.AllowFreePeriodSelection)
+            {
+                m_freePeriod.Period = period.Item1;
+            }
+            SetPeriod(period.Item1, period.Item3);
+        }
+
+        private void SelectFreePeriod()
+        {
+            if (m_report != null && m_report.AllowFreePeriodSelection && m_freePeriod.Period is Zeitraum period)
+            {
+                SetPeriod(period, ts_DataSeason_C.GetFirstOverlappingSeasons(period));
+            }
+        }
+
+        /// <summary>
+        /// Sets the report's period; tells the report the season when it has not had it yet.
+        /// </summary>
+        private void SetPeriod(Zeitraum period, ts_DataSeason season)
+        {
+            m_report.Period = period;
+            if (m_seasonReport != m_report || season?.SeasonId != m_season?.SeasonId)
+            {
+                m_seasonReport = m_report;
+                m_season = season;
+                m_report.OnSeasonChanged(season);
             }
         }
 
@@ -86,12 +155,16 @@ namespace Jalbeno.Core.Forms
                 msg = string.Format("The report {0} is not part of this installation.", m_report.GetType().FullName);
                 return false;
             }
-            return ((TSDocumentReportBase)m_report).CreateFilter(out msg);
+            m_document = ((TSDocumentReportBase)m_report).BuildDocument(out msg);
+            return m_document != null;
         }
 
+        /// <summary>
+        /// The chosen report's document, built with its filter read once in CreateFilter.
+        /// </summary>
         protected override TsDocument CreateDocument()
         {
-            return ((TSDocumentReportBase)m_report).BuildDocument(out _);
+            return m_document;
         }
     }
 }

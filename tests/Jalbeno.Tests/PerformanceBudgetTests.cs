@@ -37,6 +37,7 @@ namespace Jalbeno.Tests
             BehindLicence.Start();
             ts_evt.InitializeModules(new[] { JalbenoProduct.Framework, JalbenoProduct.Disposition, JalbenoProduct.Dispo });
             Assert.Equal(ModuleState.Initialized, Dependency.Resolve<IModuleManager>().KnownModules.Single(m => m.ModuleName == nameof(BudgetModule)).State);
+            new ts_DataPerformanceBudgetPlan { PlanArt = ts_DataPlanLayout.PlanLayoutType.PerformanceBudgetPlan, Name = "Menu plan", PlanCols = { Column("date", "Date") } }.Save();
 
             var shell = Dependency.Resolve<IShell>();
             Exception failure = null;
@@ -55,6 +56,14 @@ namespace Jalbeno.Tests
                     budget.DropDownItems["mainmenu.output.budget.showbudgetcostincomeview"].PerformClick();
                     view = (TsDocumentPreviewView)Dependency.Resolve<IRegionManager>().Regions[MainRegionNames.DocumentRegion].Views.Last();
                     Assert.IsType<PerformanceBudgetRapport>(((TSDocumentArtisticReportSelection)view.Report).SelectedReport);
+                    // The chosen month heads the document once, however often it is created.
+                    var settings = ((PerformanceBudgetRapport)((TSDocumentArtisticReportSelection)view.Report).SelectedReport).SettingsControl;
+                    var plans = settings.Controls.OfType<ComboBox>().Single(c => c.Items.OfType<ts_DataPerformanceBudgetPlan>().Any());
+                    plans.SelectedItem = plans.Items.Cast<ts_DataPerformanceBudgetPlan>().First(p => p.Name == "Menu plan");
+                    ((DateTimePicker)view.Controls.Find("dtpStart", true).Single()).Value = March.Start;
+                    ((DateTimePicker)view.Controls.Find("dtpEnd", true).Single()).Value = March.End;
+                    view.CreateDocument();
+                    Assert.Equal(new[] { March.ToString() }, view.CreateDocument().Elements.OfType<TextElement>().Select(t => t.Text?.Trim()).Where(t => t != null && t.Contains(March.ToString())));
                 }
                 catch (Exception exception)
                 {

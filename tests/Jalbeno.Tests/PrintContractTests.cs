@@ -1,19 +1,24 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Windows.Forms;
 using Jalbeno.Budget;
 using Jalbeno.Budget.Forms;
+using Jalbeno.Core;
 using Jalbeno.Core.Documents;
+using Jalbeno.Core.Forms;
+using Jalbeno.Core.Forms.Views;
 using Jalbeno.Core.InversionOfControl;
+using Jalbeno.Core.Regions;
 using Jalbeno.DataClasses;
 using Jalbeno.DataClasses.Dispo;
 using Jalbeno.DataClasses.Global;
 using Jalbeno.DataClasses.Perso;
 using Jalbeno.DataClasses.Personal;
 using Jalbeno.DataClasses.Security;
+using Jalbeno.Framework.Composite.Regions;
 using Jalbeno.Framework.Document;
 using Jalbeno.Framework.Tools;
-using Unity;
 using Xunit;
 
 namespace Jalbeno.Tests
@@ -131,14 +136,43 @@ namespace Jalbeno.Tests
             Assert.Equal(3630d, table.Rows[6].Cells[13].Value);
         }
 
+        /// <summary>
+        /// Output > Budget > Print contracts, as the menu opens it: the report selection offers the period, December
+        /// gives the season's productions and, on Create, the month's fees.
+        /// </summary>
         [Fact]
-        public void ReportSelection_TakesTheReportTypeOfTheMenuStringAsTypeAndAssembly()
+        public void ReportSelection_FromTheMenuTakesTheChosenPeriodAndItsSeason()
         {
-            var container = BehindLicence.Start();
-            container.RegisterType<Jalbeno.Core.Forms.ITSDocumentArtisticReport, PrintContract>(typeof(PrintContract).FullName);
-            var selection = new Jalbeno.Core.Forms.TSDocumentArtisticReportSelection(container);
-            selection.Configure(new System.Collections.Generic.Dictionary<string, object> { { "reporttype", "Jalbeno.Budget.PrintContract, TS_Budget" } });
-            Assert.IsType<PrintContract>(selection.SelectedReport);
+            Data();
+            ts_evt.InitializeModules(new[] { JalbenoProduct.Framework, JalbenoProduct.Disposition, JalbenoProduct.Dispo });
+            var shell = Dependency.Resolve<IShell>();
+            TsDocumentPreviewView view = null;
+            Exception failure = null;
+            shell.MainWindowShown += (sender, e) =>
+            {
+                try
+                {
+                    var container = (ToolStripContainer)shell.MainWindow.GetType().GetField("toolStripContainer", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(shell.MainWindow);
+                    var budget = (ToolStripMenuItem)((ToolStripMenuItem)container.TopToolStripPanel.Controls.OfType<MenuStrip>().Single().Items["mainmenu.output"]).DropDownItems["mainmenu.output.budget"];
+                    budget.DropDownItems["mainmenu.output.budget.printdispocontracts"].PerformClick();
+                    view = (TsDocumentPreviewView)Dependency.Resolve<IRegionManager>().Regions[MainRegionNames.DocumentRegion].Views.Last();
+                    var report = (PrintContract)((TSDocumentArtisticReportSelection)view.Report).SelectedReport;
+                    ((ContractBudgetReportSettingsView)report.SettingsControl).Settings = new PrintContractSettings { WithCalculatedGuestFee = true };
+                    ((DateTimePicker)view.Controls.Find("dtpStart", true).Single()).Value = December.Start;
+                    ((DateTimePicker)view.Controls.Find("dtpEnd", true).Single()).Value = December.End;
+                    Assert.Contains("Carmen", report.SettingsControl.Controls.OfType<CheckedListBox>().Single().Items.Cast<ts_DataProduction>().Select(p => p.Title));
+                    ((Button)view.Controls.Find("btnCreate", true).Single()).PerformClick();
+                }
+                catch (Exception exception)
+                {
+                    failure = exception;
+                }
+                shell.CloseMainWindow();
+            };
+            shell.ShowMainWindow();
+            Assert.Null(failure);
+            Assert.Equal(2200d, Amount(view.Document, "Final sum"));
+            Assert.Equal(1000d, Amount(view.Document, "Carmen (José)"));
         }
     }
 }

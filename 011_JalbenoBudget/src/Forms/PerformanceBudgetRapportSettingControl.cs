@@ -33,17 +33,22 @@ namespace Jalbeno.Budget.Forms
         }
 
         /// <summary>
-        /// The settings with the chosen plan and grouping; a plan set from outside is offered in the list.
+        /// The settings of one run with the chosen plan and grouping (the report adds the period to the header of the
+        /// run's settings); a plan set from outside is offered in the list.
         /// </summary>
         public PerformanceBudgetRapportRuntimeSettings Settings
         {
             get
             {
-                if (m_settings.Filter == null)
-                    m_settings.Filter = new ActivityFilter();
-                m_settings.Plan = m_cboPlan.SelectedItem as ts_DataPerformanceBudgetPlan ?? m_settings.Plan;
-                m_settings.RuntimeBudgetGroupBy = m_cboGroupBy.SelectedItem as BudgetGroupBy?;
-                return m_settings;
+                return new PerformanceBudgetRapportRuntimeSettings
+                {
+                    Plan = m_cboPlan.SelectedItem as ts_DataPerformanceBudgetPlan ?? m_settings.Plan,
+                    RuntimeBudgetGroupBy = m_cboGroupBy.SelectedItem as BudgetGroupBy?,
+                    Header = m_settings.Header,
+                    Filter = m_settings.Filter ?? new ActivityFilter(),
+                    CostCenters = m_settings.CostCenters,
+                    PositionsWithoutCostCenters = m_settings.PositionsWithoutCostCenters
+                };
             }
             set
             {

@@ -1,4 +1,8 @@
+using System;
+using System.Collections.Generic;
 using Jalbeno.Core.Forms;
+using Jalbeno.DataClasses.Dispo;
+using Jalbeno.Framework.Tools;
 
 namespace Jalbeno.Collective.Forms.ServiceCalculationReport
 {
@@ -7,5 +11,14 @@ namespace Jalbeno.Collective.Forms.ServiceCalculationReport
 
     public class ServiceForcastByWeekReport : ITSDocumentArtisticReport
     {
+        public Zeitraum Period { get; set; }
+
+        public bool AllowFreePeriodSelection => false;
+
+        public void OnSeasonChanged(ts_DataSeason season)
+        {
+        }
+
+        public IList<Tuple<Zeitraum, string, ts_DataSeason>> GetPeriod() => null;
     }
 }
