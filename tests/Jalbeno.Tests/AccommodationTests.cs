@@ -33,31 +33,7 @@ namespace Jalbeno.Tests
 {
     public class AccommodationTests : IDisposable
     {
-        /// <summary>
-        /// Answers yes/no questions with YesNo and yes/no/cancel questions with YesNoCancel; keeps the questions.
-        /// </summary>
-        private class AnsweringMessageService : IMessageService
-        {
-            public MessageServiceResult YesNo { get; set; } = MessageServiceResult.Yes;
-            public MessageServiceResult YesNoCancel { get; set; } = MessageServiceResult.Yes;
-            public List<string> Questions { get; } = new List<string>();
-            public void ShowInformation(string message) { }
-            public void ShowWarning(string message) { }
-            public void ShowError(string message) => throw new InvalidOperationException(message);
-            public void ShowError(string message, string caption) => throw new InvalidOperationException(message);
-            public MessageServiceResult AskYesNoQuestion(string question) => AskYesNoQuestion(question, null);
-            public MessageServiceResult AskYesNoQuestion(string question, string caption) { Questions.Add(question); return YesNo; }
-            public MessageServiceResult AskYesNoCancelQuestion(string question, string caption) { Questions.Add(question); return YesNoCancel; }
-            public void ShowWarningTopMost(string message) { }
-            public MessageServiceResult AskYesNoWarning(string question) => AskYesNoQuestion(question, null);
-            public MessageServiceResult AskYesNoQuestionTopMost(string question, string caption) => AskYesNoQuestion(question, caption);
-            public MessageServiceResult AskYesNoCancelQuestion(string question) => AskYesNoCancelQuestion(question, null);
-            public void ShowError(string message, Exception error) => throw new InvalidOperationException(message, error);
-            public void ShowInformation(string message, string caption) { }
-            public bool AskConfirmationQuestion(string question, string caption, string confirmation) => AskYesNoQuestion(question, caption) == MessageServiceResult.Yes;
-        }
-
-        private readonly AnsweringMessageService m_messages = new AnsweringMessageService();
+        private readonly TestMessageService m_messages = new TestMessageService { ThrowErrors = true };
         private readonly DateTime m_day;
         private readonly ts_DataOwnerGroup m_group;
         private readonly ts_DataPerson m_guest;
@@ -202,16 +178,16 @@ namespace Jalbeno.Tests
             var second = Stay(m_a, 6, 8);
             ShowView();
 
-            m_messages.YesNoCancel = MessageServiceResult.No;
+            m_messages.Answers.Enqueue(MessageServiceResult.No);
             Assert.False(m_controller.ChangeAppointment(Appointment(second), m_day.AddDays(3), m_day.AddDays(6), m_a.LocationId));
             Assert.Equal(m_day.AddDays(6), Stored(second).StartDate);
             Assert.Equal(m_day.AddDays(6), second.StartDate);
 
-            var questions = m_messages.Questions.Count;
+            var questions = m_messages.Messages.Count;
             Assert.True(m_controller.ChangeAppointment(Appointment(second), m_day.AddDays(4), m_day.AddDays(10), m_a.LocationId));
             Assert.Equal(m_day.AddDays(4), Stored(second).StartDate);
             Assert.Equal(m_day.AddDays(9), Stored(second).EndDate);
-            Assert.DoesNotContain(m_messages.Questions.Skip(questions), q => q.Contains(m_a.Name));
+            Assert.DoesNotContain(m_messages.Messages.Skip(questions), q => q.Contains(m_a.Name));
 
             Assert.True(m_controller.ChangeAppointment(Appointment(second), m_day.AddDays(4), m_day.AddDays(10), m_b.LocationId));
             Assert.Equal(m_b.LocationId, Stored(second).ApartmentId);

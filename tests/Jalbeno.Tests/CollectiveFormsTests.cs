@@ -170,13 +170,13 @@ namespace Jalbeno.Tests
             Start();
             var group = Saved(new ts_DataOwnerGroup { Name = "Chor", Modul = ts_Module.Collective });
             Saved(new ts_DataDepartment { Name = "Choir", OwnerGroupId = group.OwnerGroupId });
-            var messages = new List<string>();
+            var messages = new TestMessageService { Answer = MessageServiceResult.No };
             var report = new PerformanceList.PerformanceListReport(
                 new Lazy<PerformanceList.PerformanceListReportSettingsControl>(() => new PerformanceList.PerformanceListReportSettingsControl()),
                 new Lazy<PerformanceList.PerformanceListReportBuilder>(() => new PerformanceList.PerformanceListReportBuilder()),
-                new RecordingMessages(messages)) { Period = new Zeitraum(Monday, Monday.AddDays(6)) };
+                messages) { Period = new Zeitraum(Monday, Monday.AddDays(6)) };
             Assert.Empty(report.BuildDocument(out _).Elements);
-            Assert.Equal(new[] { "Please choose at least one work area." }, messages);
+            Assert.Equal(new[] { "info: Please choose at least one work area." }, messages.Messages);
         }
 
         [Fact]
@@ -280,25 +280,5 @@ namespace Jalbeno.Tests
                 Enum.GetValues(typeof(ProductionOrWeeks)).Cast<object>().Select(v => TypeDescriptor.GetConverter(typeof(ProductionOrWeeks)).ConvertToString(v)));
         }
 
-        private class RecordingMessages : IMessageService
-        {
-            private readonly List<string> m_messages;
-            public RecordingMessages(List<string> messages) => m_messages = messages;
-            public void ShowInformation(string message) => m_messages.Add(message);
-            public void ShowInformation(string message, string caption) => m_messages.Add(message);
-            public void ShowWarning(string message) => m_messages.Add(message);
-            public void ShowWarningTopMost(string message) => m_messages.Add(message);
-            public void ShowError(string message) => m_messages.Add(message);
-            public void ShowError(string message, string caption) => m_messages.Add(message);
-            public void ShowError(string message, Exception error) => m_messages.Add(message);
-            public MessageServiceResult AskYesNoQuestion(string question) => MessageServiceResult.No;
-            public MessageServiceResult AskYesNoQuestion(string question, string caption) => MessageServiceResult.No;
-            public MessageServiceResult AskYesNoCancelQuestion(string question) => MessageServiceResult.Cancel;
-            public MessageServiceResult AskYesNoCancelQuestion(string question, string caption) => MessageServiceResult.Cancel;
-            public string Title { get; set; }
-            public bool AskConfirmationQuestion(string question, string caption, string confirmation) => false;
-            public MessageServiceResult AskYesNoQuestionTopMost(string question, string caption) => MessageServiceResult.No;
-            public MessageServiceResult AskYesNoWarning(string question) => MessageServiceResult.No;
-        }
     }
 }

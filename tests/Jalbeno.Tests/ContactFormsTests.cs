@@ -65,31 +65,12 @@ namespace Jalbeno.Tests
             return string.Join("\n", m_log.LoggerEvents.Select(e => e.RenderedMessage + " " + e.Exception?.Message));
         }
 
-        private class RecordingMessageService : IMessageService
-        {
-            public readonly List<string> Messages = new List<string>();
-            public void ShowInformation(string message) => Messages.Add(message);
-            public void ShowWarning(string message) => Messages.Add(message);
-            public void ShowError(string message) => Messages.Add(message);
-            public void ShowError(string message, string caption) => Messages.Add(message);
-            public MessageServiceResult AskYesNoQuestion(string question) => MessageServiceResult.No;
-            public void ShowWarningTopMost(string message) => Messages.Add(message);
-            public MessageServiceResult AskYesNoWarning(string question) => MessageServiceResult.No;
-            public MessageServiceResult AskYesNoQuestionTopMost(string question, string caption) => MessageServiceResult.No;
-            public void ShowInformation(string message, string caption) => Messages.Add(message);
-            public void ShowError(string message, System.Exception error) => Messages.Add(message);
-            public MessageServiceResult AskYesNoQuestion(string question, string caption) => MessageServiceResult.No;
-            public MessageServiceResult AskYesNoCancelQuestion(string question) => MessageServiceResult.Cancel;
-            public bool AskConfirmationQuestion(string question, string caption, string confirmation) => false;
-            public MessageServiceResult AskYesNoCancelQuestion(string question, string caption) => MessageServiceResult.Cancel;
-        }
-
-        private static RecordingMessageService Start()
+        private static TestMessageService Start()
         {
             BehindLicence.Start();
             ts_evt.InitializeModules(new[] { JalbenoProduct.Contact, JalbenoProduct.Dispo, JalbenoProduct.Disposition });
             // After the modules, so the services they hand on (the remote daily schedule's) keep the program's own.
-            var messages = new RecordingMessageService();
+            var messages = new TestMessageService { Answer = MessageServiceResult.No };
             Dependency.Resolve<IUnityContainer>().RegisterInstance<IMessageService>(messages, new ContainerControlledLifetimeManager());
             return messages;
         }

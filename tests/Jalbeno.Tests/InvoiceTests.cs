@@ -30,30 +30,9 @@ namespace Jalbeno.Tests
 {
     public class InvoiceTests
     {
-        /// <summary>
-        /// Answers every question with Yes, as a user confirming would.
-        /// </summary>
-        internal class ConfirmingMessageService : IMessageService
-        {
-            public void ShowInformation(string message) { }
-            public void ShowWarning(string message) { }
-            public void ShowError(string message) => throw new InvalidOperationException(message);
-            public void ShowError(string message, string caption) => throw new InvalidOperationException(message);
-            public MessageServiceResult AskYesNoQuestion(string question) => MessageServiceResult.Yes;
-            public MessageServiceResult AskYesNoQuestion(string question, string caption) => MessageServiceResult.Yes;
-            public MessageServiceResult AskYesNoCancelQuestion(string question, string caption) => MessageServiceResult.Yes;
-            public void ShowWarningTopMost(string message) { }
-            public MessageServiceResult AskYesNoWarning(string question) => MessageServiceResult.Yes;
-            public MessageServiceResult AskYesNoQuestionTopMost(string question, string caption) => MessageServiceResult.Yes;
-            public MessageServiceResult AskYesNoCancelQuestion(string question) => MessageServiceResult.Yes;
-            public void ShowError(string message, Exception error) => throw new InvalidOperationException(message, error);
-            public void ShowInformation(string message, string caption) { }
-            public bool AskConfirmationQuestion(string question, string caption, string confirmation) => true;
-        }
-
         private static InvoiceService Service(IUnityContainer container)
         {
-            return new InvoiceService(Dependency.Resolve<IConverterContext>(), new ConfirmingMessageService(),
+            return new InvoiceService(Dependency.Resolve<IConverterContext>(), new TestMessageService { ThrowErrors = true },
                 Dependency.Resolve<IDocumentOutputService>(), Dependency.Resolve<IMailerService>());
         }
 

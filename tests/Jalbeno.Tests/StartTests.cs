@@ -31,31 +31,12 @@ namespace Jalbeno.Tests
             return Program.GetMethod(method, BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, arguments);
         }
 
-        internal class RecordingMessageService : IMessageService
-        {
-            public readonly List<string> Errors = new List<string>();
-            public void ShowInformation(string message) { }
-            public void ShowWarning(string message) { }
-            public void ShowError(string message) => Errors.Add(message);
-            public void ShowError(string message, string caption) => Errors.Add(message);
-            public MessageServiceResult AskYesNoQuestion(string question) => MessageServiceResult.No;
-            public void ShowInformation(string message, string caption) { }
-            public void ShowError(string message, Exception error) => Errors.Add(message);
-            public MessageServiceResult AskYesNoQuestion(string question, string caption) => MessageServiceResult.No;
-            public MessageServiceResult AskYesNoCancelQuestion(string question) => MessageServiceResult.Cancel;
-            public bool AskConfirmationQuestion(string question, string caption, string confirmation) => false;
-            public MessageServiceResult AskYesNoCancelQuestion(string question, string caption) => MessageServiceResult.Cancel;
-            public void ShowWarningTopMost(string message) { }
-            public MessageServiceResult AskYesNoWarning(string question) => MessageServiceResult.No;
-            public MessageServiceResult AskYesNoQuestionTopMost(string question, string caption) => MessageServiceResult.No;
-        }
-
         [Fact]
         public void ConnectionDialog_ReportsFailuresAndStoresTheProfileOnSuccess()
         {
             var settings = new UserSettings();
             var config = new ApplicationConfig();
-            var messages = new RecordingMessageService();
+            var messages = new TestMessageService { Answer = MessageServiceResult.No };
             using (var dialog = new ConnectionDialog(settings, config, messages))
             {
                 var info = TestDatabase.Info("wrong");
@@ -67,7 +48,7 @@ namespace Jalbeno.Tests
                 dialog.cbDatabase.Text = "no_such_database";
                 dialog.txtPassword.Text = "jalbeno";
                 Assert.False(dialog.OnOk());
-                Assert.Equal(2, messages.Errors.Count);
+                Assert.Equal(2, messages.Messages.Count(m => m.StartsWith("error: ")));
 
                 dialog.cbDatabase.Text = info.DatabaseName;
                 Assert.True(dialog.OnOk());

@@ -4,6 +4,7 @@ using System.Net.Sockets;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
+using Jalbeno.Core;
 using Jalbeno.Core.Configuration;
 using Jalbeno.Stubs.UpdateServer;
 using Jalbeno.Update.Core;
@@ -68,12 +69,12 @@ namespace Jalbeno.Tests
         [Fact]
         public void Start_ShowsAFailedUpdateCheckAndGoesOn()
         {
-            var messages = new StartTests.RecordingMessageService();
+            var messages = new TestMessageService { Answer = MessageServiceResult.No };
             var config = new ApplicationConfig { Update = new UpdateConfig { EnableAutoUpdate = true, UpdateUrl = FreeUrl() } };
             var program = typeof(Bootstrapper).Assembly.GetType("Jalbeno.Program");
             program.GetMethod("CheckForUpdate", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { config, messages, false });
             program.GetMethod("CloseSplashScreen").Invoke(null, null);
-            Assert.Single(messages.Errors);
+            Assert.Single(messages.Messages, m => m.StartsWith("error: "));
         }
     }
 }
