@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Drawing;
 using System.Linq;
 using System.Resources;
 using System.Windows.Forms;
@@ -150,7 +151,8 @@ namespace Jalbeno.Core.Commands
 
         /// <summary>
         /// Mono's tool strip panel gives each strip a row of its own but leaves the strips at the top, one over the
-        /// other; once laid out, each strip is moved into its row.
+        /// other, and keeps the height of one row; once laid out, each strip is moved into its row and the panel
+        /// takes the height of its rows.
         /// </summary>
         private static void PlaceInRows(ToolStripPanel panel)
         {
@@ -161,6 +163,7 @@ namespace Jalbeno.Core.Commands
                     control.Location = row.Bounds.Location;
                 }
             }
+            panel.MinimumSize = new Size(0, panel.Rows.Select(r => r.Bounds.Bottom).DefaultIfEmpty(0).Max());
         }
         /// <summary>
         /// Separators at the start or end, or next to another, are left out, as are entries that neither run a

@@ -103,6 +103,7 @@ namespace Jalbeno.Tests
 
             var container = Find<ToolStripContainer>(form, "toolStripContainer");
             var menu = container.TopToolStripPanel.Controls.OfType<MenuStrip>().Single();
+            Assert.InRange(menu.Bottom, 1, container.TopToolStripPanel.Height);
             var output = (ToolStripMenuItem)menu.Items["mainmenu.output"];
             Assert.Equal("Output", output.Text);
             Assert.Equal(new[] { "probe_label", "", "absent_label" }, output.DropDownItems.Cast<ToolStripItem>().Select(i => i.Text));
