@@ -172,6 +172,9 @@ namespace Jalbeno.Budget {
         private List<ProductionRoleContract> GetCastInformation(IList<FeeCastItems> castFees, IList<FeeProductionItems> flatfee, IList<ts_DataCast> cast, IList<ts_DataContractEngagement> roleContracts) {
             if (m_printContractSettings.WithCalculatedGuestFee) {
                 var season = ts_DataSeason_C.GetFirstOverlappingSeasons(m_period);
+                if (season == null) {
+                    return null;
+                }
                 IList<ts_DataProduction> productions = m_productions;
                 if (productions == null) {
                     var seasonProductions = new ts_DataProduction_C(ts_evt.aktConnection, new ProductionFilter { Season = season });

@@ -78,9 +78,9 @@ namespace Jalbeno.Tests
             }
         }
 
-        private static TsDocument Print(PrintContractSettings settings)
+        private static TsDocument Print(PrintContractSettings settings, Zeitraum? period = null)
         {
-            var report = new PrintContract { Period = December };
+            var report = new PrintContract { Period = period ?? December };
             ((ContractBudgetReportSettingsView)report.SettingsControl).Settings = settings;
             var document = report.BuildDocument(out var message);
             Assert.True(document != null, message);
@@ -115,6 +115,14 @@ namespace Jalbeno.Tests
 
             var file = Dependency.Resolve<IDocumentOutputService>().Save(document, Path.Combine(TestDatabase.NewFolder(), "contracts"), ts_FileTools.FileFormat.PDF);
             Assert.True(new FileInfo(file).Length > 0);
+        }
+
+        [Fact]
+        public void CreateDocument_ForAPeriodInNoSeasonGivesTheEmptyTotals()
+        {
+            Data();
+            var document = Print(new PrintContractSettings { WithCalculatedGuestFee = true }, new Zeitraum(new DateTime(2040, 1, 1), new DateTime(2040, 1, 31)));
+            Assert.Equal(0d, Amount(document, "Final sum"));
         }
 
         [Fact]
