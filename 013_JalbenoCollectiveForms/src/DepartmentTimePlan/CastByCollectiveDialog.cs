@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
@@ -25,7 +26,7 @@ namespace Jalbeno.Collective.Forms.DepartmentTimePlan
         private readonly IMessageService m_messageService;
         private readonly ICastService m_castService;
         private readonly CheckedListBox m_lstActivities = new CheckedListBox { Name = "lstActivities", Dock = DockStyle.Fill, CheckOnClick = true, IntegralHeight = false };
-        private readonly List<ts_DataActivity> m_activities = new List<ts_DataActivity>();
+        private readonly List<(ts_DataActivity Activity, Func<int, ts_DataRole> CastRole)> m_activities = new List<(ts_DataActivity, Func<int, ts_DataRole>)>();
         private DepartmentTimePlanManager m_manager;
 
         public CastByCollectiveDialog(IMessageService messageService, ICastService castService)
@@ -58,9 +59,9 @@ namespace Jalbeno.Collective.Forms.DepartmentTimePlan
             base.OnLoad(e);
             Text = string.Format(Resources.CastByCollectiveDialog_Caption, Department.Name);
             m_manager = new DepartmentTimePlanManager(Department, m_castService, Period, null, new CollectivDispositionSettings(), null, false, false, false, false, true, null);
-            m_activities.AddRange(m_manager.DayCols.SelectMany(d => d.Cols).Select(c => c.Activity)
-                                           .Where(a => EnsembleCastViewSettings.CastRole(a, Department, 1) != null));
-            m_lstActivities.Items.AddRange(m_activities.Select(a => (object)(a.Start.ToString("ddd. dd.MM. HH:mm") + " " + a.ActivityType?.ShortPrintName + " " + a.Production?.Title)).ToArray());
+            m_activities.AddRange(m_manager.DayCols.SelectMany(d => d.Cols).Select(c => (c.Activity, EnsembleCastViewSettings.CastRole(c.Activity, Department, 1)))
+                                           .Where(a => a.Item2 != null));
+            m_lstActivities.Items.AddRange(m_activities.Select(a => (object)(a.Activity.Start.ToString("ddd. dd.MM. HH:mm") + " " + a.Activity.ActivityType?.ShortPrintName + " " + a.Activity.Production?.Title)).ToArray());
         }
 
         private void Cast()
@@ -72,9 +73,8 @@ namespace Jalbeno.Collective.Forms.DepartmentTimePlan
                 return;
             }
             var casts = m_manager.CastPerAuffManager;
-            foreach (var activity in m_lstActivities.CheckedIndices.Cast<int>().Select(i => m_activities[i]))
+            foreach (var (activity, castRole) in m_lstActivities.CheckedIndices.Cast<int>().Select(i => m_activities[i]))
             {
-                var castRole = EnsembleCastViewSettings.CastRole(activity, Department, 1);
                 foreach (var person in casts.Personen.Where(p => casts.GetCast(activity, p) == null))
                 {
                     m_castService.SetCast(activity, castRole(person.PersonId), person, 0, null, null);
