@@ -24,4 +24,20 @@ namespace Jalbeno.Core.Forms
         /// </summary>
         IList<Tuple<Zeitraum, string, ts_DataSeason>> GetPeriod();
     }
+
+    /// <summary>
+    /// A registered report whose own members come with another part of the program: it offers no period.
+    /// </summary>
+    public abstract class ArtisticReportWithoutPeriod : ITSDocumentArtisticReport
+    {
+        public Zeitraum Period { get; set; }
+
+        public bool AllowFreePeriodSelection => false;
+
+        public void OnSeasonChanged(ts_DataSeason season)
+        {
+        }
+
+        public IList<Tuple<Zeitraum, string, ts_DataSeason>> GetPeriod() => null;
+    }
 }
