@@ -5,8 +5,6 @@ using System.IO;
 using System.IO.Compression;
 using System.Linq;
 using System.Windows.Forms;
-using Common.Logging;
-using Common.Logging.Simple;
 using Jalbeno.Contact.Forms.Filter;
 using Jalbeno.Contact.Forms.Pages;
 using Jalbeno.Core;
@@ -15,7 +13,6 @@ using Jalbeno.Core.Forms;
 using Jalbeno.Core.Forms.Views;
 using Jalbeno.Core.Import;
 using Jalbeno.Core.InversionOfControl;
-using Jalbeno.Core.Jobs;
 using Jalbeno.Core.Modularity;
 using Jalbeno.Core.Regions;
 using Jalbeno.Core.Services.Common;
@@ -45,25 +42,14 @@ namespace Jalbeno.Tests
     /// </summary>
     public class ContactFormsTests : IDisposable
     {
-        private readonly ILoggerFactoryAdapter m_previousAdapter = LogManager.Adapter;
-        private readonly CapturingLoggerFactoryAdapter m_log = new CapturingLoggerFactoryAdapter();
-
-        public ContactFormsTests()
-        {
-            LogManager.Adapter = m_log;
-        }
+        private readonly JobLog m_jobs = new JobLog();
 
         public void Dispose()
         {
-            LogManager.Adapter = m_previousAdapter;
+            m_jobs.Dispose();
         }
 
-        private string RunJobs(params string[] args)
-        {
-            m_log.Clear();
-            Dependency.Resolve<IJobRunnerService>().RunJobs(args);
-            return string.Join("\n", m_log.LoggerEvents.Select(e => e.RenderedMessage + " " + e.Exception?.Message));
-        }
+        private string RunJobs(params string[] args) => string.Join("\n", m_jobs.RunJobs(args));
 
         private static TestMessageService Start()
         {

@@ -3,14 +3,11 @@ using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Threading;
-using Common.Logging;
-using Common.Logging.Simple;
 using Jalbeno.Core.Commands;
 using Jalbeno.Core.Configuration;
 using Jalbeno.Core.Import;
 using Jalbeno.Core.Services;
 using Jalbeno.Core.InversionOfControl;
-using Jalbeno.Core.Jobs;
 using Jalbeno.DataClasses;
 using Jalbeno.DataClasses.Budget;
 using Jalbeno.DataClasses.Dispo;
@@ -33,17 +30,11 @@ namespace Jalbeno.Tests
     public class OrderTests : System.IDisposable
     {
         private static ts_DataOrderApprovalStatus s_approved, s_exported;
-        private readonly ILoggerFactoryAdapter m_previousAdapter = LogManager.Adapter;
-        private readonly CapturingLoggerFactoryAdapter m_log = new CapturingLoggerFactoryAdapter();
-
-        public OrderTests()
-        {
-            LogManager.Adapter = m_log;
-        }
+        private readonly JobLog m_jobs = new JobLog();
 
         public void Dispose()
         {
-            LogManager.Adapter = m_previousAdapter;
+            m_jobs.Dispose();
         }
 
         private void Start(bool canWriteOrders = true)
@@ -75,13 +66,6 @@ namespace Jalbeno.Tests
 
         private static ts_DataOrder Reload(ts_DataOrder order) => ts_DataObject.Load<ts_DataOrder>(null, "orderid = @p0", order.OrderId).Single();
 
-        private List<string> RunJobs(params string[] args)
-        {
-            m_log.Clear();
-            Dependency.Resolve<IJobRunnerService>().RunJobs(args);
-            return m_log.LoggerEvents.Select(e => e.RenderedMessage + " " + e.Exception?.Message).ToList();
-        }
-
         [Fact]
         public void OrderExportJob_WritesTheProfileOrdersDelimitedAndSetsThemToTheNewStatus()
         {
@@ -97,8 +81,8 @@ namespace Jalbeno.Tests
             var second = NewOrder("A-2", s_approved, "say \"hi\"", 3);
             var other = NewOrder("A-3", s_exported, "done", 7);
 
-            RunJobs("--oe", "accounting");
-            var log = RunJobs("--orderexport=Missing");
+            m_jobs.RunJobs("--oe", "accounting");
+            var log = m_jobs.RunJobs("--orderexport=Missing");
 
             Assert.Equal("A-1;\"paper; pens\";12.5\nA-2;\"say \"\"hi\"\"\";3\n", File.ReadAllText(file));
             Assert.All(new[] { first, second, other }, o => Assert.Equal(s_exported.OrderApprovalStatusId, Reload(o).OrderApprovalStatusId));
@@ -159,7 +143,7 @@ namespace Jalbeno.Tests
             File.WriteAllLines(file, new[] { "number;paid;status", " a-17 ;20,5;paid", "A-17;30;UNKNOWN", "X-9;5;PAID", "B-2;abc;PAID" });
             SaveImportSettings(file);
 
-            var log = string.Join("\n", RunJobs("--oi", "Payments").Concat(RunJobs("--orderimport=Nothing")));
+            var log = string.Join("\n", m_jobs.RunJobs("--oi", "Payments").Concat(m_jobs.RunJobs("--orderimport=Nothing")));
 
             var imported = Reload(a17);
             Assert.Equal(150.5, imported.PayedAmount, 6);
