@@ -122,6 +122,11 @@ namespace Jalbeno.Tests
             var activity = new ts_DataActivity { StartDate = PersoData.Monday.AddHours(10), EndDate = PersoData.Monday.AddHours(12), ActivityTypeId = type.ActivityTypeId };
             activity.Save();
             new ts_DataCast { ActivityId = activity.ActivityId, PersonId = data.Contract.PersonId }.Save();
+            // A cast on Tuesday, a day without a duty entry, and a plain entry on Wednesday.
+            var tuesday = new ts_DataActivity { StartDate = PersoData.Monday.AddDays(1).AddHours(10), EndDate = PersoData.Monday.AddDays(1).AddHours(12), ActivityTypeId = type.ActivityTypeId };
+            tuesday.Save();
+            new ts_DataCast { ActivityId = tuesday.ActivityId, PersonId = data.Contract.PersonId }.Save();
+            data.Enter(data.Load(), PersoData.Monday.AddDays(2), "F");
 
             var manager = new ArtisticDutyRosterManager(data.Department);
             manager.LoadData(new Zeitraum(PersoData.Monday, PersoData.Monday.AddDays(6)), ts_DataRosterType_C.GetArbeitsplan(), PersoData.Monday, null, null);
@@ -130,6 +135,9 @@ namespace Jalbeno.Tests
             Assert.Equal(activity.ActivityId, entry.GetCastShifts().Single().Activity.ActivityId);
             Assert.Equal("1", manager.GetShortCaption(false, entry).Single().Text);
             Assert.Equal("10:00", manager.GetShortCaption(true, entry).Single().Text);
+            var row = manager.GetDutyRosterRow(data.ContractDepartment);
+            Assert.Equal(tuesday.ActivityId, ((DutyRosterEntryForCast)row[PersoData.Monday.AddDays(1)]).GetCastShifts().Single().Activity.ActivityId);
+            Assert.Empty(manager.GetShortCaption(false, row[PersoData.Monday.AddDays(2)]));
         }
 
         /// <summary>

@@ -257,7 +257,7 @@ namespace Jalbeno.Perso.EinsatzPlan {
             // Entries without working time only show their absence cells.
             if (!entry.HasArbeitszeit()) return retVal;
 
-            var cast = (DutyRosterEntryForCast)entry;
+            if (!(entry is DutyRosterEntryForCast cast)) return retVal;
             var pcs = cast.GetCastShifts();
             if (pcs.Count > 0) {
                 var cell = new CellFormatAndText();
@@ -504,6 +504,15 @@ namespace Jalbeno.Perso.EinsatzPlan {
                         }
                     );
                 }
+            }
+            // casts on dates without a duty entry get an entry of their own
+            foreach (var castsOnDate in castHashSet.GroupBy(c => c.Date).ToList()) {
+                yield return new DutyRosterEntryForCast(
+                    null, castsOnDate.Key, contract, from Castshift in castsOnDate
+                    select new PossibleCastWorkShift(null, Castshift) {
+                        Description = "Künstlerischer Dienstplan"
+                    }
+                );
             }
         }
 
