@@ -550,6 +550,7 @@ namespace Jalbeno.Perso.EinsatzPlan
                 }
 
                 m_formulaSunday = startSumWeek.GetLastDayInWeek();
+                FormulaSunday = m_formulaSunday;
 
                 foreach (var formula in shiftFormulas.Where(n => n.Formula is IEntryFormula).Select(n => (IEntryFormula)n.Formula))
                 {
@@ -581,8 +582,8 @@ namespace Jalbeno.Perso.EinsatzPlan
         public static Dictionary<Zeitraum, ts_DataDutyRosterPeriod> LoadDutyRosterPeriods(ts_DataDepartment department, Zeitraum period)
         {
             // Periods are keyed with a comparer that treats overlapping periods as equal, so a
-            // lookup with a single day finds the period that contains it. The comparer gives no
-            // hash code consistent with that, which the dictionary relies on.
+            // lookup with a single day finds the period that contains it. The comparer gives all
+            // periods one hash code, so the dictionary always falls back to that equality.
             var comp = new DynamicEqualityComparer<Zeitraum>((p1, p2) => p1.OverlapsWith(p2));
             var periodCol = new ts_DataDutyRosterPeriod_C(ts_evt.aktConnection, new [] { department }, period);
 
