@@ -45,9 +45,15 @@ namespace Jalbeno.Core.Composite
         /// </summary>
         public IDictionary<string, Exception> FailedModules
         {
-            // The wrapper reads the live dictionary without taking the lock, so concurrent adds
-            // can affect a reader.
-            get => new ReadOnlyDictionary<string, Exception>(m_failedModules);
+            // The wrapper reads a copy taken under the lock, so concurrent adds do not affect a
+            // reader.
+            get
+            {
+                lock (m_failedModulesLock)
+                {
+                    return new ReadOnlyDictionary<string, Exception>(new Dictionary<string, Exception>(m_failedModules));
+                }
+            }
         }
 
         public void ResetFailedModules()
@@ -83,7 +89,13 @@ namespace Jalbeno.Core.Composite
 
         public IDictionary<string, string> NonStartupModules
         {
-            get => new ReadOnlyDictionary<string, string>(m_nonStartupModules);
+            get
+            {
+                lock (m_nonStartupModulesLock)
+                {
+                    return new ReadOnlyDictionary<string, string>(new Dictionary<string, string>(m_nonStartupModules));
+                }
+            }
         }
 
         internal void AddNonStartupModuleName(string moduleName, string reason)
