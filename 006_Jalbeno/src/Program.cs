@@ -55,6 +55,8 @@ namespace Jalbeno
     {
         private static ILog Logger;
 
+        private static SingleGlobalInstance SingleInstance;
+
         [STAThread]
         private static void Main(string[] args)
         {
@@ -69,14 +71,12 @@ namespace Jalbeno
                 }
             }
 
-            // The mutex is released when this using block ends, so holding it only tests whether
-            // another copy runs; a second copy exits here after waiting up to the given timeout.
-            using (var singleInstance = new SingleGlobalInstance(@"Global\{113bf4f2-84fe-48e4-9162-5e72699d3d7e}", 5))
+            // The mutex is kept in a static field and held for the whole process lifetime; a
+            // second copy exits here after waiting up to the given timeout.
+            SingleInstance = new SingleGlobalInstance(@"Global\{113bf4f2-84fe-48e4-9162-5e72699d3d7e}", 5);
+            if (!SingleInstance.HasHandle)
             {
-                if (!singleInstance.HasHandle)
-                {
-                    Environment.Exit(0);
-                }
+                Environment.Exit(0);
             }
 
             Application.EnableVisualStyles();
