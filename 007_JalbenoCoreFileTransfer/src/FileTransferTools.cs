@@ -21,7 +21,7 @@ namespace Jalbeno.Core.FileTransfer
 				|| server.StartsWith("sftp://", StringComparison.OrdinalIgnoreCase))
 			{
 				var ftpUri = new Uri(server);
-				return (ftpUri.Host, ftpUri.Port);
+				return (ftpUri.Host, ftpUri.Port < 0 ? 0 : ftpUri.Port);
             }
 
 	        if (server.Contains(":"))
