@@ -93,6 +93,7 @@ namespace Jalbeno.Core.FileTransfer.Ssh
 
 		public void DownloadFile(string localFilePath, string remoteFilePath)
 		{
+			remoteFilePath = FileTransferTools.GetRemotePath(remoteFilePath);
 			using (var stream = File.Create(localFilePath))
 			{
 				SftpClient.DownloadFile(remoteFilePath, stream);
