@@ -64,8 +64,8 @@ namespace Jalbeno.Order.Import
         [CanBeNull]
         public override string GetCurrentValue(ts_DataOrder data)
         {
-            // Throws when the order has no payment status.
-            return data.PaymentStatus.ExportCode;
+            // Returns null when the order has no payment status.
+            return data.PaymentStatus?.ExportCode;
         }
 
         #endregion Overrides of ImportField<Order>
