@@ -130,6 +130,7 @@ namespace Jalbeno.Tests
                 control.LoadData(new ActivityFilter(new Zeitraum(activity.Start, activity.Start)));
 
                 var grid = control.Controls.OfType<ctrlDataClassGrid>().Single();
+                Assert.Equal(3, grid.GetTotal("#Bühne#Count"));
                 Assert.Equal(225, grid.GetTotal("#Bühne#FullTimeAmount"));
                 Assert.Equal(100, grid.GetTotal("#Bühne#BreakAmount"));
                 // The higher of Sunday (81.25) and night (7.5) bonus.

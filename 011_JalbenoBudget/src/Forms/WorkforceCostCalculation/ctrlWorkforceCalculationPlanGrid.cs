@@ -64,10 +64,12 @@ namespace Jalbeno.Budget.Forms.WorkforceCostCalculation
     public ctrlWorkforceCalculationPlanGrid(IMessageService messageService, ISettingsService settingsService)
     {
       InitializeComponent();
-      InitLookUp();
+      m_variableColumns = new List<GridColumn>();
+      bs = new BindingSource();
 
       m_messageService = messageService;
       m_settingsService = settingsService;
+      InitLookUp();
       InitGrid();
     }
 
@@ -201,11 +203,11 @@ namespace Jalbeno.Budget.Forms.WorkforceCostCalculation
       {
         //Anzahl 
         string basicCountGroup = "#" + w.Key + "#Count";
-        m_variableColumns.Add(new GridColumn(basicCountGroup, string.Format(Resources.ctrlWorkforceCalculationPlanGrid_GetWorkforceBasedColumns_BasicCountColumnCaption, w.Key), typeof(int), CalculateBreakWorkerCount, null, w) { Visible = false, ShowSummary = true });
+        m_variableColumns.Add(new GridColumn(basicCountGroup, string.Format(Resources.ctrlWorkforceCalculationPlanGrid_GetWorkforceBasedColumns_BasicCountColumnCaption, w.Key), typeof(int), CalculateFulltimeWorkerCount, null, w) { Visible = false, ShowSummary = true });
 
         //Anzahl Pause
         string breakCountGroup = "#" + w.Key + "#ReducedCount";
-        m_variableColumns.Add(new GridColumn(breakCountGroup, string.Format(Resources.ctrlWorkforceCalculationPlanGrid_GetWorkforceBasedColumns_BreakCountColumnCaption, w.Key), typeof(int), CalculateFulltimeWorkerCount, null, w) { Visible = false });
+        m_variableColumns.Add(new GridColumn(breakCountGroup, string.Format(Resources.ctrlWorkforceCalculationPlanGrid_GetWorkforceBasedColumns_BreakCountColumnCaption, w.Key), typeof(int), CalculateBreakWorkerCount, null, w) { Visible = false });
 
         //Grund
         string basicPriceGroup = "#" + w.Key + "#BasicAmount";
@@ -552,7 +554,7 @@ namespace Jalbeno.Budget.Forms.WorkforceCostCalculation
     {
       // The layout of the outgoing plan is saved before Plan is switched. After the switch, the
       // name would point to the new plan.
-      SaveColumnSettings(Plan.Name);
+      SaveColumnSettings(m_plan?.Name);
 
       Plan = cboWorkforcePlan.EditValue as ts_DataWorkforceCostCalculationPlan;
       using (new WaitCursor())
