@@ -77,6 +77,7 @@ namespace Jalbeno.Budget.PerformanceBudgetRapport
 			var sumList = new double[cols.Count];
 			int performanceCount = 0;
 			int otherItemsCount = 0;
+			int percentCount = 0;
 
 			TableElement table = null;
 
@@ -95,6 +96,7 @@ namespace Jalbeno.Budget.PerformanceBudgetRapport
 				var localSumList = new double[cols.Count];
 				var localPerformanceCounter = 0;
 				var localOtherItemsCount = 0;
+				var localPercentCount = 0;
 
 				if (!m_settings.Plan.PerformanceBudgetPlanSettings.OnlySum)
 				{
@@ -124,7 +126,7 @@ namespace Jalbeno.Budget.PerformanceBudgetRapport
 					}
 
 					// Only PerformancesBg rows are counted, split into performances and other
-					// items. The counts drive the subtotal texts and the percentage divisor.
+					// items. The counts drive the subtotal texts.
 					if (pb is PerformancesBg)
 					{
 						if (pb.IsPerformance)
@@ -227,6 +229,7 @@ namespace Jalbeno.Budget.PerformanceBudgetRapport
 						{
 							double contributionMarginPercent = Math.Round((localIncomeSum - localCostsSum) / localIncomeSum * 100, 2, MidpointRounding.AwayFromZero);
 							localSumList[contributionMarginPercentSum] += contributionMarginPercent;
+							localPercentCount++;
 							if (!m_settings.Plan.PerformanceBudgetPlanSettings.OnlySum)
 							{
 								table.Rows[rowCount].Cells[contributionMarginPercentSum].Value = contributionMarginPercent.ToString("N2");
@@ -267,12 +270,10 @@ namespace Jalbeno.Budget.PerformanceBudgetRapport
 
 				if (contributionMarginPercentSum > -1)
 				{
-					// Group average of the per-row margin percentages. The divisor counts every
-					// PerformancesBg row, but only rows with income above zero added a percentage,
-					// so a zero-income row pulls the average down. A group with no PerformancesBg
-					// rows divides by zero, and double division then prints NaN or infinity
-					// instead of throwing.
-					table.Rows[rowCount].Cells[contributionMarginPercentSum].Value = (localSumList[contributionMarginPercentSum] / (localPerformanceCounter + localOtherItemsCount)).ToString("N2");
+					// Group average of the per-row margin percentages. The divisor counts only
+					// rows with income above zero, which are the rows that added a percentage. A
+					// group without such rows shows zero.
+					table.Rows[rowCount].Cells[contributionMarginPercentSum].Value = (localPercentCount > 0 ? localSumList[contributionMarginPercentSum] / localPercentCount : 0).ToString("N2");
 					table.Rows[rowCount].Cells[contributionMarginPercentSum].Format = fCellNumeric;
 				}
 
@@ -293,6 +294,7 @@ namespace Jalbeno.Budget.PerformanceBudgetRapport
 
 				performanceCount += localPerformanceCounter;
 				otherItemsCount += localOtherItemsCount;
+				percentCount += localPercentCount;
 
 				if (!m_settings.Plan.PerformanceBudgetPlanSettings.OnlySum)
 				{
@@ -337,9 +339,8 @@ namespace Jalbeno.Budget.PerformanceBudgetRapport
 			if (contributionMarginPercentSum > -1)
 			{
 				// Same averaging over the whole report: the summed row percentages are divided by
-				// all counted performances and other items. With no PerformancesBg rows at all the
-				// divisor is zero.
-				table.Rows[rowCount].Cells[contributionMarginPercentSum].Value = (sumList[contributionMarginPercentSum] / (performanceCount + otherItemsCount)).ToString("N2");
+				// the number of rows that added a percentage. Without such rows it shows zero.
+				table.Rows[rowCount].Cells[contributionMarginPercentSum].Value = (percentCount > 0 ? sumList[contributionMarginPercentSum] / percentCount : 0).ToString("N2");
 				table.Rows[rowCount].Cells[contributionMarginPercentSum].Format = fCellNumeric;
 			}
 
