@@ -69,7 +69,7 @@ namespace Jalbeno.Budget.PerformanceBudgetRapport
 				
 				// Cast fees need a Role with a role type when a type filter is set.
 				if (type !=0)
-					itemEnumFull = itemEnumFull.Where(n => type.HasFlag(n.Role.RoleType.MainTypeCategoryArea));
+					itemEnumFull = itemEnumFull.Where(n => n.Role != null && type.HasFlag(n.Role.RoleType.MainTypeCategoryArea));
 
 				if (costType.Count > 0)
 					itemEnumFull = itemEnumFull.Where(n => n.CostType.EqualsAny( costType));
