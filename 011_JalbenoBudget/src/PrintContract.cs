@@ -660,7 +660,7 @@ namespace Jalbeno.Budget {
             if (maturityCostType.EqualsAny(MaturityCostType.Performance, MaturityCostType.Hour)) {
                 var row = table.AddNewRow();
                 row.Cells[0].Text = Properties.Resources.PrintContract_Phrase_PerformanceCount;
-                row.Cells[1].SetNumericValue(sumModel.FeeProContractPerformance, NumberFormat);
+                row.Cells[1].Text = sumModel.CountPerformancePerContract.ToString();
             }
         }
 

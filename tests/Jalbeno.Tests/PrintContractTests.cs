@@ -102,6 +102,7 @@ namespace Jalbeno.Tests
             Assert.Equal("Muster, Anna", contractTable.Rows[0].Cells[0].Text);
             Assert.Equal("Carmen (Carmen)", contractTable.Rows[1].Cells[0].Text);
             Assert.Equal(new object[] { 1000d, 1000d }, contractTable.Rows.Where(r => r.Cells[0].Text != null && r.Cells[0].Text.EndsWith(" V")).Select(r => r.Cells[1].Value));
+            Assert.Equal("2", contractTable.Rows.Single(r => r.Cells[0].Text == "Performances total").Cells[1].Text);
             Assert.Equal(110d, Amount(document, "Agency costs (5 %)"));
             Assert.Equal(220d, Amount(document, "Social costs (10 %)"));
 
