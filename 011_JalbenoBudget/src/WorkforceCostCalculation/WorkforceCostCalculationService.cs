@@ -418,7 +418,7 @@ namespace Jalbeno.Budget.WorkforceCostCalculation
                     var bonusValue = Math.Round(GetBonusAmountMax(tuple, workforcedata), 2, MidpointRounding.AwayFromZero);
                     // A fixed bonus is kept out of the surcharge maximum and handled on its own
                     // here.
-                    var fixBonus = workforceSetting.BonusPayment.FirstOrDefault(n=>n.BonusType == BonusPaymentType.Fix);
+                    var fixBonus = workforceSetting.BonusPayment?.FirstOrDefault(n=>n.BonusType == BonusPaymentType.Fix);
                     double fixValue = 0;
                     string workerName = workforceSetting.GeneralWorkforce.Name;
                     if (fixBonus != null)
