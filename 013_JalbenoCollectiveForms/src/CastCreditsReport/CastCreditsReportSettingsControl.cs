@@ -74,6 +74,8 @@ namespace Jalbeno.Collective.Forms.CastCreditsReport
 		{
 			// All means no filter. Any other member is converted by its numeric value: zero gives
 			// false, and any non-zero value gives true.
+			if (lueRedeemedSettings.EditValue == null)
+				return null;
 			var _orgVal = (CastCreditsRedeemedSettings)lueRedeemedSettings.EditValue;
 			if (_orgVal == CastCreditsRedeemedSettings.All)
 				return null;
