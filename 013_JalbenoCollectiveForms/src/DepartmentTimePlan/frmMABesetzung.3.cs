@@ -276,8 +276,9 @@ namespace Jalbeno.Collective.Forms.DepartmentTimePlan
                     }
                 }
 
-                // Runs once per copied entry, and only over the rows of the target range.
-                SetSumInGrid(targetCellRange.TopRow, targetCellRange.BottomRow);
+                // Runs once per copied entry, over all scrollable rows, since the person's rows
+                // may lie outside the target range.
+                SetSumInGrid();
                 RefreshWorkAreaSum(fg.GetSelections());
             }
         }
@@ -517,6 +518,7 @@ namespace Jalbeno.Collective.Forms.DepartmentTimePlan
 
             // Drops all non-fixed columns so the columns are rebuilt from scratch.
             fg.Cols.Count = fg.Cols.Fixed;
+            fg.Cols.Frozen = 0;
 
             if (Department.FormulaConfigurations.Count > 0)
             {
