@@ -566,15 +566,16 @@ namespace Jalbeno.Collective.Forms.DepartmentTimePlan
                         // Otherwise only casts whose role belongs to one of the assigned
                         // productions are bound.
                         foreach (var cast in casts.Where(c => productionAssignments.Count == 0
-                                                              || productionAssignments.Contains(c.Role.Production)))
+                                                              || productionAssignments.Contains(c.Role?.Production)))
                         {
                             cast.Contract = contract.Contract;
                             try
                             {
                                 cast.Save();
                             }
-                            catch (Exception)
+                            catch (Exception ex)
                             {
+                                m_messageService.ShowError(ex.Message);
                             }
                         }
                     }
