@@ -460,7 +460,7 @@ namespace Jalbeno.Collective.Forms.DepartmentTimePlan
 
 	            var wa = this.fg.Rows[row].UserData as ts_DataWorkArea;
 	            var auff = this.fg.GetUserData(0, col) as ts_DataActivity;
-                if (!(fg.Cols[col].UserData is ActivityOrPeriodCol))
+                if (!(fg.Cols[col].UserData is ActivityOrPeriodCol) || auff == null)
                 {
                     return;
                 }
