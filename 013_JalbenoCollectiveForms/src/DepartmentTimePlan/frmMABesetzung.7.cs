@@ -475,7 +475,7 @@ namespace Jalbeno.Collective.Forms.DepartmentTimePlan
 
 			// A double click on a header or frozen row opens the activity's cast, but only if the
 			// view setting allows it.
-			if (row <= fg.Rows.Fixed + fg.Rows.Frozen)
+			if (row < fg.Rows.Fixed + fg.Rows.Frozen)
 			{
 				if (!m_viewSetting.ShowOpenCast)
 				{
