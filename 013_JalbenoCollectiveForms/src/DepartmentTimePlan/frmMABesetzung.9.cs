@@ -120,6 +120,11 @@ namespace Jalbeno.Collective.Forms.DepartmentTimePlan
 
         private void tsmiShowSumColsDialog_Click(object sender, EventArgs e)
         {
+            if (Department == null)
+            {
+                return;
+            }
+
             // Only formulas of the department's module are offered, and multi-period formulas are
             // excluded. A formula starts checked when the department already uses it for screen
             // sums.
