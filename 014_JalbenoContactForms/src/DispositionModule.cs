@@ -410,22 +410,6 @@ namespace Jalbeno.Contact.Forms
                     LabelId = "mainmenu_management_showdutyrosterconfigurationview"
                 });
 
-            registrar.RegisterView(new ViewConfiguration
-            {
-                Id = "Jalbeno.Dispo.Forms.CountdownScheduleView",
-                ImplementingType = "Jalbeno.Dispo.Forms.CountdownScheduleView, TS_Dispo.Forms"
-            })
-                .WithCommand(new ShowViewCommandConfiguration
-                {
-                    Id = "Jalbeno.Dispo.Forms.CountdownScheduleCommand"
-                })
-                .AsAction(new DispoChildActionConfiguration
-                {
-                    Id = "mainmenu.Dispo.CountdownScheduleAction",
-                    OrderIndex = 160,
-                    LabelId = "mainmenu_Dispo_CountdownScheduleAction"
-                });
-
             // OrderIndex sorts entries within their parent menu. The value 999 places this entry
             // after lower-indexed items.
             registrar.RegisterView(new ViewConfiguration
