@@ -98,7 +98,7 @@ namespace Jalbeno.Contact.Forms.Filter
                             if (zusatzdatenTyp.Typ == ts_DataPersonAdditionalDataType.ZusatzdatenTyp.Zahl)
                             {
                                 text2 = text2.Add(text3, " ");
-                                text2 = text2.Add(grid_PersonExtraInformations.Rows[i].Cells[3].Value.ToString(), " ");
+                                text2 = text2.Add(Convert.ToString(grid_PersonExtraInformations.Rows[i].Cells[3].Value), " ");
                             }
                             else if (zusatzdatenTyp.Typ == ts_DataPersonAdditionalDataType.ZusatzdatenTyp.Datum)
                             {
@@ -113,7 +113,7 @@ namespace Jalbeno.Contact.Forms.Filter
                             {
                                 // Non-numeric, non-date fields show the value after " : " without
                                 // the operator.
-                                text2 = text2.Add(grid_PersonExtraInformations.Rows[i].Cells[3].Value.ToString(), " : ");
+                                text2 = text2.Add(Convert.ToString(grid_PersonExtraInformations.Rows[i].Cells[3].Value), " : ");
                             }
                         }
 
