@@ -42,11 +42,11 @@ public partial class ContactSettingsPage : UserControl, IOptionsPage
 
     public void SaveSettings()
     {
-        // SaveSettings can run before LoadSettings, so a fresh settings object is created rather
+        // SaveSettings can run before LoadSettings, so the stored settings are fetched rather
         // than dereferencing null.
         if (m_settings == null)
         {
-            m_settings = new ContactApplicationSettings();
+            m_settings = m_settingsService.GetGlobalSettingOrNew<ContactApplicationSettings>();
         }
 
         m_settings.WriteProtectComEntriesOfContactsWithPersonnelNumber =
