@@ -309,9 +309,9 @@ namespace Jalbeno.Contact.Forms.Services
             Date dateMax = absencePeriod.End.GetNextWeekday(DayOfWeek.Sunday);
 
             dutyRosterManager.LoadData(new Zeitraum(dateMin.ToDateTime(), dateMax.ToDateTime()), ts_DataRosterType_C.GetArbeitsplan(), absencePeriod.End.ToDateTime());
-            // Both ends of the absence must be at least readable; otherwise a warning is shown and
+            // Both ends of the absence must be writable; otherwise a warning is shown and
             // null is returned without touching any day.
-            if (dutyRosterManager.GetPermission(absencePeriod.Start, contract) < SQLRight.Lesen || dutyRosterManager.GetPermission(absencePeriod.End, contract) < SQLRight.Lesen)
+            if (dutyRosterManager.GetPermission(absencePeriod.Start, contract) < SQLRight.Write || dutyRosterManager.GetPermission(absencePeriod.End, contract) < SQLRight.Write)
             {
                 m_messageService.ShowWarning(string.Format(Jalbeno.Perso.Forms.Properties.Resources.ShiftDetailsViewService_PeriodIsLocked, absencePeriod));
             }
