@@ -434,7 +434,7 @@ namespace Jalbeno.Invoice.Forms.Services
 				costUnit = ip.CostUnit;
 			}
 
-			ip.Description = string.Format(Properties.Resources.InvoiceService_InvoicePosition_DescriptionOvernights, accomodation.Apartment.Name, accomodation.Travel.Person.Fullname, accomodation.StartDate.ToShortDateString(), accomodation.EndDate.Value.ToShortDateString());
+			ip.Description = string.Format(Properties.Resources.InvoiceService_InvoicePosition_DescriptionOvernights, accomodation.Apartment.Name, accomodation.Travel.Person.Fullname, accomodation.StartDate.ToShortDateString(), accomodation.EndDate?.ToShortDateString());
 			ip.Save();
 
 			// Extra accommodation costs are added as a separate single-quantity position only when
@@ -445,7 +445,7 @@ namespace Jalbeno.Invoice.Forms.Services
 				ip.Performancedate = accomodation.EndDate ?? DateTime.Now;
 				ip.Quantity = decimal.One;
 				ip.NetPrice = accomodation.Costs;
-				ip.Description = string.Format(Properties.Resources.InvoiceService_InvoicePosition_Description, accomodation.Apartment.Name, accomodation.StartDate.ToShortDateString(), accomodation.EndDate.Value.ToShortDateString());
+				ip.Description = string.Format(Properties.Resources.InvoiceService_InvoicePosition_Description, accomodation.Apartment.Name, accomodation.StartDate.ToShortDateString(), accomodation.EndDate?.ToShortDateString());
 				ip.Save();
 			}
 		}

@@ -90,6 +90,20 @@ namespace Jalbeno.Tests
         }
 
         [Fact]
+        public void CreateInvoiceFromAccomodation_BillsTheCostsOfAStayWithoutEnd()
+        {
+            var container = BehindLicence.Start();
+            var stay = Stay("Open");
+            stay.EndDate = null;
+            stay.Save();
+
+            Service(container).CreateInvoiceFromAccomodation(stay, true);
+
+            var invoice = new ts_DataInvoice_C(ts_evt.aktConnection, stay.InvoiceId.Value).Single();
+            Assert.Equal(30m, invoice.NetSum);
+        }
+
+        [Fact]
         public void CreateInvoiceFromDeliverySlip_BillsEachPositionAndTheLumpSumOnce()
         {
             var container = BehindLicence.Start();
