@@ -35,7 +35,7 @@ public partial class ResourceObjectInCostumesDialog : Form
 
     // Only costumes that already use this item's resource can be picked, so a row cannot name a
     // costume the item is not part of.
-    ctrlDataClassGrid1.Columns.Add(new LookupGridColumn(nameof(ts_DataResourceObjectPersons.CostumeDesign), Resources.ResourceObjectInCostume_Costume, typeof(ts_DataResourceObjectCondition), 120, new GridColumnLookupConfiguration
+    ctrlDataClassGrid1.Columns.Add(new LookupGridColumn(nameof(ts_DataResourceObjectPersons.CostumeDesign), Resources.ResourceObjectInCostume_Costume, typeof(ts_DataResourceContainer), 120, new GridColumnLookupConfiguration
     {
       Columns = new[]
       {
