@@ -60,8 +60,8 @@ public class CostumeService : ICostumeService
     var loadedAttachments = m_resourceAttachmentToolsService.GetAttachments(resource);
     IResourceDataClassAttachment attachmentPicture = null;
 
-    // Falls through to the attachment list whenever either flag says it is usable.
-    if (loadedAttachments.Success || loadedAttachments.ReturnValue != null)
+    // Falls through to the attachment list only when the lookup succeeded and returned a list.
+    if (loadedAttachments.Success && loadedAttachments.ReturnValue != null)
     {
       // The first image by sort order is the one copied.
       attachmentPicture = loadedAttachments.ReturnValue.OrderBy(a => a.Sort).FirstOrDefault(a => a.IsImage);
