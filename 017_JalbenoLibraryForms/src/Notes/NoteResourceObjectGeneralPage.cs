@@ -104,9 +104,14 @@ namespace Jalbeno.Library.Forms.Notes
 				// The binding source holds exactly one item, the current model, so the previous
 				// one is removed first.
 				bsNoteResourceObject.Clear();
+				m_borrows = null;
+				bsLastBorrow.Clear();
 
 				m_noteResourceObject = (ts_DataNoteResourceObject)value;
 				bsNoteResourceObject.Add(m_noteResourceObject);
+
+				if (Created && m_noteResourceObject != null)
+					UpdateBorrows();
 			}
 		}
 
