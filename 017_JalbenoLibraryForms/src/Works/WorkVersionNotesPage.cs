@@ -1025,7 +1025,7 @@ namespace Jalbeno.Library.Forms.Works
 
         private void fgData_KeyDown(object sender, KeyEventArgs e)
         {
-            if (e.KeyCode != Keys.Delete)
+            if (e.KeyCode != Keys.Delete || !fgData.AllowDelete)
                 return;
 
             DeleteResource(fgData.Row, fgData.Col);
