@@ -353,7 +353,7 @@ namespace Jalbeno.Travel.Forms.Accommodation
                 for (int j = i + 1; j < appointments.Count; j++)
                 {
                     var otherAppointment = GetComparePeriod(appointments[j]);
-                    if (!appointment.OverlapsWith(otherAppointment, PeriodComparisonType.OverlapsExclusiveBorder))
+                    if (otherAppointment.Start.Date > appointment.End.Date)
                     {
                         break;
                     }
