@@ -335,6 +335,23 @@ namespace Jalbeno.Tests
         }
 
         [Fact]
+        public void CleaningExport_PutsTheTotalBelowTheSubtotalsOfFourGroups()
+        {
+            var start = new DateTime(2032, 3, 1);
+            foreach (var mark in new[] { "W", "X", "Y", "Z" })
+            {
+                var type = new ts_DataCleaningType { Name = mark, GroupingMark = mark };
+                type.Save();
+                new ts_DataCleaningCost { Name = "Cleaning " + mark, Code = mark, NetPrice = 10, CleaningTypeId = type.CleaningTypeId, ValidFrom = start, ValidTo = start.AddDays(30) }.Save();
+            }
+
+            var table = (TableElement)CleaningCalendarViewExport.CreateDoc(new Zeitraum(start, start.AddDays(4)), new List<ts_DataLocation> { m_a }, new List<IAppointment>()).Elements.Single();
+
+            Assert.Equal(4, table.Rows.Count(r => r.Cells[1].Text == "Sum"));
+            Assert.Equal("Total", table.Rows[table.Rows.Count - 1].Cells[5 + 3].Text);
+        }
+
+        [Fact]
         public void Print_MergesTheStaysOfThePeriodIntoTheWordTemplate()
         {
             Stay(m_a, 1, 3);

@@ -87,7 +87,8 @@ namespace Jalbeno.Travel.Forms.Accommodation
 
             // Sumcols covers the group and name columns plus price, quantity, net, tax and gross.
             // Sumrows adds the extra rows below for subtotals and the total.
-            TableElement table = new TableElement(m_doc, colCount + Sumcols, tableRowCount + (Sumrows));
+            var groupCount = cleaningCosts.Select(a => a.CleaningType.GroupingMark).Distinct().Count();
+            TableElement table = new TableElement(m_doc, colCount + Sumcols, tableRowCount + Math.Max(Sumrows, groupCount + 1));
             
             CreateHeader(table, period, colCount);
             FormatGridCells(table, cleaningCosts, tableRowCount, colCount);
@@ -281,7 +282,7 @@ namespace Jalbeno.Travel.Forms.Accommodation
 
 
             //total row
-            var totalRow = table.Rows[rowCount + Sumrows - 1];
+            var totalRow = table.Rows[table.Rows.Count - 1];
             totalRow.Cells[colCount + 3].Text = Resources.ApartmentExcelExport_Total;
             SetFormat(totalRow.Cells[colCount + 3]);
             totalRow.Cells[colCount + 4].Formula = sumTotalNet;
