@@ -571,7 +571,7 @@ namespace Jalbeno.Travel.Forms.Services
                 
         public void SendMailWithTravelPlanningDocument(TravelPlanningDocumentPrintModel printModel)
         {
-            var template = GetTemplate(tsReportType.TravelStepDocumentTemplate);
+            var template = GetTemplate(tsReportType.TravelPlanningDocument);
             if (template == null)
             {
                 return;
