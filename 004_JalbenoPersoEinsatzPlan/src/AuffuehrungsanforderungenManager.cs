@@ -71,7 +71,7 @@ namespace Jalbeno.Perso.EinsatzPlan
         private Staffing Count(ts_DataWorkAreaGroup group, DateTime day, IList<ts_DataTechnicalJob> jobs)
         {
             var workAreas = group.WorkAreas.Select(w => w.WorkAreaId).ToHashSet();
-            var starts = m_dm.ContracralviVia.Where(r => workAreas.Contains(r.ContractPerso.WorkAreaId))
+            var starts = m_dm.ContractRows.Where(r => workAreas.Contains(r.ContractPerso.WorkAreaId))
                              .Select(r => m_dm.GetDienstplanEintrag(r.ContractPerso.Contract, day))
                              .Where(e => e != null).SelectMany(e => e.GetPeriods()).Select(p => p.Start).ToList();
             var required = jobs.Where(j => j.WorkAreaGroupId == group.WorkAreaGroupId).Select(j => j.StartDate).ToList();

@@ -90,7 +90,7 @@ namespace Jalbeno.Perso.EinsatzPlan
             m_dm.LoadData(CurrentPeriod, ts_DataRosterType_C.GetArbeitsplan(), monday);
             m_spm = new SchichtplanManager(m_dm, CurrentPeriod);
             m_dutyRosterNotesCache.Clear();
-            m_rows = m_dm.ContracralviVia.Select(r => r.ContractPerso).ToList();
+            m_rows = m_dm.ContractRows.Select(r => r.ContractPerso).ToList();
 
             fgRoster.BeginUpdate();
             m_gm.ApplyGridLayout(m_rows.Count, Days);

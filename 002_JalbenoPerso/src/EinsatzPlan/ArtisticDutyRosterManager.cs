@@ -40,7 +40,7 @@ namespace Jalbeno.Perso.EinsatzPlan {
             get { return m_personal ?? (m_personal = new IndexedDataClassList<ts_DataPerson>(m_contracts.Select(n => n.Person).Distinct().ToArray())); }
         }
 
-        public DutyRosterContractRow [] ContracralviVia {
+        public DutyRosterContractRow [] ContractRows {
             get {
                 if (m_contractPerso == null) {
                     throw new NullReferenceException($"Internal Data not loaded! Use {nameof(LoadData)} first!");
@@ -397,11 +397,11 @@ namespace Jalbeno.Perso.EinsatzPlan {
             return retVal;
         }
 
-        public void ReloadData (IList<ts_DataContractDepartment> contracralviVia) {
+        public void ReloadData (IList<ts_DataContractDepartment> persoContracts) {
             // Only contracts already loaded in this roster are reloaded; cached warnings are
             // cleared for all passed contracts.
-            var contractPerso = contracralviVia.Where(c => m_contractPersoIdDict.ContainsKey(c.ContractDepartmentId)).ToList();
-            foreach (var c in contracralviVia) {
+            var contractPerso = persoContracts.Where(c => m_contractPersoIdDict.ContainsKey(c.ContractDepartmentId)).ToList();
+            foreach (var c in persoContracts) {
                 if (m_warningsCache.ContainsKey(c)) {
                     m_warningsCache.Remove(c);
                 }
@@ -409,13 +409,13 @@ namespace Jalbeno.Perso.EinsatzPlan {
             LoadDutyRosterData(contractPerso, true);
         }
 
-        void LoadDutyRosterData(IList<ts_DataContractDepartment> contracralviVia, bool deleteExistingEntries = false) {
+        void LoadDutyRosterData(IList<ts_DataContractDepartment> persoContracts, bool deleteExistingEntries = false) {
             var wholePeriod = m_internalPeriod;
-            var entrys = LoadDutyEntries(wholePeriod, contracralviVia, m_workType);
-            var wholePersons = contracralviVia.Select(c => c.Contract.Person).Distinct().ToList();
+            var entrys = LoadDutyEntries(wholePeriod, persoContracts, m_workType);
+            var wholePersons = persoContracts.Select(c => c.Contract.Person).Distinct().ToList();
             var (castShiftsSortedByDatesForPerson, absentDataSortedByDateForPerson) = LoadArtisticCastAndAbsentData(wholePeriod, wholePersons, ShowUncastedBasicCast, ShowCanceledActivityCast, PreLoadActivityData);
             
-            foreach (var c in contracralviVia) {
+            foreach (var c in persoContracts) {
                 var contract = c.Contract;
                 if (deleteExistingEntries) {
                     // On reload the old entries of the contract are removed first, otherwise they
@@ -437,7 +437,7 @@ namespace Jalbeno.Perso.EinsatzPlan {
 
         Dictionary<int, List<ts_DataDutyRoster>> LoadDutyEntries(DatePeriod totalPeriod, IEnumerable<ts_DataContractDepartment> persoContracts, ts_DataRosterType workType) {
             var filter = new DienstplanFilter(totalPeriod.ToDate_DateTimePeriod()) {
-                ContracralviVia = persoContracts,
+                PersoContracts = persoContracts,
                 DutyRosterTypes = workType
             };
             var dpc = new ts_DataDutyRoster_C(ts_evt.aktConnection, filter);

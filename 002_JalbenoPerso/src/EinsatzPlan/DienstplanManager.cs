@@ -124,7 +124,7 @@ namespace Jalbeno.Perso.EinsatzPlan
                 var workAreasFromFilter = WorkAreas ?? Department.Arbeitsbereiche;
                 // Only work areas that have contracts in the loaded roster and pass the filter are
                 // visible.
-                var workAreasOfContracts = ContracralviVia.GroupBy(c => c.ContractPerso.WorkArea).Select(g => g.Key);
+                var workAreasOfContracts = ContractRows.GroupBy(c => c.ContractPerso.WorkArea).Select(g => g.Key);
 
                 return workAreasOfContracts.Intersect(workAreasFromFilter).ToList();
             }
@@ -145,7 +145,7 @@ namespace Jalbeno.Perso.EinsatzPlan
             }
         }
 
-        public DutyRosterContractRow[] ContracralviVia
+        public DutyRosterContractRow[] ContractRows
         {
             get
             {
@@ -702,7 +702,7 @@ namespace Jalbeno.Perso.EinsatzPlan
             var filter = new DienstplanFilter(period)
             {
                 DutyRosterTypes = art,
-                ContracralviVia = m_contractPerso.Select(n => n.ContractPerso)
+                PersoContracts = m_contractPerso.Select(n => n.ContractPerso)
             };
 
             if (art == null)
@@ -1518,7 +1518,7 @@ namespace Jalbeno.Perso.EinsatzPlan
             // For persons of the copy category, the saved shift is copied to linked contracts that
             // are new or still equal to this entry's original values, and saved inside the current
             // transaction.
-            if (e.Data.Contract.Person.ContactCategory.PersonCategoryType == ts_DataContactCategory.ralviVianCategoryType.Dienstplan_Kopieren)
+            if (e.Data.Contract.Person.ContactCategory.PersonCategoryType == ts_DataContactCategory.CategoryType.Dienstplan_Kopieren)
             {
                 var copyEntries = new List<ts_DataDutyRoster>(e.Data.Contract.ContractPerso.CopyShiftToContracts.Count);
 

@@ -20,7 +20,7 @@ namespace Jalbeno.DataClasses.Perso
 
         public IList<ts_DataRosterType> DienstplanEintragArten { get; set; }
 
-        public IEnumerable<ts_DataContractDepartment> ContracralviVia { get; set; }
+        public IEnumerable<ts_DataContractDepartment> PersoContracts { get; set; }
 
         public ts_DataContract Contract { get; set; }
     }

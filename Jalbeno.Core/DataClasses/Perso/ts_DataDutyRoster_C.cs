@@ -35,10 +35,10 @@ namespace Jalbeno.DataClasses.Perso
                 where += " and contractid = @p" + args.Count;
                 args.Add(filter.Contract.ContractId);
             }
-            else if (filter.ContracralviVia != null)
+            else if (filter.PersoContracts != null)
             {
                 where += " and contractid = any(@p" + args.Count + ")";
-                args.Add(filter.ContracralviVia.Select(c => c.ContractId).Distinct().ToArray());
+                args.Add(filter.PersoContracts.Select(c => c.ContractId).Distinct().ToArray());
             }
             AddRange(LoadEntries(db, where, args.ToArray()));
         }

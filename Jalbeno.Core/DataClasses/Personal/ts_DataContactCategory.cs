@@ -22,9 +22,9 @@ namespace Jalbeno.DataClasses.Personal
 
         public string Name { get; set; }
 
-        public ralviVianCategoryType PersonCategoryType { get; set; }
+        public CategoryType PersonCategoryType { get; set; }
 
-        public enum ralviVianCategoryType
+        public enum CategoryType
         {
             Standard = 0,
             Dienstplan_Kopieren = 1
