@@ -264,9 +264,9 @@ namespace Jalbeno.IpcServer
     {
       // New activities start on the empty stage; the details dialog lets the user pick the real
       // location.
-      ts_DataLocation pipo = ts_DataLocation_C.GetEmptyStage();
+      ts_DataLocation emptyStage = ts_DataLocation_C.GetEmptyStage();
       Zeitraum zeitraum = new Zeitraum(startDate, endDate);
-      ts_DataActivity newActivity = m_activityService.GetNewActivity(startDate, pipo);
+      ts_DataActivity newActivity = m_activityService.GetNewActivity(startDate, emptyStage);
 
       if (newActivity == null) 
       {

@@ -423,10 +423,10 @@ namespace Jalbeno.Perso.EinsatzPlan {
                     m_dutyRoster.DeleteEintraege(contract);
                 }
                 IList<IDataDienstplanEintrag> dutyEntriesOfPerson;
-                if (entrys.TryGetValue(contract.ContractId, out var traits)) {
+                if (entrys.TryGetValue(contract.ContractId, out var contractEntries)) {
                     // Entries of the same day are ordered by descending type rank, so the highest
                     // ranked entry comes first.
-                    dutyEntriesOfPerson = traits.Where(n => wholePeriod.ContainsDate(n.Date2)).OrderBy(n => n.Date).ThenByDescending(n => n.DutyRosterTypes.DutyRosterEntryTypeRank).Cast<IDataDienstplanEintrag>().ToList();
+                    dutyEntriesOfPerson = contractEntries.Where(n => wholePeriod.ContainsDate(n.Date2)).OrderBy(n => n.Date).ThenByDescending(n => n.DutyRosterTypes.DutyRosterEntryTypeRank).Cast<IDataDienstplanEintrag>().ToList();
                 } else {
                     dutyEntriesOfPerson = new List<IDataDienstplanEintrag>(0);
                 }

@@ -359,7 +359,7 @@ namespace Jalbeno.Budget.PerformanceBudgetRapport
             IList<ProductionRoleContract> productionFees = new List<ProductionRoleContract>();
 
             //Nicht zugeordnete Honorare (inklusive Honorare der nghosted Rollen anlegen)
-            var gxpoContracts = manager.Contracts
+            var contractEngagements = manager.Contracts
                                        .Where(n => n.OwnerGroup.Modul.EqualsAny(Jalbeno.DataClasses.ts_Module.Allgemein, Jalbeno.DataClasses.ts_Module.CatchTheTreasure))
                                        .SelectMany(n => n.ContractEngagements).ToList();
 
@@ -374,7 +374,7 @@ namespace Jalbeno.Budget.PerformanceBudgetRapport
                 // list is unchanged.
                 productions = productions.Union(prodFees.Select(n => n.Production))
                                          .Distinct().ToList();
-                productionFees.AddRange(BudgetReporthelper.LoadCastInfoForCalculatedGuestFee(season, productions, gxpoContracts,
+                productionFees.AddRange(BudgetReporthelper.LoadCastInfoForCalculatedGuestFee(season, productions, contractEngagements,
                                                                                             manager.GetCastFees(), manager.CompleteCast, manager.GetProductionFees(), null));
             }
 

@@ -388,10 +388,10 @@ namespace Jalbeno.Budget.WorkforceCostCalculation
         {
             // Only performance rows get costs. Other row kinds, and stages without settings, keep
             // their existing WorkForceDic.
-            if (performanceBudgetRow is PerformancesBg gabr)
+            if (performanceBudgetRow is PerformancesBg performanceRow)
             {
 
-                var workforcedata = new WorkforceCostCalculationModelData(gabr.Activity);
+                var workforcedata = new WorkforceCostCalculationModelData(performanceRow.Activity);
                 var workforceStageSetting = workforceStageSettings.FirstOrDefault(m=> m.StageId == workforcedata.Stage.LocationId);
                 if (workforceStageSetting == null)
                     return;
@@ -453,7 +453,7 @@ namespace Jalbeno.Budget.WorkforceCostCalculation
                 }
                 // The dictionary is swapped in whole only after every workforce has been
                 // calculated, so an exception leaves the previous totals in place.
-                gabr.WorkForceDic = workforcetempdic;
+                performanceRow.WorkForceDic = workforcetempdic;
             }
         }
         /// <summary>

@@ -362,21 +362,21 @@ namespace Jalbeno.Collective.Forms.DepartmentTimePlan
                 return;
             }
 
-            Color violet = firstUnlockedCast.CastBackColor;
+            Color backColor = firstUnlockedCast.CastBackColor;
 
-            if (m_colorService.ShowColorDialog(ref violet, Color.White))
+            if (m_colorService.ShowColorDialog(ref backColor, Color.White))
             {
                 foreach (var cast in casts)
                 {
                     // White means no custom colour and is stored as Color.Empty. For example,
                     // picking white on a violet cell clears its colour rather than saving white.
-                    if (violet.Equals(Color.White))
+                    if (backColor.Equals(Color.White))
                     {
                         cast.CastBackColor = Color.Empty;
                     }
                     else
                     {
-                        cast.CastBackColor = violet;
+                        cast.CastBackColor = backColor;
                     }
 
                     cast.Save();

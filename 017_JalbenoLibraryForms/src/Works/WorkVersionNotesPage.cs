@@ -1056,7 +1056,7 @@ namespace Jalbeno.Library.Forms.Works
 
             var dialog = Dependency.Resolve<NoteResourceDetailsDialog>();
             dialog.NoteResource = resource;
-            int centurionAdditions = 0;
+            int copiesToAdd = 0;
             if (dialog.ShowDialog() == DialogResult.OK)
             {
                 if (ShowAddScoreResourceObjectDialog)
@@ -1065,7 +1065,7 @@ namespace Jalbeno.Library.Forms.Works
                     // value. For example, OriginalCount 4 and Count 7 offer to add 3.
                     if (resource.OriginalCount.HasValue)
                     {
-                        centurionAdditions = resource.Count - resource.OriginalCount.Value;
+                        copiesToAdd = resource.Count - resource.OriginalCount.Value;
                     }
                 }
                 // IsNew is read before Save, which clears it. Only a newly created resource is
@@ -1088,10 +1088,10 @@ namespace Jalbeno.Library.Forms.Works
 
             UpdateModelCells(model);
 
-            if (centurionAdditions > 0)
+            if (copiesToAdd > 0)
             {
                 var parameters = LoadDefaultScoreResourceObjectCreationParameters();
-                parameters.Count = centurionAdditions;
+                parameters.Count = copiesToAdd;
                 if (AddScoreResourceObjects(resource, parameters) && GetNoteResourceModel(fgData.Row, fgData.Col) == model)
                 {
                     UpdateResourceNotesObjectGrid(model);
