@@ -508,7 +508,7 @@ namespace Jalbeno.Budget {
                     // Only accounts whose formula is 4020 carry fee settings with a maturity cost
                     // type. All other accounts get the default value, which AddCastFeeRow must
                     // handle in its switch or it throws.
-                    var maturityCostType = (int)grouppedByAccount.Key.Formula == 4020 ? ((FeeAndSalarySettings)grouppedByAccount.Key.Settings).MaturityCostType : default(MaturityCostType);
+                    var maturityCostType = grouppedByAccount.Key.Formula == ts_DataTimeAccount.FeeFormula ? ((FeeAndSalarySettings)grouppedByAccount.Key.Settings).MaturityCostType : default(MaturityCostType);
 
                     foreach (var castFee in grouppedByAccount) {
                         AddCastFeeRow(table, maturityCostType, contractRole.Key, castFee, sumModel, totalModel);

@@ -298,11 +298,11 @@ namespace Jalbeno.Perso.EinsatzPlan
             // Editing needs write permission above level 2 or write rights from the own contract,
             // a day after the month close (or the global setting allowing it), and cost unit
             // permission above level 2.
-            bool showEdit = (((int)Department.PermissionDataEntry > 2) ||
+            bool showEdit = ((Department.PermissionDataEntry > SQLRight.Write) ||
                              (contract != null && IsWritableByOwnContract(date, contract))) &&
                             (Department.MonthClosedUntil < date ||
                              Dependency.Resolve<ISettingsService>().GetGlobalSetting<bool>(m_settingInfo)) &&
-                            (int)ts_DataCostUnitWorkingTime_C.GetPermission() > 2;
+                            ts_DataCostUnitWorkingTime_C.GetPermission() > SQLRight.Write;
             return showEdit;
         }
 
