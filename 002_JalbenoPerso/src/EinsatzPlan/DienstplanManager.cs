@@ -1421,7 +1421,7 @@ namespace Jalbeno.Perso.EinsatzPlan
             {
                 if (unitList.Key == true)
                 {
-                    text = text.AddLine(unitList.Cast<ts_DataCostUnitActivityCast>().GroupBy(n => (ts_Schicht)n.Shift).OrderBy(n => n.Key)
+                    text = text.AddLine(unitList.Cast<ts_DataCostUnitActivityCast>().GroupBy(n => n.Shift).OrderBy(n => n.Key)
                         .JoinToString("\r\n", g => string.Format(Resources.DienstplanManager_ShiftActivitiesNote, g.Key.ConvertToString(), g.OrderBy(n2 => n2.StartWithOffset).JoinToString("\r\n\t", GetJobText))));
                 }
                 else

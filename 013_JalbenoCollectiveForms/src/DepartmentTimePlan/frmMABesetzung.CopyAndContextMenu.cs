@@ -285,8 +285,8 @@ namespace Jalbeno.Collective.Forms.DepartmentTimePlan
                     {
                         // The result is always Cols.Count - 1. Example: with 10 columns and c2 =
                         // 12, 12 - (12 - 9) = 9.
-                        selections[i].c2 = (int)selections[i].c2 -
-                                           ((int)selections[i].c2 - (fg.Cols.Count - 1));
+                        selections[i].c2 = selections[i].c2 -
+                                           (selections[i].c2 - (fg.Cols.Count - 1));
                         crs.Add(selections[i]);
                     }
                 }

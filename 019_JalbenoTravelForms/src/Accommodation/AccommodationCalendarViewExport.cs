@@ -201,10 +201,10 @@ namespace Jalbeno.Travel.Forms.Accommodation
                                 var aptCell = table.Cols[colIndex].Cells[offsetDays];
                                 aptCell.RowSpan = endRow - offsetDays + 1;
                                 aptCell.IsTextWrapped = true;
-                                aptCell.Text = getProductionText((AccommodationCalendarViewAppointment)appointment);
+                                aptCell.Text = getProductionText(appointment);
                                 // A colour from getBackColor wins over the step's own back colour.
                                 // With neither, the block uses basicFormat.
-                                var tsFormat = GetAppointmentBackColor((AccommodationCalendarViewAppointment)appointment, getBackColor((AccommodationCalendarViewAppointment)appointment));
+                                var tsFormat = GetAppointmentBackColor(appointment, getBackColor(appointment));
                                 if (tsFormat == null)
                                 {
                                     aptCell.Format = basicFormat;
