@@ -421,7 +421,7 @@ namespace Jalbeno.Collective.Forms.DepartmentTimePlan
             // The menu is rebuilt on every call. If the column check below fails, the menu stays
             // empty.
             ctmsCast.Items.Clear();
-            ToolStripMenuItem setCovenientfollowItem;
+            ToolStripMenuItem menuItem;
             ts_DataContractDepartment contractDept = fg.Rows[row].UserData as ts_DataContractDepartment;
             // The activity comes from the header row of the column. Period columns give null, so
             // only the contract and status items follow.
@@ -491,11 +491,11 @@ namespace Jalbeno.Collective.Forms.DepartmentTimePlan
 
                     if (casts != null)
                     {
-                        setCovenientfollowItem = new ToolStripMenuItem(Properties.Resources
+                        menuItem = new ToolStripMenuItem(Properties.Resources
                                 .frmMABesetzung_ShowContextMenue_SetBackColor, ImageResources.backcolor)
                         { Enabled = !readOnly, DisplayStyle = ToolStripItemDisplayStyle.ImageAndText };
-                        setCovenientfollowItem.Click += SetColor;
-                        ctmsCast.Items.Add(setCovenientfollowItem);
+                        menuItem.Click += SetColor;
+                        ctmsCast.Items.Add(menuItem);
                     }
                 }
 
@@ -571,12 +571,12 @@ namespace Jalbeno.Collective.Forms.DepartmentTimePlan
 
                 ctmsCast.Items.Add(new ToolStripSeparator());
 
-                setCovenientfollowItem = new ToolStripMenuItem(Properties.Resources
+                menuItem = new ToolStripMenuItem(Properties.Resources
                         .frmMABesetzung_DeleteCastMenuItem_Caption)
                 { Enabled = !readOnly };
-                setCovenientfollowItem.Click += DeleteAll;
-                setCovenientfollowItem.Image = ImageResources.Delete;
-                ctmsCast.Items.Add(setCovenientfollowItem);
+                menuItem.Click += DeleteAll;
+                menuItem.Image = ImageResources.Delete;
+                ctmsCast.Items.Add(menuItem);
 
                 CreateRoleMenuItems(contractDept, act, Department);
             }
@@ -584,11 +584,11 @@ namespace Jalbeno.Collective.Forms.DepartmentTimePlan
 
             ctmsCast.Items.Add(new ToolStripSeparator());
 
-            setCovenientfollowItem =
+            menuItem =
                 new ToolStripMenuItem(Jalbeno.Core.Forms.Properties.Resources.frmMABesetzung_SetCastToolStripItemText)
                 { Enabled = !IsCastReadonly };
-            setCovenientfollowItem.Click += SetContract;
-            ctmsCast.Items.Add(setCovenientfollowItem);
+            menuItem.Click += SetContract;
+            ctmsCast.Items.Add(menuItem);
 
             // The remaining items need a selection within one row on a contract row.
             if (fg.Row != fg.RowSel || contractDept == null)
@@ -617,9 +617,9 @@ namespace Jalbeno.Collective.Forms.DepartmentTimePlan
                                  n.IsVisibleInDepartment(Department) &&
                                  n.AvailableStatus == AvailableStatus.VollstauendigVerfuegbar && !n.IsCollectiveStatus))
                 {
-                    setCovenientfollowItem = new ToolStripMenuItem(aztyp.Name) { Tag = aztyp, Enabled = hatRechtAm };
-                    setCovenientfollowItem.Click += AddStatus;
-                    ctmsCast.Items.Add(setCovenientfollowItem);
+                    menuItem = new ToolStripMenuItem(aztyp.Name) { Tag = aztyp, Enabled = hatRechtAm };
+                    menuItem.Click += AddStatus;
+                    ctmsCast.Items.Add(menuItem);
                 }
             }
 
@@ -640,22 +640,22 @@ namespace Jalbeno.Collective.Forms.DepartmentTimePlan
 
             foreach (ts_DataPersStatus status in PersStat)
             {
-                setCovenientfollowItem = new ToolStripMenuItem(string.Format(
+                menuItem = new ToolStripMenuItem(string.Format(
                     Properties.Resources
                         .frmMABesetzung_EditStatusMenuItem_Caption, status.StatusTyp.Name,
                     status.DisplayPeriod))
                 { Image = ImageResources.Edit, Tag = status, Enabled = hatRechtAm };
-                setCovenientfollowItem.Click += EditStatus;
-                ctmsCast.Items.Add(setCovenientfollowItem);
+                menuItem.Click += EditStatus;
+                ctmsCast.Items.Add(menuItem);
 
-                setCovenientfollowItem = new ToolStripMenuItem(
+                menuItem = new ToolStripMenuItem(
                     string.Format(
                         Properties.Resources
                             .frmMABesetzung_DeleteStatusMenuItem_Caption,
                         status.StatusTyp.Name, status.DisplayPeriod))
                 { Image = ImageResources.Delete, Tag = status, Enabled = hatRechtAm };
-                setCovenientfollowItem.Click += DeleteStatus;
-                ctmsCast.Items.Add(setCovenientfollowItem);
+                menuItem.Click += DeleteStatus;
+                ctmsCast.Items.Add(menuItem);
             }
         }
     }

@@ -242,7 +242,7 @@ namespace Jalbeno.Collective.Forms.DepartmentTimePlan
 
         #endregion
 
-        #region TelpheMainGrid-Events
+        #region MainGrid-Events
 
         private void fg_MouseEnterCell(Object sender, RowColEventArgs e)
         {
