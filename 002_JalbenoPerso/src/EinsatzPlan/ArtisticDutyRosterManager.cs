@@ -484,6 +484,14 @@ namespace Jalbeno.Perso.EinsatzPlan {
             [NotNull]ts_DataContract contract,
             [NotNull]IEnumerable<IDataDienstplanEintrag> dutyEntriesOfPerson,
             [NotNull]HashSet<CastShift> castHashSet) {
+            DutyRosterEntryForCast WrapCasts(IDataDienstplanEintrag dutyEntry, Date date, IEnumerable<CastShift> casts) =>
+                new DutyRosterEntryForCast(
+                    dutyEntry, date, contract, from Castshift in casts
+                    select new PossibleCastWorkShift(null, Castshift) {
+                        Description = "Künstlerischer Dienstplan"
+                    }
+                );
+
             foreach (var dutyEntry in dutyEntriesOfPerson) {
                 // no CastShift for given date -> just yield it back
                 if (!castHashSet.Any(c => c.Date == dutyEntry.Date2)) {
@@ -497,22 +505,12 @@ namespace Jalbeno.Perso.EinsatzPlan {
                         castHashSet.Remove(cs);
                     }
 
-                    yield return new DutyRosterEntryForCast(
-                        dutyEntry, dutyEntry.Date2, contract, from Castshift in castshiftsOnThisDate 
-                        select new PossibleCastWorkShift(null, Castshift) {
-                            Description = "Künstlerischer Dienstplan"
-                        }
-                    );
+                    yield return WrapCasts(dutyEntry, dutyEntry.Date2, castshiftsOnThisDate);
                 }
             }
             // casts on dates without a duty entry get an entry of their own
             foreach (var castsOnDate in castHashSet.GroupBy(c => c.Date).ToList()) {
-                yield return new DutyRosterEntryForCast(
-                    null, castsOnDate.Key, contract, from Castshift in castsOnDate
-                    select new PossibleCastWorkShift(null, Castshift) {
-                        Description = "Künstlerischer Dienstplan"
-                    }
-                );
+                yield return WrapCasts(null, castsOnDate.Key, castsOnDate);
             }
         }
 
