@@ -77,11 +77,11 @@ namespace Jalbeno.Core.Services.Attachments.Forms
         {
             switch (attachment.PublicPermission)
             {
-                case PublicPermission.Hide:
+                case PublicPermission.Read:
                 case PublicPermission.Write:
                     return true;
 
-                case PublicPermission.Read:
+                case PublicPermission.Hide:
                     if (permission == null
                         || !permission.HasWriteRight)
                         return false;

@@ -111,15 +111,15 @@ namespace Jalbeno.Tests
 
             controller.LoadAttachments(person);
 
-            // Read attachments show only to users who may write to the person's group.
-            Assert.Equal(new[] { "hidden.pdf", "foreign.pdf" }, viewer.Data.Select(a => a.OriginalFileName));
+            // Hidden attachments show only to users who may write to the person's group.
+            Assert.Equal(new[] { "read.pdf", "foreign.pdf" }, viewer.Data.Select(a => a.OriginalFileName));
             // Changes need write right on the attachment's own owner group.
             Assert.False(controller.SaveAttachment(foreign));
             Assert.False(controller.DeleteAttachment(foreign));
             var own = (IPersonDataClassAttachment)viewer.Data.First();
             own.Sort = 5;
             Assert.True(controller.SaveAttachment(own));
-            Assert.Equal(5, ((IPersonDataClassAttachment)service.GetAttachments(person.PersonId).ReturnValue.First()).Sort);
+            Assert.Equal(5, ((IPersonDataClassAttachment)service.GetAttachments(person.PersonId).ReturnValue.Single(a => a.Id == own.Id)).Sort);
             Assert.Equal(Jalbeno.Core.Events.AttachmentChangeType.Updated, published.Single().ChangeType);
             Assert.Same(person, published.Single().Person);
             // A new attachment of a person the user may not write to goes to the user's default person group.
