@@ -251,11 +251,6 @@ namespace Jalbeno.Library.Forms
                     noteResource.Count = notDeletableResourceObjects.Count;
                 }
             }
-            else
-            {
-                // When the user declines, Count is reset to 0 and the item is still saved.
-                noteResource.Count = 0;
-            }
 
             noteResource.Save();
 

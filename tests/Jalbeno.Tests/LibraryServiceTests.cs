@@ -111,6 +111,10 @@ namespace Jalbeno.Tests
             Library.Borrow(Library.Copy(score, "1"), Library.Person("Berger"));
             Library.Copy(score, "2");
             Library.Copy(score, "3");
+            // Declining keeps the item's count.
+            m_messages.Answers.Enqueue(MessageServiceResult.No);
+            Assert.False(service.DeleteNoteResource(score));
+            Assert.Equal(5, ts_DataClass.LoadData<ts_DataNoteResource>("resourceid = @p0", score.ResourceId).Single().Count);
 
             Assert.False(service.DeleteNoteResource(score));
 
