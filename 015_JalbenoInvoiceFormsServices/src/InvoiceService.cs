@@ -561,8 +561,8 @@ namespace Jalbeno.Invoice.Forms.Services
 
 				var invoiceDoc = CreateDocument(template, invoice);
 
-				// Null is returned when no document could be built or any step throws, and the
-				// mail is then sent without an attachment.
+				// Null is returned when no document could be built or any step throws, and
+				// SendMail then fails without sending.
 				if (invoiceDoc == null)
 				{
 					return null;
@@ -588,6 +588,10 @@ namespace Jalbeno.Invoice.Forms.Services
 			var subject = string.Format(Properties.Resources.InvoiceMail_Subject, invoice.InvoiceDate.ToShortDateString(), invoice.Note);
 			var body = string.Empty;
 			var att = CreateMailAttachment(invoice);
+			if (att == null)
+			{
+				return OperationResult.Failed(Properties.Resources.InvoiceService_SendMailFailed);
+			}
 
 			try
 			{

@@ -170,7 +170,6 @@ namespace Jalbeno.Tests
             var service = Service(container);
             service.CreateInvoiceFromAccomodation(stay, true);
             var invoice = new ts_DataInvoice_C(ts_evt.aktConnection, stay.InvoiceId.Value).Single();
-            Template();
             var listener = new TcpListener(IPAddress.Loopback, 0);
             listener.Start();
             var port = ((IPEndPoint)listener.LocalEndpoint).Port;
@@ -182,6 +181,9 @@ namespace Jalbeno.Tests
                 {
                     System.Threading.Thread.Sleep(1500);
                     Dependency.Resolve<ISettingsService>().SetGlobalSetting(new SmtpSettings { Server = "127.0.0.1", Port = port });
+                    // Without a template there is no PDF, so nothing is sent.
+                    Assert.False(service.SendMail(invoice).Success);
+                    Template();
 
                     var result = service.SendMail(invoice);
 
