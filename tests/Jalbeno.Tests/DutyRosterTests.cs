@@ -117,6 +117,8 @@ namespace Jalbeno.Tests
             var reloaded = data.Load().GetDutyRosterRow(data.ContractDepartment);
             Assert.Equal("06:00-14:00 F", reloaded[PersoData.Monday].GetWorkShifts().Single().DisplayString);
             Assert.Equal(210, ((ts_DataDutyRoster)reloaded[PersoData.Monday.AddDays(1)]).TotalWorkingMinutes);
+            // Only shifts within the asked period count, not all of the loaded week.
+            Assert.Equal(new[] { PersoData.Monday.AddDays(1) }, manager.GetDutyRosterEntries(data.Contract, new Zeitraum(PersoData.Monday.AddHours(15), PersoData.Monday.AddDays(1).AddHours(9))).Select(e => e.Date));
             Assert.False(manager.ApplyString(entry, ts_Schicht.Früh, "no shift"));
         }
 

@@ -842,7 +842,7 @@ namespace Jalbeno.Perso.EinsatzPlan
             {
                 var entry = GetDienstplanEintrag(contract, day, false);
 
-                if (entry != null && entry.GetWorkShifts().Any(s => s.Period.HasValue && s.Period.Value.OverlapsWith(Period, PeriodComparisonType.IncludeBoundaries) || entry.GetAbsenceShifts().Count > 0))
+                if (entry != null && entry.GetWorkShifts().Any(s => s.Period.HasValue && s.Period.Value.OverlapsWith(period, PeriodComparisonType.IncludeBoundaries) || entry.GetAbsenceShifts().Count > 0))
                 {
                     list.Add(entry);
                 }
