@@ -395,6 +395,10 @@ namespace Jalbeno.Tests
             Assert.Equal(new DateTime?[] { m_day.AddDays(8), m_day.AddDays(11), m_day.AddDays(19) }, steps.Select(s => s.EndDate));
             Assert.Equal("Vienna", steps[1].Destination);
             Assert.Equal(m_a.LocationId, steps[2].ApartmentId);
+            // The stop-over menu of a step hands that step to the chosen template.
+            ts_DataTravelStep clicked = null;
+            m_travelService.CreateStopOverTemplateStepsMenuItem(new[] { template }, steps[1], (t, s) => clicked = s).DropDownItems[0].PerformClick();
+            Assert.Same(steps[1], clicked);
         }
     }
 }

@@ -557,10 +557,9 @@ namespace Jalbeno.Travel.Forms.Services
 
         public ToolStripMenuItem CreateStopOverTemplateStepsMenuItem(IEnumerable<ts_DataTravelStepsTemplate> templates, ts_DataTravelStep travelStep, Action<ts_DataTravelStepsTemplate, ts_DataTravelStep> templateItemClick)
         {
-            // A travel step supplies its own period as the selected period. The travelStep
-            // argument itself is passed on as null. Plain callers get false for
-            // isPeriodAppointmentPeriod.
-            return CreateStopOverTemplateStepsMenuItem(templates, null, travelStep == null ? (DatePeriod?) null : travelStep.Period, false,
+            // A travel step supplies its own period as the selected period. Plain callers get
+            // false for isPeriodAppointmentPeriod.
+            return CreateStopOverTemplateStepsMenuItem(templates, travelStep, travelStep == null ? (DatePeriod?) null : travelStep.Period, false,
                 (template, step, period, isPeriodAppointmentPeriod) => { templateItemClick(template, step); });
         }
 
